@@ -1,0 +1,15 @@
+namespace VELVATEC.Roadsoft.Road.OM.Strategy
+{
+    /// <summary>
+    /// Yearly minimum and maximum budget for one surface subtype within a strategy.
+    /// </summary>
+    public class OptimizeSubtypeBudget
+    {
+        public int ID { get; set; }
+        public int StrategyID { get; set; }
+        public int SubtypeID { get; set; }
+        public int Year { get; set; }
+        public long MinBudget { get; set; }
+        public long MaxBudget { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System.ComponentModel;
+using DALRINOR.Common.PCL;
+
+namespace VELVATEC.Roadsoft.PointPMark.OM
+{
+    /// <summary>
+    /// Defines possible enumeration values for status
+    /// </summary>
+    [TypeConverter(typeof(EnumDescriptionTypeConverter<StatusWorkOrder>))]
+
+    public enum StatusWorkOrder
+    {
+        /// <summary>
+        /// Open is zero, so a newly created or unset status reads as Open.
+        /// </summary>
+        Open = 0,
+        OnHold = 1,
+        Completed = 2,
+    }
+}

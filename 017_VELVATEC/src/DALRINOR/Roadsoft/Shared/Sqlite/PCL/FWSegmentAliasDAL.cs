@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Data;
+using DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.Extensions.PCL;
+using DALRINOR.Roadsoft.Shared.PCL;
+
+namespace DALRINOR.Roadsoft.Shared.Sqlite.PCL
+{
+    /// <summary>
+    /// DataBase object which retrieves SQLite specific framework segment aliases
+    /// </summary>
+    public class FWSegmentAliasDAL : DALBase, IFWSegmentAliasDAL
+    {
+        /// <summary>
+        /// The alias is found through the segment's PRNo, so every segment on the same route gets
+        /// the same name.
+        /// </summary>
+        private const string RETRIEVE_BY_ID = @"SELECT 
+       [FWSegID]
+      ,[Name]
+        FROM [FWPRNames] 
+           INNER JOIN FWSegMst ON FWSegMst.PRNo=FWPRNames.PRNo
+        WHERE FWSegMst.FWSegID=@ID";
+
+        // FWSegmentAlias Cache
+        private static readonly Dictionary<int, FWSegmentAlias> _SegmentAliasCache = new Dictionary<int, FWSegmentAlias>();
+
+        #region IFWSegmentAliasDAL Members
+
+        public FWSegmentAlias Retrive(int fwSegID)
+        {
+            FWSegmentAlias alias;
+            // Cached per segment ID in a static dictionary shared by all instances, and never
+            // cleared here.
+            if (!_SegmentAliasCache.TryGetValue(fwSegID, out alias))
+            {
+                // Only the first name is used when a route has several rows; with no match,
+                // Rows[0] throws.
+                DataRow row = DAL.Inline.GetDataTable(ConnectionProvider, RETRIEVE_BY_ID, "@ID", fwSegID).Rows[0];
+                alias = new FWSegmentAlias
+                {
+                    Name = row["Name"].ToString()
+                };
+                _SegmentAliasCache.Add(fwSegID, alias);
+            }
+
+            return alias;
+        }
+
+        #endregion
+
+        #region constructors
+
+        public FWSegmentAliasDAL(IDBConnectionProvider connectionProvider) : base(connectionProvider)
+        {
+        }
+
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+using DALRINOR.WinForms.Controls;
+
+using DALRINOR.Common.Utils;
+
+using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Sign.PCL.OM;
+
+namespace VELVATEC.Roadsoft.LDC.Sign
+{
+    internal partial class RetroBlanketGroupListForm : RSLDCBaseForm
+    {
+        private BindingList<RetroBlanketGroup> _RetroBlanketGroups;
+        /// <summary>
+        /// The group passed in, replaced by each clicked row; a click made before Cancel is not
+        /// undone.
+        /// </summary>
+        private RetroBlanketGroup _RetroBlanketGroup;
+
+        public RetroBlanketGroupListForm()
+        {
+            InitializeComponent();
+
+            // add images to button controls
+            _OKButton.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.accept;
+            _CancelButton.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.cancel;
+
+            // Must be false before PopulateGrid binds the list, or every public property would add
+            // a column beside the designer's.
+            _GroupDataGridView.AutoGenerateColumns = false;
+            Utilities.SetDataGridViewDefaults(_GroupDataGridView);
+        }
+
+        public RetroBlanketGroupListForm(RetroBlanketGroup RetroBlanketGroup)
+            : this()
+        {
+            _RetroBlanketGroup = RetroBlanketGroup;
+        }
+
+        public RetroBlanketGroup BlanketGroup
+        {
+            get { return _RetroBlanketGroup; }
+            // Only stores the value; the grid shows it as selected only if set before Load.
+            set
+            {
+                if (_RetroBlanketGroup != value)
+                {
+                    _RetroBlanketGroup = value;
+                }
+            }
+        }
+
+        private void RetroBlanketGroupListForm_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                PopulateGrid();
+            }
+            catch (Exception ex)
+            {
+                CommonUtils.DisplayException(ex, this);
+            }
+        }
+
+        private void _GroupDataGridView_MouseDown(object sender, MouseEventArgs e)
+        {
+            try
+            {
+                if (_GroupDataGridView.SelectedRows.Count < 1) return;
+
+                DataGridView.HitTestInfo hti = _GroupDataGridView.HitTest(e.X, e.Y);
+
+                // RowIndex is -1 for headers and the empty area below the rows; such clicks keep
+                // the current choice.
+                if (hti.RowIndex == -1) return;
+
+                _GroupDataGridView.ClearSelection();
+
+                _GroupDataGridView.Rows[hti.RowIndex].Selected = true;
+
+                // MultiSelect is off and the selection was just cleared, so this is the clicked
+                // row.
+                DataGridViewRow row = _GroupDataGridView.SelectedRows[0];
+
+                _RetroBlanketGroup = (RetroBlanketGroup)row.DataBoundItem;
+            }
+            catch (Exception ex)
+            {
+                CommonUtils.DisplayException(ex, this);
+            }
+        }
+
+        private void _OKButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                DialogResult = DialogResult.OK;
+                Close();
+            }
+            catch (Exception ex)
+            {
+                CommonUtils.DisplayException(ex, this);
+            }
+        }
+
+        private void _CancelButton_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                DialogResult = DialogResult.Cancel;
+                Close();
+            }
+            catch (Exception ex)
+            {
+                CommonUtils.DisplayException(ex, this);
+            }
+        }
+
+        private void PopulateGrid()
+        {
+            _RetroBlanketGroups = new BindingList<RetroBlanketGroup>(RetroBlanketGroup.GetRetroBlanketGroups());
+
+            _GroupDataGridView.DataSource = _RetroBlanketGroups;
+
+            if (_RetroBlanketGroup != null)
+            {
+                _GroupDataGridView.ClearSelection();
+
+                // IndexOf uses Equals, so the group passed in must match an item of the newly
+                // loaded list; at load, with no new row and no sort, list and row indices agree.
+                int index = _RetroBlanketGroups.IndexOf(_RetroBlanketGroup);
+
+                _GroupDataGridView.Rows[index].Selected = true;
+
+                if (!_GroupDataGridView.Rows[index].Displayed)
+                {
+                    _GroupDataGridView.FirstDisplayedScrollingRowIndex = _GroupDataGridView.Rows[index].Index;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using DALRINOR.Common.DB.PCL;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using VELVATEC.Roadsoft.Shared.EnhancedLookup;
+
+namespace VELVATEC.Roadsoft.Driveway.OM
+{
+    /// <summary>
+    /// Lookup value for culvert types, stored in the table named by TABLE.
+    /// </summary>
+    public class CulvertTypeLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkCULV_Type";
+
+        #region "Constructors"
+
+        /// <summary>
+        /// Parameterless form with ID -1 and empty text, marking a value not yet tied to a stored
+        /// row.
+        /// </summary>
+        public CulvertTypeLookupValue() : base(-1, "", "")
+        {
+        }
+
+        public CulvertTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc)
+        {
+        }
+
+        public CulvertTypeLookupValue(int id, string desc) : base(id, desc)
+        {
+        }
+
+        #endregion "Constructors"
+
+        #region "Methods - General"
+
+        [Description("Abbreviation of the description of the lookup value to be used on reports."), StringLength(50, MinimumLength = 1)]
+        public override string Abbreviation
+        {
+            get { return base.Abbreviation; }
+            set { base.Abbreviation = value; }
+        }
+
+        [Browsable(false)]
+        public override int AbbreviationMaxLength
+        {
+            get { return 50; }
+        }
+
+        /// <summary>
+        /// Table and column pairs that refer to this lookup's IDs. A new list is built on every
+        /// read, so changing the result affects nothing stored here.
+        /// </summary>
+        public override List<KeyValuePair<string, string>> Dependencies
+        {
+            get
+            {
+                return new List<KeyValuePair<string, string>>
+                {
+                    new KeyValuePair<string, string>("CULVERT", "Type"),
+                    new KeyValuePair<string, string>("CULVERT", "SMCulvType"),
+                    new KeyValuePair<string, string>("DRIVEWAY", "CulvType")
+                };
+            }
+        }
+
+        [Description("Description of the lookup value."), StringLength(50, MinimumLength = 1)]
+        public override string Description
+        {
+            get { return base.Description; }
+            set { base.Description = value; }
+        }
+
+        [Browsable(false)]
+        public override int DescriptionMaxLength
+        {
+            get { return 50; }
+        }
+
+        public override IEnhancedLookup Lookup
+        {
+            get { return Lookups.CulvertTypeLookup; }
+        }
+
+        /// <summary>
+        /// Name length follows the description limit of 50.
+        /// </summary>
+        [Browsable(false)]
+        public override int NameMaxLength
+        {
+            get { return DescriptionMaxLength; }
+        }
+
+        [Browsable(false)]
+        public override string Table
+        {
+            get { return TABLE; }
+        }
+
+        #endregion "Methods - General"
+    }
+}
