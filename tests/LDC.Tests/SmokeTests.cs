@@ -1,3 +1,6 @@
+using System.IO;
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Entity.Storage.SQLite;
 using Xunit;
 
 namespace LDC.Tests
@@ -5,9 +8,14 @@ namespace LDC.Tests
     public class SmokeTests
     {
         [Fact]
-        public void FrameworkAssemblyLoads()
+        public void SqliteRoundTrip()
         {
-            Assert.Equal("DALRINOR.Common", typeof(SmokeTests).Assembly.GetReferencedAssemblies().Length >= 0 ? "DALRINOR.Common" : "");
+            var path = Path.Combine(Path.GetTempPath(), "probe.ldcdb");
+            if (File.Exists(path)) File.Delete(path);
+            var c = new SQLiteConnectionInfo(path);
+            DALUtils.Inline.ExecuteNonQuery(c, "CREATE TABLE T (ID INTEGER, Name TEXT)");
+            DALUtils.Inline.ExecuteNonQuery(c, "INSERT INTO T VALUES (@ID, @Name)", "@ID", 1, "@Name", "a");
+            Assert.Equal("a", DALUtils.Inline.GetScalar(c, "SELECT Name FROM T WHERE ID=@ID", "@ID", 1));
         }
     }
 }

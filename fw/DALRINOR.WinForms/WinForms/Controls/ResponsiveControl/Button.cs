@@ -1,0 +1,64 @@
+using System;
+using System.Drawing;
+
+namespace DALRINOR.WinForms.Controls.ResponsiveControl
+{
+	/// <summary>
+	/// A button whose image follows the button's size: it is drawn at its own size while it fits and shrunk
+	/// to the available height otherwise, so image and text stay readable at any DPI and layout.
+	/// </summary>
+	public class Button : System.Windows.Forms.Button
+	{
+		private Image _OriginalImage;
+		private bool _Updating;
+
+		public new Image Image
+		{
+			get { return _OriginalImage; }
+			set
+			{
+				_OriginalImage = value;
+				FitImage();
+			}
+		}
+
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			FitImage();
+		}
+
+		private void FitImage()
+		{
+			if (_Updating)
+				return;
+			_Updating = true;
+			try
+			{
+				Image current = base.Image;
+				int available = ClientSize.Height - Padding.Vertical - 6;
+				if (_OriginalImage == null || available <= 0 || _OriginalImage.Height <= available)
+				{
+					base.Image = _OriginalImage;
+				}
+				else
+				{
+					int width = Math.Max(1, _OriginalImage.Width * available / _OriginalImage.Height);
+					var scaled = new Bitmap(width, available);
+					using (Graphics graphics = Graphics.FromImage(scaled))
+					{
+						graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+						graphics.DrawImage(_OriginalImage, 0, 0, width, available);
+					}
+					base.Image = scaled;
+				}
+				if (current != null && current != _OriginalImage && current != base.Image)
+					current.Dispose();
+			}
+			finally
+			{
+				_Updating = false;
+			}
+		}
+	}
+}

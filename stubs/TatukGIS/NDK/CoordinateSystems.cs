@@ -1,0 +1,147 @@
+// Stand-in for the TatukGIS DK.NET library: coordinate systems and units. Plain: geographic systems convert
+// degrees to radians for ToWGS/FromWGS, other systems pass coordinates through unchanged.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace TatukGIS.NDK
+{
+    public class TGIS_CSUnits
+    {
+        public TGIS_CSUnits() { }
+
+        internal TGIS_CSUnits(int epsg, string wkt, double factor, params string[] aliases)
+        {
+            EPSG = epsg; WKT = wkt; Factor = factor; Aliases = aliases;
+        }
+
+        public int EPSG { get; }
+
+        public string DescriptionEx { get; set; }
+
+        internal string WKT { get; }
+
+        internal double Factor { get; } = 1;
+
+        internal string[] Aliases { get; } = new string[0];
+
+        public double ToBase(double value) => value * Factor;
+
+        public double FromBase(double value) => value / Factor;
+
+        public override string ToString() => WKT;
+    }
+
+    public class TGIS_CSUnitsList
+    {
+        internal static readonly TGIS_CSUnits Meter = new TGIS_CSUnits(9001, "Meter", 1, "metre", "meters", "m");
+        internal static readonly TGIS_CSUnits Degree = new TGIS_CSUnits(9122, "Degree", Math.PI / 180, "degrees", "deg");
+
+        private readonly List<TGIS_CSUnits> _Units = new List<TGIS_CSUnits>
+        {
+            Meter,
+            new TGIS_CSUnits(9003, "Foot_US", 1200.0 / 3937.0, "us foot", "us feet", "feet", "foot", "ft"),
+            new TGIS_CSUnits(9036, "Kilometer", 1000, "kilometre", "kilometers", "km"),
+            new TGIS_CSUnits(9093, "Mile", 1609.344, "miles", "statute mile", "mi"),
+            Degree,
+        };
+
+        public TGIS_CSUnits ByEPSG(int epsg) => _Units.FirstOrDefault(u => u.EPSG == epsg);
+
+        public TGIS_CSUnits ByWKT(string wkt)
+        {
+            string name = (wkt ?? string.Empty).Trim();
+            return _Units.FirstOrDefault(u => string.Equals(u.WKT, name, StringComparison.OrdinalIgnoreCase)
+                                             || u.Aliases.Any(a => string.Equals(a, name, StringComparison.OrdinalIgnoreCase)));
+        }
+    }
+
+    public class TGIS_CSCoordinateSystem
+    {
+        public TGIS_CSCoordinateSystem() { }
+
+        internal TGIS_CSCoordinateSystem(int epsg, string wkt) { EPSG = epsg; FullWKT = wkt; }
+
+        public int EPSG { get; protected set; }
+
+        public string FullWKT { get; protected set; } = string.Empty;
+
+        public virtual TGIS_Point ToWGS(TGIS_Point ptg) => new TGIS_Point(ptg.X, ptg.Y);
+
+        public virtual TGIS_Point FromWGS(TGIS_Point ptg) => new TGIS_Point(ptg.X, ptg.Y);
+    }
+
+    public class TGIS_CSUnknownCoordinateSystem : TGIS_CSCoordinateSystem
+    {
+        public string DescriptionEx { get; set; }
+
+        public bool ReversedCoordinates { get; set; }
+    }
+
+    /// <summary>A latitude/longitude system; it is reached through the projected list too, so it derives from the projected type with degree units.</summary>
+    public class TGIS_CSGeographicCoordinateSystem : TGIS_CSProjectedCoordinateSystem
+    {
+        internal TGIS_CSGeographicCoordinateSystem(int epsg, string wkt) : base(epsg, wkt, TGIS_CSUnitsList.Degree) { }
+
+        public override TGIS_Point ToWGS(TGIS_Point ptg) => new TGIS_Point(ptg.X * Math.PI / 180, ptg.Y * Math.PI / 180);
+
+        public override TGIS_Point FromWGS(TGIS_Point ptg) => new TGIS_Point(ptg.X * 180 / Math.PI, ptg.Y * 180 / Math.PI);
+    }
+
+    public class TGIS_CSProjectedCoordinateSystem : TGIS_CSCoordinateSystem
+    {
+        internal TGIS_CSProjectedCoordinateSystem(int epsg, string wkt, TGIS_CSUnits units) : base(epsg, wkt) { Units = units; }
+
+        public TGIS_CSUnits Units { get; }
+    }
+
+    public class TGIS_CSGeographicCoordinateSystemList
+    {
+        private readonly List<TGIS_CSGeographicCoordinateSystem> _Items = new List<TGIS_CSGeographicCoordinateSystem>
+        {
+            new TGIS_CSGeographicCoordinateSystem(4326, "GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433],AUTHORITY[\"EPSG\",4326]]"),
+            new TGIS_CSGeographicCoordinateSystem(4269, "GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\",SPHEROID[\"GRS_1980\",6378137,298.257222101]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433],AUTHORITY[\"EPSG\",4269]]"),
+        };
+
+        public TGIS_CSGeographicCoordinateSystem ByEPSG(int epsg) => _Items.FirstOrDefault(c => c.EPSG == epsg);
+
+        public TGIS_CSGeographicCoordinateSystem ByWKT(string wkt) => _Items.FirstOrDefault(c => CSMatch.Same(c, wkt));
+    }
+
+    public class TGIS_CSProjectedCoordinateSystemList
+    {
+        private readonly List<TGIS_CSProjectedCoordinateSystem> _Items = new List<TGIS_CSProjectedCoordinateSystem>
+        {
+            new TGIS_CSProjectedCoordinateSystem(3078, "PROJCS[\"NAD83_Michigan_Oblique_Mercator\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\",SPHEROID[\"GRS_1980\",6378137,298.257222101]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Hotine_Oblique_Mercator_Azimuth_Natural_Origin\"],UNIT[\"Meter\",1],AUTHORITY[\"EPSG\",3078]]", TGIS_CSUnitsList.Meter),
+            new TGIS_CSProjectedCoordinateSystem(3857, "PROJCS[\"WGS_1984_Web_Mercator_Auxiliary_Sphere\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Mercator_Auxiliary_Sphere\"],UNIT[\"Meter\",1],AUTHORITY[\"EPSG\",3857]]", TGIS_CSUnitsList.Meter),
+        };
+
+        public TGIS_CSProjectedCoordinateSystem ByEPSG(int epsg) =>
+            _Items.FirstOrDefault(c => c.EPSG == epsg) ?? TGIS_Utils.CSGeographicCoordinateSystemList.ByEPSG(epsg);
+
+        public TGIS_CSProjectedCoordinateSystem ByWKT(string wkt) =>
+            _Items.FirstOrDefault(c => CSMatch.Same(c, wkt)) ?? TGIS_Utils.CSGeographicCoordinateSystemList.ByWKT(wkt);
+    }
+
+    internal static class CSMatch
+    {
+        /// <summary>A WKT matches by full text, by its name, or by its EPSG authority code.</summary>
+        internal static bool Same(TGIS_CSCoordinateSystem cs, string wkt)
+        {
+            if (string.IsNullOrWhiteSpace(wkt)) return false;
+            string text = wkt.Trim();
+            if (string.Equals(cs.FullWKT, text, StringComparison.OrdinalIgnoreCase)) return true;
+            if (int.TryParse(text, out int code)) return code == cs.EPSG;
+            string name = NameOf(cs.FullWKT);
+            return string.Equals(name, text, StringComparison.OrdinalIgnoreCase) || string.Equals(name, NameOf(text), StringComparison.OrdinalIgnoreCase);
+        }
+
+        internal static string NameOf(string wkt)
+        {
+            int open = wkt.IndexOf("[\"", StringComparison.Ordinal);
+            if (open < 0) return wkt;
+            int close = wkt.IndexOf('"', open + 2);
+            return close < 0 ? wkt : wkt.Substring(open + 2, close - open - 2);
+        }
+    }
+}
