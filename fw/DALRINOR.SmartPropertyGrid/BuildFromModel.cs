@@ -81,13 +81,13 @@ namespace DALRINOR.SmartPropertyGrid
             var rows = new Dictionary<string, PropertyEnumerator>();
             var subCategories = new Dictionary<string, PropertyEnumerator>(StringComparer.OrdinalIgnoreCase);
             var properties = list.Properties
-                .Where(p => p.ShowOnForm && (p.SubCategory != null || !IsCollection(p.PropertyType)))
+                .Where(p => p.Visible && p.ShowOnForm && (p.SubCategory != null || !IsCollection(p.PropertyType)))
                 .Select((p, index) => new { p, index })
                 .OrderBy(x => Placement(x.p))
                 .ThenBy(x => x.index)
                 .Select(x => x.p)
                 .ToList();
-            var names = new HashSet<string>(properties.Select(p => p.Property));
+            var shown = new HashSet<string>(properties.Select(p => p.Property));
             // A row placed under (or appended to) another property's row waits until that row exists.
             var pending = new List<ModelPropertyInfo>(properties);
             while (pending.Count > 0)
@@ -96,8 +96,8 @@ namespace DALRINOR.SmartPropertyGrid
                 foreach (var p in pending.ToList())
                 {
                     var parentName = p.Parent?.Parent;
-                    bool underProperty = parentName != null && names.Contains(parentName) && parentName != p.Property;
-                    if (underProperty && !rows.ContainsKey(parentName))
+                    bool parentIsProperty = parentName != null && parentName != p.Property && model.GetType().GetProperty(parentName) != null;
+                    if (parentIsProperty && shown.Contains(parentName) && !rows.ContainsKey(parentName))
                         continue;
                     pending.Remove(p);
                     if (p.SubCategory != null)
@@ -105,14 +105,19 @@ namespace DALRINOR.SmartPropertyGrid
                         AppendSubModel(grid, state, p, model, top, ref id);
                         continue;
                     }
-                    if (underProperty && IsAppendedValue(p))
+                    bool hasParentRow = parentIsProperty && rows.ContainsKey(parentName);
+                    if (parentIsProperty && IsAppendedValue(p))
                     {
-                        AppendUnit(grid, rows[parentName], p, model);
+                        // A unit goes with its measure, and is left out when the measure is not shown.
+                        if (hasParentRow)
+                            AppendUnit(grid, rows[parentName], p, model);
                         continue;
                     }
                     PropertyEnumerator parent;
-                    if (underProperty)
+                    if (hasParentRow)
                         parent = rows[parentName];
+                    else if (parentIsProperty)
+                        parent = top;
                     else
                     {
                         var category = p.View?.AppendRule == PropertyGridAppendRule.Uncategorized ? null : parentName ?? p.Category;
@@ -122,7 +127,7 @@ namespace DALRINOR.SmartPropertyGrid
                 }
                 if (pending.Count == before)
                 {
-                    // Rows whose parent row is never shown go to the top category.
+                    // Rows whose parents name each other in a ring go to the top category.
                     foreach (var p in pending)
                         rows[p.Property] = AppendModelRow(grid, state, top, p, model, labelPrefix, ref id);
                     pending.Clear();

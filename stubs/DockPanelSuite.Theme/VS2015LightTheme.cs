@@ -431,7 +431,7 @@ namespace WeifenLuo.WinFormsUI.Docking
 
 	internal sealed class PlainDockOutline : DockOutlineBase
 	{
-		private Form _Form;
+		private DragForm _Form;
 
 		protected override void OnShow()
 		{
@@ -442,12 +442,10 @@ namespace WeifenLuo.WinFormsUI.Docking
 				return;
 			}
 			if (_Form == null)
-			{
 				_Form = new DragForm { BackgroundColor = VS2015LightTheme.ActiveBack, Opacity = 0.4 };
-			}
 			_Form.Bounds = bounds;
 			if (!_Form.Visible)
-				((DragForm)_Form).Show(false);
+				_Form.Show(false);
 		}
 
 		protected override void OnClose()

@@ -90,7 +90,10 @@ namespace DALRINOR.Common.DB.PCL
         event EventHandler IsDirtyChanged;
     }
 
-    public interface IRoadsoftActivity<T> : IAssociatedModel<T>
+    /// <summary>
+    /// An activity (inspection, work order ...) recorded against an asset and listed with it.
+    /// </summary>
+    public interface IRoadsoftActivity<T> : IAssociatedModel<T>, IDatabaseEntity
     {
     }
 

@@ -121,6 +121,7 @@ namespace DALRINOR.Entity.Storage
                     + language.CreateColumnDefinition(column.Attribute, column.CustomType.DefaultValue));
             }
             definitions.CustomColumns.Save(column);
+            ((CustomFieldTableInitializer)CustomFieldsDBSet.EntityInitializer).ResetCustomColumns();
             CustomFieldsDefinitionChanged?.Invoke(this, new CustomFieldsDefinitionChangedEventArgs(newColumns));
         }
 

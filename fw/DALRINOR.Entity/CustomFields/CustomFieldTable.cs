@@ -65,6 +65,8 @@ namespace DALRINOR.Entity.Storage
     public class CustomFieldTableInitializer : EntityDBInitializer
     {
         private static readonly Dictionary<string, CustomFieldTableInitializer> _Cache = new Dictionary<string, CustomFieldTableInitializer>();
+        private List<CustomColumn> _CustomColumns;
+        private CustomFieldDBContext _CustomColumnsSource;
 
         private CustomFieldTableInitializer(TableAttribute table, ISQLLanguageService languageService)
             : base(typeof(CustomFieldTableInstance), table, languageService)
@@ -88,12 +90,30 @@ namespace DALRINOR.Entity.Storage
         }
 
         /// <summary>
-        /// The active custom columns defined for this table in the open database.
+        /// The active custom columns defined for this table in the open database; read once per database and again
+        /// after <see cref="ResetCustomColumns"/>.
         /// </summary>
-        public IEnumerable<CustomColumn> CustomColumns =>
-            EntityStorageManager.CustomFieldDBContext?.CustomColumns.Retrieve()
-                .Where(c => c.IsActive && c.Table == Table.Name && c.Schema == Table.Schema).ToList()
-            ?? new List<CustomColumn>();
+        public IEnumerable<CustomColumn> CustomColumns
+        {
+            get
+            {
+                var definitions = EntityStorageManager.CustomFieldDBContext;
+                if (definitions == null)
+                    return new List<CustomColumn>();
+                if (_CustomColumns == null || _CustomColumnsSource != definitions)
+                {
+                    _CustomColumns = definitions.CustomColumns.Retrieve()
+                        .Where(c => c.IsActive && c.Table == Table.Name && c.Schema == Table.Schema).ToList();
+                    _CustomColumnsSource = definitions;
+                }
+                return _CustomColumns;
+            }
+        }
+
+        internal void ResetCustomColumns()
+        {
+            _CustomColumns = null;
+        }
 
         public override string CreateSqlScript
         {

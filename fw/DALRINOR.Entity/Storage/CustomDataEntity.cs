@@ -110,6 +110,7 @@ namespace DALRINOR.Entity.Storage
         public virtual void Save()
         {
             ((IEntityStore)DBSet).SaveEntity(this);
+            _Initialized = true;
             IsDirty = false;
             Saved?.Invoke(this, EventArgs.Empty);
         }

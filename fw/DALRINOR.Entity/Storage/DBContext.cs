@@ -20,16 +20,15 @@ namespace DALRINOR.Entity.Storage
         {
             ConnectionProvider = connectionProvider;
             LanguageService = languageService ?? connectionProvider?.LanguageService;
-            foreach (var property in GetType().GetRuntimeProperties().Where(IsDBSetProperty))
+            foreach (var property in GetType().GetRuntimeProperties().Where(p => p.SetMethod != null && IsDBSetProperty(p)))
             {
                 var set = (IDBSet)property.GetValue(this);
-                if (set == null && property.SetMethod != null)
+                if (set == null)
                 {
                     set = (IDBSet)Activator.CreateInstance(property.PropertyType, connectionProvider, LanguageService);
                     property.SetValue(this, set);
                 }
-                if (set != null)
-                    set.DBContext = this;
+                set.DBContext = this;
             }
         }
 
@@ -66,6 +65,26 @@ namespace DALRINOR.Entity.Storage
             return initializer == null ? null : _DBSets.FirstOrDefault(s => s.EntityInitializer.Type == initializer.Type);
         }
 
+        /// <summary>
+        /// The entity types whose set property carries [TableInitialization(SkipSchemaChanges = true)].
+        /// </summary>
+        internal IEnumerable<Type> TypesWithoutSchemaChanges()
+        {
+            return GetType().GetRuntimeProperties()
+                .Where(p => IsDBSetProperty(p) && (p.GetCustomAttribute<TableInitializationAttribute>(true)?.SkipSchemaChanges ?? false))
+                .Select(p => EntityTypeOf(p.PropertyType));
+        }
+
+        private static Type EntityTypeOf(Type setType)
+        {
+            for (var type = setType; type != null; type = type.GetTypeInfo().BaseType)
+            {
+                if (type.GetTypeInfo().IsGenericType && type.GetGenericTypeDefinition() == typeof(DBSetInternal<>))
+                    return type.GenericTypeArguments[0];
+            }
+            return null;
+        }
+
         private static bool IsDBSetProperty(PropertyInfo property)
         {
             if (property.GetMethod == null || property.GetMethod.IsStatic || property.GetIndexParameters().Length > 0)
@@ -80,6 +99,18 @@ namespace DALRINOR.Entity.Storage
     }
 
     /// <summary>
+    /// How the database is prepared for the set a context property holds.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public sealed class TableInitializationAttribute : Attribute
+    {
+        /// <summary>
+        /// The set's tables are used as they are: <see cref="DBContextManager"/> creates and alters nothing for them.
+        /// </summary>
+        public bool SkipSchemaChanges { get; set; }
+    }
+
+    /// <summary>
     /// Brings the database up to a context's model: creates the missing tables, columns, relationship tables and
     /// custom-field tables of every set.
     /// </summary>
@@ -87,7 +118,8 @@ namespace DALRINOR.Entity.Storage
     {
         public DBContextManager(DBContext dbContext, ISQLLanguageService languageService)
         {
-            foreach (var set in dbContext.DBSets)
+            var unchanged = dbContext.TypesWithoutSchemaChanges().ToList();
+            foreach (var set in dbContext.DBSets.ToList().Where(s => !unchanged.Contains(s.EntityInitializer.Type)))
             {
                 var initializer = set.EntityInitializer is LookupInitializer
                     ? (EntityDBInitializer)set.EntityInitializer

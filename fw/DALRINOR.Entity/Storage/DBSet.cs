@@ -47,6 +47,8 @@ namespace DALRINOR.Entity.Storage
     public abstract class DBSetInternal<T> : IEntityStore where T : class, new()
     {
         private CustomFieldHelper _CustomFieldHelper;
+        private DBContext _DBContext;
+        private readonly Dictionary<Type, IEntityStore> _LookupStores = new Dictionary<Type, IEntityStore>();
 
         protected DBSetInternal(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService)
         {
@@ -56,7 +58,6 @@ namespace DALRINOR.Entity.Storage
 
         public IDBConnectionProvider ConnectionProvider { get; }
         public ISQLLanguageService LanguageService { get; }
-        private DBContext _DBContext;
 
         /// <summary>
         /// The context the set belongs to; a set assigned to a context joins its DBSets.
@@ -70,6 +71,7 @@ namespace DALRINOR.Entity.Storage
                 value?.Register(this);
             }
         }
+
         public virtual IEntityDBInitializer EntityInitializer => EntityDBInitializer.For(typeof(T), LanguageService);
         private EntityDBInitializer Initializer => (EntityDBInitializer)EntityInitializer;
         public CustomFieldHelper CustomFieldHelper => _CustomFieldHelper ?? (_CustomFieldHelper = new CustomFieldHelper(this));
@@ -335,7 +337,7 @@ namespace DALRINOR.Entity.Storage
                 }
                 else
                 {
-                    var foreignSet = StoreFor(resolver.ForeignInitializer);
+                    var foreignSet = StoreFor(resolver.ForeignInitializer) ?? LookupStoreFor(resolver.ForeignInitializer);
                     if (foreignSet == null || !shield.TryEnter(resolver.ForeignRelationshipPropertyType, foreignID))
                         continue;
                     value = foreignSet.RetrieveEntity(foreignID, shield);
@@ -526,6 +528,21 @@ namespace DALRINOR.Entity.Storage
         private int KeyOf(object entity) => Convert.ToInt32(Initializer.KeyPair.Key.GetValue(entity), CultureInfo.InvariantCulture);
 
         private IEntityStore StoreFor(IEntityDBInitializer initializer) => DBContext?.GetDBSet(initializer) as IEntityStore;
+
+        /// <summary>
+        /// Entity-mirror lookup values are read through a set of their own when the context holds none.
+        /// </summary>
+        private IEntityStore LookupStoreFor(IEntityDBInitializer initializer)
+        {
+            if (!EntityDBInitializer.IsEntityMirrorLookupValue(initializer.Type))
+                return null;
+            if (!_LookupStores.TryGetValue(initializer.Type, out var store))
+            {
+                store = (IEntityStore)Activator.CreateInstance(typeof(DBSet<>).MakeGenericType(initializer.Type), ConnectionProvider, LanguageService);
+                _LookupStores.Add(initializer.Type, store);
+            }
+            return store;
+        }
 
         private static IEnumerable<RelationshipResolver> HostRelationships(EntityDBInitializer initializer) =>
             initializer.RelationshipResolvers.Cast<RelationshipResolver>().Where(r => r.HostColumn != null);

@@ -288,7 +288,7 @@ namespace DALRINOR.Entity.Storage
 
         public override string ToString() => TableKey;
 
-        private static bool IsEntityMirrorLookupValue(Type type)
+        internal static bool IsEntityMirrorLookupValue(Type type)
         {
             for (var current = type; current != null; current = current.GetTypeInfo().BaseType)
             {

@@ -7,7 +7,8 @@ namespace DALRINOR.DockPanelSuite
 	/// Gives every dock panel of the program the same theme. DockPanelSuite shows no content in a dock
 	/// panel without a theme and accepts a theme only while the panel is still empty, so forms hosting
 	/// dock panels call <see cref="SetDockPanelGlobalTheme"/> before they show content in them (the
-	/// framework's base forms do so at the start of OnLoad).
+	/// framework's base forms do so at the start of OnLoad). Dock panels inside content later shown in a themed
+	/// panel are themed when that content is added.
 	/// </summary>
 	public static class ThemeUtils
 	{
@@ -38,6 +39,13 @@ namespace DALRINOR.DockPanelSuite
 			if (dockPanel.Contents.Count > 0 || dockPanel.Panes.Count > 0 || dockPanel.FloatWindows.Count > 0)
 				return;
 			dockPanel.Theme = new VS2015LightTheme();
+			dockPanel.ContentAdded += DockPanel_ContentAdded;
+		}
+
+		// Content shown in a themed panel may host dock panels of its own, which are used as soon as it is shown.
+		private static void DockPanel_ContentAdded(object sender, DockContentEventArgs e)
+		{
+			SetDockPanelGlobalTheme(e.Content as Control);
 		}
 	}
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
-using System.Drawing;
-using System.Text;
 using System.Windows.Forms;
 using DALRINOR.Common.PCL;
+using DALRINOR.ExceptionHandling.WinForms;
+using DALRINOR.ExceptionHandling.WinForms.Handlers;
 
 namespace DALRINOR.Common.Utils
 {
@@ -16,7 +16,7 @@ namespace DALRINOR.Common.Utils
 		/// <summary>
 		/// Hands the error display of this class to code without a user interface (PortableUtils.SetCreator).
 		/// </summary>
-		public static IPortableUtilsCreator Instance { get; } = new PortableUtilsCreator();
+		public static IPortableUtilsCreator Instance { get; } = new PortableUtilsExceptionHandler();
 
 		/// <summary>Application name shown in the title of error dialogs.</summary>
 		public static string ExceptionApplicationName { get; set; }
@@ -32,14 +32,14 @@ namespace DALRINOR.Common.Utils
 		{
 			if (exception == null)
 				return;
-			Trace.WriteLine(Describe(exception), "DisplayException");
+			Trace.WriteLine(ExceptionDialog.Describe(exception), "DisplayException");
 			Control invoker = owner as Control ?? Form.ActiveForm ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
 			if (invoker != null && !invoker.IsDisposed && invoker.IsHandleCreated && invoker.InvokeRequired)
 			{
-				invoker.Invoke(new Action(() => ShowDialog(exception, owner)));
+				invoker.Invoke(new Action(() => ExceptionDialog.Show(exception, owner, ExceptionApplicationName, ExceptionApplicationVersion)));
 				return;
 			}
-			ShowDialog(exception, owner);
+			ExceptionDialog.Show(exception, owner, ExceptionApplicationName, ExceptionApplicationVersion);
 		}
 
 		/// <summary>
@@ -60,87 +60,6 @@ namespace DALRINOR.Common.Utils
 				control.Invoke(action);
 			else
 				control.BeginInvoke(action);
-		}
-
-		private sealed class PortableUtilsCreator : IPortableUtilsCreator
-		{
-			public void DisplayException(Exception exception)
-			{
-				CommonUtils.DisplayException(exception);
-			}
-		}
-
-		private static string Describe(Exception exception)
-		{
-			var text = new StringBuilder();
-			for (Exception current = exception; current != null; current = current.InnerException)
-			{
-				if (current != exception)
-					text.AppendLine().AppendLine("---- Caused by ----");
-				text.Append(current.GetType().FullName).Append(": ").AppendLine(current.Message);
-				if (!string.IsNullOrEmpty(current.StackTrace))
-					text.AppendLine(current.StackTrace);
-			}
-			return text.ToString();
-		}
-
-		private static void ShowDialog(Exception exception, IWin32Window owner)
-		{
-			string title = string.IsNullOrEmpty(ExceptionApplicationName) ? "Error" : ExceptionApplicationName + " - Error";
-			using (var form = new Form
-			{
-				Text = title,
-				StartPosition = owner == null ? FormStartPosition.CenterScreen : FormStartPosition.CenterParent,
-				FormBorderStyle = FormBorderStyle.Sizable,
-				MinimizeBox = false,
-				MaximizeBox = false,
-				ShowInTaskbar = owner == null,
-				ClientSize = new Size(520, 180),
-				MinimumSize = new Size(360, 160)
-			})
-			{
-				var icon = new PictureBox { Image = SystemIcons.Error.ToBitmap(), SizeMode = PictureBoxSizeMode.AutoSize, Location = new Point(12, 12) };
-				var message = new Label
-				{
-					Text = exception.Message,
-					Location = new Point(60, 12),
-					Size = new Size(448, 110),
-					Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right,
-					AutoEllipsis = true
-				};
-				string details = Describe(exception);
-				if (!string.IsNullOrEmpty(ExceptionApplicationVersion))
-					details = "Version " + ExceptionApplicationVersion + Environment.NewLine + details;
-				var detailsBox = new TextBox
-				{
-					Multiline = true,
-					ReadOnly = true,
-					ScrollBars = ScrollBars.Both,
-					WordWrap = false,
-					Text = details,
-					Visible = false,
-					Location = new Point(12, 130),
-					Size = new Size(496, 200),
-					Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right
-				};
-				var okButton = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(433, 140), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
-				var copyButton = new Button { Text = "Copy", Location = new Point(352, 140), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
-				var detailsButton = new Button { Text = "Details >>", Location = new Point(12, 140), Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
-				copyButton.Click += (sender, e) => Clipboard.SetText(exception.Message + Environment.NewLine + Environment.NewLine + details);
-				detailsButton.Click += (sender, e) =>
-				{
-					detailsBox.Visible = !detailsBox.Visible;
-					detailsButton.Text = detailsBox.Visible ? "Details <<" : "Details >>";
-					form.ClientSize = new Size(form.ClientSize.Width, detailsBox.Visible ? 380 : 180);
-				};
-				form.Controls.AddRange(new Control[] { icon, message, detailsBox, okButton, copyButton, detailsButton });
-				form.AcceptButton = okButton;
-				form.CancelButton = okButton;
-				if (owner != null)
-					form.ShowDialog(owner);
-				else
-					form.ShowDialog();
-			}
 		}
 	}
 }

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
+using DALRINOR.Common.WinForms.Extensions;
 
 namespace DALRINOR.WinForms.Controls
 {
@@ -162,13 +163,7 @@ namespace DALRINOR.WinForms.Controls
 
 		private static Image Scale(Image image, float factor)
 		{
-			var scaled = new Bitmap((int)Math.Round(image.Width * factor), (int)Math.Round(image.Height * factor));
-			using (Graphics graphics = Graphics.FromImage(scaled))
-			{
-				graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-				graphics.DrawImage(image, 0, 0, scaled.Width, scaled.Height);
-			}
-			return scaled;
+			return ImageScaling.Resize(image, (int)Math.Round(image.Width * factor), (int)Math.Round(image.Height * factor));
 		}
 	}
 }

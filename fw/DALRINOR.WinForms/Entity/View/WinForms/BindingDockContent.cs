@@ -103,6 +103,28 @@ namespace DALRINOR.Entity.View.WinForms
 		}
 
 		/// <summary>
+		/// Shows or hides the fields of <paramref name="list"/> as the user's field-view settings say. The settings read
+		/// "PropertyName=false;OtherName=true"; fields not named keep their visibility, unknown names are ignored.
+		/// </summary>
+		public static void ApplySettingsToPropertyList(string fieldViewSettings, DynamicPropertyListBase list)
+		{
+			if (list == null || string.IsNullOrWhiteSpace(fieldViewSettings))
+				return;
+			var visibility = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+			foreach (string entry in fieldViewSettings.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] pair = entry.Split('=');
+				if (pair.Length == 2 && bool.TryParse(pair[1].Trim(), out bool visible))
+					visibility[pair[0].Trim()] = visible;
+			}
+			foreach (ModelPropertyInfo property in list.Properties)
+			{
+				if (visibility.TryGetValue(property.Property, out bool visible))
+					property.Visible = visible;
+			}
+		}
+
+		/// <summary>
 		/// Enables or disables editing of every row of a grid built from <paramref name="list"/> (rows of read-only model
 		/// properties stay read-only) and, when given, restores the expansion of rows by display name.
 		/// </summary>

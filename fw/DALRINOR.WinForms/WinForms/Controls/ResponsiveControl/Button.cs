@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using DALRINOR.Common.WinForms.Extensions;
 
 namespace DALRINOR.WinForms.Controls.ResponsiveControl
 {
@@ -44,13 +45,7 @@ namespace DALRINOR.WinForms.Controls.ResponsiveControl
 				else
 				{
 					int width = Math.Max(1, _OriginalImage.Width * available / _OriginalImage.Height);
-					var scaled = new Bitmap(width, available);
-					using (Graphics graphics = Graphics.FromImage(scaled))
-					{
-						graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-						graphics.DrawImage(_OriginalImage, 0, 0, width, available);
-					}
-					base.Image = scaled;
+					base.Image = ImageScaling.Resize(_OriginalImage, width, available);
 				}
 				if (current != null && current != _OriginalImage && current != base.Image)
 					current.Dispose();
