@@ -144,18 +144,28 @@ namespace WeifenLuo.WinFormsUI.Docking
 
 		protected override void EnsureTabVisible(IDockContent content) => Invalidate();
 
+		// Tabs take the width of their text; when they do not all fit they shrink alike, so every tab stays reachable.
 		protected override Rectangle GetTabBounds(Tab tab)
 		{
-			int x = 2;
+			var widths = new int[Tabs.Count];
+			int total = 0;
 			using (Graphics g = CreateGraphics())
 			{
 				for (int i = 0; i < Tabs.Count; i++)
 				{
-					int width = TextRenderer.MeasureText(g, Tabs[i].Content.DockHandler.TabText ?? string.Empty, Font).Width + 2 * TabPadding;
-					if (Tabs[i] == tab)
-						return new Rectangle(x, IsDocument ? 2 : 0, width, Height - 2);
-					x += width + 1;
+					widths[i] = TextRenderer.MeasureText(g, Tabs[i].Content.DockHandler.TabText ?? string.Empty, Font).Width + 2 * TabPadding;
+					total += widths[i] + 1;
 				}
+			}
+			int available = Width - 4 - (IsDocument ? Height : 0);
+			double scale = total > available && available > 0 ? (double)available / total : 1;
+			int x = 2;
+			for (int i = 0; i < Tabs.Count; i++)
+			{
+				int width = Math.Max(24, (int)(widths[i] * scale));
+				if (Tabs[i] == tab)
+					return new Rectangle(x, IsDocument ? 2 : 0, width, Height - 2);
+				x += width + 1;
 			}
 			return Rectangle.Empty;
 		}
