@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 
@@ -45,6 +45,14 @@ namespace VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL
         public short Save(Waterway waterway)
         {
             if (waterway == null) { throw new ArgumentNullException("waterway", "Parameter 'waterway' can not be null."); }
+
+            // A stored waterway (ID above 0) is renamed in place.
+            if (waterway.ID > 0)
+            {
+                Inline.ExecuteNonQuery(ConnectionProvider, true, @"UPDATE CULV_Water SET Name=@Name WHERE ID=@ID",
+                    "@Name", waterway.Name, "@ID", waterway.ID);
+                return waterway.ID;
+            }
 
             Inline.ExecuteNonQuery(ConnectionProvider, true,
                 @"INSERT INTO CULV_Water (Name) VALUES (@Name)",

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Entity.Core;
 using System.Data.Common;
 

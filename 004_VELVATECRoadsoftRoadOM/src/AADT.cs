@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-using DAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM {
 	/// <summary>
@@ -90,7 +90,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		/// </summary>
 		public void Save(int segmentID) {
 			if(DataChanged) {
-				DAL.Segment.SaveAADT(segmentID, this);
+				OMDAL.Segment.SaveAADT(segmentID, this);
 			}
 
 			DataChanged = false;

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Data;
-using DAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 namespace VELVATEC.Roadsoft.Road.OM {
 	/// <summary>
 	/// A simple class for holding data about a specific road segment ADT.
@@ -105,7 +105,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		public void Delete() {
 			// The database delete runs before the ID is replaced. If it throws, the object keeps
 			// its ID.
-			DAL.ADT.Delete(_ID);
+			OMDAL.ADT.Delete(_ID);
 			_ID = DELETED_ADT;
 		}
 
@@ -119,7 +119,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 				return;
 			}
 			// The data layer's return value becomes the ID, which gives a new count its key.
-			this._ID = DAL.ADT.Save(this);
+			this._ID = OMDAL.ADT.Save(this);
 			this._DataChanged = false;
 		}
 

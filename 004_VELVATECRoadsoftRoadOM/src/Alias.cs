@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using DALRINOR.Common.DB.PCL;
 using System.Data;
 using System.ComponentModel;
@@ -45,7 +45,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 
 			// The table from the data layer names the user flag column "IsUser". The two overloads
 			// below read it as "UserDefined" from a table passed by the caller.
-			using(DataTable aliasTable = DAL.Alias.GetAliases(segmentID)) {
+			using(DataTable aliasTable = OMDAL.Alias.GetAliases(segmentID)) {
 				foreach(DataRow row in aliasTable.Rows) {
 					var id = (Int32)row["ID"];
 					var pDir = row["PDir"].ToString();
@@ -261,7 +261,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		/// <param name="id">The ID of this object in the database.</param>
 		/// <param name="segmentID">The ID of the segment this alias object refers to.</param>
 		private void Load(Int32 id, Int32 segmentID) {
-			using(DataTable aliasTable = DAL.Alias.GetAlias(id, segmentID)) {
+			using(DataTable aliasTable = OMDAL.Alias.GetAlias(id, segmentID)) {
 				// Zero rows and duplicate rows are both errors. For example, 2 rows gives "2 rows
 				// returned when 1 was expected."
 				if(aliasTable.Rows.Count != 1) {
@@ -292,7 +292,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 			// saved.
 			if(this._DataChanged) {
 				// The data layer's return value replaces ID, turning NEW_ID into the stored key.
-				this.ID = DAL.Alias.Save(this, segmentID);
+				this.ID = OMDAL.Alias.Save(this, segmentID);
 				this._DataChanged = false;
 			}
 		}

@@ -10,16 +10,16 @@ namespace VELVATEC.Roadsoft.Road.OM
 	public enum BaseDrainRideRatings : short
 	{
 		[Description("0 - Not Rated")]
-		NotRated_0 = 0,
+		None = 0,
 		[Description("2 - Very Poor")]
-		VeryPoor_2 = 2,
+		ExtremelyDeteriorated = 2,
 		[Description("4 - Poor")]
-		Poor_4 = 4,
+		ExtensivleyDeteriorated = 4,
 		[Description("6 - Fair")]
-		Fair_6 = 6,
+		Deteriorated = 6,
 		[Description("8 - Good")]
-		Good_8 = 8,
+		SlightlyDeteriorated = 8,
 		[Description("10 - Excellent")]
-		Excellent_10 = 10
+		Good = 10
 	}
 }

@@ -6,8 +6,6 @@ using System.ComponentModel;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Common.Utilities.Common.CuttingEdge;
-using DALRINOR.Common.Utilities.Common;
 
 namespace VELVATEC.Roadsoft.Road.OM
 {

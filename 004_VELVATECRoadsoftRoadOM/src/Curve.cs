@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
-using VELVATEC.Roadsoft.DAL;
-using VELVATEC.Roadsoft.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM
 {
@@ -119,7 +118,7 @@ namespace VELVATEC.Roadsoft.Road.OM
 		}
 
         private void Load(Int16 curveID) {
-			Curve curve = VELVATEC.Roadsoft.DAL.OMDAL.Curve.Load(curveID);
+			Curve curve = DAL.OMDAL.Curve.Load(curveID);
             // Fields are assigned directly, so loading raises no PropertyChanged.
             _ID = curve.ID;
             _Description = curve.Description;

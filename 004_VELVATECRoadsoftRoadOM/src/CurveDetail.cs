@@ -103,7 +103,7 @@ namespace  VELVATEC.Roadsoft.Road.OM
                 }
                 return;
             }
-            CurveDetail curveDetail = VELVATEC.Roadsoft.DAL.OMDAL.CurveDetail.Load(curve.ID);
+            CurveDetail curveDetail = DAL.OMDAL.CurveDetail.Load(curve.ID);
             // Stored lists replace the empty ones through the setters, raising PropertyChanged.
             this.Rating = curveDetail.Rating;
             this.Years = curveDetail.Years;

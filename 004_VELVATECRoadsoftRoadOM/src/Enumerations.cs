@@ -41,7 +41,8 @@ namespace VELVATEC.Roadsoft.Road.OM
         Corrugations=83,
         Dust=84,
         Potholes=85,
-        Ruts=86,
+        [Description("Ruts")]
+        Rutting=86,
         [Description("Loose Aggregate")]
         LooseAggregate=87
     }

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM {
   public class GenericFields:INotifyPropertyChanged, IEquatable<GenericFields> {

@@ -13,6 +13,8 @@ namespace VELVATEC.Roadsoft.Road.OM
 		Width,
 		[Description("Drainage")]
 		Drainage,
+		[Description("Drainage")]
+		Drain = Drainage,
 		[Description("Structure")]
 		Structure
 	}

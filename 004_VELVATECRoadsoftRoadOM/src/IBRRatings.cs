@@ -10,7 +10,9 @@ namespace VELVATEC.Roadsoft.Road.OM
 	public enum IBRRatings : byte
 	{
 		[Description("Undefined")]
-		Undefined = 0,
+		None = 0,
+		[Description("Undefined")]
+		Unknown = None,
 		[Description("Poor")]
 		Poor = 1,
 		[Description("Fair")]

@@ -9,6 +9,14 @@ namespace VELVATEC.Roadsoft.Road.OM
         NotInNetwork,
         InNetworkToBeRated,
         Rated,
-        Unpaved
+        Unpaved,
+        // The LDC names: a rating made or validated in the LDC is Rated (3, what the export and the statistics
+        // count), a cleared one goes back to InNetworkToBeRated (2); 5 is the map's Approved status.
+        New = Rated,
+        Validated = Rated,
+        Deleted = InNetworkToBeRated,
+        Approved = 5,
+        InProgress = 6,
+        Saved = 7
     }
 }

@@ -6,7 +6,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.Road.OM
@@ -306,7 +306,7 @@ namespace VELVATEC.Roadsoft.Road.OM
                 // The flag is set before the lookup is stored in the field, so the getter never
                 // hands out this lookup without it. A lookup rebuilt after ResetLookups gets the
                 // flag again here.
-                lookup.IsEditable = !OMDAL.IsFrameworkRenteno;
+                lookup.IsEditable = !OMDAL.IsFrameworkMichigan;
                 _LegalSystemLookup = lookup;
                 return _LegalSystemLookup;
             }
@@ -340,7 +340,7 @@ namespace VELVATEC.Roadsoft.Road.OM
                 if (lookup == null)
                 {
                     lookup = new DefaultLookup<NHSLookupValue>("zlkFW_NHS", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]");
-                    lookup.IsEditable = !OMDAL.IsFrameworkRenteno;
+                    lookup.IsEditable = !OMDAL.IsFrameworkMichigan;
                     _NHSLookup = lookup;
                 }
                 return lookup;

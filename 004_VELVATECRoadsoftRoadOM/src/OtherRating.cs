@@ -186,11 +186,11 @@ namespace VELVATEC.Roadsoft.Road.OM
         }
 
         /// <summary>
-        /// A new rating starts with ID 0, today's date and No_Liquid_0 for all three ratings.
+        /// A new rating starts with ID 0, today's date and None for all three ratings.
         /// </summary>
         public OtherRating(int segmentID)
             : this(0, segmentID, DateTime.Today,
-            BaseDrainRideRatings.No_Liquid_0, BaseDrainRideRatings.No_Liquid_0, BaseDrainRideRatings.No_Liquid_0)
+            BaseDrainRideRatings.None, BaseDrainRideRatings.None, BaseDrainRideRatings.None)
         { }
         #endregion
 

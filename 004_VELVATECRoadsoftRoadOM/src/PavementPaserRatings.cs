@@ -11,26 +11,29 @@ namespace VELVATEC.Roadsoft.Road.OM
 	public enum PavementPaserRatings : short
 	{
 		[Description("0 - Not Rated")]
-		NotRated_0 = 0,
+		None = 0,
 		[Description("1 - Poor")]
-		Failed_1 = 1,
+		VeryPoor = 1,
 		[Description("2 - Poor")]
-		VeryPoor_2 = 2,
+		PoorMinus = 2,
 		[Description("3 - Poor")]
-		Poor_3 = 3,
+		PoorPlus = 3,
 		[Description("4 - Poor")]
-		Fair_4 = 4,
+		MarginalMinus = 4,
 		[Description("5 - Fair")]
-		Fair_5 = 5,
+		MarginalPlus = 5,
 		[Description("6 - Fair")]
-		Good_6 = 6,
+		FairMinus = 6,
 		[Description("7 - Fair")]
-		Good_7 = 7,
+		FairPlus = 7,
 		[Description("8 - Good")]
-		VeryGood_8 = 8,
+		VeryGoodMinus = 8,
 		[Description("9 - Good")]
-		Excellent_9 = 9,
+		VeryGoodPlus = 9,
 		[Description("10 - Good")]
-		Excellent_10 = 10
+		Good = 10,
+		// A validated unpaved segment: no surface rating applies, stored as 0.
+		[Description("0 - Not Rated")]
+		NA = None
 	}
 }

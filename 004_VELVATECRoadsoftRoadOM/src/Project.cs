@@ -669,7 +669,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             this._Location = "";
             this._Memo = "";
             this._ProjectNumber = "";
-            this._Rating = PavementPaserRatings.NotRated_0;
+            this._Rating = PavementPaserRatings.None;
             this._SourceOfFunds = "";
             this._Status = ProjectStatus.Scheduled;
             this._SurfaceSubtype = Lookups.SurfaceSubTypeLookup.GetByID(30);

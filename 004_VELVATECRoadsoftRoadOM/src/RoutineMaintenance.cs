@@ -5,8 +5,7 @@ using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Diagnostics;
 
-using VELVATEC.Roadsoft.Road.DAL.OMDAL;
-using VELVATEC.Roadsoft.Road.Shared.Providers.OM;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM {
   /// <summary>

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.Road.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 
-using DAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM {
 	/// <summary>
@@ -26,7 +26,11 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		private short _SurfTypeID;
 		private bool _RALLANEXNonPaved;
 		private MIRESurfaceType _MireSurfaceType;
-		public enum RatingType : byte { None = 0, Pavement = 10, NonPavement = 5 }
+		/// <summary>
+		/// The LDC forms name None NoValue and the five-step (gravel) scale PASER: those subtypes are rated on the
+		/// even buttons or by IBR.
+		/// </summary>
+		public enum RatingType : byte { None = 0, Pavement = 10, NonPavement = 5, NoValue = None, PASER = NonPavement }
 
 		/// <summary>
 		/// Returns null when the data layer throws. The exception is shown to the user, not
@@ -35,7 +39,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		public static SurfaceSubtype LoadFromID(int subtypeID) {
 			var returnVal = default(SurfaceSubtype);
 			try {
-				returnVal = DAL.SurfaceSubtype.LoadFromID(subtypeID);
+				returnVal = OMDAL.SurfaceSubtype.LoadFromID(subtypeID);
 			} catch (System.Exception e) {
 				PortableUtils.DisplayException(e);
 			}
@@ -246,13 +250,13 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		/// </summary>
 		public List<Treatment> Treatments {
 			get {
-				return DAL.Treatment.GetTreatmentsBySurfaceType(this.SurfTypeID);
+				return OMDAL.Treatment.GetTreatmentsBySurfaceType(this.SurfTypeID);
 			}
 		}
 
 		public void Delete() {
 			try {
-				DAL.SurfaceSubtype.Delete(this);
+				OMDAL.SurfaceSubtype.Delete(this);
 			} catch (System.Exception e) {
 				PortableUtils.DisplayException(e);
 			}
@@ -267,10 +271,10 @@ namespace VELVATEC.Roadsoft.Road.OM {
 				// -1 marks an unsaved subtype. The insert returns the stored row, and its ID is
 				// copied back so the next Save updates instead.
 				if(this.ID == -1) {
-					var updated = DAL.SurfaceSubtype.Insert(this);
+					var updated = OMDAL.SurfaceSubtype.Insert(this);
 					this.ID = updated.ID;
 				} else {
-					DAL.SurfaceSubtype.Update(this);
+					OMDAL.SurfaceSubtype.Update(this);
 				}
 			} catch (System.Exception e) {
 				PortableUtils.DisplayException(e);

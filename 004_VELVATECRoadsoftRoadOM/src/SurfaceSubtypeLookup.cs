@@ -1,6 +1,6 @@
 using DALRINOR.Common.DB.PCL;
 
-using DAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM {
 	/// <summary>
@@ -17,7 +17,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 	 "                     sub.DefRoadWidth, sub.DefLSWidth, sub.DefRSWidth, sub.CurveID, coalesce(c.Description, '') as Curve, sub.Archive, sub.MIRESurfaceType\r\n" +
 	 "               FROM ROAD_zlk_SurfaceSubType sub INNER JOIN zlkROAD_SurfaceType typ on sub.SurfTypeID=typ.Code LEFT JOIN MS_Curve c on sub.CurveID=c.ID ",
 				" ORDER BY CASE WHEN sub.[Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN sub.[Description] = 'Unknown' THEN 2 ELSE 1 END, sub.[Description]",
-				DAL.ConnectionProvider) {
+				OMDAL.ConnectionProvider) {
 		}
 
 		public override string Table {

@@ -3,7 +3,7 @@ using System.Linq;
 
 using DALRINOR.Common.DB.PCL;
 
-using DAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road.OM {
 	/// <summary>
@@ -76,7 +76,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		public SurfaceTypeLookup() : base(
 				"Select code, description FROM zlkROAD_SurfaceType ",
 				" ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]",
-				DAL.ConnectionProvider) {
+				OMDAL.ConnectionProvider) {
 		}
 
 		/// <summary>

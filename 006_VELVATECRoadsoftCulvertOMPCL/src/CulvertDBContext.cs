@@ -1,12 +1,7 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.Attributes;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Common.DB.PCL.CustomFields.Helpers;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.Core;
-using DALRINOR.Entity.View.Core.Models.Shared;
-using DALRINOR.Entity.View.Core.MonitorModel;
-using DALRINOR.Roadsoft.OM.PCL.DynamicFields;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System;
 using System.Linq;

@@ -3,10 +3,9 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     using System.ComponentModel;
     using System.Diagnostics;
     using VELVATEC.Roadsoft.Shared.EnhancedLookup;
-    using DALRINOR.Common.DB.PCL.Attributes;
     using DALRINOR.Roadsoft.Shared.PCL;
     using System.ComponentModel.DataAnnotations;
-    using VELVATEC.Roadsoft.Culvert.OM.PCL.DAL;
+    using static VELVATEC.Roadsoft.Culvert.OM.PCL.DAL;
     using DALRINOR.Common.DB.PCL;
     using System.Linq;
 

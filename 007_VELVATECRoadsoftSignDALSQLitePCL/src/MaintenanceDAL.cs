@@ -5,7 +5,7 @@ using System.Data.Common;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
+using static VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 {

@@ -5,9 +5,17 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
     /// </summary>
     public enum RetroAssessmentFormLoad
     {
-        VisualAdd,
-        VisualEdit,
-        MeasurementAdd,
-        MeasurementEdit
+        AddVisual,
+        EditVisual,
+        AddMeasurement,
+        EditMeasurement,
+
+        /// <summary>
+        /// Names the retroreflectivity window uses.
+        /// </summary>
+        NewVisual = AddVisual,
+        ExistingVisual = EditVisual,
+        NewMeasurement = AddMeasurement,
+        ExistingMeasurement = EditMeasurement
     }
 }

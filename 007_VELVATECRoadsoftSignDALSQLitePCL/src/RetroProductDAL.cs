@@ -1,11 +1,9 @@
 using System.Data;
 using System.Data.Common;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.Sign.PCL.AdHoc;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.Extensions;
 
 namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 {

@@ -1,9 +1,8 @@
 using System.Data;
 using System.Data.Common;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.Sign.PCL.Extensions;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 
 namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 

@@ -10,7 +10,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 	/// <summary>
 	/// Searches the sign library (SIGN_MUTCD) by sign type and by code or description text.
 	/// </summary>
-	public class SignLibraryDAL : DALBase, ISignLibraryDAL
+	public partial class SignLibraryDAL : DALBase, ISignLibraryDAL
 	{
 		public SignLibraryDAL(IDBConnectionProvider connectionProvider) : base(connectionProvider) { }
 

@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
     /// Single entry point to all the sign data accessors, and every accessor shares this layer's
     /// connection provider.
     /// </summary>
-    public class SignSQLiteDataAccessLayer : DALBase, ISignOMDataAccessLayer
+    public partial class SignSQLiteDataAccessLayer : DALBase, ISignOMDataAccessLayer
     {
         public SignSQLiteDataAccessLayer(IDBConnectionProvider connectionProvider) : base(connectionProvider) { }
 

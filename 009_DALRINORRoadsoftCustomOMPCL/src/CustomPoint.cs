@@ -20,7 +20,7 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
     [MapShapeLayer(typeof(CustomPointMapLayer), ImageSource = "DefaultIcon",
         LinearReferenceType = LinearReferenceType.Point, AllowGeoReferenceOnly = true)]
     [LinearNetworkComponent(LinearNetworkComponentAttribute.LinearNetworkComponentType.Nodes)]
-    public sealed class CustomPoint : PointAssetBase<CustomPoint, CustomPointProject, CustomPointWorkOrder, CustomPointInspection>, ILinkableNode
+    public sealed class CustomPoint : PointAssetBase<CustomPoint, CustomPointProject, CustomPointWorkOrder, CustomPointInspection>, ILinkableNode, IAssociatedModel<CustomPoint>
     {
 
 

@@ -1,11 +1,9 @@
 using System.Diagnostics;
 using DALRINOR.Entity.View.Core;
 using DALRINOR.Entity.Core;
-using VELVATEC.Roadsoft.Shared.DAL;
 using DALRINOR.Entity.Storage;
 using System.Security.Cryptography;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.DB.PCL.Models;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM
 {

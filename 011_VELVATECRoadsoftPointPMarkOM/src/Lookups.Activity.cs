@@ -3,12 +3,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.Models;
 using DALRINOR.Entity.Core;
-using DALRINOR.Entity.Core.Model;
-using DALRINOR.Entity.Core.Models;
 using DALRINOR.Entity.View.Core;
-using DALRINOR.Entity.View.Core.Storage;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM

@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
-using DALRINOR.Entity.View.Core.Storage;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
-using DALRINOR.Roadsoft.Shared.Lookup;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM
 {

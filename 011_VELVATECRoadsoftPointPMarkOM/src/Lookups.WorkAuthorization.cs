@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Entity.View.Core.Storage;
-using DALRINOR.Roadsoft.Shared.Lookup;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Entity.View.Core.Storage;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 using DALRINOR.Roadsoft.Shared.PCL;
 

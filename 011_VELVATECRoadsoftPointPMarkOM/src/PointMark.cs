@@ -9,7 +9,6 @@ using System.Runtime.CompilerServices;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Core;
-using DAL.OMDAL;
 using DataAnnotations = System.ComponentModel.DataAnnotations;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM

@@ -14,7 +14,13 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         /// Open is zero, so a newly created or unset status reads as Open.
         /// </summary>
         Open = 0,
+
+        [Browsable(false)]
+        Incomplete = Open,
         OnHold = 1,
         Completed = 2,
+
+        [Browsable(false)]
+        Complete = Completed,
     }
 }

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using static System.Data.DataTableExtensions;
 using static System.Data.EnumerableRowCollectionExtensions;
-using O = VELVATEC.Roadsoft.Sign.PCL.DAL.OMDAL;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {
@@ -26,7 +25,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 if (_MaintCrewList == null)
                 {
                     // The table is disposed as soon as its column values are copied into strings.
-                    using (var t = O.CrewList.GetMaintenanceCrewByMaxDate())
+                    using (var t = DAL.OMDAL.CrewList.GetMaintenanceCrewByMaxDate())
                         _MaintCrewList = t.AsEnumerable().Select(row => row["sCrew"].ToString()).ToList();
                 }
 
@@ -41,7 +40,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 if (_InspCrewList == null)
                 {
                     // A null cell gives the empty string through DBNull.ToString().
-                    using (var t = O.CrewList.GetInspectionCrewByMaxDate())
+                    using (var t = DAL.OMDAL.CrewList.GetInspectionCrewByMaxDate())
                         _InspCrewList = t.AsEnumerable().Select(row => row["sInspectors"].ToString()).ToList();
                 }
 
@@ -55,7 +54,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             {
                 if (_WorkAuthorizationList == null)
                 {
-                    using (var t = O.CrewList.GetWorkAuthorizationListByMaxDate())
+                    using (var t = DAL.OMDAL.CrewList.GetWorkAuthorizationListByMaxDate())
                         _WorkAuthorizationList = t.AsEnumerable().Select(row => row["WorkAuthorization"].ToString()).ToList();
                 }
 

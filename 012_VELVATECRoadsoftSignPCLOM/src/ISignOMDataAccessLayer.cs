@@ -9,7 +9,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// <summary>
     /// Interface defining Sign data layers.
     /// </summary>
-    public interface ISignOMDataAccessLayer : DALRINOR.Common.DB.PCL.IDAL
+    public partial interface ISignOMDataAccessLayer : DALRINOR.Common.DB.PCL.IDAL
     {
         /// <summary>
         /// See <see cref="ICrewListDAL"/>.

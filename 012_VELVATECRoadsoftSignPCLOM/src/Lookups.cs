@@ -10,7 +10,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// Sign module lookup manager: one lazily created list per lookup type, all static, with a
     /// single manager instance exposed through Instance().
     /// </summary>
-    public class Lookups : ILookupManager
+    public partial class Lookups : ILookupManager
     {
         #region Singleton
         /// <summary>

@@ -514,7 +514,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 
             // The legend colour picks the branch and the background colour refines it. A
             // combination not listed here leaves both minimums at -1.
-            switch (lettercolor)
+            switch ((Int16)lettercolor)
             {
                 case (Int16)RetroMeasurementEntity.ColorType.White:
                     if (backgroundcolor == (Int16)RetroMeasurementEntity.ColorType.Red)

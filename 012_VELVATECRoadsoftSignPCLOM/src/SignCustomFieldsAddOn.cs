@@ -105,7 +105,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             // Changes to these properties raise PropertyChanged without marking the model dirty.
             _NonDirtyingPropertyChangedList.Add(nameof(Guid));
             _NonDirtyingPropertyChangedList.Add(nameof(ID));
-            _NonDirtyingPropertyChangedList.Add(nameof(DisplayFieldCustomizationCommand));
+            _NonDirtyingPropertyChangedList.Add("DisplayFieldCustomizationCommand");
             _NonDirtyingPropertyChangedList.Add(nameof(HasCustomFields));
             _NonDirtyingPropertyChangedList.Add(nameof(AllowCustomization));
 

@@ -1,5 +1,4 @@
-using PCL.VELVATEC.Roadsoft.Sign.OM;
-using VELVATEC.Roadsoft.Sign.PCL.OM.SignDetails;
+using static VELVATEC.Roadsoft.Sign.PCL.OM.SignDetails;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {

@@ -9,7 +9,6 @@ using System.Linq;
 using System.Resources;
 using System.Threading;
 using VELVATEC.Roadsoft.Sign.OM.PCL.Properties;
-using VELVATEC.Roadsoft.Sign.PCL.OM.Enums;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {

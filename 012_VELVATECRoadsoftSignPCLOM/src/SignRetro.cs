@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Linq;
-using VELVATEC.Roadsoft.Sign.PCL.OM.Enums;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {

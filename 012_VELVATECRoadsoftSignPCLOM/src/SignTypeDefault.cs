@@ -1,5 +1,4 @@
 using DALRINOR.Entity.View.Core;
-using VELVATEC.Roadsoft.Sign.PCL.OM.Enums;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {

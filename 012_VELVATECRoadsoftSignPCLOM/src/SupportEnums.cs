@@ -16,7 +16,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        None,
 
         /// <summary>
         /// Black
@@ -57,6 +57,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// Brown
         /// </summary>
         Brown,
+
+        /// <summary>
+        /// Names other versions use for no colour.
+        /// </summary>
+        NONE = None,
+        CLEAR = None
     }
 
     /// <summary>
@@ -112,6 +118,14 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// Flag
         /// </summary>
         Flag,
+
+        /// <summary>
+        /// Names the inspection dialogs use: Good for Satisfactory; Unrated and Offline for a sign
+        /// or support that gives no rating this time.
+        /// </summary>
+        Good = Satisfactory,
+        Unrated = NotRated,
+        Offline = NotRated
     }
 
     /// <summary>
@@ -123,7 +137,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        TBD,
 
         /// <summary>
         /// North
@@ -227,7 +241,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        None,
 
         /// <summary>
         /// Black
@@ -253,6 +267,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// Red
         /// </summary>
         Red,
+
+        /// <summary>
+        /// Names other versions use for no colour.
+        /// </summary>
+        NONE = None,
+        CLEAR = None
     }
 
     /// <summary>
@@ -264,7 +284,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        None,
 
         /// <summary>
         /// No Obstruction
@@ -398,12 +418,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        None,
 
         /// <summary>
         /// OK
         /// </summary>
-        OK,
+        Good,
 
         /// <summary>
         /// OK Note
@@ -442,7 +462,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        None,
 
         /// <summary>
         /// Calibration Signs
@@ -539,7 +559,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        TBD,
 
         /// <summary>
         /// Right, relative to driver
@@ -642,6 +662,13 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// Code level default value. This is the sign code in the SignLibrary.
         /// </summary>
         Code,
+
+        /// <summary>
+        /// Names the data layer uses for the same levels.
+        /// </summary>
+        Everything = Global,
+        SignType = Type,
+        MUTCD = Code
     }
 
     /// <summary>
@@ -653,7 +680,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined = 0,
+        TBD = 0,
 
         /// <summary>
         /// Pay code for 24N
@@ -760,17 +787,24 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Sign is default.
         /// </summary>
-        Default,
+        NotStarted,
 
         /// <summary>
         /// Sign has been driven.
         /// </summary>
-        Driven,
+        Started,
 
         /// <summary>
         /// Sign has been rated.
         /// </summary>
-        Rated,
+        Complete,
+
+        /// <summary>
+        /// Names the inspection forms use for the same states.
+        /// </summary>
+        NotInspected = NotStarted,
+        On = Complete,
+        Existing_Complete = Complete
     }
 
     /// <summary>
@@ -844,6 +878,15 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// </summary>
         [Description("Undefined")]
         Undefined = 99,
+
+        /// <summary>
+        /// Names other versions use: None for no sign type (global defaults), UNDEFINED for
+        /// user-defined signs, Object and WarningSignGeneric for a type-level placeholder.
+        /// </summary>
+        None = Unspecified,
+        UNDEFINED = UserDefined,
+        Object = Regulatory,
+        WarningSignGeneric = Warning
     }
 
     /// <summary>
@@ -875,7 +918,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Active, wip
         /// </summary>
-        Open,
+        Scheduled,
 
         /// <summary>
         /// On Hold
@@ -897,7 +940,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined = 0,
+        TBD = 0,
 
         /// <summary>
         /// Steel, 2 lb
@@ -944,7 +987,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// Undefined
         /// </summary>
-        Undefined,
+        TBD,
 
         /// <summary>
         /// Inches
@@ -986,5 +1029,10 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// Poor
         /// </summary>
         Poor,
+
+        /// <summary>
+        /// Undefined, as the defaults code names it.
+        /// </summary>
+        TBD = Undefined
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using DALRINOR.Common.WinForms.Rubberband;
 using TatukGIS.NDK;
-using TatukUtils;
+using static VELVATEC.Tatuk.TatukUtils;
 
 namespace VELVATEC.Tatuk
 {

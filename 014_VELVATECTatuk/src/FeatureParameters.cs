@@ -496,13 +496,13 @@ namespace VELVATEC.Tatuk
         {
             get
             {
-                return Params.OutlinePattern;
+                return (Pattern)Params.OutlinePattern;
             }
             set
             {
-                if ( Params.OutlinePattern != value )
+                if ( Params.OutlinePattern != (TGIS_BrushStyle)value )
                 {
-                    Params.OutlinePattern = value;
+                    Params.OutlinePattern = (TGIS_BrushStyle)value;
                     OnPropertyChanged("OutlinePattern");
                 } // if
             } // set
@@ -527,13 +527,13 @@ namespace VELVATEC.Tatuk
         {
             get
             {
-                return Params.OutlineStyle;
+                return (LineStyle)Params.OutlineStyle;
             }
             set
             {
-                if ( Params.OutlineStyle != value )
+                if ( Params.OutlineStyle != (TGIS_PenStyle)value )
                 {
-                    Params.OutlineStyle = value;
+                    Params.OutlineStyle = (TGIS_PenStyle)value;
                     OnPropertyChanged("OutlineStyle");
                 } // if
             } // set
@@ -618,13 +618,13 @@ namespace VELVATEC.Tatuk
         {
             get
             {
-                return Params.Pattern;
+                return (Pattern)Params.Pattern;
             }
             set
             {
-                if ( Params.Pattern != value )
+                if ( Params.Pattern != (TGIS_BrushStyle)value )
                 {
-                    Params.Pattern = value;
+                    Params.Pattern = (TGIS_BrushStyle)value;
                     OnPropertyChanged("Pattern");
                 } // if
             } // set
@@ -1003,14 +1003,14 @@ namespace VELVATEC.Tatuk
         ///     Notifies the property changed.
         /// </summary>
         /// <param name="propertyName">Name of the property.</param>
-        protected virtual void OnPropertyChanged(string propertyName)
+        protected virtual void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             // The handler is copied to a local first. An unsubscribe between the null check and
             // the call therefore cannot cause a NullReferenceException.
             var eh = PropertyChanged;
             if (eh != null)
             {
-                eh(this, new PropertyChangedEventArgs(propertyName));
+                eh(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
             } // if
         } // sub OnPropertyChanged
 

@@ -39,6 +39,13 @@ namespace VELVATEC.Tatuk
             {
                 if (!string.IsNullOrEmpty(filename) && File.Exists(filename))
                 {
+                    // Unix (Mono) has no Windows access rules: there the file's readability decides.
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    {
+                        try { using (File.OpenRead(filename)) { return true; } }
+                        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException) { return false; }
+                    }
+
                     WindowsIdentity identity = WindowsIdentity.GetCurrent();
                     string identityName = identity.Name;
 

@@ -332,14 +332,14 @@ namespace VELVATEC.Tatuk
 
 		LabelAlignment ILabelParameters.Alignment
 		{
-			get { return this.Alignment; }
-			set { this.Alignment = value; }
+			get { return (LabelAlignment)this.Alignment; }
+			set { this.Alignment = (TGIS_LabelAlignment)value; }
 		}
 
 		LabelPosition ILabelParameters.Position
 		{
-			get { return this.Position; }
-			set { this.Position = value; }
+			get { return (LabelPosition)this.Position; }
+			set { this.Position = (TGIS_LabelPositions)value; }
 		}
 		#endregion ILabelParameters explicit
 	}

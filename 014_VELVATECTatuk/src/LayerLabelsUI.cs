@@ -190,7 +190,7 @@ namespace VELVATEC.Tatuk
                 {
                     // Multi-line sample text goes with the Left, Center and Right alignments.
                     // Follow and Single use a single word.
-                    LabelAlignment newAlignment = (TGIS_LabelAlignment)_LabelAlignmentCombobox.SelectedValue;
+                    LabelAlignment newAlignment = (LabelAlignment)(TGIS_LabelAlignment)_LabelAlignmentCombobox.SelectedValue;
 
                     switch (newAlignment)
                     {
@@ -400,7 +400,7 @@ namespace VELVATEC.Tatuk
                 var alignmentBindingList = new System.ComponentModel.BindingList<KeyValuePair<string, TGIS_LabelAlignment>>();
                 foreach (var alignment in alignmentList)
                 {
-                    var newlabelalignment = new KeyValuePair<string, TGIS_LabelAlignment>(alignment.Key, alignment.Value);
+                    var newlabelalignment = new KeyValuePair<string, TGIS_LabelAlignment>(alignment.Key, (TGIS_LabelAlignment)alignment.Value);
                     alignmentBindingList.Add(newlabelalignment);
                 }
                 _LabelAlignmentCombobox.DataSource = alignmentBindingList;
@@ -428,7 +428,7 @@ namespace VELVATEC.Tatuk
                 var newlabelpositionindex = 0;
                 foreach (var labelposition in positionList)
                 {
-                    var newlabelposition = new KeyValuePair<string, TGIS_LabelPositions>(labelposition.Key, labelposition.Value);
+                    var newlabelposition = new KeyValuePair<string, TGIS_LabelPositions>(labelposition.Key, (TGIS_LabelPositions)labelposition.Value);
                     positionBindingList.Add(newlabelposition);
                     // The last matching entry wins. If no entry matches the stripped position,
                     // index 0 stays selected.
@@ -478,7 +478,7 @@ namespace VELVATEC.Tatuk
                 // AddUpdateLabelToPreviewShape writes to the shape found by GetLastUid.
                 CreatePreviewShape();
                 AddUpdateLabelToPreviewShape(_PreviewLayer.VectorParameters.Labels.Field);
-                ToggleLabelControls(_PreviewLayer.VectorParameters.Labels.Alignment);
+                ToggleLabelControls((LabelAlignment)_PreviewLayer.VectorParameters.Labels.Alignment);
                 _PreviewViewer.FullExtent();
             }
             catch (Exception ex)

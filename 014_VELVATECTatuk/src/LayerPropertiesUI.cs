@@ -2,7 +2,6 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
-using DALRINOR.WinForms.Controls.Legacy;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

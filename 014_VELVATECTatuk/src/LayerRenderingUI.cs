@@ -9,7 +9,6 @@ using DALRINOR.Common;
 using DALRINOR.Common.Extensions.PCL;
 
 using VELVATEC.Common;
-using VELVATEC.DB;
 
 using VisualHint.SmartPropertyGrid;
 
@@ -17,6 +16,7 @@ using TatukGIS.NDK;
 using TatukGIS.NDK.WinForms;
 
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Tatuk
 {

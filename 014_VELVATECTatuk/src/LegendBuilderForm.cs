@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
-using DALRINOR.WinForms.Controls.LegendView;
 
 namespace VELVATEC.Tatuk
 {

@@ -368,7 +368,7 @@ namespace VELVATEC.Tatuk
         /// then redraws the preview and refreshes the grid. The section types of the item and the
         /// copy must expose the same property names.
         /// </summary>
-        private void VLLP_FeatureParameters_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void VLLP_FeatureParameters_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             FeatureParameters fp = null;
             FeatureParameters fpc = null;
@@ -417,20 +417,20 @@ namespace VELVATEC.Tatuk
             {
                 vllp.Line.Color = TatukUtils.GetRandomKnownColor();
                 vllp.Line.Width = this._DefaultParameters.Line.Width;
-                vllp.Line.Pattern = this._DefaultParameters.Line.Pattern;
-                vllp.Line.Style = this._DefaultParameters.Line.Style;
-                vllp.Line.OutlinePattern = this._DefaultParameters.Line.OutlinePattern;
-                vllp.Line.OutlineStyle = this._DefaultParameters.Line.OutlineStyle;
+                vllp.Line.Pattern = (Pattern)this._DefaultParameters.Line.Pattern;
+                vllp.Line.Style = (LineStyle)this._DefaultParameters.Line.Style;
+                vllp.Line.OutlinePattern = (Pattern)this._DefaultParameters.Line.OutlinePattern;
+                vllp.Line.OutlineStyle = (LineStyle)this._DefaultParameters.Line.OutlineStyle;
                 vllp.Line.OutlineWidth = this._DefaultParameters.Line.OutlineWidth;
             }
             else if (this._isPointLayer)
             {
                 vllp.Point.Color = TatukUtils.GetRandomKnownColor();
                 vllp.Point.Size = this._DefaultParameters.Marker.Size;
-                vllp.Point.Pattern = this._DefaultParameters.Marker.Pattern;
-                vllp.Point.Style = this._DefaultParameters.Marker.Style;
-                vllp.Point.OutlinePattern = this._DefaultParameters.Marker.OutlinePattern;
-                vllp.Point.OutlineStyle = this._DefaultParameters.Marker.OutlineStyle;
+                vllp.Point.Pattern = (Pattern)this._DefaultParameters.Marker.Pattern;
+                vllp.Point.Style = (PointStyle)this._DefaultParameters.Marker.Style;
+                vllp.Point.OutlinePattern = (Pattern)this._DefaultParameters.Marker.OutlinePattern;
+                vllp.Point.OutlineStyle = (LineStyle)this._DefaultParameters.Marker.OutlineStyle;
                 vllp.Point.OutlineWidth = this._DefaultParameters.Marker.OutlineWidth;
             }
             else if (this._isPolyLayer)
@@ -439,9 +439,9 @@ namespace VELVATEC.Tatuk
                 // passes _isPolyLayer in the same place.
                 vllp.Polygon.Color = TatukUtils.GetRandomKnownColor(true);
                 vllp.Polygon.OutlineWidth = this._DefaultParameters.Area.OutlineWidth;
-                vllp.Polygon.Pattern = this._DefaultParameters.Area.Pattern;
-                vllp.Polygon.OutlinePattern = this._DefaultParameters.Area.OutlinePattern;
-                vllp.Polygon.OutlineStyle = this._DefaultParameters.Area.OutlineStyle;
+                vllp.Polygon.Pattern = (Pattern)this._DefaultParameters.Area.Pattern;
+                vllp.Polygon.OutlinePattern = (Pattern)this._DefaultParameters.Area.OutlinePattern;
+                vllp.Polygon.OutlineStyle = (LineStyle)this._DefaultParameters.Area.OutlineStyle;
                 vllp.Polygon.OutlineWidth = this._DefaultParameters.Area.OutlineWidth;
             }
 
@@ -455,7 +455,7 @@ namespace VELVATEC.Tatuk
         /// incoming item is checked against the first existing one. An empty items array with a
         /// non-empty legend throws at items[0], and the error is displayed.
         /// </summary>
-        public void AddItemsToLegend(LegendQuery[] items)
+        public void AddItemsToLegend(params LegendQuery[] items)
         {
             try
             {

@@ -88,12 +88,12 @@ namespace VELVATEC.Tatuk
 		[Category("Feature")]
 		public LineStyle Style
 		{
-			get { return LineParams.Style; }
+			get { return (LineStyle)LineParams.Style; }
 			set
 			{
-				if (LineParams.Style != value)
+				if (LineParams.Style != (TGIS_PenStyle)value)
 				{
-					LineParams.Style = value;
+					LineParams.Style = (TGIS_PenStyle)value;
 					OnPropertyChanged();
 				}
 			}

@@ -167,7 +167,7 @@ namespace VELVATEC.Tatuk
 				// Distance from the press point to the cursor, rounded. Example: press at (0,0)
 				// and cursor at (3,4) give 5. Returning exactly to the press point makes it 0
 				// again.
-				_OldRadius = Convert.ToInt32(Math.Round(Math.Sqrt((Math.Pow(_OldPos.X - e.X, 2) + Math.Pow(_OldPos.Y - e.Y, 2))), 0));
+				_OldRadius = System.Convert.ToInt32(Math.Round(Math.Sqrt((Math.Pow(_OldPos.X - e.X, 2) + Math.Pow(_OldPos.Y - e.Y, 2))), 0));
 
 				Random a = new Random();
 				// Each frame gets a fresh colour, kept so the next move can redraw this frame with

@@ -97,13 +97,13 @@ namespace VELVATEC.Tatuk {
         {
             get
             {
-                return ( PointParams.Style );
+                return ( (PointStyle)PointParams.Style );
             }
             set
             {
-                if ( PointParams.Style != value )
+                if ( PointParams.Style != (TatukGIS.NDK.TGIS_MarkerStyle)value )
                 {
-                    PointParams.Style = value;
+                    PointParams.Style = (TatukGIS.NDK.TGIS_MarkerStyle)value;
                     OnPropertyChanged( "Style" );
                 }
             }

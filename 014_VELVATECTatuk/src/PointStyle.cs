@@ -51,7 +51,10 @@ namespace VELVATEC.Tatuk {
 		
 		
 		[System.ComponentModel.Description("Triangle Up")]
-		TriangleUp = 4
+		TriangleUp = 4,
+
+		[System.ComponentModel.Description("Image")]
+		Image = 8
 
 	}
     #endregion Enum : PointStyle

@@ -14,6 +14,7 @@ namespace VELVATEC.Tatuk {
     using System.Transactions;
     using System.Data.Common;
     using DALRINOR.Common.DB.PCL;
+    using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
     [Serializable]
     public class SqlMapLayer : MapLayer, ISqlMapLayer, IEquatable<SqlMapLayer>, IEquatable<ISqlMapLayer> {
@@ -267,7 +268,7 @@ namespace VELVATEC.Tatuk {
             // Due to a bug in TatukGis, the above will result in the sql layer not allowing
             // nulls in any logical type fields it creates - override this below to make the columns allow nulls.
             foreach (Tatuk.TGIS_FieldInfo fldInfo in fields) {
-                if (fldInfo.FieldType == Tatuk.TGIS_FieldType.Boolean) {
+                if (fldInfo.FieldType == Tatuk.TGIS_FieldType.Boolean && connectionBuilder is SqlDBConnectionInfo) {
                     string tableName = layerName + "_FEA";
                     string sql = "ALTER TABLE [{0}] ALTER COLUMN [{1}] bit NULL";
                     // Any ']' in the table or column name is doubled so the bracketed identifiers
@@ -328,7 +329,8 @@ namespace VELVATEC.Tatuk {
             string schema = mapLayer.GetSchema();
             string[] bracketedFieldNames = fieldNames.Select(fld => "[" + fld.Replace("]", "]]") + "]").ToArray();
             string bracketedfldNames = string.Join(",", bracketedFieldNames);
-            string tableName = string.Format("[{0}].[{1}_FEA]", schema.Replace("]", "]]"), mapLayer.LayerName.Replace("]", "]]"));
+            string tableName = string.IsNullOrEmpty(schema) ? string.Format("[{0}_FEA]", mapLayer.LayerName.Replace("]", "]]"))
+                : string.Format("[{0}].[{1}_FEA]", schema.Replace("]", "]]"), mapLayer.LayerName.Replace("]", "]]"));
 
             // An index of the same name is dropped first so that recreating it does not throw.
             if (CommonDBUtils.IndexExists(mapLayer.ConnectionInfo, indexName) == true) {
@@ -337,7 +339,7 @@ namespace VELVATEC.Tatuk {
 
             // The statement uses T-SQL syntax (ON [PRIMARY] filegroup, bracket quoting).
             string sql = string.Format(
-@"CREATE INDEX [{0}] ON {1}({2}) ON [PRIMARY]",
+@"CREATE INDEX [{0}] ON {1}({2})" + (mapLayer.ConnectionInfo is SqlDBConnectionInfo ? " ON [PRIMARY]" : string.Empty),
             indexName.Replace("]", "]]"), tableName, bracketedfldNames);
             DALUtils.Inline.ExecuteNonQuery(mapLayer.ConnectionInfo, sql);
         }

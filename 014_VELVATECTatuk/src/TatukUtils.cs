@@ -12,9 +12,6 @@ using DALRINOR.Common.DB.PCL;
 using VELVATEC.Common.DB;
 using System.Data.SqlClient;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.Enum;
-using VELVATEC.Tatuk.Geometry;
-using VELVATEC.Tatuk.Linq;
 using System.Diagnostics;
 using DALRINOR.Common;
 

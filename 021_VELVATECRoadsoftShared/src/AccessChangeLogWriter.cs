@@ -1,6 +1,6 @@
 using System.Linq;
 using DALRINOR.Entity.Storage.TSQL;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using System.Data.Common;
 
 namespace VELVATEC.Roadsoft.Shared

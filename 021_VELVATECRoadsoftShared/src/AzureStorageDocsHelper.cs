@@ -1,17 +1,6 @@
 using Azure.Storage.Blobs;
-using DALRINOR.Entity.Storage.TSQL.Context;
-using DALRINOR.Entity.Storage.TSQL.Core;
-using DALRINOR.Entity.Storage.TSQL.Entity;
-using DALRINOR.PorterExtensions;
 using DALRINOR.Roadsoft.Shared.PCL.AzureStorage;
-using DalrinorWinControls;
-using DalrinorWinControls.Controls;
 using System.Windows.Forms;
-using DALRINOR.Common.Utilities;
-using DALRINOR.Entity.Storage.Shapefile.Context;
-using DALRINOR.Entity.Storage.Shapefile.Core;
-using DALRINOR.Entity.Storage.Shapefile.DomainFile;
-using DALRINOR.Roadsoft.Shared.PrefManager;
 
 namespace VELVATEC.Roadsoft.Shared
 {

@@ -7,11 +7,12 @@ using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 using System.Linq;
 using System.Reflection;
 
 using VELVATEC.Common.DB;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Tatuk;
 
 using VisualHint.SmartPropertyGrid;
@@ -601,7 +602,7 @@ namespace VELVATEC.Roadsoft.Shared
 
                     // New-item and new-inspection counts are read only for SQLite connections.
                     // Other implementations report 0 even when new rows exist.
-                    if (emiShapeDBSet.ConnectionProvider.Implementation == SqlImplementation.SQLite)
+                    if (emiShapeDBSet.ConnectionProvider.LanguageService.Implementation == SqlImplementation.SQLite)
                         newItems = emiShapeDBSet.CountNew();
 
                     exists = true;
@@ -616,7 +617,7 @@ namespace VELVATEC.Roadsoft.Shared
                         {
                             IDBSet emiInspection = emiShapeDBSet.DBContext.GetDBSet(m.Resolver.ForeignInitializer);
 
-                            if (emiShapeDBSet.ConnectionProvider.Implementation == SqlImplementation.SQLite)
+                            if (emiShapeDBSet.ConnectionProvider.LanguageService.Implementation == SqlImplementation.SQLite)
                                 NewInspections = emiInspection.CountNew();
                         }
                     }

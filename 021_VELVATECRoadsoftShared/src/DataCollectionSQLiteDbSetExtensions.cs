@@ -1,10 +1,9 @@
 using System;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage.SQLite;
-using DALRINOR.Roadsoft.Shared.PCL.Extensions;
 
 namespace VELVATEC.Roadsoft.Shared {
 	public static class DataCollectionSQLiteDBSetExtensions {

@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using VELVATEC.Common.DB;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.Shared

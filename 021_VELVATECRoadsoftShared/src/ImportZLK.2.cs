@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using VELVATEC.Common.DB;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 
 // This file contains all the sql that is specific to GRAIL zlk files
 

@@ -1,6 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Shared
 {

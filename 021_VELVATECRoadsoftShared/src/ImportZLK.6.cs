@@ -12,7 +12,7 @@ using System.Linq;
 using System.Reflection;
 using DALRINOR.Common.PCL;
 using VELVATEC.Common.DB;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Shared
 {

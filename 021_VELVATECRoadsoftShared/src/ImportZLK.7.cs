@@ -1,7 +1,7 @@
 using DALRINOR.Entity.View.WinForms;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Shared
 {

@@ -1,4 +1,3 @@
-using DALRINOR.Common.Constants;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage.SQLite;

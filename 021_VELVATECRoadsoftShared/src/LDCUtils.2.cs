@@ -2,23 +2,19 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
-using DALRINOR.Common.PCL.Extensions;
 using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.Windows.Forms;
 
 using DALRINOR.Common;
 using DALRINOR.Common.DB;
-using DALRINOR.Common.PCL.DataValidation;
 using DALRINOR.Entity.Storage;
-using DALRINOR.Entity.Storage.Criteria;
 using DALRINOR.Entity.Storage.TSQL;
 using VELVATEC.Common.DB;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using DALRINOR.Entity;
 using DALRINOR.Entity.View;
 using DALRINOR.Entity.View.WinForms;
-using DALRINOR.Common.PCL.CanvasGrid;
 using DALRINOR.WinForms.Controls;
 
 namespace VELVATEC.Roadsoft.Shared

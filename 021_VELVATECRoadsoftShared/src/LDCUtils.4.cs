@@ -16,7 +16,6 @@ using DALRINOR.Common;
 using VELVATEC.Tatuk;
 using VELVATEC.Common.DB;
 using TatukGIS.NDK;
-using DALRINOR.Entity.GIS.Tatuk;
 using System.Data.SQLite;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Common.Extensions.PCL;

@@ -12,7 +12,7 @@ using System.Data.SQLite;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Text;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Tatuk;
 using TatukGIS.NDK;
 using System.Drawing;

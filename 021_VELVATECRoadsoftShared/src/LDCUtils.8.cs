@@ -13,19 +13,16 @@ namespace VELVATEC.Roadsoft.Shared
 
 	using DALRINOR.Common.DB.PCL;
 	using DALRINOR.Common.Extensions.PCL;
-	using DALRINOR.Common.PCL.Extensions;
-	using DALRINOR.Common.PCL.IO;
 	using DALRINOR.Common.PCL.Security;
 	using DALRINOR.Common.WinForms;
 	using DALRINOR.Entity.Storage.SQLite;
 	using DALRINOR.Entity.Storage.TSQL;
 
-	using Generic = DALRINOR.Entity.Storage.TSQL.Generic;
 
-	using VELVATEC.Common.DB.DALUtils;
+	using static VELVATEC.Common.DB.DALUtils;
 	using Image = System.Drawing.Image;
 	using DALRINOR.Common.PCL;
-	using DALRINOR.Entity.View.CopyPaste;
+	using DALRINOR.Common.PCL.Gui;
 	using AzureStorage = DALRINOR.Common.AzureStorage;
 	using VELVATEC.Common.DB;
 

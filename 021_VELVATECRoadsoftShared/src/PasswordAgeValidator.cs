@@ -7,9 +7,8 @@ namespace VELVATEC.Roadsoft.Shared
     using DALRINOR.Common.PCL.Security;
     using DALRINOR.Entity.Storage.TSQL;
 
-    using VELVATEC.Common.DB.DALUtils;
+    using static VELVATEC.Common.DB.DALUtils;
 
-    using Generic = DALRINOR.Entity.Storage.TSQL.Generic;
     using System.Data.Common;
     using System.Data.SqlClient;
     using VELVATEC.Common.DB;

@@ -5,6 +5,7 @@ using DALRINOR.Common.WinForms.Rubberband;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;

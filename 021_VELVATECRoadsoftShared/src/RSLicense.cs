@@ -2,9 +2,7 @@ using System;
 using System.Threading;
 using DALRINOR.Common.Extensions.PCL;
 using TatukGIS.NDK;
-using VELVATEC.Roadsoft.Roadsoft_Shared;
 using VELVATEC.Tatuk;
-using DALRINOR.Common.PCL.PCLUtils;
 
 namespace VELVATEC.Roadsoft.Shared
 {

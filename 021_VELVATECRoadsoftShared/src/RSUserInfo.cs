@@ -11,7 +11,7 @@ using System.IO;
 using System.Xml.Serialization;
 using System.ComponentModel.DataAnnotations;
 
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using DALRINOR.Common.AzureStorage.Tasks;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
@@ -19,8 +19,6 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Common.PCL.Security;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.TSQL;
-using DALRINOR.Entity.View.CopyPaste;
-using DALRINOR.Entity.View.Generic;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL;

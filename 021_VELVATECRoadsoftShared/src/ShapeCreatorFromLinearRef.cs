@@ -12,7 +12,6 @@ using VELVATEC.Tatuk;
 
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.Exc;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.AzureStorage;
 using DALRINOR.ExceptionHandling.WinForms;

@@ -5,6 +5,7 @@ using DALRINOR.WinForms.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 using System.Linq;
 using System.Windows.Forms;
 using TatukGIS.NDK;

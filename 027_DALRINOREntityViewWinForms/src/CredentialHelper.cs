@@ -1,5 +1,5 @@
 using System.Threading;
-using DALRINOR.Entity.View.Core.UIHelper;
+using static DALRINOR.Entity.View.Core.UIHelper;
 using VELVATEC.Common.DB;
 
 namespace DALRINOR.Entity.View.WinForms

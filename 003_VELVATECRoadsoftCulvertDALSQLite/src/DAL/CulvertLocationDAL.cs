@@ -1,7 +1,7 @@
 using System.Data;
 using System.Data.Common;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using DALRINOR.Common.Extensions.PCL;
 

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.PCL;
-using VELVATEC.Roadsoft.Road.OM.DAL.OMDAL.Strategy;
 
 namespace VELVATEC.Roadsoft.Road.OM.Strategy
 {
@@ -1129,7 +1128,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         {
             // Keeps the text after the last '-' and the character following it. Example: "3 -
             // Fair" gives "Fair".
-            var s = ((PavementPaserRatings)(short)rating).GetEnumDescription();
+            var s = PortableUtils.GetEnumDescription((PavementPaserRatings)(short)rating);
             return s.Substring(s.LastIndexOf('-') + 2);
         }
 
@@ -1140,7 +1139,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         /// <returns></returns>
         private string RALLANEXDescription(int rating)
         {
-            var s = ((PavementPaserRatings_RALLANEX)(short)rating).GetEnumDescription();
+            var s = PortableUtils.GetEnumDescription((PavementPaserRatings_RALLANEX)(short)rating);
             return s.Substring(s.LastIndexOf('-') + 2);
         }
 

@@ -10,6 +10,9 @@ namespace VELVATEC.Tatuk.Controls
         Pan,
         Zoom,
         ZoomEx,
-        FullExtent
+        FullExtent,
+        None = Unknown,
+        PointSelectButton = Select,
+        PanButton = Pan
     }
 }

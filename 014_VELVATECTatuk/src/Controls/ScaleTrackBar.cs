@@ -9,7 +9,6 @@ using DALRINOR.Common.Extensions.PCL;
 
 using TatukGIS.NDK;
 
-using VELVATEC.Tatuk.Linq;
 
 using FontStyle = System.Drawing.FontStyle;
 

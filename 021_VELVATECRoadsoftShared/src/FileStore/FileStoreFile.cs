@@ -11,7 +11,6 @@ using DALRINOR.Common.PCL.Security;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALShared.OMDAL;
 
 namespace VELVATEC.Roadsoft.Shared.FileStore
 {

@@ -8,10 +8,8 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.PCL.Security;
-using DALRINOR.Common.PCL.Utils;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALShared.OMDAL;
 
 namespace VELVATEC.Roadsoft.Shared.FileStore
 {

@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Roadsoft.Shared.DALShared;
+using static VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Roadsoft.Shared.DALShared;
 using DALRINOR.Common.WinForms.BindingLists;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.DALShared;
+using static VELVATEC.Roadsoft.Shared.DALShared;
 using VELVATEC.Tatuk;
 
 namespace VELVATEC.Roadsoft.Shared.FileStore

@@ -9,7 +9,7 @@ using DALRINOR.Common.PCL.UtilityTypes;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Tatuk;
 using Convert = VELVATEC.Tatuk.Convert;
 

@@ -9,7 +9,6 @@ using DALRINOR.Common.Cloning;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
-using DALRINOR.Entity.View.CopyPaste;
 using DALRINOR.Entity.Storage;
 using VELVATEC.Roadsoft.Shared.Properties;
 using DALRINOR.SmartPropertyGrid;
@@ -19,7 +18,6 @@ using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VisualHint.SmartPropertyGrid;
-using DALRINOR.Common.Utils.Extensions;
 
 namespace VELVATEC.Roadsoft.Shared.Forms
 {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using VisualHint.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Shared.Properties;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Common.Utils;

@@ -45,23 +45,38 @@ namespace TatukGIS.NDK
     public enum TGIS_ShapeType
     {
         Unknown = 0,
-        Point = 1,
-        MultiPoint = 2,
-        Arc = 4,
-        Polygon = 8
+        Point = 4,
+        MultiPoint = 8,
+        Arc = 16,
+        Polygon = 32
     }
 
     public enum TGIS_FieldType { String, Number, Float, Boolean, Date }
 
-    public enum TGIS_BrushStyle { Solid, Clear, DiagCross }
+    public enum TGIS_BrushStyle { Solid = 0, Clear = 1, Horizontal = 2, Vertical = 3, ForwardDiagonal = 4, BackwardDiagonal = 5, Cross = 6, DiagCross = 7 }
 
-    public enum TGIS_PenStyle { Solid, Dot, DashDot, Clear }
+    public enum TGIS_PenStyle { Solid = 0, Dash = 1, Dot = 2, DashDot = 3, DashDotDot = 4, Clear = 5, InsideFrame = 6 }
 
-    public enum TGIS_MarkerStyle { Circle, Cross, DiagCross }
+    public enum TGIS_MarkerStyle { Box = 0, Circle = 1, Cross = 2, DiagCross = 3, TriangleUp = 4, TriangleDown = 5, TriangleLeft = 6, TriangleRight = 7 }
 
-    public enum TGIS_LabelPositions { Flow, MiddleLeft, MiddleEnd, MiddleRight, BottomCenter }
+    /// <summary>Where a label sits around its anchor; Flow runs it along a line, MiddleEnd puts it beside a line's last point.</summary>
+    [Flags]
+    public enum TGIS_LabelPositions
+    {
+        TopLeft = 1,
+        TopCenter = 2,
+        TopRight = 4,
+        MiddleLeft = 8,
+        MiddleCenter = 16,
+        MiddleRight = 32,
+        BottomLeft = 64,
+        BottomCenter = 128,
+        BottomRight = 256,
+        Flow = 512,
+        MiddleEnd = 1024
+    }
 
-    public enum TGIS_LabelAlignment { Follow, Center, LeftJustify }
+    public enum TGIS_LabelAlignment { Single = 0, LeftJustify = 1, Center = 2, RightJustify = 3, Follow = 4 }
 
     public enum TGIS_Lock { Extent }
 

@@ -95,13 +95,30 @@ namespace TatukGIS.NDK
         internal static Pen MakePen(Color color, float width, TGIS_PenStyle style)
         {
             var pen = new Pen(color, Math.Max(1f, width));
-            if (style == TGIS_PenStyle.Dot) pen.DashStyle = DashStyle.Dot;
-            else if (style == TGIS_PenStyle.DashDot) pen.DashStyle = DashStyle.DashDot;
+            switch (style)
+            {
+                case TGIS_PenStyle.Dash: pen.DashStyle = DashStyle.Dash; break;
+                case TGIS_PenStyle.Dot: pen.DashStyle = DashStyle.Dot; break;
+                case TGIS_PenStyle.DashDot: pen.DashStyle = DashStyle.DashDot; break;
+                case TGIS_PenStyle.DashDotDot: pen.DashStyle = DashStyle.DashDotDot; break;
+                case TGIS_PenStyle.InsideFrame: pen.Alignment = PenAlignment.Inset; break;
+            }
             return pen;
         }
 
-        internal static Brush MakeBrush(Color color, TGIS_BrushStyle style) =>
-            style == TGIS_BrushStyle.DiagCross ? (Brush)new HatchBrush(HatchStyle.DiagonalCross, color, Color.Transparent) : new SolidBrush(color);
+        internal static Brush MakeBrush(Color color, TGIS_BrushStyle style)
+        {
+            switch (style)
+            {
+                case TGIS_BrushStyle.Horizontal: return new HatchBrush(HatchStyle.Horizontal, color, Color.Transparent);
+                case TGIS_BrushStyle.Vertical: return new HatchBrush(HatchStyle.Vertical, color, Color.Transparent);
+                case TGIS_BrushStyle.ForwardDiagonal: return new HatchBrush(HatchStyle.ForwardDiagonal, color, Color.Transparent);
+                case TGIS_BrushStyle.BackwardDiagonal: return new HatchBrush(HatchStyle.BackwardDiagonal, color, Color.Transparent);
+                case TGIS_BrushStyle.Cross: return new HatchBrush(HatchStyle.Cross, color, Color.Transparent);
+                case TGIS_BrushStyle.DiagCross: return new HatchBrush(HatchStyle.DiagonalCross, color, Color.Transparent);
+                default: return new SolidBrush(color);
+            }
+        }
     }
 
     public class TGIS_Printer

@@ -7,7 +7,6 @@ using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage.TSQL;
-using DALRINOR.Common.Controls;
 using DALRINOR.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring

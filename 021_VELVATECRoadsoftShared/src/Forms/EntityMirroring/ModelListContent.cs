@@ -14,7 +14,6 @@ using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
-using DALRINOR.Common.Utils.Extensions;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;

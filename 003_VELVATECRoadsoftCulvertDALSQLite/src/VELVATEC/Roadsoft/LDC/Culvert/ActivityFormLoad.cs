@@ -12,5 +12,19 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
         WorkOrderAdd = 4,
         WorkOrderEdit = 5,
         ScheduledMaintenanceEdit = 6,
+
+        // The names the activity form handles, and the ones its callers pass, for the same forms.
+        AddRating = RatingAdd,
+        EditRating = RatingEdit,
+        AddMaintenance = MaintenanceAdd,
+        EditMaintenance = MaintenanceEdit,
+        AddWorkOrder = WorkOrderAdd,
+        EditWorkOrder = WorkOrderEdit,
+        EditScheduledMaintenance = ScheduledMaintenanceEdit,
+        Ratings = RatingAdd,
+        Add = MaintenanceAdd,
+        Edit = MaintenanceEdit,
+        ScheduledMaintenance = MaintenanceAdd,
+        VerificationInspection = ScheduledMaintenanceEdit,
     }
 }

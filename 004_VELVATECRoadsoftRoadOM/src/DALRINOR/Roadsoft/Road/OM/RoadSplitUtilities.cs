@@ -2,13 +2,10 @@ using System;
 using System.Linq;
 using System.Data;
 
-using VELVATEC.Roadsoft.Utilities;
 using VELVATEC.Roadsoft.Road.OM;
 using static VELVATEC.Roadsoft.Road.OM.DAL;
-using DALRINOR.Common.Utilities.Runtime;
 using DALRINOR.Common.DB;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.EntityFramework;
 using System.Data.SqlClient;
 using DALRINOR.Common.Extensions.PCL;
 using System.Data.Common;
@@ -57,6 +54,7 @@ namespace DALRINOR.Roadsoft.Road.OM
                     }
                 }
 
+                dr.Close();
                 cn.Close();
             }
 

@@ -1,7 +1,6 @@
 using DALRINOR.Common.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Entity.View.WinForms;
-using DALRINOR.Roadsoft.Shared.FWChangeRequest;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SQLite;

@@ -5,6 +5,7 @@ using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Entity.Storage.SQLite;
 using VELVATEC.Roadsoft.LDC.Core.DAL;
 

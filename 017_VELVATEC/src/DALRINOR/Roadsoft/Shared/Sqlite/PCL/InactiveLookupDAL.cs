@@ -1,8 +1,6 @@
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Entity.Storage.SQLite.PCL;
-using DALRINOR.Entity.Storage.SQLite.PCL.Connection; 
 
 namespace DALRINOR.Roadsoft.Shared.Sqlite.PCL
 {

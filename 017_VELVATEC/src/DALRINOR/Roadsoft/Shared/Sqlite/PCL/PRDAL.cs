@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using System.Data;
 
@@ -80,7 +80,7 @@ namespace DALRINOR.Roadsoft.Shared.Sqlite.PCL
             // space of the template, so the SQL is invalid.
             query.Remove(query.Length - 2, 2).Append(")");
 
-            var table = DAL.Inline.GetDataTable(ConnectionProvider, true, query.ToString());
+            var table = Inline.GetDataTable(ConnectionProvider, true, query.ToString());
             List<PR> list = new List<PR>();
             foreach (DataRow row in table.Rows)
             {

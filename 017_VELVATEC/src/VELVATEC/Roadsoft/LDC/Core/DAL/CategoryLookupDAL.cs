@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.LDC.Core.DAL
@@ -57,7 +57,7 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
                         INSERT INTO " + val.Table + @" 
                              (Code, Abbreviation, Description, Category) 
                         VALUES((Select Max(Code) + 1 from " + val.Table + "), @Abbreviation, @Description, @Category" + @"); 
-                        Select Max(Code) + 1 from " + val.Table + @" AS [Code];";
+                        Select Max(Code) from " + val.Table + @" AS [Code];";
 
             // GetScalar returns an object, so it goes through ToString before int.Parse. A NULL or
             // non-numeric scalar makes the parse throw.

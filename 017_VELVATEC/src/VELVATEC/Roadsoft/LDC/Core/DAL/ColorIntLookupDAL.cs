@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.LDC.Core.DAL
@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
                         INSERT INTO " + val.Table + @" 
                              (ID, Abbreviation, Description, Color) 
                         VALUES((Select Max(ID) + 1 from " + val.Table + "), @Abbreviation, @Description, @Color" + @"); 
-                        Select Max(ID) + 1 from " + val.Table + @" AS [ID];";
+                        Select Max(ID) from " + val.Table + @" AS [ID];";
 
             // The scalar comes back as an object and is parsed through its string form. A NULL or
             // non-numeric result throws.

@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.LDC.Core.DAL

@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.LDC.Core.DAL
@@ -26,7 +26,7 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
                         UPDATE " + val.Table.ToString() + " " +
                 @"SET Abbreviation=@Abbreviation, 
                                              Description=@Description " +
-                @"WHERE ID=@ID;";
+                @"WHERE Code=@ID;";
 
             Inline.ExecuteNonQuery(this.ConnectionProvider, sqlStatement,
                 "@Abbreviation", val.Abbreviation,
@@ -37,7 +37,7 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
         {
             string sqlStatement = @"
                         DELETE FROM " + val.Table.ToString() + @" " +
-                @" WHERE ID=@ID;";
+                @" WHERE Code=@ID;";
 
             Inline.ExecuteNonQuery(this.ConnectionProvider, sqlStatement,
                 "@ID", val.ID);

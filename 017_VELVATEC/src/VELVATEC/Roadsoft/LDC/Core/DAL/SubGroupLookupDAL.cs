@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace VELVATEC.Roadsoft.LDC.Core.DAL
@@ -57,7 +57,7 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
                         INSERT INTO " + val.Table + @" 
                              (Code, Inactive, Description, " + val.SubGroupColumn + @") 
                         VALUES((SELECT Max(Code) + 1 FROM " + val.Table + @"), @Inactive, @Description, @SubGroupID); 
-                        SELECT Max(Code) + 1 FROM " + val.Table + @" AS [Code];";
+                        SELECT Max(Code) FROM " + val.Table + @" AS [Code];";
 
             // The scalar is converted through ToString and int.Parse. A NULL or non-numeric result
             // throws.
