@@ -89,6 +89,14 @@ namespace DALRINOR.Common.PCL.BindingLists
             OnListChanged(new ListChangedEventArgs(ListChangedType.ItemMoved, toIndex, fromIndex));
         }
 
+        /// <summary>Moves <paramref name="item"/> to <paramref name="toIndex"/> through <see cref="Move(int, int)"/>; an item not in the list is ignored.</summary>
+        public void Move(T item, int toIndex)
+        {
+            int fromIndex = IndexOf(item);
+            if (fromIndex >= 0)
+                Move(fromIndex, toIndex);
+        }
+
         protected override bool SupportsSortingCore => true;
 
         protected override bool IsSortedCore => _IsSorted;

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Resources;
 using System.Runtime.CompilerServices;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.Export;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Entity.View.Core;
 
@@ -71,6 +72,7 @@ namespace DALRINOR.Entity.Storage
     /// </summary>
     public interface IEntityMirrorPluginLoader
     {
+        EntityMirrorMapLayerList EntityMirrorMapLayerList { get; }
     }
 
     /// <summary>
@@ -205,5 +207,17 @@ namespace DALRINOR.Entity.View.Core
     /// </summary>
     public interface IDatabaseModelService
     {
+    }
+
+    /// <summary>
+    /// A dialog's answer where the portable layers cannot use the WinForms type; the values match System.Windows.Forms.DialogResult.
+    /// </summary>
+    public enum DialogResult
+    {
+        None = 0,
+        OK = 1,
+        Cancel = 2,
+        Yes = 6,
+        No = 7
     }
 }

@@ -550,6 +550,10 @@ namespace DALRINOR.Entity.Storage
 
     public class DBSet<T> : DBSetInternal<T> where T : class, new()
     {
+        public DBSet(IDBConnectionProvider connectionProvider) : this(connectionProvider, connectionProvider?.LanguageService)
+        {
+        }
+
         public DBSet(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService) : base(connectionProvider, languageService)
         {
         }

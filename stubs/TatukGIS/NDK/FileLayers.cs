@@ -108,6 +108,8 @@ namespace TatukGIS.NDK
     {
         public string PathRTree => PathWithExtension(".rtree");
 
+        public override bool IsExportable => false;
+
         public override void Open() =>
             throw new NotSupportedException("The " + GetType().Name.Substring("TGIS_Layer".Length) + " format is not supported; only shapefiles and SQL layers can be opened (" + Path + ").");
     }

@@ -48,8 +48,13 @@ namespace TatukGIS.NDK
 
         public void SetCSByWKT(string wkt) => CS = TGIS_Utils.CSByWKT(wkt);
 
-        /// <summary>Moves the layer <paramref name="delta"/> places up (towards the top of the drawing order) in its viewer.</summary>
-        public void Move(int delta) => Viewer?.Items.MoveLayer(this, delta);
+        /// <summary>Moves the layer <paramref name="delta"/> places down the drawing order (viewer index i to i - delta); negative moves it up.</summary>
+        public void Move(int delta) => Viewer?.Items.MoveLayer(this, -delta);
+
+        /// <summary>Whether the kernel can write this layer type back to its storage.</summary>
+        public virtual bool IsExportable => false;
+
+        public virtual void SaveAll() { }
 
         public void Dormant() { }
 
@@ -71,6 +76,8 @@ namespace TatukGIS.NDK
         private TGIS_LayerVectorEnumerator _Find;
 
         public TGIS_ParamsList ParamsList { get; } = new TGIS_ParamsList();
+
+        public override bool IsExportable => true;
 
         public TGIS_ParamsSectionVector Params => ParamsList[Math.Max(0, Math.Min(ParamsList.Selected, ParamsList.Count - 1))];
 
@@ -243,7 +250,7 @@ namespace TatukGIS.NDK
 
         public bool MustSave() => _Shapes.Values.Any(s => s.IsModified || s.IsDeleted);
 
-        public void SaveAll()
+        public override void SaveAll()
         {
             SaveChanges(_Shapes.Values.Where(s => s.IsModified || s.IsDeleted).ToList());
             foreach (var uid in _Shapes.Where(p => p.Value.IsDeleted).Select(p => p.Key).ToList()) _Shapes.Remove(uid);

@@ -15,6 +15,7 @@ namespace TatukGIS.NDK
         TGIS_CSCoordinateSystem CS { get; }
         TGIS_Extent Extent { get; }
         TGIS_Extent VisibleExtent { get; set; }
+        TGIS_Point Center { get; set; }
         double Zoom { get; }
         double ScaleAsFloat { get; set; }
         string ScaleAsText { get; }

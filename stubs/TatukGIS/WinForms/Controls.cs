@@ -104,30 +104,90 @@ namespace TatukGIS.NDK.WinForms
                         _Graphics.DrawLine(pen, rect.Left, rect.Bottom, rect.Right, rect.Top);
                         break;
                     default:
+                        var outline = new System.Drawing.Drawing2D.GraphicsPath();
+                        switch (marker.Style)
+                        {
+                            case TGIS_MarkerStyle.Box: outline.AddRectangle(rect); break;
+                            case TGIS_MarkerStyle.TriangleUp: outline.AddPolygon(new[] { new PointF(at.X, rect.Top), new PointF(rect.Right, rect.Bottom), new PointF(rect.Left, rect.Bottom) }); break;
+                            case TGIS_MarkerStyle.TriangleDown: outline.AddPolygon(new[] { new PointF(rect.Left, rect.Top), new PointF(rect.Right, rect.Top), new PointF(at.X, rect.Bottom) }); break;
+                            case TGIS_MarkerStyle.TriangleLeft: outline.AddPolygon(new[] { new PointF(rect.Left, at.Y), new PointF(rect.Right, rect.Top), new PointF(rect.Right, rect.Bottom) }); break;
+                            case TGIS_MarkerStyle.TriangleRight: outline.AddPolygon(new[] { new PointF(rect.Left, rect.Top), new PointF(rect.Right, at.Y), new PointF(rect.Left, rect.Bottom) }); break;
+                            default: outline.AddEllipse(rect); break;
+                        }
                         if (marker.Pattern != TGIS_BrushStyle.Clear)
                         {
-                            using (var brush = TGIS_GDI.MakeBrush(color, marker.Pattern)) _Graphics.FillEllipse(brush, rect);
+                            using (var brush = TGIS_GDI.MakeBrush(color, marker.Pattern)) _Graphics.FillPath(brush, outline);
                         }
                         if (marker.OutlineStyle != TGIS_PenStyle.Clear)
                         {
-                            using (var outline = TGIS_GDI.MakePen(marker.OutlineColor, Pixels(marker.OutlineWidth), marker.OutlineStyle)) _Graphics.DrawEllipse(outline, rect);
+                            using (var line = TGIS_GDI.MakePen(marker.OutlineColor, Pixels(marker.OutlineWidth), marker.OutlineStyle)) _Graphics.DrawPath(line, outline);
                         }
+                        outline.Dispose();
                         break;
                 }
             }
         }
 
+        private static readonly TGIS_LabelPositions[] PositionOrder =
+        {
+            TGIS_LabelPositions.MiddleRight, TGIS_LabelPositions.TopRight, TGIS_LabelPositions.BottomRight, TGIS_LabelPositions.TopCenter,
+            TGIS_LabelPositions.BottomCenter, TGIS_LabelPositions.MiddleCenter, TGIS_LabelPositions.MiddleLeft, TGIS_LabelPositions.TopLeft,
+            TGIS_LabelPositions.BottomLeft
+        };
+
+        /// <summary>Draws the label beside its anchor at the first allowed position; along a line for Flow/Follow, beside the last point for MiddleEnd.</summary>
         private void DrawLabel(TGIS_Shape shape, TGIS_ParamsLabel labels)
         {
             if (!labels.Visible) return;
             string text = !string.IsNullOrEmpty(labels.Value) ? labels.Value
                 : !string.IsNullOrEmpty(labels.Field) ? Convert.ToString(shape.GetField(labels.Field), CultureInfo.InvariantCulture) : null;
             if (string.IsNullOrEmpty(text)) return;
-            var anchor = shape is TGIS_ShapeArc arc ? arc.GetPointOnLine(arc.Length() / 2, 0) : shape.Centroid();
+            var arc = shape as TGIS_ShapeArc;
+            var position = labels.Position;
+            TGIS_Point anchor;
+            if (arc != null && position.HasFlag(TGIS_LabelPositions.MiddleEnd))
+            {
+                var last = arc.Parts.LastOrDefault(p => p.Count > 0);
+                anchor = last?[last.Count - 1];
+                position = TGIS_LabelPositions.MiddleRight;
+            }
+            else anchor = arc != null ? arc.GetPointOnLine(arc.Length() / 2, 0) : shape.Centroid();
             if (anchor == null) return;
             var at = _ToScreen(anchor);
+            using var format = new StringFormat
+            {
+                Alignment = labels.Alignment == TGIS_LabelAlignment.LeftJustify ? StringAlignment.Near
+                    : labels.Alignment == TGIS_LabelAlignment.RightJustify ? StringAlignment.Far : StringAlignment.Center
+            };
+            if (labels.Alignment == TGIS_LabelAlignment.Single) text = text.Replace("\r", string.Empty).Replace('\n', ' ');
+            var size = _Graphics.MeasureString(text, labels.Font, PointF.Empty, format);
             using (var brush = new SolidBrush(labels.FontColor))
-                _Graphics.DrawString(text, labels.Font, brush, at.X + 4, at.Y - labels.Font.Height / 2f);
+            {
+                if (arc != null && (position.HasFlag(TGIS_LabelPositions.Flow) || labels.Alignment == TGIS_LabelAlignment.Follow))
+                {
+                    var ahead = arc.GetPointOnLine(Math.Min(arc.Length(), arc.Length() / 2 + Math.Max(1e-9, arc.Length() / 100)), 0);
+                    var to = ahead == null ? at : _ToScreen(ahead);
+                    double angle = Math.Atan2(to.Y - at.Y, to.X - at.X) * 180 / Math.PI;
+                    if (angle > 90) angle -= 180;
+                    else if (angle < -90) angle += 180;
+                    var state = _Graphics.Save();
+                    _Graphics.TranslateTransform(at.X, at.Y);
+                    _Graphics.RotateTransform((float)angle);
+                    _Graphics.DrawString(text, labels.Font, brush, new RectangleF(-size.Width / 2, -size.Height - 2, size.Width, size.Height), format);
+                    _Graphics.Restore(state);
+                    return;
+                }
+                var chosen = PositionOrder.FirstOrDefault(p => position.HasFlag(p));
+                if (chosen == 0) chosen = TGIS_LabelPositions.MiddleRight;
+                const float gap = 4;
+                float x = (chosen & (TGIS_LabelPositions.TopLeft | TGIS_LabelPositions.MiddleLeft | TGIS_LabelPositions.BottomLeft)) != 0 ? at.X - gap - size.Width
+                    : (chosen & (TGIS_LabelPositions.TopRight | TGIS_LabelPositions.MiddleRight | TGIS_LabelPositions.BottomRight)) != 0 ? at.X + gap
+                    : at.X - size.Width / 2;
+                float y = (chosen & (TGIS_LabelPositions.TopLeft | TGIS_LabelPositions.TopCenter | TGIS_LabelPositions.TopRight)) != 0 ? at.Y - gap - size.Height
+                    : (chosen & (TGIS_LabelPositions.BottomLeft | TGIS_LabelPositions.BottomCenter | TGIS_LabelPositions.BottomRight)) != 0 ? at.Y + gap
+                    : at.Y - size.Height / 2;
+                _Graphics.DrawString(text, labels.Font, brush, new RectangleF(x, y, size.Width, size.Height), format);
+            }
         }
     }
 

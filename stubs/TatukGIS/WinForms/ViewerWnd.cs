@@ -142,7 +142,17 @@ namespace TatukGIS.NDK.WinForms
 
         public void RecalcExtent() => ExtentChange?.Invoke(this, EventArgs.Empty);
 
-        public TGIS_Point Center => new TGIS_Point(_Center.X, _Center.Y);
+        /// <summary>The map point at the middle of the window; setting it pans the visible extent without zooming.</summary>
+        public TGIS_Point Center
+        {
+            get { return new TGIS_Point(_Center.X, _Center.Y); }
+            set
+            {
+                if (value == null) return;
+                _Center = new TGIS_Point(value.X, value.Y);
+                ViewChanged(false);
+            }
+        }
 
         /// <summary>Screen pixels per map unit.</summary>
         public double Zoom

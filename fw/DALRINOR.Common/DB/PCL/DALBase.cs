@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using DALRINOR.Entity.Storage.TSQL;
 
 namespace DALRINOR.Common.DB.PCL
 {
@@ -32,7 +31,7 @@ namespace DALRINOR.Common.DB.PCL
         /// Runs <paramref name="work"/> in <paramref name="transaction"/> when one is given; otherwise opens a connection,
         /// runs it in a new transaction and commits (rolled back if <paramref name="work"/> throws).
         /// </summary>
-        public static void ExecuteDbTransaction(Action<DbTransaction> work, SqlDBConnectionInfo connectionInfo, DbTransaction transaction = null)
+        public static void ExecuteDbTransaction(Action<DbTransaction> work, IDBConnectionProvider connectionInfo, DbTransaction transaction = null)
         {
             if (transaction != null)
             {

@@ -97,6 +97,7 @@ namespace DALRINOR.Common.DB.PCL
             public DataTable GetDataTable(IDBConnectionProvider provider, string sql, params object[] nameValuePairs) => OnProvider(provider, false, sql, null, nameValuePairs, Table);
             public DataTable GetDataTable(IDBConnectionProvider provider, bool inTransaction, string sql, params object[] nameValuePairs) => OnProvider(provider, inTransaction, sql, null, nameValuePairs, Table);
             public DataTable GetDataTable(IDBConnectionProvider provider, string sql, int commandTimeoutSeconds, params object[] nameValuePairs) => OnProvider(provider, false, sql, commandTimeoutSeconds, nameValuePairs, Table);
+            public DataTable GetDataTable(IDBConnectionProvider provider, bool inTransaction, string sql, int commandTimeoutSeconds, params object[] nameValuePairs) => OnProvider(provider, inTransaction, sql, commandTimeoutSeconds, nameValuePairs, Table);
             public DataTable GetDataTable(DbConnection connection, string sql, params object[] nameValuePairs) => OnConnection(connection, sql, nameValuePairs, Table);
             public DataTable GetDataTable(DbTransaction transaction, string sql, params object[] nameValuePairs) => OnTransaction(transaction, sql, null, nameValuePairs, Table);
             public DataTable GetDataTable(DbTransaction transaction, string sql, int commandTimeoutSeconds, params object[] nameValuePairs) => OnTransaction(transaction, sql, commandTimeoutSeconds, nameValuePairs, Table);

@@ -6,6 +6,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     public enum TGISShapeType : byte
     {
         ShapePoint = 1,
-        Line = 3
+        Line = 3,
+        Polygon = 4
     }
 }

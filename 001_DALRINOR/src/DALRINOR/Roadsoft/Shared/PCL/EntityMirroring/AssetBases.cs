@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
@@ -178,8 +179,54 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         where TWorkOrder : class, new()
         where TInspection : class, new()
     {
+        private static IDBConnectionProvider _LookupConnection;
+        private static EntityMirrorLookup<LengthUnitLookupValue> _LengthUnitLookup;
+        private static EntityMirrorLookup<ConfidenceGradeLookupValue> _ConfidenceGradeLookup;
+
         protected WaterLinkAssetBase(DBSet<T> dbSet) : base(dbSet)
         {
+        }
+
+        [DisplayName("Structure Features")]
+        [View(ViewType.GroupedGrid, PropertyGridAppendRule.Uncategorized)]
+        public string StructureFeatures => "Structure Features";
+
+        [DisplayName("Administrative Information")]
+        [View(ViewType.GroupedGrid, PropertyGridAppendRule.Uncategorized)]
+        public string AdministrativeInformation => "Administrative Information";
+
+        [Browsable(false)]
+        public EntityMirrorLookup<LengthUnitLookupValue> LengthUnitLookup
+        {
+            get
+            {
+                BindLookups();
+                return _LengthUnitLookup;
+            }
+        }
+
+        [Browsable(false)]
+        public EntityMirrorLookup<ConfidenceGradeLookupValue> ConfidenceGradeLookup
+        {
+            get
+            {
+                BindLookups();
+                return _ConfidenceGradeLookup;
+            }
+        }
+
+        /// <summary>
+        /// The unit and confidence lookups read the shared tables of the database the asset's set works on; they are made again when another database opens.
+        /// </summary>
+        private void BindLookups()
+        {
+            if (_LengthUnitLookup != null && _LookupConnection == _DBSet.ConnectionProvider)
+            {
+                return;
+            }
+            _LookupConnection = _DBSet.ConnectionProvider;
+            _LengthUnitLookup = new EntityMirrorLookup<LengthUnitLookupValue>(new DBSet<LengthUnitLookupValue>(_DBSet.ConnectionProvider, _DBSet.LanguageService));
+            _ConfidenceGradeLookup = new EntityMirrorLookup<ConfidenceGradeLookupValue>(new DBSet<ConfidenceGradeLookupValue>(_DBSet.ConnectionProvider, _DBSet.LanguageService));
         }
     }
 }
