@@ -17,7 +17,7 @@ using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using static VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Tatuk.TatukUtils;
+using static VELVATEC.Tatuk.TatukUtils;
 using TatukGIS.NDK;
 
 namespace VELVATEC.Roadsoft.Shared

@@ -132,7 +132,7 @@ namespace VELVATEC.Roadsoft.Shared
 			DateTime dt = DateTime.MinValue;
 			try
 			{
-				dt = Convert.ToDateTime(expstr);
+				dt = System.Convert.ToDateTime(expstr);
 			}
 			catch (FormatException fex)
 			{

@@ -18,6 +18,8 @@ using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Shared.Forms
 {

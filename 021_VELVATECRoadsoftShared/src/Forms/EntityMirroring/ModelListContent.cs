@@ -20,6 +20,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using static DALRINOR.Entity.View.WinForms.ModelAddEditWindow;
 using InvalidOperationException = System.InvalidOperationException;
 
