@@ -1,3 +1,4 @@
+using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL;
 
 namespace DALRINOR.Roadsoft.Custom.OM.PCL
@@ -5,7 +6,7 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
     /// <summary>
     /// The custom modules in the utility application they share with stormwater: Application is the
     /// stormwater App's. Each module's context is built over the application's connection the first
-    /// time it is read, and again after the application has been replaced.
+    /// time it is read, and again once that connection (the open database) has changed.
     /// </summary>
     public static class App
     {
@@ -22,8 +23,8 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
         {
             get
             {
-                if (_CustomPoint == null || _CustomPoint.Application != Application)
-                    _CustomPoint = new CustomModule<CustomPointDBContext>(Application, new CustomPointDBContext(Application.ConnectionProvider, Application.LanguageService));
+                if (_CustomPoint == null || _CustomPoint.DBContext.ConnectionProvider != Application.ConnectionProvider)
+                    _CustomPoint = new CustomModule<CustomPointDBContext>(new CustomPointDBContext(Application.ConnectionProvider, Application.LanguageService));
                 return _CustomPoint;
             }
         }
@@ -32,25 +33,23 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
         {
             get
             {
-                if (_CustomLine == null || _CustomLine.Application != Application)
-                    _CustomLine = new CustomModule<CustomLineDBContext>(Application, new CustomLineDBContext(Application.ConnectionProvider, Application.LanguageService));
+                if (_CustomLine == null || _CustomLine.DBContext.ConnectionProvider != Application.ConnectionProvider)
+                    _CustomLine = new CustomModule<CustomLineDBContext>(new CustomLineDBContext(Application.ConnectionProvider, Application.LanguageService));
                 return _CustomLine;
             }
         }
     }
 
     /// <summary>
-    /// A custom module's context in the application it was built for.
+    /// A custom module's context.
     /// </summary>
-    public class CustomModule<TContext>
+    public class CustomModule<TContext> where TContext : DBContext
     {
-        internal CustomModule(IUtilityApp application, TContext dbContext)
+        internal CustomModule(TContext dbContext)
         {
-            Application = application;
             DBContext = dbContext;
         }
 
-        internal IUtilityApp Application { get; }
         public TContext DBContext { get; }
     }
 }

@@ -327,7 +327,7 @@ namespace VELVATEC.Roadsoft.Shared.Properties {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "16.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class Resources {
+    public partial class Resources {
         
         /// <summary>
         /// Created on the first use of ResourceManager and reused afterwards.
@@ -355,7 +355,7 @@ namespace VELVATEC.Roadsoft.Shared.Properties {
                     // The base name must match the embedded resource name. Renaming the namespace
                     // or the .resx without regenerating this class makes every lookup throw
                     // MissingManifestResourceException.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("VELVATEC.Roadsoft.Shared.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new PlaceholderResourceManager(typeof(Resources));
                     resourceMan = temp;
                 }
                 return resourceMan;

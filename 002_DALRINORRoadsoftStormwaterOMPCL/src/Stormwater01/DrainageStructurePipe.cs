@@ -8,12 +8,13 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
+using ReadOnlyAttribute = System.ComponentModel.ReadOnlyAttribute;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
 {
     [DisplayName("Pipe Information")]
     [Table(Stormwater.StormwaterSchemaVersion.ONE, IsDataCollectEditable = true)]
-    public class DrainageStructurePipe : PointSegmentPipeEntranceBase<DrainageStructurePipe>
+    public partial class DrainageStructurePipe : PointSegmentPipeEntranceBase<DrainageStructurePipe>
     {
         private bool _IsDrainagePipeDefined;
         /// <summary>

@@ -162,9 +162,12 @@ namespace DALRINOR.Entity.Storage
         public event PropertyChangedEventHandler PropertyChanged;
         public event EventHandler Disposed;
 
+        /// <summary>
+        /// Creates the module's missing tables. Missing columns of existing tables are added too, except while the database is
+        /// being brought up from an earlier release: then the module's own upgrade steps (run after this) add them.
+        /// </summary>
         public virtual void Initialize(IEntityMirrorPluginLoader viewManager, IDBConnectionProvider connectionInfo, Version releaseVersion)
         {
-            new DBContextManager(DBContext, DBContext.LanguageService);
             var language = DBContext.LanguageService;
             var provider = DBContext.ConnectionProvider;
             if (!DBContextManager.TableExists(provider, language, _VersionTable))
@@ -178,6 +181,7 @@ namespace DALRINOR.Entity.Storage
             var storedVersion = stored == null || stored == DBNull.Value ? null : new Version(Convert.ToString(stored, CultureInfo.InvariantCulture));
             Updated = storedVersion != null && releaseVersion != null && storedVersion < releaseVersion;
             UpdatedFrom = storedVersion;
+            new DBContextManager(DBContext, language, !Updated);
             if (releaseVersion != null && (storedVersion == null || storedVersion < releaseVersion))
             {
                 DALUtils.Inline.ExecuteNonQuery(provider, storedVersion == null

@@ -116,7 +116,12 @@ namespace DALRINOR.Entity.Storage
     /// </summary>
     public class DBContextManager
     {
-        public DBContextManager(DBContext dbContext, ISQLLanguageService languageService)
+        public DBContextManager(DBContext dbContext, ISQLLanguageService languageService) : this(dbContext, languageService, true)
+        {
+        }
+
+        /// <summary>Creates the context's missing tables; <paramref name="addMissingColumns"/> also adds the missing columns of existing ones.</summary>
+        internal DBContextManager(DBContext dbContext, ISQLLanguageService languageService, bool addMissingColumns)
         {
             var unchanged = dbContext.TypesWithoutSchemaChanges().ToList();
             foreach (var set in dbContext.DBSets.ToList().Where(s => !unchanged.Contains(s.EntityInitializer.Type)))
@@ -124,11 +129,14 @@ namespace DALRINOR.Entity.Storage
                 var initializer = set.EntityInitializer is LookupInitializer
                     ? (EntityDBInitializer)set.EntityInitializer
                     : EntityDBInitializer.For(set.EntityInitializer.Type, languageService);
-                InitializeEntityDBInitializer(initializer, set.ConnectionProvider ?? dbContext.ConnectionProvider, dbContext, dbContext.GetType().Name);
+                InitializeEntityDBInitializer(initializer, set.ConnectionProvider ?? dbContext.ConnectionProvider, dbContext, dbContext.GetType().Name, addMissingColumns);
             }
         }
 
-        public static void InitializeEntityDBInitializer(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, DBContext dbContext, string contextName)
+        public static void InitializeEntityDBInitializer(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, DBContext dbContext, string contextName) =>
+            InitializeEntityDBInitializer(initializer, connectionProvider, dbContext, contextName, true);
+
+        private static void InitializeEntityDBInitializer(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, DBContext dbContext, string contextName, bool addMissingColumns)
         {
             if (initializer is LookupInitializer)
                 return;
@@ -140,7 +148,7 @@ namespace DALRINOR.Entity.Storage
                     foreach (var foreignKey in initializer.FoundForeignKeys.Values)
                         DALUtils.Inline.ExecuteNonQuery(connectionProvider, foreignKey.CreateSqlScript);
                 }
-                else
+                else if (addMissingColumns)
                 {
                     var existing = ColumnNames(connectionProvider, initializer.LanguageService, initializer.Table);
                     foreach (var property in initializer.ColumnAttributes.Where(kvp => !existing.Contains(kvp.Value.Name)).Select(kvp => kvp.Key)

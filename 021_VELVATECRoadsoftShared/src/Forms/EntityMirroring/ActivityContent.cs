@@ -14,7 +14,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
     /// <summary>
     /// Content for edit and create mode.
     /// </summary>
-    public sealed class ActivityContent<T> : ModelListContent<T> where T : IRoadsoftActivity<T>, new()
+    public sealed partial class ActivityContent<T> : ModelListContent<T> where T : IRoadsoftActivity<T>, new()
     {
         public ActivityContent(IRelationshipResolver pi, IRoadsoftModuleSettings settings) : base(pi,settings)
         {

@@ -14,7 +14,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
     /// <summary>
     /// A model list for sub-assets, with no behavior of its own beyond the base list.
     /// </summary>
-    internal sealed class SubAssetContent<T> : ModelListContent<T> where T : IRoadsoftSubAsset<T>, new()
+    internal sealed partial class SubAssetContent<T> : ModelListContent<T> where T : IRoadsoftSubAsset<T>, new()
     {
         private PropertyMetaData _CustomFieldEditor;
         public SubAssetContent(IRelationshipResolver pi, IRoadsoftModuleSettings settings) : base(pi, settings)
