@@ -22,7 +22,7 @@ namespace VELVATEC.Roadsoft.Shared
     /// i.e. use DALRINOR.Roadsoft.Shared.PCL.CloudServices in code within Roadsoft.Shared.PCL* projects,
     /// and in other projects, use VELVATEC.Roadsoft.Shared.CloudServices.
     /// </summary>
-    public class CloudServices
+    public partial class CloudServices
     {
         /// <summary>
         /// Shown whenever an action needs a container key that is not set.

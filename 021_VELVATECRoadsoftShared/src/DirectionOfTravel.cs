@@ -12,6 +12,30 @@ namespace VELVATEC.Roadsoft.Shared
         [Description("Unknown")]
         Unknown = 0,
         [Description("Descending")]
-        Descending = 1
+        Descending = 1,
+
+        // Names other versions of the enum give the same directions.
+        [Description("Ascending")]
+        Increasing = Ascending,
+        [Description("Ascending")]
+        Incremental = Ascending,
+        [Description("Ascending")]
+        NORTH = Ascending,
+        [Description("Ascending")]
+        Right = Ascending,
+        [Description("Descending")]
+        Decreasing = Descending,
+        [Description("Descending")]
+        Decremental = Descending,
+        [Description("Descending")]
+        Reverse = Descending,
+        [Description("Descending")]
+        AgainstMileposts = Descending,
+        [Description("Unknown")]
+        NONE = Unknown,
+        [Description("Unknown")]
+        None = Unknown,
+        [Description("Unknown")]
+        Unspecified = Unknown
     }
 }

@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using System.IO;
 using TatukGIS.NDK;
 using VELVATEC.Common.DB;
+using DALUtils = VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Shared
 {

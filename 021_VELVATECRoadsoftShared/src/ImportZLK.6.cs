@@ -534,7 +534,7 @@ namespace VELVATEC.Roadsoft.Shared
         /// and an empty string adds no filter.
         /// </summary>
         private static void Update_DescriptionDifferent_CodeSame(SqlTransaction trans, string tablePrefix, string table,
-            string field, int newID, int oldID, string additionalWhere, bool appendage = false)
+            string field, int newID, int oldID, string additionalWhere = "", bool appendage = false)
         {
             string openBracket = appendage ? "[" : "";
             string closeBracket = appendage ? "]" : "";

@@ -21,7 +21,7 @@ namespace VELVATEC.Roadsoft.Shared
             public string schema;
             public bool identityInsert;
         }
-        private static void Update_DescriptionSame_CodeDifferent(SqlTransaction trans, string tablePrefix, string updateTable, string updateField, string origTable, string origFieldID, string origFieldDescription, string additionalWhere, bool appendage = false)
+        private static void Update_DescriptionSame_CodeDifferent(SqlTransaction trans, string tablePrefix, string updateTable, string updateField, string origTable, string origFieldID, string origFieldDescription, string additionalWhere = "", bool appendage = false)
         {
             // Brackets wrap the whole prefixed name, so they let a prefix or table name containing
             // spaces or reserved words be used as one identifier.

@@ -1426,7 +1426,7 @@ INSERT INTO zlkExportTables VALUES (20,'FW_CountyCityList_VIEW','Culvert','') ";
                                   RetReflect SMALLINT, SightDist varchar(20) DEFAULT '', DayVis SMALLINT, NightVis SMALLINT, LastInspID INTEGER, Memo TEXT DEFAULT '', 
                                   NightPriority INTEGER, PayCode INTEGER, Height SMALLINT, Width SMALLINT, SizeUnit SMALLINT, 
                                   BackgrdRetroType SMALLINT, BackgrdProduct SMALLINT, BackgrdLotNo varchar(25) DEFAULT '', 
-                                  LegendRetroType SMALLINT, LegendProduct SMALLINT, LegendLotNo varchar(25) DEFAULT '', RSfaces SMALLINT, Ordering INT,
+                                  LegendRetroType SMALLINT, LegendProduct SMALLINT, LegendLotNo varchar(25) DEFAULT '', RSfaces SMALLINT, Ordering INT, TCONumber varchar(50) DEFAULT '',
                                   IsDeleted BIT DEFAULT 0, IsUpdated BIT DEFAULT 1, IsNew BIT DEFAULT 1,  PRIMARY KEY (SupportID, ID));
                                   CREATE INDEX idx_SIGN_MUTCD ON SIGN (MUTCD);
                                   CREATE INDEX idx_SIGN_SupportID ON SIGN (SupportID);
@@ -1528,7 +1528,7 @@ INSERT INTO zlkExportTables VALUES (20,'FW_CountyCityList_VIEW','Culvert','') ";
                                        LegendMat SMALLINT, MMUTCD varchar(25) DEFAULT '', sDesc varchar(50) DEFAULT '', sSize varchar(20) DEFAULT '', RetReflect SMALLINT, SightDist varchar(20) DEFAULT '', 
                                        DayVis SMALLINT, NightVis SMALLINT, Memo TEXT DEFAULT '', fUseDefaults BIT, PayCode INTEGER, Height SMALLINT, Width SMALLINT, SizeUnit SMALLINT,
                                        TreeLevel TINYINT, SignType TINYINT, BackgrdRetroType SMALLINT, BackgrdProduct SMALLINT, BackgrdLotNo varchar(25) DEFAULT '', 
-                                       LegendRetroType SMALLINT, LegendProduct SMALLINT, LegendLotNo varchar(25) DEFAULT '');
+                                       LegendRetroType SMALLINT, LegendProduct SMALLINT, LegendLotNo varchar(25) DEFAULT '', TCONumber varchar(50) DEFAULT '');
                                        INSERT INTO zlkExportTables VALUES (17,'SIGN_SignDef','Sign','')";
 
         const string TABLE_SIGN_SUPPORTDEFAULT = @"CREATE TABLE SIGN_SuppDef (LatOffset INTEGER, sDesc varchar(50) DEFAULT '', LocaleType SMALLINT, SideOfSt SMALLINT, Type SMALLINT, Material SMALLINT, 

@@ -16,6 +16,7 @@ using DALRINOR.Entity;
 using DALRINOR.Entity.View;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.WinForms.Controls;
+using DALRINOR.Common.PCL.Gui;
 
 namespace VELVATEC.Roadsoft.Shared
 {

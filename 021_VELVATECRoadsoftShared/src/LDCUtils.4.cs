@@ -19,6 +19,7 @@ using TatukGIS.NDK;
 using System.Data.SQLite;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Common.Extensions.PCL;
+using DALRINOR.Common.PCL.Gui;
 
 namespace VELVATEC.Roadsoft.Shared
 {

@@ -12,7 +12,6 @@ using System.Xml.Serialization;
 using System.ComponentModel.DataAnnotations;
 
 using static VELVATEC.Common.DB.DALUtils;
-using DALRINOR.Common.AzureStorage.Tasks;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;

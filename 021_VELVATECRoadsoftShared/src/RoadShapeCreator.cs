@@ -9,8 +9,10 @@ using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using TatukGIS.NDK;
 using VELVATEC.Common.DB;
+using DALUtils = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 
 
 namespace VELVATEC.Roadsoft.Shared

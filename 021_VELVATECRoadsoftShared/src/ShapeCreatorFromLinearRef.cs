@@ -7,6 +7,7 @@ using System.Linq;
 using TatukGIS.NDK;
 
 using VELVATEC.Common.DB;
+using DALUtils = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 

@@ -12,8 +12,10 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB;
+using DALUtils = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 
 namespace VELVATEC.Roadsoft.Shared
 {

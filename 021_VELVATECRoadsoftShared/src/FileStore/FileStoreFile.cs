@@ -17,7 +17,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 	/// <summary>
 	/// Represents a file stored in the FileStore.
 	/// </summary>
-	public class FileStoreFile : System.ComponentModel.INotifyPropertyChanged, IFileStoreFile
+	public partial class FileStoreFile : System.ComponentModel.INotifyPropertyChanged, IFileStoreFile
 	{
 		//********************************************************************
 		//       MEMBER DATA

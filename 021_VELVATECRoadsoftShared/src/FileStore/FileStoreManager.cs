@@ -17,7 +17,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 	/// Wraps FileStoreDal operations and raises FileAdded, FileDeleted or FileModified after each
 	/// add, copy, delete or save returns.
 	/// </summary>
-	public class FileStoreManager
+	public partial class FileStoreManager
 	{
 		//********************************************************************
 		//       MEMBER DATA

@@ -34,7 +34,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 				return false;
 
 			var exists = false;
-			using (var dt = DAL.Procs.GetDataTable(connectionProvider, "PS_GetPhotoAlbum", "@Name", albumName))
+			using (var dt = Procs.GetDataTable(connectionProvider, "PS_GetPhotoAlbum", "@Name", albumName))
 			{
 				// Any returned row counts as a match.
 				exists = (dt.Rows.Count > 0);
@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             };
 
 			PhotoStoreAlbumInfo info = null;
-			using (var dt = DAL.Procs.GetDataTable(psManager.ConnectionProvider, "PS_AddPhotoAlbum", paramList))
+			using (var dt = Procs.GetDataTable(psManager.ConnectionProvider, "PS_AddPhotoAlbum", paramList))
 			{
 				// The procedure is expected to return the new album's row. An empty result throws
 				// from Rows[0].
@@ -106,7 +106,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
                     "@ID",      albumID ?? (object)null,
                     "@Name",    albumName,
                 };
-				using (var dt = DAL.Procs.GetDataTable(connectionProvider, "PS_GetPhotoAlbum", paramList))
+				using (var dt = Procs.GetDataTable(connectionProvider, "PS_GetPhotoAlbum", paramList))
 				{
 					// Zero rows (unknown ID or name) and several matches both throw. The message
 					// starts with the count, as in "0 fetched when calling PS_GetPhotoAlbum...".
@@ -127,7 +127,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 
 			var infos = new List<PhotoStoreAlbumInfo>();
 			// A null parameter list asks the procedure for every album.
-			using (var dt = DAL.Procs.GetDataTable(connectionProvider, "PS_GetPhotoAlbum", (object[])null))
+			using (var dt = Procs.GetDataTable(connectionProvider, "PS_GetPhotoAlbum", (object[])null))
 			{
 				foreach (DataRow row in dt.Rows)
 				{

@@ -18,6 +18,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         /// Interprets the value passed as the date a photo was added
         /// </summary>
         [Description("Date Added")]
-        DateAdded
+        DateAdded,
+        [Description("As Of Date")]
+        AsOfDate
     }
 }

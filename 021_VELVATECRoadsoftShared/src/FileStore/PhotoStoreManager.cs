@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.PCL.UtilityTypes;
+using Security = DALRINOR.Common.PCL.Security;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
@@ -337,7 +338,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore {
             if(featureID == 0) psAddPhotoArgs[3] = null;
 
             PhotoStoreFile result = null;
-            using(var ds = DAL.Procs.GetDataSet(ConnectionProvider, true, "PS_AddPhoto", 2, psAddPhotoArgs)) {
+            using(var ds = Procs.GetDataSet(ConnectionProvider, true, "PS_AddPhoto", 2, psAddPhotoArgs)) {
                 // PS_AddPhoto returns a status table first and the added photo row second.
                 DataTable dtAddedPhoto = ds.Tables[1]; //First table is a status code.
 
@@ -372,7 +373,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore {
                 "@FSID", file.FSID
             };
 
-            using(var ds = DAL.Procs.GetDataSet(ConnectionProvider, true, "PS_AddPhoto", 2, psAddPhotoArgs)) { //First table is a status code.
+            using(var ds = Procs.GetDataSet(ConnectionProvider, true, "PS_AddPhoto", 2, psAddPhotoArgs)) { //First table is a status code.
             }
 
 
@@ -425,7 +426,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore {
             PhotoStoreFile result = null;
 
 
-            using(var dtPhotoStore = DAL.Procs.GetDataTable(ConnectionProvider, "PS_DemotePhoto", args)) {
+            using(var dtPhotoStore = Procs.GetDataTable(ConnectionProvider, "PS_DemotePhoto", args)) {
                 // No row from PS_DemotePhoto gives null rather than an exception.
                 if(dtPhotoStore.Rows.Count == 0) return null;
 
@@ -472,7 +473,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore {
 
         private PhotoStoreFile GetPhoto(object[] args) {
             PhotoStoreFile result = null;
-            using(DataTable dtPhotoStore = DAL.Procs.GetDataTable(ConnectionProvider, "PS_GetPhoto", args)) {
+            using(DataTable dtPhotoStore = Procs.GetDataTable(ConnectionProvider, "PS_GetPhoto", args)) {
                 // A missing photo throws, and the message lists every argument so the failed
                 // lookup can be traced. GetPhotos instead returns an empty list.
                 if(dtPhotoStore.Rows.Count <= 0) {
@@ -491,7 +492,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore {
         private IEnumerable<PhotoStoreFile> GetPhotos(object[] args) {
             List<PhotoStoreFile> result = null;
 
-            using(DataTable dtPhotoStore = DAL.Procs.GetDataTable(ConnectionProvider, "PS_GetPhoto", args)) {
+            using(DataTable dtPhotoStore = Procs.GetDataTable(ConnectionProvider, "PS_GetPhoto", args)) {
                 result = new List<PhotoStoreFile>(dtPhotoStore.Rows.Count);
 
                 foreach(DataRow rowPhotoStore in dtPhotoStore.Rows) {
@@ -659,7 +660,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore {
                 };
 
 
-                DAL.Procs.ExecuteNonQuery(ConnectionProvider, "PS_UpdatePhoto", psFilePSUpdatePhotoArgs);
+                Procs.ExecuteNonQuery(ConnectionProvider, "PS_UpdatePhoto", psFilePSUpdatePhotoArgs);
 
                 // Every photo save is reported as UpdateAlbum, so listeners get PhotoModified
                 // whatever field changed.

@@ -12,6 +12,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
@@ -220,7 +221,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                 // LookupName for mirror lookups.
                 var selectedContainerLayerName = (string) _LookupGridView.SelectedRows[0].Cells[2].Value;
                 _SelectedLayerLookupList.TryGetValue(selectedContainerLayerName, out selectedContainer);
-                EnhancedLookupValueEditForm.ShowDialog(enhancedValue, selectedContainer, _SelectedLayerLookupManager, "");
+                EnhancedLookupValueEditForm.ShowDialog<EnhancedLookupValue>(enhancedValue, selectedContainer, _SelectedLayerLookupManager, "");
 
                 // Reloads after the dialog whatever it returned, so saved changes show.
                 PopulateValuesTable();
@@ -994,7 +995,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                     throw new ArgumentNullException();
                 }
 
-                EnhancedLookupValueEditForm.ShowDialog(selectedContainer.Default(), selectedContainer,
+                EnhancedLookupValueEditForm.ShowDialog<EnhancedLookupValue>(selectedContainer.Default(), selectedContainer,
                     _SelectedLayerLookupManager, "");
                 PopulateValuesTable();
             }

@@ -1,4 +1,5 @@
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;

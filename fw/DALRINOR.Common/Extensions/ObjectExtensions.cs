@@ -154,6 +154,8 @@ namespace DALRINOR.Common.Extensions.PCL
     {
         public static T GetAttribute<T>(this MemberInfo member) where T : Attribute => member.GetCustomAttribute<T>(true);
 
+        public static bool HasAttribute<T>(this PropertyInfo property) where T : Attribute => property.IsDefined(typeof(T), true);
+
         /// <summary>The [DisplayName] of the type, or its name.</summary>
         public static string DisplayName(this Type type) => type.GetCustomAttribute<DisplayNameAttribute>(true)?.DisplayName ?? type.Name;
 

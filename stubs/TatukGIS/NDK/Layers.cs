@@ -56,6 +56,9 @@ namespace TatukGIS.NDK
 
         public virtual void SaveAll() { }
 
+        /// <summary>Recomputes the extent from the layer's content.</summary>
+        public virtual void RecalcExtent() { }
+
         public void Dormant() { }
 
         protected string PathWithExtension(string extension) =>
@@ -116,6 +119,15 @@ namespace TatukGIS.NDK
                 base.Extent = value;
                 Changed();
             }
+        }
+
+        /// <summary>Sets the extent to that of the shapes, dropping any extent set or built before (empty when there are none).</summary>
+        public override void RecalcExtent()
+        {
+            TGIS_Extent extent = null;
+            foreach (var shape in LiveShapes.Where(s => s.GetNumPoints() > 0))
+                extent = extent == null ? shape.Extent : TGIS_Utils.GisMaxExtent(extent, shape.Extent);
+            Extent = extent ?? new TGIS_Extent();
         }
 
         private void Changed()

@@ -4,6 +4,21 @@ using System.Linq;
 
 namespace DALRINOR.Common.DB.PCL
 {
+    /// <summary>
+    /// Names the string resource (in the type's Properties.Resources) that holds the file name of the model type's icon,
+    /// embedded under "&lt;namespace&gt;.Resources.".
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, Inherited = false)]
+    public sealed class IconAttribute : Attribute
+    {
+        public IconAttribute(string icon)
+        {
+            Icon = icon;
+        }
+
+        public string Icon { get; }
+    }
+
     public static class TypeIconExtensions
     {
         /// <summary>

@@ -14,7 +14,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     /// The settings a module keeps between sessions: the docking layout and the fields shown in
     /// its property grid.
     /// </summary>
-    public interface IRoadsoftModuleSettings : IModuleSettingsPortable
+    public interface IRoadsoftModuleSettings : IModuleSettingsPortable, ICTTSettings
     {
         string DockPanelStateXML { get; set; }
         string ModulePropertyGridAssetFieldViewSettings { get; set; }

@@ -43,5 +43,17 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         {
             return Name;
         }
+
+        /// <summary>The route with this PR number; its name is not known here.</summary>
+        public static explicit operator PR(int prNo)
+        {
+            return new PR(prNo, string.Empty);
+        }
+
+        /// <summary>The PR number; -1 for no route (null).</summary>
+        public static implicit operator int(PR pr)
+        {
+            return ReferenceEquals(pr, null) ? -1 : pr.PRNo;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
     /// Helper class to manage runtime visibility of fields in the UI. Default governs initial value when creating new (not previously saved) user data.
     /// </summary>
     [DataContract]
-    public class SignFieldVisibilitySettings : INotifyPropertyChanged
+    public partial class SignFieldVisibilitySettings : INotifyPropertyChanged
     {
         /// <summary>
         /// Each [DataMember] field is saved under its own field name, not under the property name.

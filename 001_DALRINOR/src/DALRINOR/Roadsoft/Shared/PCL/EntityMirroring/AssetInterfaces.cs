@@ -65,7 +65,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
     /// <summary>
     /// A part of an asset that is listed and edited with it (a pipe entrance of a structure).
     /// </summary>
-    public interface IRoadsoftSubAsset<T> : IAssociatedModel<T>
+    public interface IRoadsoftSubAsset<T> : IAssociatedModel<T>, IDatabaseEntity
     {
     }
 }
