@@ -12,6 +12,7 @@ using System.Drawing.Design;
 using DALRINOR.Common.Utils;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.WinForms;
+using DALRINOR.Common.PCL.Gui;
 using System.IO;
 using System.Linq.Expressions;
 using System.Drawing;
@@ -256,7 +257,7 @@ namespace VELVATEC.Roadsoft.Shared
       {
          try
          {
-            string propertyID = e.PropertyEnum.Property.Id;
+            string propertyID = e.PropertyEnum.Property.Id.ToString();
             switch (e.PropertyEnum.Property.Tag.ToString())
             {
                case "Submit":

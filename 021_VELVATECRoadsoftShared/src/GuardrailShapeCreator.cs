@@ -244,7 +244,7 @@ namespace VELVATEC.Roadsoft.Shared
                             TGIS_ShapeArc chosenSide = null;
 
                             // Create the two offset lines
-                            VELVATEC.Tatuk.TatukUtils.CreateOffsetLines(seg2, ref leftSide, ref rightSide);
+                            VELVATEC.Tatuk.TatukUtils.CreateOffsetLines(new[] { seg2 }, out leftSide, out rightSide);
 
                             // Which grail side (1=RH, 0=LH)?
                             if ((byte)row["GrailLine"] == 1)
@@ -663,7 +663,7 @@ namespace VELVATEC.Roadsoft.Shared
                                 TGIS_ShapeArc chosenSide = null;
 
                                 // Create the two offset lines
-                                VELVATEC.Tatuk.TatukUtils.CreateOffsetLines(newShape, ref leftSide, ref rightSide);
+                                VELVATEC.Tatuk.TatukUtils.CreateOffsetLines(new[] { newShape }, out leftSide, out rightSide);
 
                                 // Which grail side (1=RH, 0=LH)?
                                 if ((byte)row["GrailLine"] == 1)

@@ -239,7 +239,7 @@ namespace VELVATEC.Roadsoft.Shared
 			// Buffers are tried in list order. The loop stops after the first ring that yields an
 			// arc, so a closer arc in a later ring is never considered.
 			while(foundMatchingUid==-1 && i<snapSearchIncrements.Count) {
-				TGIS_ShapePolygon searchBuffer = TatukTopology.MakeBuffer(gpsShape, snapSearchIncrements[i], 8) as TGIS_ShapePolygon;
+				TGIS_ShapePolygon searchBuffer = TatukTopology.MakeBuffer(gpsShape, snapSearchIncrements[i], 8, true) as TGIS_ShapePolygon;
 				// The DE-9IM pattern "T********" keeps only shapes whose interior intersects the
 				// buffer's interior. The extent gives a cheap prefilter before that test.
 				using(TGIS_LayerVectorEnumerator enumerator = fwSegVLayer.Loop(searchBuffer.Extent,string.Empty,searchBuffer,"T********",true).GetEnumerator()) {

@@ -8,6 +8,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Text.RegularExpressions;
 using DALRINOR.Roadsoft.Shared.PCL;
+using static DALRINOR.Common.DB.PCL.CommandExtensions;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Entity.Storage;

@@ -409,7 +409,7 @@ namespace VELVATEC.Roadsoft.Shared
                 }
                 // The shape type comes from the layer defaults, and the target table name comes
                 // from the layer type, not from a fixed string.
-                TGIS_ShapeType shapeType = shapeDBSet.ShapeLayer.LayerDefaults.ShapeType;
+                TGIS_ShapeType shapeType = shapeDBSet.ShapeLayer.LayerDefaults.ShapeType.ToTatukShapeType();
                 string tableInfo = layerType.TatukLayerName;
                 string query = shapeDBSet.LDCExport.GetShapesQuery;
                 bool isModuleLayer = true;

@@ -1,4 +1,5 @@
 using DALRINOR.Common.WinForms;
+using DALRINOR.Common.PCL.Gui;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;

@@ -162,7 +162,7 @@ namespace VELVATEC.Roadsoft.Shared
                             TGIS_ShapeArc final = null;
 
                             // Builds parallel lines offset 5 units on each side of the cut piece.
-                            TatukUtils.CreateOffsetLines(temp2, 5, ref argh1, ref argh2);
+                            TatukUtils.CreateOffsetLines(new[] { temp2 }, 5, out argh1, out argh2);
 
                             // Side 0 or -1 takes the second offset line and any positive side
                             // takes the first, which matches the Left and Right labels.

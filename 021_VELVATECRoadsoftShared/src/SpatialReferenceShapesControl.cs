@@ -324,7 +324,7 @@ namespace VELVATEC.Roadsoft.Shared
                         // Every visible layer gets an entry, and layers that are not line strings
                         // keep an empty list.
                         _MapLayerShapeUIDs.Add(ml, shapeUids);
-                        if (ml.Type == LayerType.LineString)
+                        if (ml.VectorTypes == VectorType.Line)
                         {
                             var fi = ml.GetFieldInfoList();
                             // Searches within the buffer's extent. "T********" is a DE-9IM pattern

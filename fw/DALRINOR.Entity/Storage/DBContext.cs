@@ -37,9 +37,6 @@ namespace DALRINOR.Entity.Storage
         public IEnumerable<IDBSet> DBSets => _DBSets;
 
         /// <summary>
-        /// Sets of another SQL dialect (built only to produce SQL for that dialect) do not join the context.
-        /// </summary>
-        /// <summary>
         /// Where the values of the lookup that <paramref name="hostType"/> hosts for a property of
         /// <paramref name="keyType"/> are stored.
         /// </summary>
@@ -48,6 +45,9 @@ namespace DALRINOR.Entity.Storage
             return new EntityKeyedLookupHelper(this, hostType, keyType, propertyName);
         }
 
+        /// <summary>
+        /// Sets of another SQL dialect (built only to produce SQL for that dialect) do not join the context.
+        /// </summary>
         internal void Register(IDBSet set)
         {
             var language = (set as IEntityStore)?.LanguageService;
@@ -63,6 +63,15 @@ namespace DALRINOR.Entity.Storage
         public IDBSet GetDBSet(IEntityDBInitializer initializer)
         {
             return initializer == null ? null : _DBSets.FirstOrDefault(s => s.EntityInitializer.Type == initializer.Type);
+        }
+
+        /// <summary>
+        /// The set of this context stored in <paramref name="table"/> (same schema and name, ignoring case), or null.
+        /// </summary>
+        public IDBSet GetDBSet(TableAttribute table)
+        {
+            return table == null ? null : _DBSets.FirstOrDefault(s => string.Equals(s.EntityInitializer.Table.Schema, table.Schema, StringComparison.OrdinalIgnoreCase)
+                                                                  && string.Equals(s.EntityInitializer.Table.Name, table.Name, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
@@ -148,7 +157,7 @@ namespace DALRINOR.Entity.Storage
                     foreach (var foreignKey in initializer.FoundForeignKeys.Values)
                         DALUtils.Inline.ExecuteNonQuery(connectionProvider, foreignKey.CreateSqlScript);
                 }
-                else if (addMissingColumns)
+                else if (addMissingColumns && !IsView(connectionProvider, initializer.LanguageService, initializer.Table))
                 {
                     var existing = ColumnNames(connectionProvider, initializer.LanguageService, initializer.Table);
                     foreach (var property in initializer.ColumnAttributes.Where(kvp => !existing.Contains(kvp.Value.Name)).Select(kvp => kvp.Key)
@@ -185,6 +194,16 @@ namespace DALRINOR.Entity.Storage
         {
             var result = DALUtils.Inline.GetScalar(connectionProvider, languageService.TableExists(table));
             return result != null && result != DBNull.Value && Convert.ToInt64(result, CultureInfo.InvariantCulture) > 0;
+        }
+
+        /// <summary>Whether the entity's "table" is a view (the LDC schema shows some asset tables that way); views take no ALTER, INSERT, UPDATE or DELETE.</summary>
+        internal static bool IsView(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService, TableAttribute table)
+        {
+            var result = languageService.Implementation == SqlImplementation.SQLite
+                ? DALUtils.Inline.GetScalar(connectionProvider, "SELECT COUNT(*) FROM sqlite_master WHERE type='view' AND name=@Name",
+                    "@Name", string.IsNullOrEmpty(table.Schema) ? table.Name : table.Schema + "." + table.Name)
+                : DALUtils.Inline.GetScalar(connectionProvider, "SELECT CASE WHEN OBJECT_ID(@Name, 'V') IS NULL THEN 0 ELSE 1 END", "@Name", languageService.TableKey(table));
+            return result != null && Convert.ToInt64(result, CultureInfo.InvariantCulture) > 0;
         }
 
         internal static HashSet<string> ColumnNames(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService, TableAttribute table)

@@ -49,6 +49,7 @@ namespace DALRINOR.Entity.Storage
         private CustomFieldHelper _CustomFieldHelper;
         private DBContext _DBContext;
         private readonly Dictionary<Type, IEntityStore> _LookupStores = new Dictionary<Type, IEntityStore>();
+        private bool? _IsView;
 
         protected DBSetInternal(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService)
         {
@@ -74,6 +75,9 @@ namespace DALRINOR.Entity.Storage
 
         public virtual IEntityDBInitializer EntityInitializer => EntityDBInitializer.For(typeof(T), LanguageService);
         private EntityDBInitializer Initializer => (EntityDBInitializer)EntityInitializer;
+
+        /// <summary>The entity's rows are a view of another table: only the custom fields and dependents are written through this set.</summary>
+        private bool IsView => _IsView ?? (_IsView = DBContextManager.IsView(ConnectionProvider, LanguageService, Initializer.Table)).Value;
         public CustomFieldHelper CustomFieldHelper => _CustomFieldHelper ?? (_CustomFieldHelper = new CustomFieldHelper(this));
         protected CustomFieldHelper CustomFields => CustomFieldHelper;
 
@@ -194,10 +198,13 @@ namespace DALRINOR.Entity.Storage
         {
             var key = Initializer.KeyPair;
             var id = Convert.ToInt32(key.Key.GetValue(entity), CultureInfo.InvariantCulture);
-            if (id <= 0 && Initializer.KeyIsIdentity || !Exists(id))
-                Insert(entity, id);
-            else
-                Update(entity, id);
+            if (!IsView)
+            {
+                if (id <= 0 && Initializer.KeyIsIdentity || !Exists(id))
+                    Insert(entity, id);
+                else
+                    Update(entity, id);
+            }
             SaveDependents(entity);
             if (entity is IInstanceDataEntity instanceData && instanceData.CustomData != null && CustomFieldHelper.HasCustomFields)
             {
@@ -227,6 +234,8 @@ namespace DALRINOR.Entity.Storage
             {
                 CustomFieldHelper.DeleteInstance(id);
             }
+            if (IsView)
+                return;
             var key = "[" + Initializer.KeyPair.Value.Name + "]=@ID";
             if (Initializer.TracksDataCollectChanges)
             {

@@ -13,6 +13,7 @@ namespace TatukGIS.NDK
     public abstract class TGIS_LayerAbstract : TGIS_BaseObjectDisposable
     {
         private TGIS_Extent _Extent = new TGIS_Extent();
+        private int _LockLevel;
 
         public string Name { get; set; }
 
@@ -27,6 +28,15 @@ namespace TatukGIS.NDK
         public bool CachedPaint { get; set; } = true;
 
         public bool HideFromLegend { get; set; }
+
+        /// <summary>A drawing hint of the kernel (paint while loading); the stand-in paints whole layers.</summary>
+        public bool IncrementalPaint { get; set; }
+
+        public TGIS_ParamsList ParamsList { get; } = new TGIS_ParamsList();
+
+        public TGIS_ParamsSectionVector Params => ParamsList[Math.Max(0, Math.Min(ParamsList.Selected, ParamsList.Count - 1))];
+
+        public bool IsLocked => _LockLevel > 0;
 
         public TGIS_Viewer Viewer { get; internal set; }
 
@@ -59,6 +69,37 @@ namespace TatukGIS.NDK
         /// <summary>Recomputes the extent from the layer's content.</summary>
         public virtual void RecalcExtent() { }
 
+        /// <summary>Holds back repaints until the matching <see cref="Unlock"/>, which repaints the layer's extent.</summary>
+        public void Lock() { _LockLevel++; }
+
+        public void Unlock()
+        {
+            if (_LockLevel > 0) _LockLevel--;
+            if (_LockLevel == 0) Viewer?.InvalidateExtent(Extent, false);
+        }
+
+        #region Shapes (vector layers; other layers hold none)
+
+        public virtual void AddField(string name, TGIS_FieldType type, int width, int decimals) => throw NoShapes();
+
+        public virtual TGIS_Shape CreateShape(TGIS_ShapeType type) => throw NoShapes();
+
+        public virtual TGIS_Shape AddShape(TGIS_Shape shape) => throw NoShapes();
+
+        public virtual TGIS_Shape GetShape(int uid) => null;
+
+        public virtual void Delete(int uid) { }
+
+        public virtual void RevertAll() { }
+
+        public virtual TGIS_Shape FindFirst(TGIS_Extent extent, string query) => null;
+
+        public virtual TGIS_Shape FindNext() => null;
+
+        private NotSupportedException NoShapes() => new NotSupportedException("Layer '" + Name + "' (" + GetType().Name + ") holds no shapes.");
+
+        #endregion
+
         public void Dormant() { }
 
         protected string PathWithExtension(string extension) =>
@@ -71,26 +112,19 @@ namespace TatukGIS.NDK
         private readonly Dictionary<int, TGIS_Shape> _Originals = new Dictionary<int, TGIS_Shape>();
         private readonly List<TGIS_FieldInfo> _Fields = new List<TGIS_FieldInfo>();
         private TGIS_ShapeType _BuiltType;
-        private int _LockLevel;
         private int _LastUid;
         private DataTable _QueryTable;
         private TGIS_Extent _ExtentCache;
         private readonly Dictionary<string, HashSet<int>> _QueryResults = new Dictionary<string, HashSet<int>>();
         private TGIS_LayerVectorEnumerator _Find;
 
-        public TGIS_ParamsList ParamsList { get; } = new TGIS_ParamsList();
-
         public override bool IsExportable => true;
-
-        public TGIS_ParamsSectionVector Params => ParamsList[Math.Max(0, Math.Min(ParamsList.Selected, ParamsList.Count - 1))];
 
         public List<TGIS_FieldInfo> Fields => _Fields;
 
         public bool UseRTree { get; set; }
 
         public string PathFLD => PathWithExtension(".fld");
-
-        public bool IsLocked => _LockLevel > 0;
 
         public event TGIS_ShapeFieldChangeEvent ShapeFieldChange;
 
@@ -151,7 +185,7 @@ namespace TatukGIS.NDK
 
         #region Fields
 
-        public void AddField(string name, TGIS_FieldType type, int width, int decimals)
+        public override void AddField(string name, TGIS_FieldType type, int width, int decimals)
         {
             if (FieldByName(name) != null) return;
             var info = new TGIS_FieldInfo { Name = name, FieldType = type, Width = width, Decimal = decimals };
@@ -189,14 +223,14 @@ namespace TatukGIS.NDK
             IsOpened = true;
         }
 
-        public TGIS_Shape CreateShape(TGIS_ShapeType type)
+        public override TGIS_Shape CreateShape(TGIS_ShapeType type)
         {
             var shape = TGIS_Shape.CreateEmpty(type);
             Attach(shape, ++_LastUid, true);
             return shape;
         }
 
-        public TGIS_Shape AddShape(TGIS_Shape shape) => AddShape(shape, true);
+        public override TGIS_Shape AddShape(TGIS_Shape shape) => AddShape(shape, true);
 
         public TGIS_Shape AddShape(TGIS_Shape shape, bool copyFields)
         {
@@ -235,11 +269,11 @@ namespace TatukGIS.NDK
             Changed();
         }
 
-        public TGIS_Shape GetShape(int uid) => _Shapes.TryGetValue(uid, out var shape) && !shape.IsDeleted ? shape : null;
+        public override TGIS_Shape GetShape(int uid) => _Shapes.TryGetValue(uid, out var shape) && !shape.IsDeleted ? shape : null;
 
         public int GetLastUid() => _LastUid;
 
-        public void Delete(int uid)
+        public override void Delete(int uid)
         {
             if (!_Shapes.TryGetValue(uid, out var shape) || shape.IsDeleted) return;
             BeforeChange(shape);
@@ -281,7 +315,7 @@ namespace TatukGIS.NDK
         /// <summary>Writes changed, new and deleted shapes to the layer's storage; memory layers have none.</summary>
         protected virtual void SaveChanges(IList<TGIS_Shape> changed) { }
 
-        public void RevertAll()
+        public override void RevertAll()
         {
             foreach (var uid in _Shapes.Keys.ToList()) Revert(uid);
         }
@@ -305,14 +339,6 @@ namespace TatukGIS.NDK
             Changed();
         }
 
-        public void Lock() { _LockLevel++; }
-
-        public void Unlock()
-        {
-            if (_LockLevel > 0) _LockLevel--;
-            if (_LockLevel == 0) Viewer?.InvalidateExtent(Extent, false);
-        }
-
         internal void RaiseFieldChange()
         {
             Changed();
@@ -323,7 +349,7 @@ namespace TatukGIS.NDK
         {
             Changed();
             ShapeGeometryChange?.Invoke(this, new TGIS_ShapeEventArgs());
-            if (_LockLevel == 0 && Viewer != null && shape.GetNumPoints() > 0) Viewer.InvalidateExtent(shape.Extent, false);
+            if (!IsLocked && Viewer != null && shape.GetNumPoints() > 0) Viewer.InvalidateExtent(shape.Extent, false);
         }
 
         /// <summary>The parameter section that draws a shape: the last section whose query it matches, else the first.</summary>
@@ -371,7 +397,7 @@ namespace TatukGIS.NDK
             return new TGIS_LayerVectorEnumerator(shapes.ToList());
         }
 
-        public TGIS_Shape FindFirst(TGIS_Extent extent, string query) => FindFirst(extent, query, null, null, true);
+        public override TGIS_Shape FindFirst(TGIS_Extent extent, string query) => FindFirst(extent, query, null, null, true);
 
         public TGIS_Shape FindFirst(TGIS_Extent extent, string query, TGIS_Shape shape, string de9im, bool skipDeleted)
         {
@@ -379,7 +405,7 @@ namespace TatukGIS.NDK
             return FindNext();
         }
 
-        public TGIS_Shape FindNext() => _Find != null && _Find.MoveNext() ? _Find.Current : null;
+        public override TGIS_Shape FindNext() => _Find != null && _Find.MoveNext() ? _Find.Current : null;
 
         public TGIS_Shape Locate(TGIS_Point ptg, double prec)
         {

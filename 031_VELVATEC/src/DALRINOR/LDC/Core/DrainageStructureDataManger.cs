@@ -4,19 +4,13 @@ using System.Collections.Specialized;
 using System.Data;
 
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.LDC.Core.Resources;
-using DALRINOR.LDC.Data.Modeling;
 using DALRINOR.MapComponent;
-using DALRINOR.Roadsoft.Business.Data;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.Localization;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01;
 
 using VELVATEC.Tatuk;
-using DALRINOR.Roadsoft.Shared.PCL.DataManager;
 using VELVATEC.Roadsoft;
-using DALRINOR.Roadsoft.Business;
 
 
 namespace DALRINOR.LDC.Core

@@ -14,14 +14,11 @@ using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.GPS;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM;
 using Shape = TatukGIS.NDK.TGIS_Shape;
+using Convert = System.Convert;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.DALShared.OM;
 using VELVATEC.Roadsoft.Shared.OM;
-using VELVATEC.Roadsoft.Shared.RoadsoftDAL.OM.AddAnyAsset;
-using VELVATEC.Roadsoft.Shared.SharedDAL.OM;
 using VELVATEC.Tatuk;
 
 
@@ -168,12 +165,12 @@ namespace DALRINOR.LDC.Core
                     polyLineParameters: new TatukGIS.NDK.TGIS_ParamsLine
                     {
                         Color = LDCManager.ActiveLayer.VectorParameters.Line.Color,
-                        Style = LDCManager.ActiveLayer.VectorParameters.Line.Style,
-                        Pattern = LDCManager.ActiveLayer.VectorParameters.Line.Pattern,
+                        Style = (TatukGIS.NDK.TGIS_PenStyle)LDCManager.ActiveLayer.VectorParameters.Line.Style,
+                        Pattern = (TatukGIS.NDK.TGIS_BrushStyle)LDCManager.ActiveLayer.VectorParameters.Line.Pattern,
                         Width = LDCManager.ActiveLayer.VectorParameters.Line.Width,
                         OutlineColor = LDCManager.ActiveLayer.VectorParameters.Line.OutlineColor,
-                        OutlineStyle = LDCManager.ActiveLayer.VectorParameters.Line.OutlineStyle,
-                        OutlinePattern = LDCManager.ActiveLayer.VectorParameters.Line.OutlinePattern,
+                        OutlineStyle = (TatukGIS.NDK.TGIS_PenStyle)LDCManager.ActiveLayer.VectorParameters.Line.OutlineStyle,
+                        OutlinePattern = (TatukGIS.NDK.TGIS_BrushStyle)LDCManager.ActiveLayer.VectorParameters.Line.OutlinePattern,
                         OutlineWidth = LDCManager.ActiveLayer.VectorParameters.Line.OutlineWidth
                     })
                 {
@@ -260,7 +257,7 @@ namespace DALRINOR.LDC.Core
                     // afterwards and the entity is saved again to keep it.
                     asset.LineReference.AssetID = ent.ID;
 
-                     Network.LineSingleLinkReference.Create(asset.LineReference);
+                     SharedDAL.OM.Network.LineSingleLinkReference.Create(asset.LineReference);
 
                     ent.Save();
                 }
@@ -560,12 +557,12 @@ namespace DALRINOR.LDC.Core
                 polyLineParameters: new TatukGIS.NDK.TGIS_ParamsLine
                 {
                     Color = LDCManager.ActiveLayer.VectorParameters.Line.Color,
-                    Style = LDCManager.ActiveLayer.VectorParameters.Line.Style,
-                    Pattern = LDCManager.ActiveLayer.VectorParameters.Line.Pattern,
+                    Style = (TatukGIS.NDK.TGIS_PenStyle)LDCManager.ActiveLayer.VectorParameters.Line.Style,
+                    Pattern = (TatukGIS.NDK.TGIS_BrushStyle)LDCManager.ActiveLayer.VectorParameters.Line.Pattern,
                     Width = LDCManager.ActiveLayer.VectorParameters.Line.Width,
                     OutlineColor = LDCManager.ActiveLayer.VectorParameters.Line.OutlineColor,
-                    OutlineStyle = LDCManager.ActiveLayer.VectorParameters.Line.OutlineStyle,
-                    OutlinePattern = LDCManager.ActiveLayer.VectorParameters.Line.OutlinePattern,
+                    OutlineStyle = (TatukGIS.NDK.TGIS_PenStyle)LDCManager.ActiveLayer.VectorParameters.Line.OutlineStyle,
+                    OutlinePattern = (TatukGIS.NDK.TGIS_BrushStyle)LDCManager.ActiveLayer.VectorParameters.Line.OutlinePattern,
                     OutlineWidth = LDCManager.ActiveLayer.VectorParameters.Line.OutlineWidth
                 })
             {
@@ -825,13 +822,13 @@ namespace DALRINOR.LDC.Core
             // uid is the map shape uid, and its ID is the entity ID.
             var layerTableName = $"{_ShapeDBSet.RoadsoftLayerType.TatukLayerName}_FEA";
 
-            var pointRefTable = Network.PointReference.EntityInitializer.TableKey;
+            var pointRefTable = SharedDAL.OM.Network.PointReference.EntityInitializer.TableKey;
 
             // Column names come from the reference entity's mapping rather than literals. If a
             // property is not mapped, its attribute stays null and reading Name below throws.
-            Network.PointReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(PointReference).GetRuntimeProperty("MeasurePoint"), out var measurePointColAttribute);
-            Network.PointReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(PointReference).GetRuntimeProperty("AssetID"), out var assetIDColAttribute);
-            Network.PointReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(PointReference).GetRuntimeProperty("CorridorID"), out var corridorIDColAttribute);
+            SharedDAL.OM.Network.PointReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(PointReference).GetRuntimeProperty("MeasurePoint"), out var measurePointColAttribute);
+            SharedDAL.OM.Network.PointReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(PointReference).GetRuntimeProperty("AssetID"), out var assetIDColAttribute);
+            SharedDAL.OM.Network.PointReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(PointReference).GetRuntimeProperty("CorridorID"), out var corridorIDColAttribute);
 
             var mpColNm = measurePointColAttribute.Name;
             var assetColNm = assetIDColAttribute.Name;
@@ -923,13 +920,13 @@ namespace DALRINOR.LDC.Core
 
             var layerTableName = $"{_ShapeDBSet.RoadsoftLayerType.TatukLayerName}_FEA";
 
-            var lineRefTable = Network.LineSingleLinkReference.EntityInitializer.TableKey;
+            var lineRefTable = SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer.TableKey;
 
-            Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("BMP")              , out var BMPColAttribute);
-            Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("EMP")              , out var EMPColAttribute);
-            Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("AssetID")            , out var assetIDColAttribute);
-            Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("CorridorID")          , out var corridorIDColAttribute);
-            Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("OffsetPosition"), out var offsetPosIDColAttribute);
+            SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("BMP")              , out var BMPColAttribute);
+            SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("EMP")              , out var EMPColAttribute);
+            SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("AssetID")            , out var assetIDColAttribute);
+            SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("CorridorID")          , out var corridorIDColAttribute);
+            SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer.ColumnAttributes.TryGetValue(typeof(LineSingleLinkReference).GetRuntimeProperty("OffsetPosition"), out var offsetPosIDColAttribute);
 
             var bmpColNm   = BMPColAttribute.Name;
             var empColNm   = EMPColAttribute.Name;

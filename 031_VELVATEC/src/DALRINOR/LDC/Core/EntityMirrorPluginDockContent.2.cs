@@ -20,7 +20,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.WinForms.Controls;
 using TatukGIS.NDK;
-using VELVATEC.Roadsoft.LDC.Core.Extensions;
+using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.LDC.Core.Properties;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;

@@ -256,12 +256,12 @@ namespace DALRINOR.LDC.Core
                     // the same ID.
                     var layerType = new RoadsoftLayerType
                     {
-                        Description = mapLayerDefaults.Rows.Find(module["ID"])["DescriptiveName"].ToString(),
+                        Description = mapLayerDefaults.Rows.Find(module["LayerID"])["DescriptiveName"].ToString(),
                         ID = short.Parse(module["LayerID"].ToString()),
                         IsEntityMirrorModule = true,
                         LegacyName = module["LegacyName"].ToString(),
                         Name = module["Name"].ToString(),
-                        TatukLayerName = mapLayerDefaults.Rows.Find(module["ID"])["ShapeTable"].ToString(),
+                        TatukLayerName = mapLayerDefaults.Rows.Find(module["LayerID"])["ShapeTable"].ToString(),
                     };
                     var moduleType = new RoadsoftModuleType
                     {

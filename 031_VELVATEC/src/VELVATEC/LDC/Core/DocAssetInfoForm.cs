@@ -14,11 +14,11 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.SmartPropertyGrid;
-using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using DALRINOR.Roadsoft.Shared.PCL;
 using System.Threading;
 using DALRINOR.Common.PCL.UtilityTypes;
+using DALRINOR.Common.PCL.Gui;
 
 namespace VELVATEC.LDC.Core
 {
@@ -517,7 +517,7 @@ namespace VELVATEC.LDC.Core
             }
             catch (Exception e)
             {
-                throw new CoreException("Stored file (" + _current.OriginalFilename + ") does not appear to be a valid image format.", e);
+                throw new LDCCoreException("Stored file (" + _current.OriginalFilename + ") does not appear to be a valid image format.", e);
             }
         } // end PrepPopulatePhoto
 

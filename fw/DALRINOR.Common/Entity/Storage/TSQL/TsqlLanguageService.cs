@@ -32,7 +32,8 @@ namespace DALRINOR.Entity.Storage.TSQL
 
         public string TableExists(TableAttribute table)
         {
-            return "SELECT CASE WHEN OBJECT_ID('" + TableKey(table).Replace("'", "''") + "', 'U') IS NULL THEN 0 ELSE 1 END";
+            var key = TableKey(table).Replace("'", "''");
+            return "SELECT CASE WHEN OBJECT_ID('" + key + "', 'U') IS NULL AND OBJECT_ID('" + key + "', 'V') IS NULL THEN 0 ELSE 1 END";
         }
 
         private static string Quote(string name) => "[" + name.Replace("]", "]]") + "]";

@@ -11,7 +11,6 @@ using DALRINOR.Common.PCL.UtilityTypes;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.View.WinForms;
 using VELVATEC.LDC.Core;
-using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 
@@ -49,7 +48,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
         private DataGridViewImageColumn ImageColumn;
         private DataGridViewTextBoxColumn NameColumn;
 
-        public DocsForm(IModuleDataManager dataManager)
+        public DocsForm(IModuleDataManager dataManager) : base(null)
         {
             InitializeComponent();
             _AddNew.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.add;

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.PCL.UtilityTypes;
 using DALRINOR.Common.WinForms.BindingLists;
 using DALRINOR.Roadsoft.Shared.Sqlite.PCL;

@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
 		/// <summary>
 		/// Used only by the parameterless constructor.
 		/// </summary>
-		private static string _DefaultMessage = "An unspecified VELVATEC.Roadsoft.LDC.Core exception has occured";
+		protected static string _DefaultMessage = "An unspecified VELVATEC.Roadsoft.LDC.Core exception has occured";
 
 		/// <summary>
 		/// The debugger steps over these constructors instead of into them.

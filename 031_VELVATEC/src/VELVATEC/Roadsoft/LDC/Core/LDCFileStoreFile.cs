@@ -8,8 +8,8 @@ using System.Data;
 using System.Windows.Forms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using System.IO;
+using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
-using VELVATEC.Roadsoft.Shared.DALShared.OMDAL;
 
 namespace VELVATEC.Roadsoft.LDC.Core
 {
@@ -85,17 +85,17 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
         public virtual IEnumerable<RoadsoftModuleType> GetAllReferencedModules()
         {
-           return FileStoreDal.GetAllReferencedModules(FSID);
+           return DALShared.OMDAL.FileStoreDal.GetAllReferencedModules(FSID);
         }
 
         public virtual int FileStoreReferenceCount()
         {
-            return FileStoreDal.FileStoreReferenceCount(FSID);
+            return DALShared.OMDAL.FileStoreDal.FileStoreReferenceCount(FSID);
         }
 
         protected virtual void LoadFileFromHD()
         {
-            base.File = FileStoreDal.LoadFile(this);
+            base.File = DALShared.OMDAL.FileStoreDal.LoadFile(this);
         }
 
         public override string WriteFile(string path)

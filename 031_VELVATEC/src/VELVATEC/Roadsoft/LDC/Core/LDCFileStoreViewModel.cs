@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.PCL.UtilityTypes;
 using VELVATEC.Roadsoft.Shared.FileStore;
-using VELVATEC.Roadsoft.Shared.DALShared.OMDAL;
 using DALRINOR.Common.Utils;
 using System.Diagnostics;
 using DALRINOR.Common.Extensions.PCL;

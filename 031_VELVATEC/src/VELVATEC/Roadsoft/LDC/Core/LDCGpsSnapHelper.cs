@@ -7,7 +7,8 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Linq;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Tatuk;
-using VELVATEC.Tatuk.TatukUtils;
+using static VELVATEC.Tatuk.TatukUtils;
+using Convert = System.Convert;
 
 namespace VELVATEC.Roadsoft.LDC.Core
 {

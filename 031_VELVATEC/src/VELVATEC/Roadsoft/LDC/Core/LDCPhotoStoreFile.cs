@@ -8,7 +8,7 @@ using System.IO;
 using DALRINOR.Common.Extensions.PCL;
 using System.Data.Common;
 using DALRINOR.Roadsoft.Shared.PCL;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Core
 {

@@ -13,6 +13,7 @@ using DALRINOR.Common.PCL.UtilityTypes;
 using DALRINOR.Common.Utils;
 using ExifLibrary;
 using VELVATEC.Common.DB;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using DALRINOR.Roadsoft.Shared.PCL;

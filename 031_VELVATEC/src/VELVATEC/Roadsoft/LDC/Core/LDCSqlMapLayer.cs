@@ -4,7 +4,7 @@ using System.Threading;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.MapComponent;
 using DALRINOR.Roadsoft.Shared.PCL;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using DALRINOR.Common.Extensions.PCL;
@@ -62,7 +62,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
 				// Reads the layer's feature table, e.g. layer "X" reads "X_FEA".
 				string sql = @"SELECT FIPSCODE, Name FROM " + LayerName + "_FEA";
 
-				using (var dt = DAL.Inline.GetDataTable(ConnectionInfo, sql, null))
+				using (var dt = Inline.GetDataTable(ConnectionInfo, sql, null))
 				{
 					// With no rows, the legend and its vector type stay as they were.
 					if (dt.Rows.Count == 0)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using TatukGIS.NDK;
@@ -411,7 +411,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
 		private string GetRoadName(int prno)
 		{
 			var sql = "SELECT Name FROM FWPRNames WHERE PRNo=@PRNo ";
-			return DAL.Inline.GetDataTable(this.LDCManager.ConnectionInfo, sql, "@PRNo", prno).Rows[0]["Name"].ToSafeString();
+			return Inline.GetDataTable(this.LDCManager.ConnectionInfo, sql, "@PRNo", prno).Rows[0]["Name"].ToSafeString();
 		}
 
 		public bool HasSelection()

@@ -1,6 +1,5 @@
 using DALRINOR.Common;
 using DALRINOR.Common.Utils;
-using DALRINOR.Entity.Query;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;
 using System;

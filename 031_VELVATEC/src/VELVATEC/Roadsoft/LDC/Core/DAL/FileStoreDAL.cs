@@ -1,6 +1,5 @@
-using DALRINOR.AzureStorage;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL.Security;
 using DALRINOR.Common.PCL.UtilityTypes;
