@@ -19,7 +19,7 @@ using VisualHint.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.Shared
 {
-    public class DBStatisticsViewModel
+    public partial class DBStatisticsViewModel
     {
         #region Events
 

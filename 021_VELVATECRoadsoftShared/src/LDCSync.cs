@@ -252,6 +252,7 @@ namespace VELVATEC.Roadsoft.Shared
                                 return false;
                             }
                         }
+#if( TC || FULL || LRS )
                         else if (module == RoadsoftModuleType.Sign)
                         {
                             if (!LDCUtils.PopulateSignTablesAndShapes(liteConnectionInfo, rsConnectionInfo, con, false, false))
@@ -259,6 +260,7 @@ namespace VELVATEC.Roadsoft.Shared
                                 return false;
                             }
                         }
+#endif
                         else if (module == RoadsoftModuleType.PointPavementMarking)
                         {
                             if (!LDCUtils.PopulatePointPavementMarkTablesAndShapes(liteConnectionInfo, rsConnectionInfo, con, false, false))
@@ -266,6 +268,7 @@ namespace VELVATEC.Roadsoft.Shared
                                 return false;
                             }
                         }
+#if( TC || FULL || LRS )
                         else if (module == RoadsoftModuleType.LinearPavementMarking)
                         {
                             if (!LDCUtils.PopulateLinearPavementMarkTablesAndShapes(liteConnectionInfo, rsConnectionInfo, con, false))
@@ -280,6 +283,7 @@ namespace VELVATEC.Roadsoft.Shared
                                 return false;
                             }
                         }
+#endif
                         else
                         {
                             throw new NotImplementedException(moduleName + " not yet implemented");

@@ -56,8 +56,8 @@ namespace VELVATEC.Roadsoft.Shared
         /// created anew. False when the office layer cannot be opened.
         /// </summary>
         private static bool CreateShapes(SQLiteConnectionInfo liteConnectionInfo, SqlDBConnectionInfo rsConnectionInfo, string fwProjection, string query,
-            string layerName, TGIS_ShapeType shapeType, bool forCloud = false, bool isFiltered = false, int? county = null,
-            SqlConnection sqlConnection = null, bool isModuleLayer = false)
+            string layerName, TGIS_ShapeType shapeType, bool forCloud = false, bool isFiltered = false, SqlConnection sqlConnection = null,
+            int? county = null, bool isModuleLayer = false)
         {
             if (!SqlMapLayer.CanOpenLayer(rsConnectionInfo, layerName, out string failure))
             {
@@ -75,9 +75,11 @@ namespace VELVATEC.Roadsoft.Shared
                     .ToList();
                 var fields = sourceLayer.Fields.Where(f => !f.Deleted && features.Columns.Contains(f.Name)).ToList();
 
-                bool append = isModuleLayer && SqlMapLayer.LayerExists(liteConnectionInfo, layerName);
-                if (!append)
+                bool exists = SqlMapLayer.LayerExists(liteConnectionInfo, layerName);
+                if (!(isModuleLayer && exists))
                 {
+                    if (exists)
+                        SqlMapLayer.DeleteDBLayer(liteConnectionInfo, layerName);
                     TGIS_Extent extent = shapes.Count == 0 ? sourceLayer.Extent : shapes.Select(s => s.Shape.Extent).Aggregate(TGIS_Utils.GisMaxExtent);
                     if (Extent.Create(extent).IsEmptyExtent)
                         return true;
@@ -97,6 +99,82 @@ namespace VELVATEC.Roadsoft.Shared
                 }
             }
             return true;
+        }
+
+        private const string LayerDefaultsColumns = "ID, Name, DescriptiveName, ShapeTable, LegacyName, ShapeType, Color, Pattern, Style, Width, OutlineColor, OutlinePattern, "
+            + "OutlineStyle, OutlineWidth, Transparency, LabelField, SortOrder, Hidden, Jurisdiction, LegacyShapeType, IsEntityMirrorModule, DefaultViewMember";
+
+        /// <summary>
+        /// Copies the office database's layer defaults into [dbo.zlkMAP_LayerDefaults] of the field database: the layers
+        /// no module owns (framework, cities, townships ...) and those of <paramref name="modulesPopulated"/>, with
+        /// those modules' rows of [dbo.zlk_Modules]. Layers of modules without data stay out.
+        /// </summary>
+        public static void PopulateLayerDefaults(SQLiteConnectionInfo liteConnectionInfo, SqlDBConnectionInfo rsConnectionInfo, List<RoadsoftModuleType> modulesPopulated)
+        {
+            var moduleIDs = new HashSet<int>(modulesPopulated.Select(m => (int)m.ID));
+            using (DataTable modules = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo, "SELECT ID, Name, DescriptiveName, LegacyName, LayerID, UserIcon FROM dbo.zlk_Modules"))
+            using (DataTable layers = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo, "SELECT " + LayerDefaultsColumns + " FROM dbo.zlkMAP_LayerDefaults"))
+            {
+                var moduleLayers = modules.Rows.Cast<DataRow>().Where(r => !(r["LayerID"] is DBNull)).ToLookup(r => System.Convert.ToInt32(r["LayerID"]), r => System.Convert.ToInt32(r["ID"]));
+                foreach (DataRow module in modules.Rows.Cast<DataRow>().Where(r => !moduleIDs.Contains(System.Convert.ToInt32(r["ID"]))).ToList())
+                    modules.Rows.Remove(module);
+                foreach (DataRow layer in layers.Rows.Cast<DataRow>().ToList())
+                {
+                    var owners = moduleLayers[System.Convert.ToInt32(layer["ID"])].ToList();
+                    if (owners.Count > 0 && !owners.Any(moduleIDs.Contains))
+                        layers.Rows.Remove(layer);
+                }
+
+                using (var connection = new SQLiteConnection(liteConnectionInfo.ADONETConnectionString))
+                {
+                    connection.Open();
+                    using (SQLiteTransaction transaction = connection.BeginTransaction())
+                    {
+                        InsertDataToDatabase(layers, "[dbo.zlkMAP_LayerDefaults]", transaction);
+                        InsertDataToDatabase(modules, "[dbo.zlk_Modules]", transaction);
+                        transaction.Commit();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Copies the office file store's documents and photos that are linked to features (FS_FileStore, FS_Features)
+        /// into the field database, and each file as &lt;hash&gt;.FSF into the LDCFiles folder beside the database
+        /// <paramref name="storagePathWithFilename"/> (its path without extension), where the LDC reads them.
+        /// </summary>
+        public static void PopulateDocAssetStoreTable(SQLiteConnectionInfo liteConnectionInfo, SqlDBConnectionInfo rsConnectionInfo, string storagePathWithFilename)
+        {
+            string databasePath = storagePathWithFilename.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            string fileFolder = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(databasePath), "LDCFiles");
+            System.IO.Directory.CreateDirectory(fileFolder);
+
+            const string linked = "EXISTS (SELECT 1 FROM dbo.FS_Features f WHERE f.FSID = fs.ID)";
+            using (DataTable store = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo,
+                "SELECT fs.ID, fs.Hash, fs.OriginalFilename, fs.AddedDate, fs.AddedByRSUSer, fs.AddedByUser, fs.Comment, fs.Status FROM dbo.FS_FileStore fs WHERE " + linked))
+            using (DataTable features = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo, "SELECT FSID, ModuleID, FeatureID, Status FROM dbo.FS_Features"))
+            {
+                foreach (DataRow row in store.Rows)
+                {
+                    string path = System.IO.Path.Combine(fileFolder, row["Hash"] + ".FSF");
+                    if (System.IO.File.Exists(path))
+                        continue;
+                    object content = VELVATEC.Common.DB.DALUtils.Inline.GetScalar(rsConnectionInfo, "SELECT [File] FROM dbo.FS_FileStore WHERE ID=@ID", "@ID", row["ID"]);
+                    if (content is byte[] bytes)
+                        System.IO.File.WriteAllBytes(path, bytes);
+                }
+
+                using (var connection = new SQLiteConnection(liteConnectionInfo.ADONETConnectionString))
+                {
+                    connection.Open();
+                    using (SQLiteTransaction transaction = connection.BeginTransaction())
+                    {
+                        InsertDataToDatabase(store, "FS_FileStore", transaction);
+                        InsertDataToDatabase(features, FSFeaturesTable.TableName, transaction);
+                        transaction.Commit();
+                    }
+                }
+            }
         }
 
         private static DataTable ReadFeatures(SqlDBConnectionInfo rsConnectionInfo, SqlConnection sqlConnection, string query, bool isFiltered, int? county)
@@ -144,7 +222,7 @@ namespace VELVATEC.Roadsoft.Shared
         /// that fills it to <paramref name="query"/>. The rows are those of the assets in <paramref name="filterTable"/>
         /// when <paramref name="isNetwork"/> is set, or those <paramref name="fromTables"/> joins in when given.
         /// </summary>
-        public static void IncludeCustomFieldTables(IDBSet dbSet, string layerName, RoadsoftModuleType module, EntityDBInitializer initializer,
+        public static void IncludeCustomFieldTables(IDBSet dbSet, string layerName, RoadsoftModuleType module, IEntityDBInitializer initializer,
             List<LDCTable> tables, List<string> tableQueries, StringBuilder query, string filterTable, bool isNetwork, string fromTables = null)
         {
             var customFields = CustomFieldTableInitializer.For(initializer.Table, SQLLanguageService.GetImplementation(SqlImplementation.MicrosoftSql));

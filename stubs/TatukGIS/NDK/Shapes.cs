@@ -199,6 +199,18 @@ namespace TatukGIS.NDK
             return copy;
         }
 
+        /// <summary>The shape as a line: an arc is itself; a polygon gives a new arc along its closed rings, with its fields; points give null.</summary>
+        public TGIS_Shape AsArc()
+        {
+            if (this is TGIS_ShapeArc) return this;
+            if (!(this is TGIS_ShapePolygon)) return null;
+            var arc = new TGIS_ShapeArc();
+            arc.CopyFrom(this, true);
+            foreach (var ring in arc.Parts.Where(r => r.Count > 1 && (r[0].X != r[r.Count - 1].X || r[0].Y != r[r.Count - 1].Y)))
+                ring.Add(new TGIS_Point(ring[0].X, ring[0].Y));
+            return arc;
+        }
+
         internal void CopyFrom(TGIS_Shape source, bool withFields)
         {
             Parts.Clear();
