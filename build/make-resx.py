@@ -3,7 +3,8 @@
 
 The first commit holds no .resx files. Each one written here holds only the keys its form reads:
 a blank 16x16 icon for icons, a blank 16x16 picture for images, and the grid layout strings the
-code sets again itself. Run from the project root; it rewrites the files it owns."""
+code sets again itself; likewise each designer-made Properties.Resources class gets the .resx its
+resource manager reads (an existing one is kept). Run from the project root; it rewrites the files it owns."""
 import base64, glob, io, os, re, struct, zlib
 
 def icon():
@@ -31,22 +32,33 @@ HEAD = '''<?xml version="1.0" encoding="utf-8"?>
 BIN = '  <data name="{0}" type="{1}" mimetype="application/x-microsoft.net.object.bytearray.base64"><value>{2}</value></data>\n'
 STR = '  <data name="{0}" xml:space="preserve"><value>{1}</value></data>\n'
 
+def write(path, body):
+    with open(path, 'w', encoding='utf-8', newline='\n') as f:
+        f.write(HEAD + body + '</root>\n')
+
+def binary(key, cast):
+    if cast.endswith('Icon'):
+        return BIN.format(key, 'System.Drawing.Icon, System.Drawing', base64.b64encode(icon()).decode())
+    if cast.startswith('byte'):
+        return BIN.format(key, 'System.Byte[], mscorlib', base64.b64encode(png()).decode())
+    return BIN.format(key, 'System.Drawing.Bitmap, System.Drawing', base64.b64encode(png()).decode())
+
 for path in sorted(glob.glob('[0-9][0-9][0-9]_*/src/**/*.cs', recursive=True)):
     text = open(path, encoding='utf-8', errors='replace').read()
+    if path.endswith('Properties/Resources.Designer.cs') and 'ResourceManager(' in text:
+        # A designer-made Properties.Resources class: its .resx, named after the class's resource.
+        props = re.findall(r'static\s+([\w.\[\]]+)\s+\w+\s*\{\s*get\s*\{[^}]*?GetObject\("([^"]+)"', text, re.S)
+        if not os.path.exists(path[:-len('.Designer.cs')] + '.resx'):
+            write(path[:-len('.Designer.cs')] + '.resx', ''.join(binary(key, cast) for cast, key in props))
+        continue
     if 'ComponentResourceManager' not in text:
         continue
-    keys = re.findall(r'\(\(([\w.]+)\)\(resources\.GetObject\("([^"]+)"\)\)\)', text)
-    strings = re.findall(r'resources\.GetString\("([^"]+)"\)', text)
+    keys = re.findall(r'\(\s*\(\s*([\w.]+)\s*\)\s*\(\s*resources\.GetObject\(\s*"([^"]+)"\s*\)\s*\)\s*\)', text)
+    strings = re.findall(r'resources\.GetString\(\s*"([^"]+)"\s*\)', text)
     if not keys and not strings:
         continue
-    body = ''
-    for cast, key in keys:
-        if cast.endswith('Icon'):
-            body += BIN.format(key, 'System.Drawing.Icon, System.Drawing', base64.b64encode(icon()).decode())
-        else:
-            body += BIN.format(key, 'System.Drawing.Bitmap, System.Drawing', base64.b64encode(png()).decode())
+    body = ''.join(binary(key, cast) for cast, key in keys)
     for key in strings:
         body += STR.format(key, STRINGS[key.split('.')[-1]])
     base = path[:-len('.Designer.cs')] if path.endswith('.Designer.cs') else path[:-3]
-    with open(base + '.resx', 'w', encoding='utf-8', newline='\n') as f:
-        f.write(HEAD + body + '</root>\n')
+    write(base + '.resx', body)

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.PCL.Gui;
 using DALRINOR.Common.WinForms;
 
 using DALRINOR.Common.DB.PCL;

@@ -1265,7 +1265,7 @@ namespace VELVATEC.Roadsoft.LDC
 		private TabControl _TabControl;
 		private TabPage _SettingsTabPage;
 		private TabPage _AdvancedSettingsTabPage;
-		private ToolTip _Tooltips;
+		private System.Windows.Forms.ToolTip _Tooltips;
 		private TableLayoutPanel _AdvancedSettingsRootTableLayoutPanel;
 		private Panel _LimitPositionalPanel;
 		private TableLayoutPanel tableLayoutPanel2;

@@ -10,7 +10,7 @@ using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.LDC.Properties;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using VELVATEC.Tatuk.TatukUtils;
+using static VELVATEC.Tatuk.TatukUtils;
 using VisualHint.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.LDC.Forms

@@ -596,7 +596,7 @@ namespace DALRINOR.LDC.Core
 
             // The new reference and the entity are saved before the map shape is replaced. These
             // database changes are not undone if the map step below throws.
-            mapLineData.LinearReference.Update();
+            mapLineData.LinearReference.Save();
             _CurrentEntity.Save();
 
             Shape gpsShape = null;

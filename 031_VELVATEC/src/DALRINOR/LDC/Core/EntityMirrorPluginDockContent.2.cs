@@ -141,7 +141,7 @@ namespace DALRINOR.LDC.Core
         /// Built lazily on first use. The delete handler is attached only once, when the instance
         /// is created, because the Apply chain runs solely inside the creation branch.
         /// </summary>
-        internal AssetContent AssetContent => _AssetContent ?? (_AssetContent = new AssetContent(_Settings, ModulePermissions.ReadWrite)
+        internal AssetContent AssetContent => _AssetContent ?? (_AssetContent = new AssetContent(_Settings)
         {
             TabText = "Asset Content",
             CloseButtonVisible = false,

@@ -432,7 +432,7 @@ namespace DALRINOR.LDC.Core {
             shape.Params.Labels.FontColor = color;
             shape.Params.Labels.OutlineStyle = TGIS_PenStyle.Clear;
             shape.Params.Labels.OutlineColor = Color.Black;
-            shape.Params.Labels.AssignSizeToFont(shape.Params.Labels.Font.Size + 2);
+            shape.Params.Labels.AssignSizeToFont((int)(shape.Params.Labels.Font.Size + 2));
             shape.Params.Labels.Width = 5000;
         }
 

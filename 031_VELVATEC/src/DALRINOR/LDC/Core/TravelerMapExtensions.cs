@@ -304,32 +304,32 @@ namespace DALRINOR.LDC.Core
                             // fill colour and outline colour and width.
                             if ((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Point)
                             {
-                                mapLayer.VectorParameters.Point.ColorOle = (int)metaData.Field<long>("Color");
-                                mapLayer.VectorParameters.Point.Pattern = (VELVATEC.Tatuk.Pattern)(int)metaData.Field<long>("Pattern");
-                                mapLayer.VectorParameters.Point.Style = (VELVATEC.Tatuk.PointStyle)(int)metaData.Field<long>("Style");
-                                mapLayer.VectorParameters.Point.Size = (int)metaData.Field<long>("Width");
-                                mapLayer.VectorParameters.Point.OutlineColorOle = (int)metaData.Field<long>("OutlineColor");
-                                mapLayer.VectorParameters.Point.OutlinePattern = (VELVATEC.Tatuk.Pattern)(int)metaData.Field<long>("OutlinePattern");
-                                mapLayer.VectorParameters.Point.OutlineStyle = (VELVATEC.Tatuk.LineStyle)(int)metaData.Field<long>("OutlineStyle");
-                                mapLayer.VectorParameters.Point.OutlineWidth = (int)metaData.Field<long>("OutlineWidth");
+                                mapLayer.VectorParameters.Point.ColorOle = System.Convert.ToInt32(metaData["Color"]);
+                                mapLayer.VectorParameters.Point.Pattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["Pattern"]);
+                                mapLayer.VectorParameters.Point.Style = (VELVATEC.Tatuk.PointStyle)System.Convert.ToInt32(metaData["Style"]);
+                                mapLayer.VectorParameters.Point.Size = System.Convert.ToInt32(metaData["Width"]);
+                                mapLayer.VectorParameters.Point.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
+                                mapLayer.VectorParameters.Point.OutlinePattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["OutlinePattern"]);
+                                mapLayer.VectorParameters.Point.OutlineStyle = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["OutlineStyle"]);
+                                mapLayer.VectorParameters.Point.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
 
                             }
                             else if((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Line)
                             {
-                                mapLayer.VectorParameters.Line.ColorOle = (int)metaData.Field<long>("Color");
-                                mapLayer.VectorParameters.Line.Pattern = (VELVATEC.Tatuk.Pattern)(int)metaData.Field<long>("Pattern");
-                                mapLayer.VectorParameters.Line.Style = (VELVATEC.Tatuk.LineStyle)(int)metaData.Field<long>("Style");
-                                mapLayer.VectorParameters.Line.Width = (int)metaData.Field<long>("Width");
-                                mapLayer.VectorParameters.Line.OutlineColorOle = (int)metaData.Field<long>("OutlineColor");
-                                mapLayer.VectorParameters.Line.OutlinePattern = (VELVATEC.Tatuk.Pattern)(int)metaData.Field<long>("OutlinePattern");
-                                mapLayer.VectorParameters.Line.OutlineStyle = (VELVATEC.Tatuk.LineStyle)(int)metaData.Field<long>("OutlineStyle");
-                                mapLayer.VectorParameters.Line.OutlineWidth = (int)metaData.Field<long>("OutlineWidth");
+                                mapLayer.VectorParameters.Line.ColorOle = System.Convert.ToInt32(metaData["Color"]);
+                                mapLayer.VectorParameters.Line.Pattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["Pattern"]);
+                                mapLayer.VectorParameters.Line.Style = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["Style"]);
+                                mapLayer.VectorParameters.Line.Width = System.Convert.ToInt32(metaData["Width"]);
+                                mapLayer.VectorParameters.Line.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
+                                mapLayer.VectorParameters.Line.OutlinePattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["OutlinePattern"]);
+                                mapLayer.VectorParameters.Line.OutlineStyle = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["OutlineStyle"]);
+                                mapLayer.VectorParameters.Line.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
                             }
                             else if ((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Polygon)
                             {
-                                mapLayer.VectorParameters.Polygon.ColorOle = (int)metaData.Field<long>("Color");
-                                mapLayer.VectorParameters.Polygon.OutlineWidth = (int)metaData.Field<long>("OutlineWidth");
-                                mapLayer.VectorParameters.Polygon.OutlineColorOle = (int)metaData.Field<long>("OutlineColor");
+                                mapLayer.VectorParameters.Polygon.ColorOle = System.Convert.ToInt32(metaData["Color"]);
+                                mapLayer.VectorParameters.Polygon.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
+                                mapLayer.VectorParameters.Polygon.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
 
                             }
                             mapLayer.DisplayName = layerType.Description;
