@@ -25,5 +25,16 @@ namespace LDC.Tests
             SharedDAL.OM = new DALRINOR.Roadsoft.Shared.Sqlite.PCL.DAL(connection);
             return connection;
         }
+
+        /// <summary>The framework version row an export from the office copies, here without its licence.</summary>
+        public static void AddUnlicensedFrameworkVersion(SQLiteConnectionInfo connection)
+        {
+            VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(connection,
+                "CREATE TABLE FW_VersionInfo (JurisdictionType tinyint, JurisdictionCode int, JurisdictionName varchar(50), MapVersion varchar(20), " +
+                "MapMigrationVersion varchar(20), DistributionVersion varchar(20), CustomCounties varchar(50), Projection varchar(200), StateCode smallint, " +
+                "License varchar(200), IsMetric bit)");
+            VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(connection,
+                "INSERT INTO FW_VersionInfo VALUES (1, 42, 'Sample County', '2026.1', '2026.1', '3.0', '', '', 26, NULL, 0)");
+        }
     }
 }
