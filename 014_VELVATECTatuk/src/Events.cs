@@ -863,7 +863,14 @@ namespace VELVATEC.Tatuk
 		/// Solid.
 		/// </summary>
 		[System.ComponentModel.Description( "Solid" )]
-		Solid = 0
+		Solid = 0,
+
+		// The pavement-marking names of the same pen styles.
+		SolidOut = Solid,
+		SolidIn = InsideFrame,
+		Stipple7 = Dash,
+		Stipple11 = Dot,
+		None = Clear
 	}
 
 	#endregion

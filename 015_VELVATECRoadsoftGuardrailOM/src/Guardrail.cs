@@ -39,6 +39,7 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         private bool _HasReflectors;
         private short _ReflectorCount;
         private GenericFields _GenericFields;
+        private GuardrailCustomFieldsAddOn _CustomFields;
 
         public Guardrail(int id)
             : base(id)
@@ -167,12 +168,20 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public GenericFields GenericFields => _GenericFields ?? (_GenericFields = GenericFields.GetGenericFields(ID));
 
         /// <summary>
-        /// Writes the inventory columns (flagging the row updated) and any changed user-defined fields.
+        /// The custom-field record of this guardrail ([dbo.GrailCustomFields]), read on first use.
+        /// </summary>
+        [Browsable(false)]
+        public GuardrailCustomFieldsAddOn CustomFields => _CustomFields ?? (_CustomFields = GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields.Retrieve(ID));
+
+        /// <summary>
+        /// Writes the inventory columns (flagging the row updated), any changed user-defined fields and the
+        /// custom fields once read.
         /// </summary>
         public void Save()
         {
             DAL.OMDAL.Guardrail.Save(this);
             _GenericFields?.Save(ID);
+            _CustomFields?.Save();
             DataChanged = false;
         }
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms.BindingLists;
-using DAL.OMDAL;
+using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using DALRINOR.Common.DB;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Common.WinForms.CustomFields.BLL;
 using DALRINOR.Entity.Storage;
 using VELVATEC.Roadsoft.Shared.OM;
 

@@ -5,11 +5,8 @@ using DALRINOR.Common.Extensions.PCL;
 using System.Drawing;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
-using SharedCommon.DAL.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
-using VELVATEC.Roadsoft.Shared.EnhancedLookup.BLL;
-using VELVATEC.Roadsoft.Shared.EnhancedLookup.DAL;
 
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {

@@ -4,10 +4,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
-using SharedCommon.DAL.PCL;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
-using VELVATEC.Roadsoft.Shared.EnhancedLookup.BLL;
-using VELVATEC.Roadsoft.Shared.EnhancedLookup.DAL;
 
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {

@@ -7,7 +7,8 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Common.DB;
-using VELVATEC.Roadsoft.PavementMark.OM.DAL;
+using static VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using System.ComponentModel;
@@ -556,7 +557,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 			bool isDouble, Image image )
 		{
 			// The data layer writes the row and returns the stored instance.
-			LinearMarkType lmt = VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Create( name, abbreviation, description, userDefined, displayPriority, safetyPriority, left, right, isDouble, image );
+			LinearMarkType lmt = VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Create( name, abbreviation, description, userDefined, displayPriority, safetyPriority, left, right, isDouble, image );
 
 			//only reload lookup values if we add a new one.
 			Lookups.LinearMarkTypeLookup.Refresh();
@@ -574,7 +575,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 			// The caller's variable is replaced with the instance returned by the data layer, so
 			// it carries the stored ID. The object passed in is dropped.
 			LinearMarkType lmt =
-				VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Create( t.Name, t.Abbreviation, t.Description, t.UserDefined, t.DisplayPriority, t.SafetyPriority, t.LeftPartial,
+				VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Create( t.Name, t.Abbreviation, t.Description, t.UserDefined, t.DisplayPriority, t.SafetyPriority, t.LeftPartial,
 				                                                              t.RightPartial, t.IsDouble, t.Image );
 			t = lmt;
 
@@ -600,7 +601,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 		/// <returns>List of LinearMarkTypes</returns>
 		public static SortableBindingList<LinearMarkType> Retrieve( ColorLookupValue color )
 		{
-			return VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Retrieve( color );
+			return VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Retrieve( color );
 		}
 
 		/// <summary>
@@ -610,7 +611,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 		/// <returns>The LinearMarkType</returns>
 		public static LinearMarkType Retrieve( int typeID )
 		{
-			return VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Retrieve( typeID );
+			return VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Retrieve( typeID );
 		}
 
 		/// <summary>
@@ -619,7 +620,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 		/// <returns></returns>
 		public static SortableBindingList<LinearMarkType> Retrieve()
 		{
-			return VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Retrieve();
+			return VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Retrieve();
 		}
 
 		/// <summary>
@@ -629,7 +630,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 		{
 			// This runs against the live database. It creates and deletes a test row and writes
 			// the first stored type back unchanged.
-			LinearMarkTypeDALTest.Test( VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType );
+			LinearMarkTypeDALTest.Test( VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType );
 		}
 
 		#endregion
@@ -643,7 +644,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 		{
 			// This removes only the database row. The shared lookup is not refreshed here; the
 			// lookup's own Delete does that afterwards.
-			VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Delete( this );
+			VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Delete( this );
 		}
 
 		/// <summary>
@@ -726,7 +727,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 
 		private void LoadComplexTypes()
 		{
-			LinearMarkType d = VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Retrieve( ID );
+			LinearMarkType d = VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Retrieve( ID );
 			Image = d.Image;
 		}
 
@@ -738,7 +739,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 			// Both partials are written before the type row, and both must be non-null.
 			_LeftPartial.Update();
 			_RightPartial.Update();
-			VELVATEC.Roadsoft.PavementMark.OM.DAL.OMDAL.LinearMarkType.Save( this );
+			VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL.OMDAL.LinearMarkType.Save( this );
 		}
 
 		#endregion

@@ -1,7 +1,8 @@
 using System;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Common.DB;
-using VELVATEC.Roadsoft.PavementMark.OM.DAL;
+using static VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {

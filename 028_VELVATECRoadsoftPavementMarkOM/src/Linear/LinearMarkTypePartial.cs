@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
-using VELVATEC.Roadsoft.PavementMark.OM.DAL;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL;
+using static VELVATEC.Common.DB.DALUtils;
 using System.ComponentModel.DataAnnotations;
 
 #endregion

@@ -1,6 +1,6 @@
 using DALRINOR.Common.DB.PCL;
-using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Roadsoft.PavementMark.OM.DAL;
+using static VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Roadsoft.PavementMark.OM.Linear.DAL;
 
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {

@@ -12,6 +12,7 @@ using VELVATEC.Roadsoft.PavementMark.OM.Annotations;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
