@@ -98,6 +98,13 @@ namespace DALRINOR.Common.DB.PCL
     }
 
     /// <summary>
+    /// A part of an asset that is listed and edited with it (a pipe entrance of a structure).
+    /// </summary>
+    public interface IRoadsoftSubAsset<T> : IAssociatedModel<T>, IDatabaseEntity
+    {
+    }
+
+    /// <summary>
     /// A relationship of an asset that leads to one of its activities or sub-assets.
     /// </summary>
     public class ModuleListModelType

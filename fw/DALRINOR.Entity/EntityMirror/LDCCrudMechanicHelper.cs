@@ -8,6 +8,7 @@ namespace DALRINOR.Entity.Storage.SQLite
     /// <summary>
     /// Makes the tables of entity-mirror sets keep the change flags the data collection exports by: a new row is
     /// IsNew and IsUpdated, a changed row IsUpdated, a deleted row that came from the server is kept as IsDeleted.
+    /// Views are not altered; they track the flags only when they show all of them.
     /// </summary>
     public static class LDCCrudMechanicHelper
     {
@@ -24,6 +25,11 @@ namespace DALRINOR.Entity.Storage.SQLite
                 if (!DBContextManager.TableExists(provider, language, initializer.Table))
                     continue;
                 var existing = DBContextManager.ColumnNames(provider, language, initializer.Table);
+                if (DBContextManager.IsView(provider, language, initializer.Table))
+                {
+                    initializer.TracksDataCollectChanges = _Flags.All(existing.Contains);
+                    continue;
+                }
                 foreach (var flag in _Flags.Where(f => !existing.Contains(f)))
                 {
                     DALUtils.Inline.ExecuteNonQuery(provider, "ALTER TABLE " + initializer.TableKey + " ADD "

@@ -215,16 +215,25 @@ namespace DALRINOR.Entity.Storage
         }
 
         /// <summary>
-        /// Collection relationships lead to the asset's activities (inspections, work orders, ...); single relationships
-        /// to other entity types lead to its sub-assets. Lookups are not listed.
+        /// The relationships to the asset's activities (types that are IRoadsoftActivity&lt;T&gt;: inspections, work orders ...)
+        /// and to its sub-assets (IRoadsoftSubAsset&lt;T&gt;). References, lookups and other related types are not listed.
         /// </summary>
         public IList<ModuleListModelType> LocateActivityAndSubAssetsForAsset()
         {
-            return RelationshipResolvers
-                .Where(r => !(r.ForeignInitializer is LookupInitializer) && !IsEntityMirrorLookupValue(r.ForeignInitializer.Type))
-                .Select(r => new ModuleListModelType(r, r.IsCollection ? ModuleListModelType.ModelType.Activity : ModuleListModelType.ModelType.Asset))
-                .ToList();
+            var list = new List<ModuleListModelType>();
+            foreach (var resolver in RelationshipResolvers)
+            {
+                var type = resolver.ForeignInitializer?.Type;
+                if (ImplementsGeneric(type, typeof(IRoadsoftActivity<>)))
+                    list.Add(new ModuleListModelType(resolver, ModuleListModelType.ModelType.Activity));
+                else if (ImplementsGeneric(type, typeof(IRoadsoftSubAsset<>)))
+                    list.Add(new ModuleListModelType(resolver, ModuleListModelType.ModelType.Asset));
+            }
+            return list;
         }
+
+        private static bool ImplementsGeneric(Type type, Type genericInterface) =>
+            type != null && type.GetTypeInfo().ImplementedInterfaces.Any(i => i.GetTypeInfo().IsGenericType && i.GetGenericTypeDefinition() == genericInterface);
 
         public List<IRelationshipResolver> RemoveJunctionTableForeignRelationships()
         {

@@ -223,10 +223,10 @@ namespace VELVATEC.Roadsoft.LDC.Core
         private static NumericUpDown NewMilepointBox() =>
             new NumericUpDown { DecimalPlaces = 3, Increment = 0.001m, Width = 80, Maximum = 100000 };
 
-        /// <summary>The shape of the framework segment on the road layer the GPS snaps to (or the framework segment layer).</summary>
+        /// <summary>The shape of the framework segment on the framework segment layer (or on the road layer the GPS snaps to).</summary>
         private static TGIS_ShapeArc FindSegmentShape(LDCManager ldcManager, int fwSegID)
         {
-            var layers = new[] { ldcManager.GPSSnapMapLayer, ldcManager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.FrameworkSegment)] };
+            var layers = new[] { ldcManager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.FrameworkSegment)], ldcManager.GPSSnapMapLayer };
             foreach (var layer in layers.Where(l => l?.TGISLayer != null))
             {
                 var current = layer.GetShape(ldcManager.CurrentSegmentUID);
@@ -267,8 +267,10 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
             var bottom = _Data.CurrentBottomMP;
             var top = _Data.CurrentTopMP;
-            _BottomMP.Minimum = _TopMP.Minimum = _FWSeg.BMP;
+            _Showing = true;
             _BottomMP.Maximum = _TopMP.Maximum = _FWSeg.EMP;
+            _BottomMP.Minimum = _TopMP.Minimum = _FWSeg.BMP;
+            _Showing = false;
             _Traveler.ReferenceData = _Data;
             _Data.CurrentBottomMP = bottom;
             _Data.CurrentTopMP = top;
@@ -352,14 +354,24 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 _Traveler.SwitchReferenceIntersection();
         }
 
-        private double ToMilepoint(double measure)
+        /// <summary>A milepoint of the segment shape, read from its field (a road layer's piece may cover only part of the segment).</summary>
+        private double ShapeMilepoint(string field, double segmentMilepoint)
         {
-            var length = _Segment.Length();
-            return length <= 0 ? _Data.SegmentBottomMP : _Data.SegmentBottomMP + measure / length * _Data.MaxLength;
+            var value = _Segment.GetField(field);
+            return value == null || value is DBNull ? segmentMilepoint : System.Convert.ToDouble(value);
         }
 
-        private double ToMeasure(double milepoint) =>
-            _Data.MaxLength <= 0 ? 0 : (milepoint - _Data.SegmentBottomMP) / _Data.MaxLength * _Segment.Length();
+        private double ToMilepoint(double measure)
+        {
+            double bottom = ShapeMilepoint("BMP", _Data.SegmentBottomMP), top = ShapeMilepoint("EMP", _Data.SegmentTopMP), length = _Segment.Length();
+            return length <= 0 ? bottom : bottom + measure / length * (top - bottom);
+        }
+
+        private double ToMeasure(double milepoint)
+        {
+            double bottom = ShapeMilepoint("BMP", _Data.SegmentBottomMP), top = ShapeMilepoint("EMP", _Data.SegmentTopMP);
+            return top <= bottom ? 0 : (milepoint - bottom) / (top - bottom) * _Segment.Length();
+        }
 
         private SideOfStreetOffset[] SelectedSides => ((SideChoice)_Side.SelectedItem)?.Sides ?? new[] { SideOfStreetOffset.Center };
 
@@ -370,7 +382,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
         private TGIS_ShapeArc BuildLine(SideOfStreetOffset side)
         {
             var piece = _Segment.GetSegment(ToMeasure(_Data.CurrentBottomMP), ToMeasure(_Data.CurrentTopMP));
-            var mapUnitsPerFoot = _Data.MaxLength > 0 ? _Segment.Length() / (_Data.MaxLength * 5280) : 0;
+            var shapeMiles = ShapeMilepoint("EMP", _Data.SegmentTopMP) - ShapeMilepoint("BMP", _Data.SegmentBottomMP);
+            var mapUnitsPerFoot = shapeMiles > 0 ? _Segment.Length() / (shapeMiles * 5280) : 0;
             var offset = side == SideOfStreetOffset.Center ? 0 : _Config.Offset * mapUnitsPerFoot * (side == SideOfStreetOffset.Left ? 1 : -1);
             var line = new TGIS_ShapeArc();
             for (int p = 0; p < piece.GetNumParts(); p++)

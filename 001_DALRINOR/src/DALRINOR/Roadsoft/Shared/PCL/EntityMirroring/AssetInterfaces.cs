@@ -61,11 +61,4 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
     public interface IInspection
     {
     }
-
-    /// <summary>
-    /// A part of an asset that is listed and edited with it (a pipe entrance of a structure).
-    /// </summary>
-    public interface IRoadsoftSubAsset<T> : IAssociatedModel<T>, IDatabaseEntity
-    {
-    }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
@@ -117,6 +118,10 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 
         [Column("EMP", SqlDbType.Float)]
         public double EMP { get; set; }
+
+        /// <summary>The length of the line in miles (between its measures).</summary>
+        [Browsable(false)]
+        public double CalculatedLength => Math.Abs(EMP - BMP);
 
         [Column("RefPointID", SqlDbType.VarChar, 50)]
         public string RefPointID { get; set; }
