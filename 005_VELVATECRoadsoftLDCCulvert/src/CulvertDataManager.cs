@@ -12,6 +12,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Common.DB;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Tatuk;

@@ -9,7 +9,6 @@ using System.ComponentModel;
 
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
-using DALRINOR.Common.Routing;
 using DALRINOR.Common.Extensions.PCL;
 
 using VELVATEC.Roadsoft.Shared;

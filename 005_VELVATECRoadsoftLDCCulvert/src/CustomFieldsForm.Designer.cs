@@ -152,7 +152,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
         private void BuildModel()
         {
             var type = typeof(CulvertCustomFieldsAddOn);
-            _LocalModel = type.BuildModelForView(includeReadOnly: true, headerName: "", tabName: CUSTOM_FIELDS);
+            _LocalModel = type.BuildModelForView(true, "", CUSTOM_FIELDS);
         }
         #endregion
         #region Overrides

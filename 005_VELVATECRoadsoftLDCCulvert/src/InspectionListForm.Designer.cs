@@ -245,12 +245,12 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                 if (tmpInspection.IsNew) { childPe.Property.Feel = _SmartPropertyGrid.GetRegisteredFeel("button"); }
 
 
-                propertyName = "CulvertBarrelIR";
+                propertyName = "CulvertBarrel";
                 childPe = _SmartPropertyGrid.AppendProperty(pe, tmpInspection.ID, Utilities.GetDisplayAttribute(tmpInspection, propertyName), tmpInspection, propertyName, Utilities.GetDescriptionAttribute(tmpInspection, propertyName));
                 if (!tmpInspection.IsNew) { childPe.SetPropertyReadOnly(); }
                 if (tmpInspection.IsNew) { childPe.Property.Feel = _SmartPropertyGrid.GetRegisteredFeel("button"); }
 
-                propertyName = "VicinityAndAppurtenantStructuresIR";
+                propertyName = "VicinityAndAppurtenantStructures";
                 childPe = _SmartPropertyGrid.AppendProperty(pe, tmpInspection.ID, Utilities.GetDisplayAttribute(tmpInspection, propertyName), tmpInspection, propertyName, Utilities.GetDescriptionAttribute(tmpInspection, propertyName));
                 if (!tmpInspection.IsNew) { childPe.SetPropertyReadOnly(); }
                 if (tmpInspection.IsNew) { childPe.Property.Feel = _SmartPropertyGrid.GetRegisteredFeel("button"); }

@@ -15,6 +15,7 @@ using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Culvert.DAL.SQLite;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Common.DB;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 

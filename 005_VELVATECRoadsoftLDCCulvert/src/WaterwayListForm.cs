@@ -7,8 +7,6 @@ using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using VELVATEC.Roadsoft.Shared;
-using DALRINOR.Common.Logging;
-using DALRINOR.Common.Logging.Logging4Net;
 
 using Properties = VELVATEC.Roadsoft.LDC.Culvert.Properties;
 using VELVATEC.Roadsoft.Shared.Forms;

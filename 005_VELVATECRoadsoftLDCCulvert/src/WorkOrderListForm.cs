@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
-using VELVATEC.Common.DB.DALUtils;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
@@ -50,7 +50,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                     if (form.WorkOrder.Status == StatusWorkOrder.Complete)
                     {
                         //Open Activity, edit
-                        using (ActivityForm form2 = new ActivityForm(ActivityFormLoad.Edit, _CulvertDataManager.CurrentCulvert, form.WorkOrder))
+                        using (ActivityForm form2 = new ActivityForm(ActivityFormLoad.AddMaintenance, _CulvertDataManager.CurrentCulvert, form.WorkOrder))
                         {
                             form2.ShowDialog(this);
                         }
@@ -100,7 +100,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                         // again.
                         if (form.WorkOrder.Status == StatusWorkOrder.Complete && initialStatus != StatusWorkOrder.Complete)
                         {
-                            using (ActivityForm form2 = new ActivityForm(ActivityFormLoad.Edit, _CulvertDataManager.CurrentCulvert, form.WorkOrder))
+                            using (ActivityForm form2 = new ActivityForm(ActivityFormLoad.AddMaintenance, _CulvertDataManager.CurrentCulvert, form.WorkOrder))
                             {
                                 form2.ShowDialog(this);
                             }
@@ -165,7 +165,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                     // Soft delete: the row stays and only IsDeleted is set, and the id comes from
                     // the grid property id, which PopulateData sets to the work order ID for every
                     // row of a category.
-                    DAL.Inline.ExecuteNonQuery(DAL.OMDAL.ConnectionProvider, "UPDATE CULV_WorkOrder SET IsDeleted=1 WHERE ID=@ID", "@ID", workOrderID);
+                    DALUtils.Inline.ExecuteNonQuery(DAL.OMDAL.ConnectionProvider, "UPDATE CULV_WorkOrder SET IsDeleted=1 WHERE ID=@ID", "@ID", workOrderID);
 
                     PopulateData();
                 }
@@ -313,7 +313,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 
         public bool HasMultipleAssetsAssignedToIt(int workOrderID)
         {
-            object scalar = DAL.Inline.GetScalar(DAL.OMDAL.ConnectionProvider,
+            object scalar = DALUtils.Inline.GetScalar(DAL.OMDAL.ConnectionProvider,
                                     "SELECT COUNT(DISTINCT CulvertID) FROM CULV_WOCulv WHERE WOItemID=@ID", "@ID", workOrderID);
             // The count is of distinct culverts linked to the order, and anything other than
             // exactly one counts as shared, so an order with no links (null, DBNull or 0) also

@@ -60,14 +60,14 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             // The getters are skipped when stepping in the debugger; the first read creates the
             // list and later reads return the same object.
             [DebuggerStepThrough]
-            get { return _ActivityLookup ?? (_ActivityLookup = new DefaultLookup<ActivityLookupValue>("zlkCULV_Activity", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
+            get { return _ActivityLookup ?? (_ActivityLookup = new ActivityLookup("zlkCULV_Activity", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
         }
 
         [DisplayName("Culvert Activity Type")]
         public static DefaultLookup<ActivityTypeLookupValue> ActivityTypeLookup
         {
             [DebuggerStepThrough]
-            get { return _ActivityTypeLookup ?? (_ActivityTypeLookup = new DefaultLookup<ActivityTypeLookupValue>("zlkCULV_ActivityType", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
+            get { return _ActivityTypeLookup ?? (_ActivityTypeLookup = new ActivityTypeLookup("zlkCULV_ActivityType", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
         }
 
         [Browsable(false)]
@@ -75,7 +75,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public static DefaultLookup<CulvertTypeLookupValue> CulvertTypeLookup
         {
             [DebuggerStepThrough]
-            get { return _CulvertTypeLookup ?? (_CulvertTypeLookup = new DefaultLookup<CulvertTypeLookupValue>("zlkCULV_Type", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
+            get { return _CulvertTypeLookup ?? (_CulvertTypeLookup = new CulvertTypeLookup("zlkCULV_Type", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
         }
 
         [DisplayName("Culvert End Structure")]
@@ -136,7 +136,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public static DefaultLookup<WorkAuthorizationLookupValue> WorkAuthorizationLookup
         {
             [DebuggerStepThrough]
-            get { return _WorkAuthorizationLookup ?? (_WorkAuthorizationLookup = new DefaultLookup<WorkAuthorizationLookupValue>("zlkCULV_WorkAuthorization", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
+            get { return _WorkAuthorizationLookup ?? (_WorkAuthorizationLookup = new WorkAuthorizationLookup("zlkCULV_WorkAuthorization", " ORDER BY CASE WHEN [Description] = 'Undefined' THEN 2 ELSE 1 END, CASE WHEN [Description] = 'Unknown' THEN 2 ELSE 1 END, [Description]")); }
         }
 
         public static ILookupManager Instance()

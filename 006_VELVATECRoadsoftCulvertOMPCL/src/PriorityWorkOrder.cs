@@ -9,6 +9,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL {
         Normal,
         Urgent,
         High,
-        Low
+        Low,
+        Routine = Normal
     }
 }

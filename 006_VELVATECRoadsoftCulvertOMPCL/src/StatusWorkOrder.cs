@@ -15,6 +15,10 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         /// </summary>
         Open,
         OnHold,
-        Completed
+        Completed,
+
+        // The names the culvert work-order forms use for the same states.
+        Active = Open,
+        Complete = Completed
     }
 }

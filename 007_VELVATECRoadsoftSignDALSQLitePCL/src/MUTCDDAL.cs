@@ -35,7 +35,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 			mutcdTable.Columns.Add("SignPic", typeof(string));
 			mutcdTable.Columns.Add("SignType", typeof(byte));
 			mutcdTable.Columns.Add("FuncCat", typeof(byte));
-			mutcdTable.Columns.Add("SignImage", typeof(byte[]));
+			mutcdTable.Columns.Add("SignImage", typeof(object));
 			mutcdTable.Columns.Add("BackgroundColor", typeof(byte));
 			mutcdTable.Columns.Add("LegendColor", typeof(byte));
 			mutcdTable.Columns.Add("AuxColor1", typeof(byte));
@@ -83,7 +83,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 			mutcdTable.Columns.Add("SignPic", typeof(string));
 			mutcdTable.Columns.Add("SignType", typeof(byte));
 			mutcdTable.Columns.Add("FuncCat", typeof(byte));
-			mutcdTable.Columns.Add("SignImage", typeof(byte[]));
+			mutcdTable.Columns.Add("SignImage", typeof(object));
 			mutcdTable.Columns.Add("BackgroundColor", typeof(byte));
 			mutcdTable.Columns.Add("LegendColor", typeof(byte));
 			mutcdTable.Columns.Add("AuxColor1", typeof(byte));

@@ -177,7 +177,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
             dt.Columns.Add("SizeUnit", typeof(Int16));
             dt.Columns.Add("SignType", typeof(byte));
             dt.Columns.Add("FuncCat", typeof(byte));
-            dt.Columns.Add("SignImage", typeof(byte[]));
+            dt.Columns.Add("SignImage", typeof(object));
             dt.Columns.Add("BackgrdRetroType", typeof(Int16));
             dt.Columns.Add("BackgrdProduct", typeof(Int16));
             dt.Columns.Add("BackgrdLotNo", typeof(string));
@@ -243,7 +243,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
             dt.Columns.Add("Description", typeof(string));
             dt.Columns.Add("SignType", typeof(byte));
             dt.Columns.Add("FuncCat", typeof(byte));
-            dt.Columns.Add("SignImage", typeof(byte[]));
+            dt.Columns.Add("SignImage", typeof(object));
             dt.Columns.Add("BackgroundColor", typeof(byte));
             dt.Columns.Add("LegendColor", typeof(byte));
             dt.Columns.Add("AuxColor1", typeof(byte));

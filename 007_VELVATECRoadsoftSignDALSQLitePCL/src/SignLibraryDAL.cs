@@ -31,7 +31,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 			result.Columns.Add("AuxColor2", typeof(byte));
 			result.Columns.Add("BoldSymbol", typeof(bool));
 			result.Columns.Add("SheetShape", typeof(byte));
-			result.Columns.Add("SignImage", typeof(byte[]));
+			result.Columns.Add("SignImage", typeof(object));
 
 			//Setup the limit - for performance
 			var sLimit = "";

@@ -6,6 +6,7 @@ using VELVATEC.Roadsoft.Driveway.OM;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Common.DB;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Driveway
 {

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Common.DB;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Driveway
 {

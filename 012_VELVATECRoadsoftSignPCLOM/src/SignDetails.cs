@@ -41,9 +41,9 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 
 
         /// <summary>
-        /// Ordering is always 0 here, whatever the source sign holds.
+        /// Keeps the source sign's Ordering, which Save writes back.
         /// </summary>
-        public SignDetails(Sign sign) : this(sign.SupportID, sign.ID, sign.MUTCDCode, sign.MUTCDDescription, sign.Image, sign.Type, sign.FunctionalCategory, sign.BackgroundColor, sign.LegendColor, sign.AuxColor1, sign.AuxColor2, sign.BoldSymbol, sign.SheetShape, sign.ArchiveInd, sign.ArchiveDate, 0) { }
+        public SignDetails(Sign sign) : this(sign.SupportID, sign.ID, sign.MUTCDCode, sign.MUTCDDescription, sign.Image, sign.Type, sign.FunctionalCategory, sign.BackgroundColor, sign.LegendColor, sign.AuxColor1, sign.AuxColor2, sign.BoldSymbol, sign.SheetShape, sign.ArchiveInd, sign.ArchiveDate, sign.Ordering) { }
         #endregion
 
         #region Properties

@@ -34,16 +34,34 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 if (table.Rows.Count == 0)
                     return null;
 
-                DataRow row = table.Rows[0];
-                return new WorkOrder(workOrderID, row["UserWorkOrderID"].ToString(),
-                    row["EnteredDate"] == DBNull.Value ? DateTime.MinValue : (DateTime)row["EnteredDate"],
-                    row["ComplDate"] == DBNull.Value ? DateTime.MinValue : (DateTime)row["ComplDate"],
-                    row["Status"] == DBNull.Value ? (short)0 : (short)row["Status"],
-                    row["woPriority"] == DBNull.Value ? (short)0 : (short)row["woPriority"],
-                    row["ShortDesc"].ToString(), row["Description"].ToString(), row["WorkAuthBy"].ToString(),
-                    row["AssignedTo"].ToString(), row["WorkerComments"].ToString(),
-                    row["IsUpdated"] != DBNull.Value && (bool)row["IsUpdated"], supportID);
+                return FromRow(table.Rows[0], workOrderID, supportID);
             }
+        }
+
+        /// <summary>
+        /// The work orders that are not deleted and list the support, newest first.
+        /// </summary>
+        public static List<WorkOrder> GetWorkOrders(int supportID)
+        {
+            var workOrders = new List<WorkOrder>();
+            using (DataTable table = DAL.OMDAL.WorkOrder.GetWorkOrders(supportID))
+            {
+                foreach (DataRow row in table.Rows)
+                    workOrders.Add(FromRow(row, (int)row["ID"], supportID));
+            }
+            return workOrders;
+        }
+
+        private static WorkOrder FromRow(DataRow row, int workOrderID, int supportID)
+        {
+            return new WorkOrder(workOrderID, row["UserWorkOrderID"].ToString(),
+                row["EnteredDate"] == DBNull.Value ? DateTime.MinValue : (DateTime)row["EnteredDate"],
+                row["ComplDate"] == DBNull.Value ? DateTime.MinValue : (DateTime)row["ComplDate"],
+                row["Status"] == DBNull.Value ? (short)0 : (short)row["Status"],
+                row["woPriority"] == DBNull.Value ? (short)0 : (short)row["woPriority"],
+                row["ShortDesc"].ToString(), row["Description"].ToString(), row["WorkAuthBy"].ToString(),
+                row["AssignedTo"].ToString(), row["WorkerComments"].ToString(),
+                row["IsUpdated"] != DBNull.Value && (bool)row["IsUpdated"], supportID);
         }
 
         private readonly int _ID;

@@ -3,8 +3,8 @@ using System.Data;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Entity.Core.DAL.Inline;
 using VELVATEC.Roadsoft.Road.OM;
+using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
 using static DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Road

@@ -2,8 +2,8 @@ using System;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Entity.Core.DAL.Inline;
 using VELVATEC.Roadsoft.Road.OM;
+using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
 using static DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Road

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Entity.Core.DAL.Inline;
 using VELVATEC.Roadsoft.Road.OM;
 
 namespace VELVATEC.Roadsoft.LDC.Road

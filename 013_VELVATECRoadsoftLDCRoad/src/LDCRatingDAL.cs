@@ -1,12 +1,10 @@
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Entity.Core.DAL.Inline;
 using System;
 using System.Data;
-using static DALRINOR.Entity.Core.DAL.Inline.InlineUtils;
 using System.Collections.ObjectModel;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.LDC.Road
 {

@@ -142,7 +142,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
                     return SharedRoadsoftUtils.IsMichigan;
                 }
 
-                return SharedRoadsoftUtils.FWVersionInfo.IsMichigan;
+                return SharedRoadsoftUtils.IsMichigan;
             }
         }
 
@@ -150,6 +150,11 @@ namespace VELVATEC.Roadsoft.LDC.Road
         {
             get { return _IsMobile; }
         }
+
+        /// <summary>
+        /// Whether the strategy planner takes a segment's own width over its subtype's default width; off unless set.
+        /// </summary>
+        public bool UseWidthSetting { get; set; }
 
         public ILDCRatingDAL LDCRating
         {

@@ -5,13 +5,13 @@ using System.Linq;
 using System.Data.Common;
 using DALRINOR.Common;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL;
 using System.Diagnostics;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Road
 {

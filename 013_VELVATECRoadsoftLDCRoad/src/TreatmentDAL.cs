@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Roadsoft.Road.OM;
 
 namespace VELVATEC.Roadsoft.LDC.Road

@@ -3,15 +3,15 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data.Common;
+using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.LDC.Core;
 using VELVATEC.Roadsoft.LDC.Road.Properties;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
-using OMDAL = VELVATEC.Roadsoft.Road.OM.DAL.OMDAL;
 using DALRINOR.Common.PCL;
 
 namespace VELVATEC.Roadsoft.LDC.Road
@@ -21,7 +21,6 @@ namespace VELVATEC.Roadsoft.LDC.Road
 
         #region - Declarations -
 
-        private string _SaveButtonPavementText;
 
         #endregion
 
@@ -54,7 +53,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
             _SaveButton.Text = _SaveButtonPavementText;
 
             // Update the total miles rated in the grid
-            double dRouteLength = _RoadDataManager.CurrentSegment.EMP.Value - _RoadDataManager.CurrentSegment.BMP.Value;
+            double dRouteLength = (double)(_RoadDataManager.CurrentSegment.EMP - _RoadDataManager.CurrentSegment.BMP);
             double dTotalRated = 0;
             Double.TryParse(_RoadDataManager.LDCManager.DBInfo.TotalRated, out dTotalRated);
             // TotalRated is kept as a string, so it is parsed, reduced by this segment's length

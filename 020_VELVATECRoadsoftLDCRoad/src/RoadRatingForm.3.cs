@@ -4,17 +4,13 @@ using System;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using VELVATEC.Roadsoft.LDC.Forms;
-using VELVATEC.Roadsoft.LDC.Road.DAL;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.View.Core;
 using VELVATEC.Common.DB;
-using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Common.DB.PCL;
-using VELVATEC.Roadsoft.LDC.Util;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using DALRINOR.GPS;
 
 #endregion
@@ -327,7 +323,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
       // In-progress ratings do not count toward the total length rated.
       if (!inProgress)
       {
-        double lengthrated = _RoadDataManager.CurrentSegment.EMP - _RoadDataManager.CurrentSegment.BMP;
+        double lengthrated = (double)(_RoadDataManager.CurrentSegment.EMP - _RoadDataManager.CurrentSegment.BMP);
         double totalrated;
         // If TotalRated does not parse, totalrated is 0 and the total restarts from this save. For
         // example, "1.25" plus a 0.5 segment plus 0.005 of neighbours stores "1.755".

@@ -7,7 +7,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using DALRINOR.Common.WinForms;
 using VELVATEC.Roadsoft.LDC.Road.Properties;
 

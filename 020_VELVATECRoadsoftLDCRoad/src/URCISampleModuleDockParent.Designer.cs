@@ -3,7 +3,6 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Entity.View.Core;
 using DALRINOR.GPS;
 using DALRINOR.MapComponent;
-using DALRINOR.Roadsoft.Road.DAL.Sqlite;
 using DALRINOR.Roadsoft.Shared.PCL;
 using C1.Win.C1FlexGrid;
 using System;

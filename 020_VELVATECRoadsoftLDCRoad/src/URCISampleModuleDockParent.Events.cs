@@ -2,7 +2,6 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Entity.View.Core;
 using DALRINOR.GPS;
 using DALRINOR.MapComponent;
-using DALRINOR.Roadsoft.Road.DAL.Sqlite;
 using DALRINOR.Roadsoft.Shared.PCL;
 using C1.Win.C1FlexGrid;
 using System;
@@ -64,7 +63,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
                     _ToolTips.Show("No URCI Sample Selected", this, _SaveButton.Location, 2000);
                     return;
                 }
-                if (MessageBox.Show("Delete URCI Sample?", "Delete URCI Sample", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes) {
+                if (MessageBox.Show("Delete URCI Sample?", "Delete URCI Sample", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Yes) {
                     PluginLayer.Delete(_URCISampleDataManager.CurrentURCISample.UID);
                     // The delete is persisted immediately. Clearing the selection then triggers
                     // SelectionChanged, which resets the current sample and the flanking buttons.

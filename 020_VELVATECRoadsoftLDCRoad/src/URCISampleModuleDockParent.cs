@@ -1,7 +1,7 @@
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
-using DALRINOR.Roadsoft.Road.DAL.Sqlite;
 using DALRINOR.Roadsoft.Shared.PCL;
+using DALRINOR.Common.DB.PCL;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -1052,8 +1052,8 @@ namespace VELVATEC.Roadsoft.LDC.Road
                 using(DataTable prevDT = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(LDCManager.ConnectionInfo, SQLa, parms)) {
                     if (prevDT.Rows.Count > 0) {
                         DataRow prevRow = prevDT.Rows[0];
-                        _PreviousSampleUID = Convert.ToInt32(prevRow["UID"]);
-                        double prevMP = Convert.ToDouble(prevRow["bmp"]);
+                        _PreviousSampleUID = System.Convert.ToInt32(prevRow["UID"]);
+                        double prevMP = System.Convert.ToDouble(prevRow["bmp"]);
                         _PreviousURCISampleButton.Text = "MP: " + prevMP.ToString("0.000");
                         _PreviousURCISampleButton.Enabled = true;
                     }
@@ -1062,8 +1062,8 @@ namespace VELVATEC.Roadsoft.LDC.Road
                 using(DataTable nextDT = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(LDCManager.ConnectionInfo, SQLb, parms)) {
                     if (nextDT.Rows.Count > 0) {
                         DataRow nextRow = nextDT.Rows[0];
-                        _NextSampleUID = Convert.ToInt32(nextRow["UID"]);
-                        double nextMP = Convert.ToDouble(nextRow["bmp"]);
+                        _NextSampleUID = System.Convert.ToInt32(nextRow["UID"]);
+                        double nextMP = System.Convert.ToDouble(nextRow["bmp"]);
                         _NextURCISampleButton.Text = "MP: " + nextMP.ToString("0.000");
                         _NextURCISampleButton.Enabled = true;
                     }
@@ -1119,7 +1119,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
                 // The map UID is translated to the URCI_Sample ID through the layer's feature
                 // table.
                 string sql = "SELECT s.ID FROM TTK_URCI_FEA s WHERE s.UID=@UID";
-                URCISample newSample = new URCISample(Convert.ToInt32(VELVATEC.Common.DB.DALUtils.Inline.GetScalar(LDCManager.ConnectionInfo, sql, new object[] { "@UID", lastSelectedUID })));
+                URCISample newSample = new URCISample(System.Convert.ToInt32(VELVATEC.Common.DB.DALUtils.Inline.GetScalar(LDCManager.ConnectionInfo, sql, new object[] { "@UID", lastSelectedUID })));
                 _URCISampleDataManager.CurrentURCISample = newSample;
                 _SelectedURCISampleButton.Text = newSample.ToPrettyString();
             }

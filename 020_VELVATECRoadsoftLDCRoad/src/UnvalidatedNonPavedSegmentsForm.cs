@@ -8,7 +8,7 @@ using DALRINOR.WinForms.Controls;
 using TatukGIS.NDK;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.DAL;
+using static VELVATEC.Roadsoft.Road.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 

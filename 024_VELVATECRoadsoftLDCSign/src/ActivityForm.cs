@@ -14,6 +14,7 @@ using System.Collections;
 using System.Drawing;
 using System.Data.Common;
 using System.Drawing.Design;
+using static DALRINOR.Common.DB.PCL.CommandExtensions;
 
 namespace VELVATEC.Roadsoft.LDC.Sign
 {

@@ -12,7 +12,6 @@ using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL;
 using VisualHint.SmartPropertyGrid;
-using DALRINOR.SmartPropertyGrid.Enumeration;
 
 
 #endregion

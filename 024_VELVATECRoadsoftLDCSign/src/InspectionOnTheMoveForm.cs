@@ -8,14 +8,13 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.MapComponent;
-using DALRINOR.WinForms.Controls.WindowsFormsEx;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Shared;
 using TatukGIS.NDK;
 using VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL;
 using C1.Win.C1FlexGrid;
-using DALRINOR.Common.Extensions.WinForms;
+using static DALRINOR.Common.DB.PCL.CommandExtensions;
 
 namespace VELVATEC.Roadsoft.LDC.Sign
 {

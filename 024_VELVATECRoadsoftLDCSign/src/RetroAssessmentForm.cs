@@ -9,7 +9,6 @@ using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL;
-using VELVATEC.Roadsoft.Sign.DAL.Utils.PCL;
 using VisualHint.SmartPropertyGrid;
 using System.Data.Common;
 using System.ComponentModel.Design;
@@ -17,8 +16,6 @@ using System.Data.SqlClient;
 using VELVATEC.Common.DB;
 using TatukGIS.NDK;
 using TatukGIS.NDK.WinForms;
-using DALRINOR.DataEditor;
-using VELVATEC.Tatuk.AdditionalClasses;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.DB;
 

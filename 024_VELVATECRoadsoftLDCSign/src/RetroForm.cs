@@ -11,10 +11,9 @@ using System.Diagnostics;
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.Utils;
-using VELVATEC.Roadsoft.Sign.PCL.Listeners;
 using VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.LDC.Sign
 {

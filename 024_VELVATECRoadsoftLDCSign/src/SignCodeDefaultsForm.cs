@@ -13,6 +13,7 @@ using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using DALRINOR.Common.DB.PCL;
 
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;

@@ -10,6 +10,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 
 namespace VELVATEC.Roadsoft.LDC.Sign

@@ -15,8 +15,9 @@ using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.LDC.Sign.Properties;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
+using static VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.LDC.Sign

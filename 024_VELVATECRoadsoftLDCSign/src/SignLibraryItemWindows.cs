@@ -38,7 +38,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
               {
                   newImage.Save(stream, ImageFormat.Png);
                   stream.Seek(0, SeekOrigin.Begin);
-                  ret = Image.FromStream(stream);
+                  ret = System.Drawing.Image.FromStream(stream);
                   image.Dispose();
               }
           }
@@ -80,7 +80,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
             {
                using (MemoryStream ms = new MemoryStream(image))
                {
-                  _CurrentDisplayImage = Image.FromStream(ms);
+                  _CurrentDisplayImage = System.Drawing.Image.FromStream(ms);
                }
             }
             else

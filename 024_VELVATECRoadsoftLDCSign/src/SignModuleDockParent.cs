@@ -13,7 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.LDC.Sign.Properties;
 using VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL;
@@ -28,7 +28,7 @@ using TGIS = TatukGIS.NDK;
 
 namespace VELVATEC.Roadsoft.LDC.Sign
 {
-    public class SignModuleDockParent : PluginDockContent
+    public partial class SignModuleDockParent : PluginDockContent
     {
         #region Fields
         private SignDataManager _SignDataManager;
@@ -1030,7 +1030,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
             try
             {
                 this._DocsForm.DeleteAllDocs();
-                ((VELVATEC.Roadsoft.Sign.PCL.OM.Sign)this._SignDataManager.CurrentSign).Delete();
+                ((VELVATEC.Roadsoft.Sign.PCL.OM.Sign)this._SignDataManager.CurrentSign)?.Delete();
                 ((VELVATEC.Roadsoft.Sign.PCL.OM.Support)this._SignDataManager.CurrentSupport).Delete();
 
                 //Delete layer entry.
@@ -1585,7 +1585,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                             // resolves to a support that is not deleted. An empty result would
                             // make Rows[0] throw, and the exception is left to the caller's
                             // handler.
-                            double mp = Convert.ToDouble(dt.Rows[0]["MP"]);
+                            double mp = System.Convert.ToDouble(dt.Rows[0]["MP"]);
                             string mutcdDesc = dt.Rows[0]["signsmutcddesc"].ToSafeString();
                             // Descriptions of 15 or more characters are cut to 13 characters plus
                             // "...". For example, a 20-character description becomes 16
@@ -1604,7 +1604,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                             _NextUIDs.First()
                         }))
                         {
-                            double mp = Convert.ToDouble(dt.Rows[0]["MP"]);
+                            double mp = System.Convert.ToDouble(dt.Rows[0]["MP"]);
                             string mutcdDesc = dt.Rows[0]["signsmutcddesc"].ToSafeString();
                             mutcdDesc = mutcdDesc.Length >= 15 ? mutcdDesc.Substring(0, 13) + "..." : mutcdDesc;
                             this._NextSupportButton.Text = $"MP: {mp:0.000}{Environment.NewLine}{mutcdDesc}";
@@ -1644,14 +1644,14 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                     using (DataTable dt = LDCManager.ConnectionInfo.GetDataTable(param_last, parameters))
                     {
                         _PreviousUIDs = dt.AsEnumerable()
-                            .Select(r => Convert.ToInt32(r["UID"]))
+                            .Select(r => System.Convert.ToInt32(r["UID"]))
                             .ToList();
                     }
 
                     using (DataTable dt = LDCManager.ConnectionInfo.GetDataTable(param_next, parameters))
                     {
                         _NextUIDs = dt.AsEnumerable()
-                            .Select(r => Convert.ToInt32(r["UID"]))
+                            .Select(r => System.Convert.ToInt32(r["UID"]))
                             .ToList();
                     }
                     // The recursive call passes the current PR, so it always takes the labelling
@@ -1693,7 +1693,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 // because supports are loaded by ID and not by UID.
                 string getSupportID = "SELECT s.ID FROM TTK_Sign_FEA s WHERE s.UID = @UID";
                 SupportDetails so = new SupportDetails(
-                    Convert.ToInt32(
+                    System.Convert.ToInt32(
                         LDCManager.ConnectionInfo.GetScalar(getSupportID, new object[] { "@UID", shapeUID })));
 
                 this._SignDataManager.CurrentSupport = so;

@@ -1,7 +1,6 @@
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.LDC.Core;
-using VELVATEC.Roadsoft.Sign.PCL.DAL;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 
 namespace VELVATEC.Roadsoft.LDC.Sign

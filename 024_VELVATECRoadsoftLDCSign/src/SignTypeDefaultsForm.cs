@@ -9,6 +9,7 @@ using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 #endregion Using Directives
 

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DALRINOR.Common.DB;
-using DALRINOR.Common.DB.Extensions;
 using System.Data;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
+using static DALRINOR.Common.DB.PCL.CommandExtensions;
 
 namespace VELVATEC.Roadsoft.LDC.Sign
 {

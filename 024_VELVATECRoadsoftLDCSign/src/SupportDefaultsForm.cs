@@ -9,6 +9,7 @@ using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.LDC.Sign
 {

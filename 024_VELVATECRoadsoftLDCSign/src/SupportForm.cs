@@ -2,10 +2,10 @@
 using System;
 using System.Linq;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.DAL;
 using System.Diagnostics;
 
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Common.Utils;

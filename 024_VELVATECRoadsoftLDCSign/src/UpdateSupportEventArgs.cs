@@ -1,6 +1,5 @@
 #region Using Directives
 using System;
-using VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL.OM;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 #endregion
 

@@ -712,7 +712,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         {
             if (ID > 0)
             {
-                CustomFields.Save();
+                CustomFields?.Save();
                 DAL.OMDAL.Driveway.Update(this);
             }
             else
