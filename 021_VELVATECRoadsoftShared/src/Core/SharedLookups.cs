@@ -5,16 +5,22 @@ namespace VELVATEC.Roadsoft.Shared
     /// <summary>A work order status (row of zlkWO_Status).</summary>
     public class StatusLookupValue : DefaultLookupValue
     {
+        public StatusLookupValue() { }
+        public StatusLookupValue(int id, string abbreviation, string description) : base(id, abbreviation, description) { }
     }
 
     /// <summary>A work order priority (row of zlkWO_Priority).</summary>
     public class PriorityLookupValue : DefaultLookupValue
     {
+        public PriorityLookupValue() { }
+        public PriorityLookupValue(int id, string abbreviation, string description) : base(id, abbreviation, description) { }
     }
 
     /// <summary>A national functional classification of a road (row of zlkROAD_FunctionClass).</summary>
     public class NFCLookupValue : DefaultLookupValue
     {
+        public NFCLookupValue() { }
+        public NFCLookupValue(int id, string abbreviation, string description) : base(id, abbreviation, description) { }
     }
 
     /// <summary>
