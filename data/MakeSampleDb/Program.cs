@@ -97,10 +97,10 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             MapVersionGuid varchar(36), MapMigrationVersionGuid varchar(36))";
 
         /// <summary>
-        /// The sample holds no licence: this text is no key (it decrypts to no expiry date, so a licence check treats the
-        /// framework as expired); the LDC only requires the column to be filled when it reads the framework.
+        /// The sample holds no licence: an export from the office carries the jurisdiction's licence here, and the LDC
+        /// refuses a database without one.
         /// </summary>
-        private const string NoLicense = "none (sample database)";
+        private const string NoLicense = null;
 
         /// <summary>The map annotations the LDC keeps (017 MapAnnotationDAL); no export script creates this table.</summary>
         private const string MapAnnotationTable = @"CREATE TABLE MapAnnotation (ID INTEGER NOT NULL PRIMARY KEY, PRNo INTEGER, MP NUMERIC(6,3),

@@ -72,7 +72,6 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             var e = new Node("1000202", 1, 1);
             var f = new Node("1000203", 2, 1);
             var g = new Node("1000302", 1, 1.6);
-            Nodes = new[] { a, b, c, d, e, f, g };
             Roads = new List<Road>
             {
                 new Road(1001, "Maple Rd", 5, true, a, b, c),
@@ -94,8 +93,6 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 }
             }
         }
-
-        public Node[] Nodes { get; }
 
         public List<Road> Roads { get; }
 
