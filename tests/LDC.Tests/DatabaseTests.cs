@@ -26,6 +26,7 @@ namespace LDC.Tests
                 DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO zlkCULV_Shape (Code, Description, Abbreviation) VALUES (@Code, @Description, @Description)",
                     "@Code", code, "@Description", description);
 
+            Lookups.ShapeLookup.Refresh();
             var shapes = Lookups.ShapeLookup.ToArray();
 
             Assert.Equal(new[] { "Box", "Culvert", "Unknown", "Undefined" }, shapes.Select(s => s.Description));

@@ -26,6 +26,23 @@ namespace LDC.Tests
             return connection;
         }
 
+        /// <summary>
+        /// The sample database the README's start uses, made by its maker into a new folder, and opened as the program
+        /// opens a database once its licence is read (the sample has none, so the program itself refuses it).
+        /// </summary>
+        public static SQLiteConnectionInfo Sample()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "ldc-tests", Guid.NewGuid().ToString("N"), "sample.ldcdb");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            int exit = AppDomain.CurrentDomain.ExecuteAssembly(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MakeSampleDb.exe"), new[] { path });
+            if (exit != 0)
+                throw new InvalidOperationException("MakeSampleDb failed: " + exit);
+            var connection = new SQLiteConnectionInfo(path);
+            SharedDAL.OM = new DALRINOR.Roadsoft.Shared.Sqlite.PCL.DAL(connection);
+            DALRINOR.Entity.Storage.EntityStorageManager.Initialize(new DALRINOR.Entity.Storage.CustomFieldDBContext(connection, connection.LanguageService));
+            return connection;
+        }
+
         /// <summary>The framework version row an export from the office copies, here without its licence.</summary>
         public static void AddUnlicensedFrameworkVersion(SQLiteConnectionInfo connection)
         {

@@ -1,0 +1,48 @@
+using System;
+using DALRINOR.Common.DB.PCL;
+using VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL;
+using Xunit;
+using CulvertModel = VELVATEC.Roadsoft.Culvert.OM.PCL.Culvert;
+
+namespace LDC.Tests
+{
+    /// <summary>The modules' jobs on the sample database, through the data layers their windows set up when they open.</summary>
+    public class ModuleTests
+    {
+        static long Scalar(IDBConnectionProvider db, string sql, params object[] args) =>
+            Convert.ToInt64(DALUtils.Inline.GetScalar(db, sql, args));
+
+        [Fact]
+        public void CulvertInventoryEditIsSavedAndMarkedForExport()
+        {
+            var db = TestDatabase.Sample();
+            VELVATEC.Roadsoft.Culvert.OM.PCL.DAL.OMDAL = new CulvertSQLiteDataAccessLayer(db);
+
+            var culvert = new CulvertModel(1);
+            culvert.Description = "Twin pipe under the road";
+            culvert.Save();
+
+            Assert.Equal("Twin pipe under the road", new CulvertModel(1).Description);
+            Assert.Equal(1, Scalar(db, "SELECT IsUpdated FROM Culvert WHERE ID = @ID", "@ID", 1));
+        }
+
+        [Fact]
+        public void RoadSegmentSplitEndsTheSegmentAtTheSplitAndStartsANewOneThere()
+        {
+            var db = TestDatabase.Sample();
+            VELVATEC.Roadsoft.Road.OM.DAL.OMDAL = new VELVATEC.Roadsoft.LDC.Road.RoadSQLiteDataAccessLayer(db, false);
+            VELVATEC.Roadsoft.Road.OM.RoadCustomFieldsApp.Initialize(db);
+            new DALRINOR.Entity.Storage.DBContextManager(VELVATEC.Roadsoft.Road.OM.RoadCustomFieldsApp.DBContext, SQLLanguageService.SQLite);
+            long before = Scalar(db, "SELECT COUNT(*) FROM ROAD_Segment");
+            double emp = Convert.ToDouble(DALUtils.Inline.GetScalar(db, "SELECT EMP FROM ROAD_Segment WHERE SegmentID = 101"));
+            double split = Math.Round(emp / 2, 3);
+
+            long added = DALRINOR.Roadsoft.Road.OM.RoadSplitUtilities.SplitSegment(split, "Split here", 101);
+
+            Assert.Equal(before + 1, Scalar(db, "SELECT COUNT(*) FROM ROAD_Segment"));
+            Assert.Equal(split, Convert.ToDouble(DALUtils.Inline.GetScalar(db, "SELECT EMP FROM ROAD_Segment WHERE SegmentID = 101")), 3);
+            Assert.Equal(split, Convert.ToDouble(DALUtils.Inline.GetScalar(db, "SELECT BMP FROM ROAD_Segment WHERE SegmentID = @ID", "@ID", added)), 3);
+            Assert.Equal(emp, Convert.ToDouble(DALUtils.Inline.GetScalar(db, "SELECT EMP FROM ROAD_Segment WHERE SegmentID = @ID", "@ID", added)), 3);
+        }
+    }
+}
