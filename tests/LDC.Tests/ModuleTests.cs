@@ -44,5 +44,23 @@ namespace LDC.Tests
             Assert.Equal(split, Convert.ToDouble(DALUtils.Inline.GetScalar(db, "SELECT BMP FROM ROAD_Segment WHERE SegmentID = @ID", "@ID", added)), 3);
             Assert.Equal(emp, Convert.ToDouble(DALUtils.Inline.GetScalar(db, "SELECT EMP FROM ROAD_Segment WHERE SegmentID = @ID", "@ID", added)), 3);
         }
+
+        [Fact]
+        public void SignSupportEditIsSavedWithItsCustomFields()
+        {
+            var db = TestDatabase.Sample();
+            VELVATEC.Roadsoft.Sign.PCL.OM.DAL.OMDAL = new VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL.SignSQLiteDataAccessLayer(db);
+            VELVATEC.Roadsoft.Sign.PCL.OM.SignCustomFieldsApp.Initialize(db);
+            VELVATEC.Roadsoft.Sign.PCL.OM.SupportCustomFieldsApp.Initialize(db);
+            new DALRINOR.Entity.Storage.DBContextManager(VELVATEC.Roadsoft.Sign.PCL.OM.SignCustomFieldsApp.DBContext, SQLLanguageService.SQLite);
+            new DALRINOR.Entity.Storage.DBContextManager(VELVATEC.Roadsoft.Sign.PCL.OM.SupportCustomFieldsApp.DBContext, SQLLanguageService.SQLite);
+
+            var support = new VELVATEC.Roadsoft.Sign.PCL.OM.SupportDetails(1);
+            support.Memo = "Leaning after the storm";
+            support.Save();
+
+            Assert.Equal("Leaning after the storm", new VELVATEC.Roadsoft.Sign.PCL.OM.SupportDetails(1).Memo);
+            Assert.Equal(1, Scalar(db, "SELECT COUNT(*) FROM SIGN_Support WHERE ID = 1 AND IsUpdated = 1"));
+        }
     }
 }
