@@ -8,7 +8,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using DALRINOR.Common.DB.PCL;
 using VisualHint.SmartPropertyGrid;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.LDC.Core;
 using DALRINOR.SmartPropertyGrid;
 using DAL = VELVATEC.Roadsoft.Guardrail.OM.DAL;

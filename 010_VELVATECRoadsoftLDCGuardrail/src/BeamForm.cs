@@ -7,12 +7,10 @@ using System.Windows.Forms;
 
 
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.UserInterface;
 using VELVATEC.Roadsoft.Guardrail.OM;
 
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
-using VELVATEC.Roadsoft.Shared.UserInterface.BaseForms;
 
 using VisualHint.SmartPropertyGrid;
 

@@ -7,14 +7,12 @@ using System.Windows.Forms;
 
 
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.UserInterface;
 using VELVATEC.Roadsoft.Guardrail.OM;
 
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
 
 using VisualHint.SmartPropertyGrid;
-using VELVATEC.Roadsoft.Shared.UserInterface.BaseForms;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail
 {

@@ -11,8 +11,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
 using System.ComponentModel;
-using DALRINOR.Common.SmartPropertyGrid;
-using BDO = VELVATEC.Roadsoft.BusObj;
 using VELVATEC.LDC.Guardrail;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail

@@ -5,12 +5,13 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
-using DALRINOR.Roadsoft.Shared.Guardrail.LDCManager.Settings;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.LDC.Guardrail;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 #endregion
 

@@ -11,10 +11,8 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;
 
-using VELVATEC.Roadsoft.Management.Interface;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Guardrail.OM;
-using VELVATEC.Roadsoft.Guardrail.BLL;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail
 {

@@ -17,6 +17,8 @@ using VELVATEC.Roadsoft.Guardrail.OM;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail
 {

@@ -1,12 +1,8 @@
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL;
 using WeifenLuo.WinFormsUI.Docking;
-using DALRINOR.Common.SmartPropertyGrid;
-using VELVATEC.Roadsoft.BusObj;
 using VELVATEC.Roadsoft.LDC.Core;
-using VELVATEC.Roadsoft.FilterLib;
 using VisualHint.SmartPropertyGrid;
-using DALRINOR.Common.Collections;
 using VELVATEC.Roadsoft.LDC.Guardrail;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using DALRINOR.Entity.Storage;

@@ -1,6 +1,4 @@
 using System;
-using BDO = VELVATEC.Roadsoft.BusObj;
-using DAL = VELVATEC.Roadsoft.Guardrail.DAL;
 using OM = VELVATEC.Roadsoft.Guardrail.OM;
 using VELVATEC.Roadsoft.Guardrail.OM;
 

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.Utils;
-using VELVATEC.Roadsoft.Guardrail.OM.Imports;
 
 using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;

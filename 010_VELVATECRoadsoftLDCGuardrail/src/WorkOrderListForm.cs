@@ -10,10 +10,10 @@ using VELVATEC.Roadsoft.LDC.Guardrail;
 using VELVATEC.Common.DB;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;
-using VELVATEC.Roadsoft.Shared.Guardrail;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail
 {

@@ -4,7 +4,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Guardrail.OM;
 
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail

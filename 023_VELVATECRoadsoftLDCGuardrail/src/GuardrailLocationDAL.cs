@@ -2,7 +2,7 @@ using System.Linq;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.DB.PCL.DALUtils;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail
 {

@@ -1,4 +1,5 @@
 using System;
+using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Guardrail.OM;
 
 namespace VELVATEC.Roadsoft.LDC.Guardrail

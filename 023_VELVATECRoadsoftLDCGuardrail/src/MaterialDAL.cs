@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using static DALRINOR.Common.DB.PCL.DALUtils;

@@ -4,8 +4,7 @@ using System.Data;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using System.ComponentModel;
-using DALRINOR.Common.DB.PCL.DALUtils;
-using DALRINOR.Roadsoft.Shared.PCL.Utilities;
+using static DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.Guardrail
