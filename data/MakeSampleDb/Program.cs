@@ -175,7 +175,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                     LinearReference(network, network.Road(prNo), mp), Unchanged));
             }
 
-            var guardrails = new[] { (1, 1005, 0.40, 0.55, 18.0, "GR-001"), (2, 1004, 0.45, 0.60, -18.0, "GR-002") };
+            var guardrails = new[] { (1, 1005, 0.40, 0.55, 18.0, "GR-001"), (2, 1004, 0.45, 0.60, -18.0, "GR-002"), (3, 1005, 0.70, 0.85, 18.0, "GR-003") };
             foreach (var (id, prNo, bmp, emp, offset, number) in guardrails)
             {
                 var road = network.Road(prNo);
@@ -189,6 +189,10 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                     "AppLat", approach.Latitude, "AppLong", approach.Longitude, "DepLat", departure.Latitude, "DepLong", departure.Longitude,
                     "DepPRNo", prNo, "DepEndMP", emp, "LengthUnit", 1, "DateInventoried", InventoryDate, "GuardrailType", 1 }, Unchanged));
             }
+
+            // The labels of the four user-defined guardrail and road fields: one row each, as the modules read them.
+            db.Insert("GRAIL_GenericRef", "LblGen1", "Owner", "LblGen2", "Contract", "LblGen3", "Reflectors", "LblGen4", "Notes");
+            db.Insert("ROAD_GenericRef", "InvLblGen1", "Drainage", "InvLblGen2", "Lighting", "InvLblGen3", "Mailboxes", "InvLblGen4", "Notes");
 
             var supports = new[] { (1, 1003, 0.98, 20.0, new[] { ("R1-1", "Stop") }), (2, 1005, 0.02, 20.0, new[] { ("R1-1", "Stop") }),
                 (3, 1001, 0.5, 20.0, new[] { ("R2-1", "Speed Limit 45"), ("W1-4", "Reverse Curve") }) };
