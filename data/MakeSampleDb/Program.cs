@@ -118,7 +118,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 foreach (var segment in road.Segments.Concat(new FrameworkSegment[] { null }))
                 {
                     var node = segment?.From ?? road.Nodes.Last();
-                    db.Insert("FWIntersection", "PRNo", road.PRNo, "PtID", node.PtID, "ptType", 0, "GS", 0,
+                    db.Insert("FWIntersection", "PRNo", road.PRNo, "PtID", node.PtID, "ptType", 1, "GS", 0,
                         "MP", segment?.BMP ?? road.Segments.Last().EMP, "Name", network.PlaceName(node, road));
                 }
                 foreach (var segment in road.Segments)
@@ -170,7 +170,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             foreach (var (id, prNo, mp, offset) in driveways)
             {
                 var at = network.At(network.Road(prNo), mp, offset);
-                db.Insert("Driveway", Row(new object[] { "ID", id, "DriveType", 1, "SideOfSt", offset > 0 ? 2 : 1, "SurfType", 30, "SurfWidth", 16, "SurfLength", 60,
+                db.Insert("Driveway", Row(new object[] { "ID", id, "DriveType", 1, "SideOfSt", offset > 0 ? 2 : 1, "SurfType", 40, "SurfWidth", 16, "SurfLength", 60,
                     "Address", 1200 + 100 * id, "sDesc", "Residential drive", "Lat", at.Latitude, "Long", at.Longitude, "RSside", offset > 0 ? 2 : 1 },
                     LinearReference(network, network.Road(prNo), mp), Unchanged));
             }

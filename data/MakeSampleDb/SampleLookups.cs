@@ -32,6 +32,11 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Insert("ROAD_zlk_SurfaceSubType", "Code", code, "SurfTypeID", surface, "Description", description, "Abbreviation", description.Substring(0, 6),
                     "DefRoadWidth", code == 4 ? 18 : 24, "DefLSWidth", 2, "DefRSWidth", 2, "Archive", 0, "MIRESurfaceType", surface);
 
+            // The modules read code 0 as "no value chosen" in these tables.
+            foreach (var table in new[] { "zlkCULV_Type", "zlkCULV_Shape", "zlkCULV_EndStructure", "zlkCULV_Rating", "zlkCULV_MaterialSubType", "zlkDW_DriveType" })
+                db.Insert(table, "Code", 0, "Description", "Undefined");
+            foreach (var (id, name) in new[] { (0, "Undefined"), (1, "Sycamore Creek"), (2, "Mud Creek") })
+                db.Insert("CULV_Water", "ID", id, "Name", name);
             Codes(db, "zlkCULV_Type", "Cross road culvert", "Driveway culvert", "Bridge culvert");
             Codes(db, "zlkCULV_Shape", "Round", "Elliptical", "Box", "Arch");
             Codes(db, "zlkCULV_EndStructure", "Projecting", "Headwall", "Flared end section", "Mitered");
@@ -44,7 +49,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             Codes(db, "zlkCULV_WorkAuthorization", "Work order", "Emergency", "Complaint");
 
             Codes(db, "zlkDW_DriveType", "Residential", "Commercial", "Field entrance");
-            foreach (var (code, description) in new[] { (10, "Concrete"), (20, "Asphalt"), (30, "Gravel"), (40, "Earth") })
+            foreach (var (code, description) in new[] { (10, "Concrete"), (20, "Asphalt"), (30, "Undefined"), (40, "Gravel"), (50, "Earth") })
                 db.Insert("zlkDW_SurfaceType", "Code", code, "Description", description, "Abbreviation", description);
 
             Codes(db, "zlkGRAIL_Type", "W-beam", "Thrie-beam", "Cable", "Box beam");

@@ -102,15 +102,23 @@ namespace VisualHint.SmartPropertyGrid
         }
     }
 
-    /// <summary>How a value is edited; obtained by name from PropertyGrid.GetRegisteredFeel.</summary>
+    /// <summary>
+    /// How a value is edited; obtained by name from PropertyGrid.GetRegisteredFeel (one shared instance per name and grid).
+    /// Name starts as the registered name; a button feel shows a Name set to anything else as its button's caption.
+    /// </summary>
     public class PropertyFeel
     {
         internal PropertyFeel(string name)
         {
+            Kind = name;
             Name = name;
         }
 
-        internal string Name { get; }
+        internal string Kind { get; }
+
+        public string Name { get; set; }
+
+        internal string ButtonCaption => string.Equals(Name, Kind, System.StringComparison.OrdinalIgnoreCase) || string.IsNullOrEmpty(Name) ? "..." : Name;
     }
 
     /// <summary>Checks a value before the grid stores it.</summary>

@@ -36,6 +36,8 @@ namespace VisualHint.SmartPropertyGrid
                     {
                         var editor = new PropInPlaceButton();
                         editor.TextBox.Text = value.DisplayString;
+                        if (row.Feel != null)
+                            editor.ButtonText = row.Feel.ButtonCaption;
                         editor.Button.Click += (s, e) => PropertyButtonClicked?.Invoke(this, new PropertyButtonClickedEventArgs(new PropertyEnumerator(this, row)));
                         Open(row, editor, r => true);
                         return;

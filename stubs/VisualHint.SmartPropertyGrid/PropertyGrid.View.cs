@@ -250,7 +250,7 @@ namespace VisualHint.SmartPropertyGrid
         private string EffectiveFeel(Property row)
         {
             if (row.Feel != null)
-                return row.Feel.Name;
+                return row.Feel.Kind;
             var value = row.Value;
             if (value == null)
                 return FeelNames.None;

@@ -114,7 +114,8 @@ namespace DALRINOR.Entity.Storage
     public sealed class TableInitializationAttribute : Attribute
     {
         /// <summary>
-        /// The set's tables are used as they are: <see cref="DBContextManager"/> creates and alters nothing for them.
+        /// The set's table is used as it is: <see cref="DBContextManager"/> neither creates nor alters it, and mapped columns
+        /// the stored table lacks are left out of the set's SQL. Its companion tables (custom fields ...) are still created.
         /// </summary>
         public bool SkipSchemaChanges { get; set; }
     }
@@ -132,41 +133,38 @@ namespace DALRINOR.Entity.Storage
         /// <summary>Creates the context's missing tables; <paramref name="addMissingColumns"/> also adds the missing columns of existing ones.</summary>
         internal DBContextManager(DBContext dbContext, ISQLLanguageService languageService, bool addMissingColumns)
         {
-            var unchanged = dbContext.TypesWithoutSchemaChanges().ToList();
+            var unchanged = dbContext.TypesWithoutSchemaChanges().Where(t => t != null).ToList();
             foreach (var set in dbContext.DBSets.ToList().Where(s => !unchanged.Contains(s.EntityInitializer.Type)))
             {
                 var initializer = set.EntityInitializer is LookupInitializer
                     ? (EntityDBInitializer)set.EntityInitializer
                     : EntityDBInitializer.For(set.EntityInitializer.Type, languageService);
-                InitializeEntityDBInitializer(initializer, set.ConnectionProvider ?? dbContext.ConnectionProvider, dbContext, dbContext.GetType().Name, addMissingColumns);
+                InitializeEntityDBInitializer(initializer, set.ConnectionProvider ?? dbContext.ConnectionProvider, dbContext, dbContext.GetType().Name, addMissingColumns, true);
+            }
+            foreach (var type in unchanged)
+            {
+                var initializer = EntityDBInitializer.For(type, languageService);
+                if (initializer is LookupInitializer)
+                    continue;
+                if (TableExists(dbContext.ConnectionProvider, languageService, initializer.Table))
+                    initializer.KeepColumns(ColumnNames(dbContext.ConnectionProvider, languageService, initializer.Table));
+                InitializeEntityDBInitializer(initializer, dbContext.ConnectionProvider, dbContext, dbContext.GetType().Name, false, false);
             }
         }
 
         public static void InitializeEntityDBInitializer(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, DBContext dbContext, string contextName) =>
-            InitializeEntityDBInitializer(initializer, connectionProvider, dbContext, contextName, true);
+            InitializeEntityDBInitializer(initializer, connectionProvider, dbContext, contextName, true, true);
 
-        private static void InitializeEntityDBInitializer(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, DBContext dbContext, string contextName, bool addMissingColumns)
+        /// <summary><paramref name="ownTable"/> false leaves the entity's own table alone and prepares only its companion tables.</summary>
+        private static void InitializeEntityDBInitializer(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, DBContext dbContext, string contextName,
+            bool addMissingColumns, bool ownTable)
         {
             if (initializer is LookupInitializer)
                 return;
             try
             {
-                if (!TableExists(connectionProvider, initializer.LanguageService, initializer.Table))
-                {
-                    DALUtils.Inline.ExecuteNonQuery(connectionProvider, initializer.CreateSqlScript);
-                    foreach (var foreignKey in initializer.FoundForeignKeys.Values)
-                        DALUtils.Inline.ExecuteNonQuery(connectionProvider, foreignKey.CreateSqlScript);
-                }
-                else if (addMissingColumns && !IsView(connectionProvider, initializer.LanguageService, initializer.Table))
-                {
-                    var existing = ColumnNames(connectionProvider, initializer.LanguageService, initializer.Table);
-                    foreach (var property in initializer.ColumnAttributes.Where(kvp => !existing.Contains(kvp.Value.Name)).Select(kvp => kvp.Key)
-                                 .Concat(initializer.RelationshipResolvers.Cast<RelationshipResolver>()
-                                     .Where(r => r.HostColumn != null && !existing.Contains(r.HostColumn.Name)).Select(r => r.InputData.PropertyInfo)))
-                    {
-                        DALUtils.Inline.ExecuteNonQuery(connectionProvider, initializer.CreateAlterTableToAddColumnSQL(property));
-                    }
-                }
+                if (ownTable)
+                    PrepareOwnTable(initializer, connectionProvider, addMissingColumns);
                 foreach (var hosted in initializer.ColumnAttributes.Keys.Where(EntityKeyedLookupHelper.IsHostedLookup))
                 {
                     var table = EntityKeyedLookupHelper.TableFor(initializer.Table, hosted);
@@ -196,11 +194,31 @@ namespace DALRINOR.Entity.Storage
             return result != null && result != DBNull.Value && Convert.ToInt64(result, CultureInfo.InvariantCulture) > 0;
         }
 
+        private static void PrepareOwnTable(EntityDBInitializer initializer, IDBConnectionProvider connectionProvider, bool addMissingColumns)
+        {
+            if (!TableExists(connectionProvider, initializer.LanguageService, initializer.Table))
+            {
+                DALUtils.Inline.ExecuteNonQuery(connectionProvider, initializer.CreateSqlScript);
+                foreach (var foreignKey in initializer.FoundForeignKeys.Values)
+                    DALUtils.Inline.ExecuteNonQuery(connectionProvider, foreignKey.CreateSqlScript);
+            }
+            else if (addMissingColumns && !IsView(connectionProvider, initializer.LanguageService, initializer.Table))
+            {
+                var existing = ColumnNames(connectionProvider, initializer.LanguageService, initializer.Table);
+                foreach (var property in initializer.ColumnAttributes.Where(kvp => !existing.Contains(kvp.Value.Name)).Select(kvp => kvp.Key)
+                             .Concat(initializer.RelationshipResolvers.Cast<RelationshipResolver>()
+                                 .Where(r => r.HostColumn != null && !existing.Contains(r.HostColumn.Name)).Select(r => r.InputData.PropertyInfo)))
+                {
+                    DALUtils.Inline.ExecuteNonQuery(connectionProvider, initializer.CreateAlterTableToAddColumnSQL(property));
+                }
+            }
+        }
+
         /// <summary>Whether the entity's "table" is a view (the LDC schema shows some asset tables that way); views take no ALTER, INSERT, UPDATE or DELETE.</summary>
         internal static bool IsView(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService, TableAttribute table)
         {
             var result = languageService.Implementation == SqlImplementation.SQLite
-                ? DALUtils.Inline.GetScalar(connectionProvider, "SELECT COUNT(*) FROM sqlite_master WHERE type='view' AND name=@Name",
+                ? DALUtils.Inline.GetScalar(connectionProvider, "SELECT COUNT(*) FROM sqlite_master WHERE type='view' AND name COLLATE NOCASE = @Name",
                     "@Name", string.IsNullOrEmpty(table.Schema) ? table.Name : table.Schema + "." + table.Name)
                 : DALUtils.Inline.GetScalar(connectionProvider, "SELECT CASE WHEN OBJECT_ID(@Name, 'V') IS NULL THEN 0 ELSE 1 END", "@Name", languageService.TableKey(table));
             return result != null && Convert.ToInt64(result, CultureInfo.InvariantCulture) > 0;

@@ -108,6 +108,13 @@ namespace DALRINOR.Entity.Storage
         public KeyValuePair<PropertyInfo, ColumnAttribute> KeyPair { get; protected set; }
         public bool KeyIsIdentity { get; protected set; }
         public Dictionary<PropertyInfo, ColumnAttribute> ColumnAttributes { get; }
+
+        /// <summary>Leaves out of the mapping the non-key columns the stored table does not have (a table used as it is).</summary>
+        internal void KeepColumns(ICollection<string> storedColumns)
+        {
+            foreach (var property in ColumnAttributes.Where(kvp => kvp.Key != KeyPair.Key && !storedColumns.Contains(kvp.Value.Name)).Select(kvp => kvp.Key).ToList())
+                ColumnAttributes.Remove(property);
+        }
         public Dictionary<PropertyInfo, ViewCalculatedColumnAttribute> ViewCalculatedColumnAttributes =>
             Type.GetRuntimeProperties().Select(p => new { p, a = p.GetCustomAttribute<ViewCalculatedColumnAttribute>(true) })
                 .Where(x => x.a != null).ToDictionary(x => x.p, x => x.a);

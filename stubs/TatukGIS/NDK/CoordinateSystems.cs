@@ -35,7 +35,9 @@ namespace TatukGIS.NDK
     public class TGIS_CSUnitsList
     {
         internal static readonly TGIS_CSUnits Meter = new TGIS_CSUnits(9001, "Meter", 1, "metre", "meters", "m");
-        internal static readonly TGIS_CSUnits Degree = new TGIS_CSUnits(9122, "Degree", Math.PI / 180, "degrees", "deg");
+        /// <summary>Base values are meters for every unit the program converts lengths with: a degree counts as its length on the
+        /// equator (WGS84 radius), so lengths measured on a degree map convert to meters approximately.</summary>
+        internal static readonly TGIS_CSUnits Degree = new TGIS_CSUnits(9122, "Degree", 6378137 * Math.PI / 180, "degrees", "deg");
 
         private readonly List<TGIS_CSUnits> _Units = new List<TGIS_CSUnits>
         {

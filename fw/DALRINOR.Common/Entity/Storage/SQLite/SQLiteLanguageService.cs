@@ -32,7 +32,7 @@ namespace DALRINOR.Entity.Storage.SQLite
 
         public string TableExists(TableAttribute table)
         {
-            return "SELECT COUNT(*) FROM sqlite_master WHERE type IN ('table','view') AND name='" + TableName(table).Replace("'", "''") + "'";
+            return "SELECT COUNT(*) FROM sqlite_master WHERE type IN ('table','view') AND name COLLATE NOCASE = '" + TableName(table).Replace("'", "''") + "'";
         }
 
         private static string TableName(TableAttribute table) => string.IsNullOrEmpty(table.Schema) ? table.Name : table.Schema + "." + table.Name;

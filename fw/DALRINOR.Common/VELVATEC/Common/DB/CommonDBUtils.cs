@@ -15,7 +15,7 @@ namespace VELVATEC.Common.DB
     /// </summary>
     public static class CommonDBUtils
     {
-        private const string SQLITE_TABLE_EXISTS = "SELECT COUNT(*) FROM sqlite_master WHERE type IN ('table','view') AND (name=@Name OR (@Dbo=1 AND name='dbo.'||@Name))";
+        private const string SQLITE_TABLE_EXISTS = "SELECT COUNT(*) FROM sqlite_master WHERE type IN ('table','view') AND (name COLLATE NOCASE = @Name OR (@Dbo=1 AND name COLLATE NOCASE = 'dbo.'||@Name))";
         private const string TSQL_TABLE_EXISTS = "SELECT COUNT(*) FROM sys.objects WHERE type IN ('U','V') AND (object_id=OBJECT_ID(@Name) OR (@Dbo=1 AND object_id=OBJECT_ID('dbo.'+@Name)))";
 
         /// <summary>Whether the table (or view) exists; with <paramref name="includeDbo"/> a table named dbo.<paramref name="tableName"/> counts too.</summary>
@@ -71,7 +71,7 @@ namespace VELVATEC.Common.DB
         public static bool IndexExists(IDBConnectionProvider connectionProvider, string indexName)
         {
             var sql = IsSQLite(connectionProvider)
-                ? "SELECT COUNT(*) FROM sqlite_master WHERE type='index' AND name=@Name"
+                ? "SELECT COUNT(*) FROM sqlite_master WHERE type='index' AND name COLLATE NOCASE = @Name"
                 : "SELECT COUNT(*) FROM sys.indexes WHERE name=@Name";
             return Count(DALUtils.Inline.GetScalar(connectionProvider, sql, "@Name", Unbracket(indexName))) > 0;
         }

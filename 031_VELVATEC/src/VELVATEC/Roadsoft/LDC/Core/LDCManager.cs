@@ -352,6 +352,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
                     AddOpenedLayer(layer);
             }
 
+            SetMapProjection(connection);
             AddLayersToViewer(MainMapViewer);
             _LayersOnViewer = true;
 
@@ -374,6 +375,20 @@ namespace VELVATEC.Roadsoft.LDC.Core
             }
 
             _GPSSnapMapLayer = MapLayers[SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.Road)] ?? fwSegLayer;
+        }
+
+        /// <summary>
+        /// The map takes the framework's projection (FW_VersionInfo.Projection: an EPSG code or a WKT); layers stored without a
+        /// coordinate system take it from the map when they are put on it, so GPS positions are projected and distances in
+        /// meters converted into the map's units.
+        /// </summary>
+        private void SetMapProjection(IDBConnectionProvider connection)
+        {
+            string projection = System.Convert.ToString(DALUtils.Inline.GetScalar(connection, "SELECT Projection FROM FW_VersionInfo"));
+            if (int.TryParse(projection, out int epsg) && epsg > 0)
+                MainMapViewer.SetCSByEPSG(epsg);
+            else if (!string.IsNullOrWhiteSpace(projection))
+                MainMapViewer.SetCSByWKT(projection);
         }
 
         /// <summary>Opens the layer before listing it: opening puts it on a temporary map, which must not become the list's viewer.</summary>
