@@ -70,7 +70,7 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         /// <summary>
         /// The work orders of a point marking, in the order the data layer gives them.
         /// </summary>
-        public static IEnumerable<WorkOrder> GetWorkOrders(int pointMarkID)
+        public static List<WorkOrder> GetWorkOrders(int pointMarkID)
         {
             using (DataTable table = DAL.OMDAL.WorkOrder.GetWorkOrders(pointMarkID))
             {

@@ -364,6 +364,9 @@ namespace VELVATEC.Roadsoft.Shared
 
                     foreach (LDCTable table in SidewalkViewCreationScripts)
                         _ModuleViewList.Add(table);
+
+                    foreach (LDCTable table in PointPMarkViewCreationScripts)
+                        _ModuleViewList.Add(table);
                 }
                 return _ModuleViewList;
             }
@@ -649,6 +652,17 @@ namespace VELVATEC.Roadsoft.Shared
                 return countList;
             }
         }
+        /// <summary>
+        /// The dbo view the point marking custom fields key on, as the culvert and guardrail ones do.
+        /// </summary>
+        static List<LDCTable> PointPMarkViewCreationScripts
+        {
+            get
+            {
+                return new List<LDCTable> { new LDCTable(-1, RoadsoftModuleType.PointPavementMarking, "dbo.PMARK_Point", VIEW_PMARK_DBOPOINT) };
+            }
+        }
+        const string VIEW_PMARK_DBOPOINT = @"CREATE VIEW [dbo.PMARK_Point] AS SELECT p.ID, '' AS PRNo, p.IsNew, p.IsUpdated, p.IsDeleted FROM PMARK_Point p ";
         static List<LDCTable> CulvertViewCreationScripts
         {
             get
@@ -707,6 +721,10 @@ namespace VELVATEC.Roadsoft.Shared
                 countList.Add(new LDCTable(4, moduleType, typeof(LDCTableDefinitions.PointMarkTables), TABLE_PMARK_COLOR));
                 countList.Add(new LDCTable(5, moduleType, typeof(LDCTableDefinitions.PointMarkTables), TABLE_PMARK_POINTTYPE));
                 countList.Add(new LDCTable(6, moduleType, typeof(LDCTableDefinitions.PointMarkTables), TABLE_PMARK_WORKTYPE));
+                // Named directly: the sync reads PointMarkTables in the order of the server's result sets, which hold no work orders.
+                countList.Add(new LDCTable(8, moduleType, "PMARK_WorkOrder", TABLE_PMARK_WORKORDER));
+                countList.Add(new LDCTable(9, moduleType, "PMARK_WOPMark", TABLE_PMARK_WOPMARK));
+                countList.Add(new LDCTable(10, moduleType, "zlkPMARK_Activity", TABLE_PMARK_ZLK_ACTIVITY));
 
                 return countList;
             }
@@ -1946,6 +1964,17 @@ INSERT INTO zlkExportTables VALUES (20,'FW_CountyCityList_VIEW','Culvert','') ";
         const string TABLE_PMARK_MAINTENANCE = @"CREATE TABLE PMARK_Maintenance (ID INTEGER NOT NULL PRIMARY KEY, PMarkID INTEGER NOT NULL, WorkDate SmallDateTime DEFAULT '1900-01-01 00:00:00', 
                                         WorkType TINYINT DEFAULT 0, Crew varchar(50) DEFAULT '', MEMO TEXT DEFAULT '', IsNew BIT DEFAULT 1);
                                         INSERT INTO zlkExportTables VALUES (2,'PMARK_Maintenance','PavementMarkingPoint','WHERE IsNew=1')";
+
+        const string TABLE_PMARK_WORKORDER = @"CREATE TABLE PMARK_WorkOrder (ID INTEGER NOT NULL PRIMARY KEY, Status SMALLINT, woPriority SMALLINT, 
+                                       EnteredDate SmallDateTime, ComplDate SmallDateTime, ShortDesc varchar(100) DEFAULT '', Description TEXT DEFAULT '', WorkAuthBy varchar(50) DEFAULT '', 
+                                       AssignedTo varchar(50) DEFAULT '', WorkerComments TEXT DEFAULT '', UserWorkOrderID varchar(25) DEFAULT '', IsDeleted BIT DEFAULT 0, IsUpdated BIT DEFAULT 1, IsNew BIT DEFAULT 1);
+                                       INSERT INTO zlkExportTables VALUES (8,'PMARK_WorkOrder','PavementMarkingPoint',' WHERE IsUpdated=1 OR IsNew=1 ')";
+
+        const string TABLE_PMARK_WOPMARK = @"CREATE TABLE PMARK_WOPMark (WOItemID INTEGER NOT NULL, PointMarkID INTEGER NOT NULL, Activity TINYINT, IsDeleted BIT DEFAULT 0, IsUpdated BIT DEFAULT 1, IsNew BIT DEFAULT 1, PRIMARY KEY(WOItemID, PointMarkID));
+                                     INSERT INTO zlkExportTables VALUES (9,'PMARK_WOPMark','PavementMarkingPoint','WHERE IsUpdated=1 OR IsNew=1 OR IsDeleted=1')";
+
+        const string TABLE_PMARK_ZLK_ACTIVITY = @"CREATE TABLE zlkPMARK_Activity (Code INTEGER NOT NULL PRIMARY KEY, Description varchar(50) DEFAULT '', Abbreviation varchar(50) DEFAULT '');
+                                        INSERT INTO zlkExportTables VALUES (10,'zlkPMARK_Activity','PavementMarkingPoint','')";
 
         #endregion
         #region zlk tables

@@ -129,6 +129,8 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Insert("PMARK_Color", "ID", id, "Description", description, "Abbreviation", description, "Color", color);
             foreach (var (id, description) in new[] { (1, "Install"), (2, "Refresh"), (3, "Remove") })
                 db.Insert("zlkPMARK_WorkType", "ID", id, "Description", description, "Abbreviation", description);
+            foreach (var (code, description) in new[] { (0, "Undefined"), (1, "Repaint"), (2, "Replace"), (3, "Remove") })
+                db.Insert("zlkPMARK_Activity", "Code", code, "Description", description, "Abbreviation", description);
 
             Codes(db, "dbo.zlkSidewalk_Material", "Concrete", "Asphalt", "Pavers");
             Codes(db, "dbo.zlkSidewalk_Condition", "Good", "Fair", "Poor");

@@ -115,10 +115,10 @@ namespace VELVATEC.Roadsoft.Shared
         #region Labels, enums and values
 
         /// <summary>
-        /// The label (display name) and tooltip (description) of the property the expression reads, as its attributes
-        /// give them, for a row of a property grid.
+        /// The label (display name) of the property the expression reads and its name, for a property-grid row bound to
+        /// that property.
         /// </summary>
-        public static void SmartPropertyGridInformation<T>(out string label, out string tooltip, Expression<Func<T>> property)
+        public static void SmartPropertyGridInformation<T>(out string label, out string propertyName, Expression<Func<T>> property)
         {
             Expression body = property.Body;
             if (body is UnaryExpression unary)
@@ -128,7 +128,7 @@ namespace VELVATEC.Roadsoft.Shared
             if (propertyInfo == null)
                 throw new ArgumentException("The expression must read a property.", nameof(property));
             label = propertyInfo.DisplayName();
-            tooltip = propertyInfo.Description();
+            propertyName = propertyInfo.Name;
         }
 
         public static string GetDescription(Enum value)

@@ -250,7 +250,7 @@ namespace VELVATEC.LDC.PointPMark
             // overwrite the marking's values.
             pointMark.OffsetSide = _PtMarkData.OffsetSide;
 
-            if(_PtMarkData.LaneDirection != LaneDirection.None)
+            if(_PtMarkData.LaneDirection != LaneDirection.Undefined)
                 pointMark.LaneDirection = _PtMarkData.LaneDirection;
 
             if(_PtMarkData.MarkType.ID > 0)

@@ -190,7 +190,7 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
             int id = maintID + 1;
             // The insert and the IsUpdated flag share one connection so both run against the same
             // open session.
-            using (DbConnection connection = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
+            using (DbConnection connection = VELVATEC.Roadsoft.PointPMark.OM.DAL.OMDAL.ConnectionProvider.CreateConnection(true))
             {
                 connection.Open();
                 try

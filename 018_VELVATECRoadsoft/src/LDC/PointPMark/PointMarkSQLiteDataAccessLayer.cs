@@ -5,9 +5,16 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
     using VELVATEC.Roadsoft.PointPMark.OM;
 
     /// <summary>
-    /// Tells an activity form whether it was opened to add a maintenance record or edit one.
+    /// Tells an activity form whether it was opened to add or edit a maintenance record or a work order. The aliases
+    /// are the names the forms use; completing a work order adds a maintenance record (AddFromWorkOrder).
     /// </summary>
-    public enum ActivityFormLoad { MaintenanceAdd, MaintenanceEdit };
+    public enum ActivityFormLoad
+    {
+        MaintenanceAdd, MaintenanceEdit, AddWorkOrder, EditWorkOrder,
+        AddMaint = MaintenanceAdd, EditMaint = MaintenanceEdit,
+        ExistingPointmark = MaintenanceAdd, ExistingMaintenance = MaintenanceEdit,
+        Add = AddWorkOrder, Edit = EditWorkOrder, AddFromWorkOrder = MaintenanceAdd
+    };
     /// <summary>
     /// Entry point that hands out the three data-access objects, all built on one shared connection
     /// provider.
@@ -32,6 +39,12 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
         public IMaintenanceDAL Maintenance
         {
             get { return _Maintenance ?? (_Maintenance = new MaintenanceDAL(base.ConnectionProvider)); }
+        }
+
+        private IWorkOrderDAL _WorkOrder;
+        public IWorkOrderDAL WorkOrder
+        {
+            get { return _WorkOrder ?? (_WorkOrder = new WorkOrderDAL(base.ConnectionProvider)); }
         }
 
         public PointMarkSQLiteDataAccessLayer(IDBConnectionProvider connectionProvider, bool isMobile) : base(connectionProvider)

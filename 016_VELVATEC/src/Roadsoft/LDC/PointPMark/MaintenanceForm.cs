@@ -299,7 +299,7 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
                 if (_ReadOnly)
                     modulePermissions = ModulePermissions.Read;
 
-                EnhancedLookupTableEditForm.ShowDialogSingleModule(Lookups.Instance().ModuleType, Lookups.WorkTypeLookup, modulePermissions);
+                EnhancedLookupTableEditForm.ShowDialogSingleModule(Lookups.Instance().ModuleType.ToString(), Lookups.WorkTypeLookup, modulePermissions);
 
                 // The lookup is refreshed after the editor closes so work types added or edited
                 // there are used when the list is next shown.

@@ -14,6 +14,7 @@ using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 
 namespace VELVATEC.Roadsoft.LDC.PointPMark
 {

@@ -1,7 +1,6 @@
 using System;
 using VELVATEC.Roadsoft.PointPMark.OM;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.Utils;
 
 namespace VELVATEC.Roadsoft.LDC.PointPMark
 {

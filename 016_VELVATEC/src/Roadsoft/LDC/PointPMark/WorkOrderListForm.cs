@@ -1,12 +1,11 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using VELVATEC.Roadsoft.PointPMark.Utils;
 using VELVATEC.Roadsoft.PointPMark.OM;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
+using DAL = VELVATEC.Common.DB.DALUtils.DAL;
 using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.Utils;
 using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.Extensions.PCL;
