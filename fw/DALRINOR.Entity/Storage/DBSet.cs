@@ -191,7 +191,23 @@ namespace DALRINOR.Entity.Storage
         /// </summary>
         public void Create(T entity)
         {
-            Insert(entity, null);
+            Insert(entity, null, null);
+        }
+
+        /// <summary>
+        /// Inserts the entity's row within <paramref name="transaction"/> and takes the key the database gave it.
+        /// </summary>
+        public void Create(T entity, DbTransaction transaction)
+        {
+            Insert(entity, null, transaction);
+        }
+
+        /// <summary>
+        /// Writes the entity's row within <paramref name="transaction"/>.
+        /// </summary>
+        public void Update(T entity, DbTransaction transaction)
+        {
+            Update(entity, KeyOf(entity), transaction);
         }
 
         public void Save(T entity)
@@ -201,9 +217,9 @@ namespace DALRINOR.Entity.Storage
             if (!IsView)
             {
                 if (id <= 0 && Initializer.KeyIsIdentity || !Exists(id))
-                    Insert(entity, id);
+                    Insert(entity, id, null);
                 else
-                    Update(entity, id);
+                    Update(entity, id, null);
             }
             SaveDependents(entity);
             if (entity is IInstanceDataEntity instanceData && instanceData.CustomData != null && CustomFieldHelper.HasCustomFields)
@@ -454,7 +470,7 @@ namespace DALRINOR.Entity.Storage
             return Convert.ToInt32(DALUtils.Inline.GetScalar(ConnectionProvider, sql, "@ID", id), CultureInfo.InvariantCulture) > 0;
         }
 
-        private void Insert(T entity, int? explicitID)
+        private void Insert(T entity, int? explicitID, DbTransaction transaction)
         {
             var initializer = Initializer;
             var names = new List<string>();
@@ -473,15 +489,17 @@ namespace DALRINOR.Entity.Storage
                       + string.Join(", ", names.Select((n, i) => "@P" + i)) + ")";
             if (includeKey)
             {
-                DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, sql, parameters.ToArray());
+                Execute(transaction, sql, parameters.ToArray());
                 return;
             }
             sql += LanguageService.Implementation == SqlImplementation.SQLite ? "; SELECT last_insert_rowid()" : "; SELECT CAST(SCOPE_IDENTITY() AS int)";
-            var newID = DALUtils.Inline.GetScalar(ConnectionProvider, sql, parameters.ToArray());
+            var newID = transaction == null
+                ? DALUtils.Inline.GetScalar(ConnectionProvider, sql, parameters.ToArray())
+                : DALUtils.Inline.GetScalar(transaction, sql, parameters.ToArray());
             initializer.KeyPair.Key.SetValue(entity, ValueConverter.FromDatabase(newID, initializer.KeyPair.Key.PropertyType));
         }
 
-        private void Update(T entity, int id)
+        private void Update(T entity, int id, DbTransaction transaction)
         {
             var initializer = Initializer;
             var names = new List<string>();
@@ -498,7 +516,15 @@ namespace DALRINOR.Entity.Storage
             parameters.Add(id);
             var sql = "UPDATE " + initializer.TableKey + " SET " + string.Join(", ", names.Select((n, i) => "[" + n + "]=@P" + i))
                       + " WHERE [" + initializer.KeyPair.Value.Name + "]=@ID";
-            DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, sql, parameters.ToArray());
+            Execute(transaction, sql, parameters.ToArray());
+        }
+
+        private void Execute(DbTransaction transaction, string sql, object[] parameters)
+        {
+            if (transaction == null)
+                DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, sql, parameters);
+            else
+                DALUtils.Inline.ExecuteNonQuery(transaction, sql, parameters);
         }
 
         /// <summary>

@@ -27,7 +27,6 @@ namespace DALRINOR.LDC.Sidewalk
     using TatukGIS.NDK;
 
     using VELVATEC.Roadsoft.LDC.Core;
-    using VELVATEC.Roadsoft.LDC.Core.LayerNames;
     using static VELVATEC.Roadsoft.LDC.Core.MapLineAddEditForm;
     using VELVATEC.Roadsoft.Shared;
     using VELVATEC.Roadsoft.Shared.Forms;
@@ -70,7 +69,7 @@ namespace DALRINOR.LDC.Sidewalk
                     EnhancedLookupTableEditForm.EditLookup(
                         Lookups.Instance.ModuleType,
                         Lookups.ObstructionLookup,
-                        ModulePermissions.AddEdit
+                        ModulePermissions.ReadWrite
                         );
 
                     ((Lookup<ObstructionLookupValue>)Lookups.ObstructionLookup).Refresh();
@@ -119,10 +118,10 @@ namespace DALRINOR.LDC.Sidewalk
                         _CurrentSidewalk = App.OM.Sidewalk.Retrieve(_CurrentItem.ID);
 
                         _CurrentSidewalk.WorkOrders = new ObservableCollection<WorkOrder>(
-                            App.OM.WorkOrderDBSet.Where(ins => ins.WoItems.Any(wo => wo.SidewalkID == _CurrentSidewalk.ID)));
+                            App.OM.WorkOrderDBSet.Retrieve().Where(ins => ins.WoItems.Any(wo => wo.SidewalkID == _CurrentSidewalk.ID)));
 
                         _CurrentSidewalk.Inspections = new ObservableCollection<Inspection>(
-                            App.OM.InspectionDBSet.Where(ins => ins.SidewalkID == _CurrentSidewalk.ID));
+                            App.OM.InspectionDBSet.Retrieve().Where(ins => ins.SidewalkID == _CurrentSidewalk.ID));
                     }
                     else
                     {
@@ -509,8 +508,8 @@ namespace DALRINOR.LDC.Sidewalk
             sidewalk.Length = (int)VELVATEC.Roadsoft.Shared.SharedUtils.Convert.Miles.ToFeet((decimal)sidewalk.Length);
 
             sidewalk.FWSegID = line.LinearReference.LinkID;
-            sidewalk.BMP = Convert.ToDecimal(line.LinearReference.BMP);
-            sidewalk.EMP = Convert.ToDecimal(line.LinearReference.EMP);
+            sidewalk.BMP = System.Convert.ToDecimal(line.LinearReference.BMP);
+            sidewalk.EMP = System.Convert.ToDecimal(line.LinearReference.EMP);
             sidewalk.Side = (int)line.LinearReference.OffsetPosition;
 
             // Defaults are applied after the linear reference fields are set.
@@ -631,8 +630,8 @@ namespace DALRINOR.LDC.Sidewalk
                     CorridorID = (int)_Ldcm.GPSHelper.CurrentReferencedPoint.PR,
                     LinkID = _Ldcm.GPSHelper.CurrentReferencedPoint.FWSegID,
                     LayerTypeID = (int)RoadsoftLayerType.Sidewalk,
-                    BMP = Convert.ToDouble(_Ldcm.GPSHelper.CurrentReferencedPoint.BMP),
-                    EMP = Convert.ToDouble(_Ldcm.GPSHelper.CurrentReferencedPoint.EMP)
+                    BMP = System.Convert.ToDouble(_Ldcm.GPSHelper.CurrentReferencedPoint.BMP),
+                    EMP = System.Convert.ToDouble(_Ldcm.GPSHelper.CurrentReferencedPoint.EMP)
                 };
 
                 bool enableOffset = true;

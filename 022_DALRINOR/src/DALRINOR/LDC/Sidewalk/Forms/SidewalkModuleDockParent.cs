@@ -252,7 +252,7 @@ namespace DALRINOR.LDC.Sidewalk.Forms
                     SidewalkForm = new SidewalkForm( _App )
                     {
                         Settings = _App.Settings,
-                        Permissions = ModulePermissions.Add | ModulePermissions.Delete
+                        Permissions = ModulePermissions.ReadWrite
                     };
                 }
                 return _SidewalkForm;
@@ -382,7 +382,7 @@ namespace DALRINOR.LDC.Sidewalk.Forms
 
             var dict = SidwalkActivityBuilder.BuildSidewalkActivities( _App.OM.Sidewalk, _App.Settings,
                 RoadsoftModuleType.Sidewalk, resetFunc, currentKeyFunc, OnSidewalkModuleDockParentOnLookupEditRequested,
-                ModulePermissions.Add | ModulePermissions.Delete, _App.LDCManager.Settings.WorkCrew );
+                ModulePermissions.ReadWrite, _App.LDCManager.Settings.WorkCrew );
             _Forms.AddRange( dict.ToDictionary( kvp => kvp.Key, kv => kv.Value.Content ) );
             
             SidewalkForm = null; DocsForm = null; ObstructionForm = null;
@@ -714,7 +714,7 @@ namespace DALRINOR.LDC.Sidewalk.Forms
                             e.Cancel = true;
                             return;
                         default:
-                            throw new DALRINORCommonPortableException( "Invalid Dialog Result." );
+                            throw new InvalidOperationException( "Invalid Dialog Result." );
                     }
                 }
             }

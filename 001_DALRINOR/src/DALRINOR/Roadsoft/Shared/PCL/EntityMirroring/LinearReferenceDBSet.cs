@@ -98,7 +98,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         private bool SegmentTableExists()
         {
             var sql = IsSQLite
-                ? "SELECT COUNT(*) FROM sqlite_master WHERE type='table' AND name=@Name"
+                ? "SELECT COUNT(*) FROM sqlite_master WHERE type='table' AND name COLLATE NOCASE = @Name"
                 : "SELECT COUNT(*) FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_SCHEMA='dbo' AND TABLE_NAME=@Name";
             var result = DALUtils.Inline.GetScalar(ConnectionProvider, sql, "@Name", IsSQLite ? "FWSegMst" : "FW_FWSegMst");
             return result != null && result != System.DBNull.Value && System.Convert.ToInt64(result) > 0;

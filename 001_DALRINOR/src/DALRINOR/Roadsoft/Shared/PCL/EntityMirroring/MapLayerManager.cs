@@ -77,7 +77,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 
         private static bool TableExists(IDBConnectionProvider connection, string name)
         {
-            var result = DALUtils.Inline.GetScalar(connection, "SELECT COUNT(*) FROM sqlite_master WHERE type='table' AND name=@Name", "@Name", name);
+            var result = DALUtils.Inline.GetScalar(connection, "SELECT COUNT(*) FROM sqlite_master WHERE type='table' AND name COLLATE NOCASE = @Name", "@Name", name);
             return Convert.ToInt64(result, CultureInfo.InvariantCulture) > 0;
         }
 
