@@ -104,7 +104,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             db.Insert("SIGN_RetroType", "ID", 0, "Description", Undefined);
             foreach (var (id, description) in new[] { (1, "Type I"), (2, "Type III"), (3, "Type IX") })
                 db.Insert("SIGN_RetroType", "ID", id, "Description", "ASTM " + description, "Abbreviation", description);
-            db.Insert("SIGN_RetroProduct", "ID", 0, "RetroType", 0);
+            db.Insert("SIGN_RetroProduct", "ID", 0, "RetroType", 0, "Warranty", 0);
             db.Insert("SIGN_RetroProduct", "ID", 1, "RetroType", 2, "Manufacturer", "Sample Sheeting Co.", "BrandName", "High Intensity", "SeriesNumber", "3900",
                 "Warranty", 10, "CurrentLotNumber", "L2025-04");
             FromEnum<StatusWorkOrder>(db, "zlkWO_Status");

@@ -6,13 +6,13 @@ namespace VELVATEC.Roadsoft.LDC.Core.Properties
     /// <summary>
     /// The images of the LDC core windows; blank placeholders, as the original images are not part of the tree.
     /// </summary>
-    internal static class Resources
+    public static class Resources
     {
-        internal static Bitmap adjust => new Bitmap(16, 16);
-        internal static Bitmap application_cascade => new Bitmap(16, 16);
-        internal static Bitmap resultset_next => new Bitmap(16, 16);
-        internal static Bitmap resultset_previous => new Bitmap(16, 16);
-        internal static Icon Doc_Info_icon => BlankIcon();
+        public static Bitmap adjust => new Bitmap(16, 16);
+        public static Bitmap application_cascade => new Bitmap(16, 16);
+        public static Bitmap resultset_next => new Bitmap(16, 16);
+        public static Bitmap resultset_previous => new Bitmap(16, 16);
+        public static Icon Doc_Info_icon => BlankIcon();
 
         /// <summary>A fully transparent 16x16 icon, written as a 32-bit .ico image.</summary>
         private static Icon BlankIcon()
