@@ -53,7 +53,7 @@ for path in sorted(glob.glob('[0-9][0-9][0-9]_*/src/**/*.cs', recursive=True)):
         continue
     if 'ComponentResourceManager' not in text:
         continue
-    keys = re.findall(r'\(\s*\(\s*([\w.]+)\s*\)\s*\(\s*resources\.GetObject\(\s*"([^"]+)"\s*\)\s*\)\s*\)', text)
+    keys = re.findall(r'\(\s*([\w.]+)\s*\)\s*\(?\s*resources\.GetObject\(\s*"([^"]+)"', text)
     strings = re.findall(r'resources\.GetString\(\s*"([^"]+)"\s*\)', text)
     if not keys and not strings:
         continue

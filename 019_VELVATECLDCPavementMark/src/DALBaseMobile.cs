@@ -18,13 +18,13 @@ namespace VELVATEC.LDC.PavementMark
 
 		}
 
-		protected void SetIsUpdated(int id, bool val)
+		protected void SetIsUpdated(int id, bool val = true)
 		{
 			var UPDATE = "UPDATE " + Table + " SET IsUpdated=@IsUpdated WHERE ID=@ID;";
 			Inline.ExecuteNonQuery(ConnectionProvider, UPDATE, "@IsUpdated", val, "@ID", id);
 		}
 
-		protected void SetIsDeleted(int id, bool val)
+		protected void SetIsDeleted(int id, bool val = true)
 		{
 			// A row still flagged IsNew is deleted outright and the update below then matches
 			// nothing. Other rows are only flagged.

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared.OM;
 using DALRINOR.Common.WinForms.BindingLists;

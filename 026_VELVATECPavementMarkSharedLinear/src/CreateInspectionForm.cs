@@ -9,11 +9,13 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;
+using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.OM;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 
 namespace VELVATEC.PavementMark.Shared.Linear

@@ -10,6 +10,7 @@ using DALRINOR.Common.WinForms;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
 using TatukGIS.NDK;
+using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
@@ -296,7 +297,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
 
             // center the segment on in the display.
             _LinearMarkViewer.FullExtent();
-            _LinearMarkSegmentLayer.ZoomTo(shp.Uid, 40);
+            _LinearMarkSegmentLayer.ZoomTo(new[] { shp.Uid }, 40);
             _LinearMarkSegmentLayer.Update();
         }
 
@@ -714,7 +715,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             {
                 if (e.PropertyEnum.Property.Id == (int)Field.EditColors)
                 {
-                    EnhancedLookupTableEditForm.ShowDialogSingleModule(Lookups.Instance().ModuleType, Lookups.ColorLookup, _Permissions);
+                    EnhancedLookupTableEditForm.ShowDialogSingleModule(Lookups.Instance().ModuleType.Name, Lookups.ColorLookup, _Permissions);
                     //rebuild the entire property grid
                     PopulateSmartPropertyGrid(_CurrentType);
                 }

@@ -11,11 +11,11 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms.BindingLists;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.PavementMark.Shared.Linear.Forms;
+using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.DB.PCL;
-using VELVATEC.Roadsoft.Shared.LoggedExceptionWinForms;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace VELVATEC.PavementMark.Shared.Linear
@@ -61,7 +61,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             // closed panel alive and keep rebuilding its grid.
             _LMDataManager.SegmentSelectionChanged += _LMDataManager_SegmentSelectionChanged;
             _LMDataManager.ProjectDataChanged += _LMDataManager_AddCreatedProjectChanged;
-            _Permissions = ModulePermissions.Write;
+            _Permissions = ModulePermissions.ReadWrite;
             PopulateSmartPropertyGrid();
         }
         public ProjectForm(LinearMarkDataManagerBase lmDataManager, ModulePermissions permissions)
@@ -96,7 +96,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             {
                 // The selection event can arrive off the UI thread, so the grid work is marshalled
                 // first.
-                this.DoOnUIThread(new MethodInvoker(
+                this.DoOnUIThread(new Action(
                     delegate
                     {
                         // This is a reference comparison: the grid is rebuilt only when the
@@ -280,14 +280,14 @@ namespace VELVATEC.PavementMark.Shared.Linear
             prop.Property.Value.ReadOnly = true;
 
             // For Pathways no link rows are created, so clicks on this grid have no effect there.
-            if (_LMDataManager.SoftwareProduct != SoftwareProducts.Pathways)
+            if (_LMDataManager.SoftwareProduct != LinearMarkDataManagerBase.SoftwareProductEnum.Pathways)
             {
                 int editLink = (int)Field.EditLink * currentProject.ID;
                 _ProjectsByEditLink.Add(editLink, project);
                 prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, editLink, "Edit...", "Edit project");
                 // Without write permission the link stays visible but is read-only and grey. The
                 // click handler checks the permission again as well.
-                if (_Permissions != ModulePermissions.Write)
+                if (_Permissions != ModulePermissions.ReadWrite)
                 {
                     prop.SetPropertyReadOnly();
                     prop.Property.DisabledForeColor = Color.Gray;
@@ -304,7 +304,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                     int markComplete = (int)Field.CompleteProjectLink * currentProject.ID;
                     _ProjectsByCompleteLink.Add(markComplete, project);
                     prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, markComplete, "Complete Project", "Complete the project, all work that was scheduled as part of this project is complete.");
-                    if (_Permissions != ModulePermissions.Write)
+                    if (_Permissions != ModulePermissions.ReadWrite)
                     {
                         prop.SetPropertyReadOnly();
                         prop.Property.DisabledForeColor = Color.Gray;
@@ -313,7 +313,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                     int deleteLink = (int)Field.DeleteLink * currentProject.ID;
                     _ProjectsByDeleteLink.Add(deleteLink, project);
                     prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, deleteLink, "Delete...", "Delete project");
-                    if (_Permissions != ModulePermissions.Write)
+                    if (_Permissions != ModulePermissions.ReadWrite)
                     {
                         prop.SetPropertyReadOnly();
                         prop.Property.DisabledForeColor = Color.Gray;
@@ -331,7 +331,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
         {
             try
             {
-                if(_ProjectsByCompleteLink.ContainsKey(e.PropertyEnum.Property.Id) && _Permissions == ModulePermissions.Write )
+                if(_ProjectsByCompleteLink.ContainsKey(e.PropertyEnum.Property.Id) && _Permissions == ModulePermissions.ReadWrite )
                 {
                     Project project;
                     _ProjectsByCompleteLink.TryGetValue(e.PropertyEnum.Property.Id, out project);
@@ -356,7 +356,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                         PopulateSmartPropertyGrid();
                     }
                 }
-                if (_ProjectsByEditLink.ContainsKey(e.PropertyEnum.Property.Id) && _Permissions == ModulePermissions.Write )
+                if (_ProjectsByEditLink.ContainsKey(e.PropertyEnum.Property.Id) && _Permissions == ModulePermissions.ReadWrite )
                 {
                     Project project;
                     _ProjectsByEditLink.TryGetValue(e.PropertyEnum.Property.Id, out project);
@@ -370,7 +370,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                     formEditProject.ShowDialog(this);
                     PopulateSmartPropertyGrid();
                 }
-                if (_ProjectsByDeleteLink.ContainsKey(e.PropertyEnum.Property.Id) && _Permissions == ModulePermissions.Write)
+                if (_ProjectsByDeleteLink.ContainsKey(e.PropertyEnum.Property.Id) && _Permissions == ModulePermissions.ReadWrite)
                 {
                     Project project;
                     _ProjectsByDeleteLink.TryGetValue(e.PropertyEnum.Property.Id, out project);

@@ -226,13 +226,13 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Insert("LMARK_LinearSegment", "ID", segment.FWSegID, "PRNo", segment.Road.PRNo, "FWSegID", segment.FWSegID,
                     "FromDesc", network.PlaceName(segment.From, segment.Road), "ToDesc", network.PlaceName(segment.To, segment.Road), "Archived", 0, "Collect", 1,
                     "BGPSX", from.Longitude, "BGPSY", from.Latitude, "EGPSX", to.Longitude, "EGPSY", to.Latitude, "BMP", segment.BMP, "EMP", segment.EMP,
-                    "CalculatedLength", feet, "CalculatedLengthUnit", 1, "UserLength", feet, "UserLengthUnit", 1, "MarkingStatus", 0,
+                    "CalculatedLength", feet, "CalculatedLengthUnit", 2, "UserLength", feet, "UserLengthUnit", 2, "MarkingStatus", 0,
                     "Status", 2, "IsDeleted", 0, "IsUpdated", 0, "IsNew", 0);
                 var lines = new[] { (1, 1, 0), (2, 3, 1), (3, 3, 2) };
                 foreach (var (n, markType, side) in lines)
                 {
                     db.Insert("LMARK_Linear", "ID", segment.FWSegID * 10 + n, "Segment", segment.FWSegID, "MarkType", markType, "Material", 1, "Width", 4, "WidthUnit", 1,
-                        "Offset", side == 0 ? 0 : 11, "OffsetSide", side, "OffsetUnit", 1, "Memo", string.Empty, "LtoROffset", side == 1 ? 0 : side == 0 ? 12 : 24,
+                        "Offset", side == 0 ? 0 : 11, "OffsetSide", side + 1, "OffsetUnit", 1, "Memo", string.Empty, "LtoROffset", side == 1 ? 0 : side == 0 ? 12 : 24,
                         "Recessed", 0, "IsDeleted", 0, "IsUpdated", 0, "IsNew", 0);
                 }
             }

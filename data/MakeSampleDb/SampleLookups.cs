@@ -119,6 +119,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             Named(db, "LMARK_zlk_LatOffset", "Center", "Left edge", "Right edge");
             foreach (var (id, name, multiplier) in new[] { (1, "High", 3), (2, "Medium", 2), (3, "Low", 1) })
                 db.Insert("LMARK_zlk_SafetyPriority", "ID", id, "Name", name, "Description", name, "Abbreviation", name, "UserDefined", 0, "Multiplier", multiplier);
+            db.Insert("LMARK_zlk_Condition", "ID", 0, "Name", "Undefined", "Description", "Undefined", "Abbreviation", "Undefined", "UserDefined", 0);
             Named(db, "LMARK_zlk_Condition", "Good", "Fair", "Poor");
 
             foreach (var (code, category, description) in new[] { (1, 1, "Stop bar"), (2, 2, "Straight arrow"), (3, 2, "Turn arrow"), (4, 3, "Crosswalk"), (5, 4, "ONLY legend") })

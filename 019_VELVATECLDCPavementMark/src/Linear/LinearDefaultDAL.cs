@@ -1,5 +1,6 @@
 using DALRINOR.Common.WinForms.BindingLists;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
+using DAL = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using DALRINOR.Common.DB.PCL;

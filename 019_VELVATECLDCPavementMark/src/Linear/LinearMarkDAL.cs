@@ -1,11 +1,11 @@
 using System;
 using System.Data;
 using System.Linq;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
+using DAL = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
-using VELVATEC.Roadsoft.PavementMark.Shared;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.WinForms.BindingLists;
@@ -256,7 +256,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
         /// </summary>
         public LinearMark Default()
         {
-            return new LinearMark(-1, -1, WidthUnit.inches, OffsetUnit.feet, Lookups.OffsetSideLookup.First(),
+            return new LinearMark(-1, -1, WidthUnit.Inches, OffsetUnit.Feet, Lookups.OffsetSideLookup.First(),
                 "", 0, Lookups.MaterialLookup.First(), Lookups.LinearMarkTypeLookup.First(), new LinearMark.Measurements(0, 0), false);
         }
 

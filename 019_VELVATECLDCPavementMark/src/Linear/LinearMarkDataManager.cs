@@ -17,14 +17,13 @@ using DALRINOR.Common.Extensions;
 using DALRINOR.Common.DB;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.Utils;
-using DALRINOR.Common.WinForms.App;
 using DALRINOR.Common.WinForms.BindingLists;
-using DALRINOR.Common.WinForms.Controls;
 using DALRINOR.Common.WinForms.Extensions;
 using DALRINOR.Entity.Storage;
-using DALRINOR.Entity.Storage.Queryable;
 using DALRINOR.Roadsoft.Shared.PCL;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
+using DAL = VELVATEC.Common.DB.DALUtils;
+using PR = VELVATEC.Roadsoft.Shared.OM.PR;
 using VELVATEC.LDC.Core;
 using VELVATEC.PavementMark.Shared.Linear;
 using VELVATEC.Roadsoft.LDC.Core;
@@ -162,6 +161,35 @@ namespace VELVATEC.LDC.PavementMark.Linear
       public LDCPhotoStoreManager FileManager => throw new NotSupportedException();
 
       public int CurrentData => throw new NotSupportedException();
+
+      #endregion
+
+      #region Constructor
+
+      public LinearMarkDataManager(LDCManager ldcManager)
+         : base(ldcManager.MapLayers[VELVATEC.Roadsoft.Shared.SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.LinearPavementMarking)],
+                ldcManager.MapLayers[VELVATEC.Roadsoft.Shared.SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.FrameworkSegment)],
+                SoftwareProductEnum.LDC)
+      {
+         _LDCManager = ldcManager;
+         LinearMarkLayer.SelectionChanged += CurrentSegmentSelected;
+         SegmentSelectionChanged += LDCManager_SelectedSegmentChanged;
+         DirectionOfTravelChanged += LDCManager_DirectionOfTravelChanged;
+         _LDCManager.GPSConnectionChanged += LDCManager_GPSConnectionChanged;
+         LDCManager_GPSConnectionChanged(this, EventArgs.Empty);
+      }
+
+      /// <summary>
+      /// The GPS helper is replaced when the GPS connects again, so the position handler is moved to the current one.
+      /// </summary>
+      private void LDCManager_GPSConnectionChanged(object sender, EventArgs e)
+      {
+         if (_LDCManager.GPSHelper != null)
+         {
+            _LDCManager.GPSHelper.PositionChanged -= LDCManager_GPSPositionChanged;
+            _LDCManager.GPSHelper.PositionChanged += LDCManager_GPSPositionChanged;
+         }
+      }
 
       #endregion
 
@@ -1001,8 +1029,8 @@ namespace VELVATEC.LDC.PavementMark.Linear
          decimal feet = SharedUtils.Convert.Miles.ToFeet(fwSeg.EMP - fwSeg.BMP, Precision.SignificantFigures);
 
          Segment newSegment = new Segment(-1, fwSeg.ID, (int)fwSeg.PR, fwSeg.BMP, fwSeg.EMP, fallsBetween,
-                                          DirectionOfTravel.NONE, false, feet, SegmentLengthUnit.FEET,
-                                          fwSeg.EMP - fwSeg.BMP, SegmentLengthUnit.MILE, 0.0, 0.0, 0.0, 0.0, -1, MarkingStatus.NotDone);
+                                          DirectionOfTravel.NONE, false, feet, SegmentLengthUnit.Feet,
+                                          fwSeg.EMP - fwSeg.BMP, SegmentLengthUnit.Miles, 0.0, 0.0, 0.0, 0.0, -1, MarkingStatus.Undefined);
 
          newSegment.Collect = Collect;
          newSegment.Create();
@@ -1011,7 +1039,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
          TGIS_Shape cp = ((TGIS_ShapeArc)((TGIS_LayerVector)FrameworkSegmentMapLayer.TGISLayer).GetShape(fwSeg.UID)).CreateCopy();
          cp = lyr.AddShape(cp);
          cp.SetField("ID", (int)newSegment.ID);
-         cp.SetField("Status", Segment.LinearMarkShapeStatus.NotDone);
+         cp.SetField("Status", Segment.LinearMarkShapeStatus.NoMarks);
          cp.SetField("ORIG_ID", newSegment.ID);
          lyr.SaveAll();
 
@@ -1425,11 +1453,11 @@ namespace VELVATEC.LDC.PavementMark.Linear
             // A segment with no marks is NotDone, and one with any marks is Done.
             if (MarkList.Count == 0)
             {
-               newStatus = Segment.LinearMarkShapeStatus.NotDone;
+               newStatus = Segment.LinearMarkShapeStatus.NoMarks;
             }
             else
             {
-               newStatus = Segment.LinearMarkShapeStatus.Done;
+               newStatus = Segment.LinearMarkShapeStatus.HasBeenModified;
             }
 
             if (status != (int)newStatus)

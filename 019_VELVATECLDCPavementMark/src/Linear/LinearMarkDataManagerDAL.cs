@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.PavementMark.TempObjectsFromRS;

@@ -1,3 +1,4 @@
+using DALRINOR.MapComponent;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -19,7 +20,6 @@ using VELVATEC.PavementMark.Shared.Linear;
 using VELVATEC.PavementMark.Shared.Linear.Forms;
 using VELVATEC.PavementMark.Shared.WinForms;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using System.Diagnostics;
 
@@ -565,7 +565,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
             // that case.
             if (scalar != null && scalar != DBNull.Value)
             {
-                _SegmentID1 = Convert.ToInt32(scalar);
+                _SegmentID1 = System.Convert.ToInt32(scalar);
                 _ButtonSegment1.Enabled = true;
             }
 
@@ -583,7 +583,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
             });
             if (scalar != null && scalar != DBNull.Value)
             {
-                _SegmentID2 = Convert.ToInt32(scalar);
+                _SegmentID2 = System.Convert.ToInt32(scalar);
                 _ButtonSegment2.Enabled = true;
             }
         }
@@ -760,7 +760,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
         /// </summary>
         private void CustomFieldsForm_SmartPropertyGrid_PropertyChanged(object sender, VisualHint.SmartPropertyGrid.PropertyChangedEventArgs e)
         {
-            LinearMarkDataCollectForm.Toggle_SaveButton_State(true);
+            LinearMarkDataCollectForm.NeedsSaving = true;
         }
         /// <summary>
         /// This acts on the whole current framework segment, not only the selected split, so
@@ -804,6 +804,17 @@ namespace VELVATEC.LDC.PavementMark.Linear
                 {
                     _LinearMarkDataManager.DeleteCurrentSegmentSplit(true);
                 }
+            }
+            catch (Exception ex)
+            {
+                ex.DisplayException();
+            }
+        }
+        private void EditMarkTypeDisplayOrderToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                EditDisplayOrder.ShowForm(VELVATEC.Roadsoft.PavementMark.OM.Lookups.LinearMarkTypeLookup);
             }
             catch (Exception ex)
             {
@@ -1443,6 +1454,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
             editMarkTypeDisplayOrderToolStripMenuItem.Name = "editMarkTypeDisplayOrderToolStripMenuItem";
             editMarkTypeDisplayOrderToolStripMenuItem.Size = new Size(226, 22);
             editMarkTypeDisplayOrderToolStripMenuItem.Text = "Edit Mark Type Display Order";
+            editMarkTypeDisplayOrderToolStripMenuItem.Click += new EventHandler(EditMarkTypeDisplayOrderToolStripMenuItem_Click);
             // 
             // LinearMarkModuleDockParent
             // 

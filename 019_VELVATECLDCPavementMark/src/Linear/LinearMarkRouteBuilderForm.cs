@@ -16,7 +16,6 @@ using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.LDC.PavementMark.Properties;
 using Control = System.Windows.Forms.Control;
 using GpsSnapHelper = VELVATEC.Roadsoft.Shared.GpsSnapHelper;
-using VELVATEC.Roadsoft.PavementMark.Shared;
 using VELVATEC.Tatuk;
 using DALRINOR.Common.WinForms.Rubberband;
 
@@ -183,7 +182,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
 			//if this is the first shape, set LastPrNo and EndShapeUIDs
 			if (_RouteList.Count == 1)
 			{
-				_LastPRNo = Convert.ToInt32(shape.GetField("PRNo"));
+				_LastPRNo = System.Convert.ToInt32(shape.GetField("PRNo"));
 				_EndShapeUID1 = shape.Uid;
 				_EndShapeUID2 = shape.Uid;
 			}
@@ -414,7 +413,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
 				//set to end UID that doesn't have a connection, so we only check that one, hence the ints for booleans
 				if (firstPointOnCurrentRoute) _EndShapeUID1 = shape.Uid;
 				else if (lastPointOnCurrentRoute) _EndShapeUID2 = shape.Uid;
-				_LastPRNo = Convert.ToInt32(shape.GetField("PRNo"));
+				_LastPRNo = System.Convert.ToInt32(shape.GetField("PRNo"));
 				return true;
 			}
 			else if (firstPointsOnCurrentRoute == 1 && lastPointsOnCurrentRoute == 0)
@@ -422,7 +421,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
 				//set to end UID that doesn't have a connection, so we only check that one, hence the ints for booleans
 				if (firstPointOnCurrentRoute) _EndShapeUID1 = shape.Uid;
 				else if (lastPointOnCurrentRoute) _EndShapeUID2 = shape.Uid;
-				_LastPRNo = Convert.ToInt32(shape.GetField("PRNo"));
+				_LastPRNo = System.Convert.ToInt32(shape.GetField("PRNo"));
 				return true;
 			}
 			return false;
@@ -572,10 +571,10 @@ namespace VELVATEC.LDC.PavementMark.Linear
 					{
 						TGIS_Shape shp1 = _FWLayerVector.GetShape(uid);
 						var name = (string)shp1.GetField("Name");
-						var fwSegId = Convert.ToInt32(shp1.GetField("FWSegID"));
-						var prno = Convert.ToInt32(shp1.GetField("PRNo"));
-						var bmp = Convert.ToDecimal(shp1.GetField("BMP"));
-						var emp = Convert.ToDecimal(shp1.GetField("EMP"));
+						var fwSegId = System.Convert.ToInt32(shp1.GetField("FWSegID"));
+						var prno = System.Convert.ToInt32(shp1.GetField("PRNo"));
+						var bmp = System.Convert.ToDecimal(shp1.GetField("BMP"));
+						var emp = System.Convert.ToDecimal(shp1.GetField("EMP"));
 
 						TGIS_Shape shp2 = tempLayerVector.AddShape(shp1);
 						shp2.SetField("FWSegID", fwSegId);

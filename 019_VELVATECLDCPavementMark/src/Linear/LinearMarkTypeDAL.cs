@@ -3,8 +3,10 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Common.DB;
+using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 

@@ -1,4 +1,5 @@
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 

@@ -2,7 +2,6 @@ using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.PavementMark.OM;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
-using DALRINOR.DB.Query;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.WinForms.BindingLists;
-using VELVATEC.Common.DB.DALUtils;
+using static VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;

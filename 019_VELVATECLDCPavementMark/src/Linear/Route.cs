@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VELVATEC.Roadsoft.Controls;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Roadsoft.PavementMark.OM;
 using DALRINOR.Common.Extensions.PCL;

@@ -9,8 +9,8 @@ using VELVATEC.Roadsoft.Shared.OM;
 using DALRINOR.Common.WinForms.BindingLists;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using DALRINOR.Common.DB.PCL;
+using DALUtils = DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Mobile.DB;
-using VELVATEC.LDC.Core.DB;
 
 namespace VELVATEC.LDC.PavementMark.Linear
 {

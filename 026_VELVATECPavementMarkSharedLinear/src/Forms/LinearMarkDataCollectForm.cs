@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using DALRINOR.Common.WinForms.BindingLists;
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using WeifenLuo.WinFormsUI.Docking;
 using VELVATEC.Roadsoft.Shared;
@@ -23,7 +24,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.PavementMark.OM;
 using System.Threading;
 using System.Runtime.CompilerServices;
-using static VELVATEC.Roadsoft.PavementMark.OM.Linear.Lookups;
+using static VELVATEC.Roadsoft.PavementMark.OM.Lookups;
 
 namespace VELVATEC.PavementMark.Shared.Linear.Forms
 {
@@ -266,7 +267,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             _UnitsCombobox.DataSource = unitList;
             _MarkingsComboBox.DataSource = Enum.GetValues(typeof(MarkingStatus));
             // Watch for change in our LinearMarkTypeLookup --> based on this reload the list of hidden mark types
-            LinearMarkTypeLookup.ListChanged += (sender, args) => {
+            Lookups.LinearMarkTypeLookup.ListChanged += (sender, args) => {
                 string eventKey = "LinearMarkTypeLookup.ListChanged";
                 if (!DelayedEventHandler.DelayedEvent(this, eventKey)) {
                     DelayedEventHandler.DelayedEvent(this, eventKey, SynchronizationContext.Current!, delayMillisecs: 500, () => {
@@ -292,7 +293,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
         /// </summary>
         private void SetPermissions(ModulePermissions permissions)
         {
-            if (permissions != ModulePermissions.Write)
+            if (permissions != ModulePermissions.ReadWrite)
             {
                 _TrashCan.Enabled = false;
                 _InvertOrderPerspectiveButton.Enabled = false;
@@ -436,8 +437,8 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             CurrentSegment.AddMark(MarkList, mark);
             // Adding a mark whose type ID is positive moves the segment's status to Partial.
             if (type.ID > 0) {
-                CurrentSegment.MarkingStatus = MarkingStatus.Partial;
-                _MarkingsComboBox.Text = CurrentSegment.MarkingStatus.GetEnumDescription();
+                CurrentSegment.MarkingStatus = MarkingStatus.HasMarks;
+                _MarkingsComboBox.Text = PortableUtils.GetEnumDescription(CurrentSegment.MarkingStatus);
             }
 
             // A snapshot of the mark types in left-to-right order is kept for "Use Previous
@@ -672,7 +673,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                     markButton.Click += LinearMark_Click;
 
                     markButton.DragOver += (sender, args) => {
-                        if (_Permissions == ModulePermissions.Write) {
+                        if (_Permissions == ModulePermissions.ReadWrite) {
                             _CurrentLinearMarkDropLocationButton = sender as Button;
                         }
                     };
@@ -680,7 +681,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                         // check what position we're in
                         // if right edge of form, scroll right
                         // if left edge of form, scroll left
-                        if (_Permissions == ModulePermissions.Write)
+                        if (_Permissions == ModulePermissions.ReadWrite)
                         {
                             // The panel's left and right edges are converted to form coordinates
                             // so that they can be compared with the mouse position. While the
@@ -710,7 +711,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
 
                     };
                     markButton.DragDrop += (sender, args) => {
-                        if (_Permissions == ModulePermissions.Write)
+                        if (_Permissions == ModulePermissions.ReadWrite)
                         {
                             try
                             {
@@ -773,7 +774,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                     };
                     markButton.DragEnter += (sender, e) =>
                     {
-                        if (_Permissions == ModulePermissions.Write) {
+                        if (_Permissions == ModulePermissions.ReadWrite) {
                             if (e.Data.GetData(typeof(Button)) is Button button) {
                                 if (button.Tag is LinearMark) {
                                     e.Effect = DragDropEffects.Move;
@@ -791,7 +792,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                     // MouseDown both records the press position for the click test in DragDrop and
                     // starts the drag. DoDragDrop blocks until the drop finishes.
                     markButton.MouseDown += (sender, args) => {
-                        if (_Permissions == ModulePermissions.Write)
+                        if (_Permissions == ModulePermissions.ReadWrite)
                         {
                             var button = sender as Button;
                             if (button != null && button.Tag is LinearMark mark)
@@ -850,7 +851,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             _UnhideMarkTypesToolStripMenuItem.DropDownItems.Clear();
             // One menu item is created for each hidden type. Clicking an item makes that type
             // visible, rebuilds both lists, and saves every type's visibility in the background.
-            foreach (var hideMarkType in LinearMarkTypeLookup.Where(lm => !lm.Visible))
+            foreach (var hideMarkType in Lookups.LinearMarkTypeLookup.Where(lm => !lm.Visible))
             {
                 var button = new ToolStripMenuItem(hideMarkType.Name, hideMarkType.Image);
                 button.Tag = hideMarkType;
@@ -860,7 +861,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                     LoadHiddenMarksToShowList();
                     Task task = new Task(() => {
                         var dict = new Dictionary<int, bool>();
-                        foreach (var linearMarkType in LinearMarkTypeLookup) {
+                        foreach (var linearMarkType in Lookups.LinearMarkTypeLookup) {
                             linearMarkType.Save();
                             dict.Add(linearMarkType.ID, linearMarkType.Visible);
                         }
@@ -882,7 +883,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
         {
             _AddNewFlowLayoutPanel.Controls.Clear();
 
-            foreach (var markType in from linearMarkType in LinearMarkTypeLookup
+            foreach (var markType in from linearMarkType in Lookups.LinearMarkTypeLookup
                 where linearMarkType.Visible
                 orderby linearMarkType.DisplayPriority
                 select linearMarkType)
@@ -1005,7 +1006,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                         _ToolTip.SetToolTip(button, markType.Description);   
                     }
 
-                    if (_Permissions != ModulePermissions.Write) {
+                    if (_Permissions != ModulePermissions.ReadWrite) {
                         button.Enabled = false;
                     }
                 _AddNewFlowLayoutPanel.Controls.Add(button);
@@ -1040,7 +1041,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             SharedUtils.SmartPropertyGridInformation(out category, out name, () => mark.MarkType);
             property =
                 _SmartPropertyGrid.AppendProperty(rootPE, (int)Field.MarkType, category, mark, name, null,
-                    new PropertyValueDisplayedAsAttribute(false, LinearMarkTypeLookup.ToArray()));
+                    new PropertyValueDisplayedAsAttribute(false, Lookups.LinearMarkTypeLookup.ToArray()));
             PropertyFeel feel = _SmartPropertyGrid.GetRegisteredFeel("button");
             feel.Name = "Edit";
             property.Property.Feel = feel;
@@ -1105,7 +1106,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                 "Delete the linear mark from the segment");
 
             // disable the delete button on read only
-            if(_Permissions != ModulePermissions.Write)
+            if(_Permissions != ModulePermissions.ReadWrite)
             {
                 _SmartPropertyGrid.EnableProperty(property, false);
                 property.Property.DisabledForeColor = Color.Gray;
@@ -1275,7 +1276,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                     type.Visible = false;
                     Task task = new Task(() => {
                         var dict = new Dictionary<int, bool>();
-                        foreach (var linearMarkType in LinearMarkTypeLookup) {
+                        foreach (var linearMarkType in Lookups.LinearMarkTypeLookup) {
                             linearMarkType.Save();
                             if (linearMarkType == type) {
                                 linearMarkType.Visible = false;
@@ -1464,15 +1465,15 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                 if (CurrentSegment != null)
                 {
                     using (new HushHelper(_SEGMENT_CHANGED)) {
-                        if ((string) _UnitsCombobox.SelectedItem != CurrentSegment.UserLengthUnit.GetDescription()) {
+                        if ((string) _UnitsCombobox.SelectedItem != SharedUtils.GetDescription(CurrentSegment.UserLengthUnit)) {
                             _UnitsCombobox.SelectedItem =
-                                CurrentSegment.UserLengthUnit.GetDescription();
+                                SharedUtils.GetDescription(CurrentSegment.UserLengthUnit);
                         }
 
                         if (_MeasuredLengthTextBox.Value != CurrentSegment.UserLength) {
                             _MeasuredLengthTextBox.Value = CurrentSegment.UserLength;
                         }
-                        _MarkingsComboBox.Text = CurrentSegment.MarkingStatus.GetEnumDescription();
+                        _MarkingsComboBox.Text = PortableUtils.GetEnumDescription(CurrentSegment.MarkingStatus);
                     }
 
                     _MeasuredLengthTextBox.Enabled = true;
@@ -1549,7 +1550,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             {
                 if (e.PropertyEnum.Property.Id == (int)Field.Delete)
                 {
-                    if (_Permissions == ModulePermissions.Write)
+                    if (_Permissions == ModulePermissions.ReadWrite)
                     {
                         var mark = (LinearMark)_SmartPropertyGrid.Tag;
                         DeleteLinearMark(mark, true);
@@ -1642,12 +1643,12 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             try {
                 if (EnhancedLookupTableEditForm.LookupManagerDictionary == null) {
                     EnhancedLookupTableEditForm.LookupManagerDictionary =
-                        new Dictionary<RoadsoftModuleType, ILookupManager>();
-                    EnhancedLookupTableEditForm.LookupManagerDictionary.Add(Lookups.Instance().ModuleType,
+                        new Dictionary<string, ILookupManager>();
+                    EnhancedLookupTableEditForm.LookupManagerDictionary.Add(Lookups.Instance().ModuleType.Name,
                         new Lookups());
                 }
                 
-                EnhancedLookupTableEditForm.ShowDialogSingleModule(Lookups.Instance().ModuleType,
+                EnhancedLookupTableEditForm.ShowDialogSingleModule(Lookups.Instance().ModuleType.Name,
                     Lookups.LinearDefaultLookup, _Permissions);
             } catch (Exception ex) {
                 CommonUtils.DisplayException(ex, this);
@@ -1709,7 +1710,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             try {
                 if(_MarkList.Count == 0) {
                     CurrentSegment.MarkingStatus = MarkingStatus.None;
-                    _MarkingsComboBox.Text = CurrentSegment.MarkingStatus.GetEnumDescription();
+                    _MarkingsComboBox.Text = PortableUtils.GetEnumDescription(CurrentSegment.MarkingStatus);
                     Save();
                     return;
                 }
@@ -1724,7 +1725,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                 _SmartPropertyGrid.Clear();
 
                 CurrentSegment.MarkingStatus = MarkingStatus.None;
-                _MarkingsComboBox.Text = CurrentSegment.MarkingStatus.GetEnumDescription();
+                _MarkingsComboBox.Text = PortableUtils.GetEnumDescription(CurrentSegment.MarkingStatus);
                 Save();
             } catch (Exception ex) {
                 CommonUtils.DisplayException(ex, this);

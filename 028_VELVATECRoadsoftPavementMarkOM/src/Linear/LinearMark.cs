@@ -62,6 +62,11 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
         [Browsable(false)]
         public int ID { get; }
 
+        private LinearMarkCustomFieldsAddOn _CustomFields;
+
+        /// <summary>The mark's custom fields, read on first use through the module's custom-fields context.</summary>
+        public LinearMarkCustomFieldsAddOn CustomFields => _CustomFields ?? (_CustomFields = LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.Retrieve(ID));
+
         [Browsable(false)]
         public int SegmentID { get; }
 

@@ -1,0 +1,4 @@
+namespace VELVATEC.PavementMark.Shared.Linear.Forms
+{
+    public delegate void PrintRequestedEventHandler(int segmentID);
+}
