@@ -62,5 +62,21 @@ namespace LDC.Tests
             Assert.Equal("Leaning after the storm", new VELVATEC.Roadsoft.Sign.PCL.OM.SupportDetails(1).Memo);
             Assert.Equal(1, Scalar(db, "SELECT COUNT(*) FROM SIGN_Support WHERE ID = 1 AND IsUpdated = 1"));
         }
+
+        [Fact]
+        public void GuardrailEditIsSavedAndMarkedForExport()
+        {
+            var db = TestDatabase.Sample();
+            VELVATEC.Roadsoft.Guardrail.OM.GuardrailCustomFieldsApp.Initialize(db);
+            new DALRINOR.Entity.Storage.DBContextManager(VELVATEC.Roadsoft.Guardrail.OM.GuardrailCustomFieldsApp.DBContext, SQLLanguageService.SQLite);
+            VELVATEC.Roadsoft.Guardrail.OM.DAL.OMDAL = new VELVATEC.Roadsoft.LDC.Guardrail.GuardrailSQLiteDataAccessLayer(db, false);
+
+            var guardrail = new VELVATEC.Roadsoft.Guardrail.OM.Guardrail(1);
+            guardrail.Memo = "End terminal bent";
+            guardrail.Save();
+
+            Assert.Equal("End terminal bent", new VELVATEC.Roadsoft.Guardrail.OM.Guardrail(1).Memo);
+            Assert.Equal(1, Scalar(db, "SELECT IsUpdated FROM Grail WHERE ID = @ID", "@ID", 1));
+        }
     }
 }
