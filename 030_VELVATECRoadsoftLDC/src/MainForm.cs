@@ -46,7 +46,6 @@ namespace VELVATEC.Roadsoft.LDC
             _PluginManager = pluginManager;
 
             _MapContent.Controls.Add(_LDCManager.MainMapViewer);
-            _LayersListView.MapLayersManager = _LDCManager;
 
             _DefaultsCulvertMenuItem.Tag = RaiseDefaultFormEventArgs.ArgTarget.Culvert;
             _DefaultsDrivewayMenuItem.Tag = RaiseDefaultFormEventArgs.ArgTarget.Driveway;
@@ -95,6 +94,8 @@ namespace VELVATEC.Roadsoft.LDC
                 this.SetDockPanelGlobalTheme();
                 _MapContent.Show(_DockPanel, DockState.Document);
                 _LayersContent.Show(_DockPanel, DockState.DockLeft);
+                // The list makes its layer groups when it loads, so it is given the layers once it is shown.
+                _LayersListView.MapLayersManager = _LDCManager;
 
                 Text = string.Format("Roadsoft LDC v{0} - {1} - {2}", LDCUtils.ReleaseVersionString,
                     Path.GetFileNameWithoutExtension(_LDCManager.Settings.DBPath), _LDCManager.Settings.WorkCrew);

@@ -32,5 +32,20 @@ namespace LDC.Tests
                 }
             }
         }
+
+        [Fact]
+        public void MainWindowOpensAModuleWindowFromItsPlugin()
+        {
+            var manager = TestProgram.Open(TestDatabase.Sample());
+            using (var main = TestProgram.MainWindow(manager, new VELVATEC.Roadsoft.LDC.Culvert.CulvertPluginManager()))
+            {
+                main.Show();
+                var window = main.InstancePluginForm(RoadsoftModuleType.Culvert);
+
+                Assert.True(window.Visible);
+                Assert.Same(window, main.InstancePluginForm(RoadsoftModuleType.Culvert));
+                main.Close();
+            }
+        }
     }
 }

@@ -10,3 +10,5 @@ using System.Runtime.InteropServices;
 [assembly: Guid("30f199b0-2dc3-4de2-9ef3-4bc6016e5f7a")]
 [assembly: AssemblyVersion("2026.3.0.0")]
 [assembly: AssemblyFileVersion("2026.3.0.0")]
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LDC.Tests")]
