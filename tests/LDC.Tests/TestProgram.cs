@@ -22,7 +22,13 @@ namespace LDC.Tests
         static object Call(object target, string name, params object[] args) =>
             (target as Type ?? target.GetType()).GetMethod(name, Any).Invoke(target is Type ? null : target, args);
 
-        public static LDCManager Open(SQLiteConnectionInfo db)
+        /// <summary>Opens the database; the entity-mirror providers given are made as LoadPlugins makes those it finds.</summary>
+        public static LDCManager Open(SQLiteConnectionInfo db, params Type[] entityMirrorProviders) =>
+            Open(db, plugins => Array.ForEach(entityMirrorProviders, type => _Providers.Add((IDisposable)Activator.CreateInstance(type))));
+
+        static readonly System.Collections.Generic.List<IDisposable> _Providers = new System.Collections.Generic.List<IDisposable>();
+
+        public static LDCManager Open(SQLiteConnectionInfo db, Action<PluginManager> loadPlugins)
         {
             var manager = new LDCManager();
             Call(FormatterServices.GetUninitializedObject(typeof(StartupContext)), "InitializeEntityMirror");
@@ -41,17 +47,23 @@ namespace LDC.Tests
             typeof(DBStatisticsViewModel).GetField("_FrameworkInfo", Any).SetValue(info, new FWVersionInfo());
             Call(info, "Load");
             typeof(LDCManager).GetField("_DBInfo", Any).SetValue(manager, info);
+            // StartupContext's ConnectionInfoSet handler
+            (PluginInstanceManager.InstanceManager as IDisposable)?.Dispose();
+            _Providers.ForEach(provider => provider.Dispose());
+            _Providers.Clear();
+            var pluginManager = new PluginManager(manager);
+            PluginInstanceManager.InstanceManager = pluginManager;
             EntityStorageManager.Initialize(new CustomFieldDBContext(db, db.LanguageService));
+            loadPlugins(pluginManager);
             Call(manager, "OnPropertyChanged", nameof(LDCManager.ConnectionInfo));
             Call(manager, "OnPropertyChanged", nameof(LDCManager.DBInfo));
             return manager;
         }
 
-        /// <summary>The main window with its plugin manager; the given module plugins are registered as LoadPlugins registers them.</summary>
+        /// <summary>The main window; the given module plugins are registered as LoadPlugins registers those it finds.</summary>
         public static MainForm MainWindow(LDCManager manager, params IPluginManager[] plugins)
         {
-            var pluginManager = new PluginManager(manager);
-            PluginInstanceManager.InstanceManager = pluginManager;
+            var pluginManager = (PluginManager)PluginInstanceManager.InstanceManager;
             foreach (var plugin in plugins)
                 pluginManager.InstancePluginManager(plugin.ImplementsModule(), plugin);
             var form = new MainForm(manager, pluginManager, null);

@@ -1,11 +1,13 @@
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Globalization;
+using System.IO;
 using System.Resources;
 
 namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Properties
 {
     /// <summary>
-    /// The module's resources. No images are shipped, so every image asked for is a blank placeholder.
+    /// The module's resources. No images are shipped, so every image asked for is a blank placeholder (PNG bytes, as the module images are kept).
     /// </summary>
     internal static class Resources
     {
@@ -13,11 +15,23 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Properties
 
         internal static ResourceManager ResourceManager => _ResourceManager ?? (_ResourceManager = new PlaceholderImageResourceManager());
 
+        private static byte[] BlankPng(int size)
+        {
+            using (var bitmap = new Bitmap(size, size))
+            using (var stream = new MemoryStream())
+            {
+                bitmap.Save(stream, ImageFormat.Png);
+                return stream.ToArray();
+            }
+        }
+
         private sealed class PlaceholderImageResourceManager : ResourceManager
         {
+            public override object GetObject(string name) => GetObject(name, null);
+
             public override object GetObject(string name, CultureInfo culture)
             {
-                return new Bitmap(16, 16);
+                return BlankPng(16);
             }
         }
     }

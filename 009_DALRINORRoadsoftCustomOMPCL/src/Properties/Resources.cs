@@ -35,9 +35,11 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL.Properties
 
         private sealed class PlaceholderImageResourceManager : ResourceManager
         {
+            public override object GetObject(string name) => GetObject(name, null);
+
             public override object GetObject(string name, CultureInfo culture)
             {
-                return new Bitmap(16, 16);
+                return BlankPng(16);
             }
         }
     }
