@@ -202,8 +202,10 @@ namespace VELVATEC.Roadsoft.LDC
 
                 this._StatusPropertyGrid.SetStyle(SmartPropertyGridExtensions.DALRINORPropertyGridStyle.ReadOnlyWithoutComments);
 
+                // The box is read-only and shows the formatted name, so it never writes back: Mono
+                // would otherwise push the display name into DBPath when the formatted text is set.
                 var dbPathBinding = new Binding("Text", this._LDCM.Settings, "DBPath", false,
-                    DataSourceUpdateMode.OnPropertyChanged);
+                    DataSourceUpdateMode.Never);
 
                 // Shows only the file name without its extension. The bound DBPath itself keeps
                 // the full path.

@@ -308,7 +308,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
         private static void WriteLayerRegistry(SampleDb db)
         {
             short sortOrder = 0;
-            foreach (var layer in RoadsoftLayerType.Modules.Where(l => l.TatukLayerName != null))
+            foreach (var layer in RoadsoftLayerType.Modules.Where(l => l.TatukLayerName != null && !l.IsEntityMirrorModule))
             {
                 var shapeType = PointLayers.Contains(layer.TatukLayerName) ? TGISShapeType.ShapePoint
                     : PolygonLayers.Contains(layer.TatukLayerName) ? TGISShapeType.Polygon : TGISShapeType.Line;
@@ -361,11 +361,11 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             WritePointLayer(connectionInfo, extent, "TTK_Storm_DrainageStructure", "SELECT s.ID, r.Longitude, r.Latitude, s.ExternalUniqueID, 'Drainage Structure' AS AssetType "
                 + "FROM [Stormwater01.DrainageStructure] s INNER JOIN [Network.PointReference] r ON r.ID = s.PointReferenceID");
             using (var rows = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(connectionInfo, "SELECT * FROM MapAnnotation"))
-            using (var layer = new SampleLayer(connectionInfo, "TTK_MapAnnotation", TGIS_ShapeType.Point, extent, Number("ID"), Text("RoadName", 100), Float("MP"),
+            using (var layer = new SampleLayer(connectionInfo, "TTK_MapAnnotation", TGIS_ShapeType.Point, extent, Number("ID"), Number("PRNo"), Text("RoadName", 100), Float("MP"),
                        Text("CreatedBy", 50), Date("CreatedDate"), Text("Notes", 255), Text("Title", 100)))
             {
                 foreach (System.Data.DataRow row in rows.Rows)
-                    layer.Add(new Coordinate((double)row["Longitude"], (double)row["Latitude"]), "ID", row["ID"], "RoadName", row["RoadName"], "MP", row["MP"],
+                    layer.Add(new Coordinate((double)row["Longitude"], (double)row["Latitude"]), "ID", row["ID"], "PRNo", row["PRNo"], "RoadName", row["RoadName"], "MP", row["MP"],
                         "CreatedBy", row["CreatedBy"], "CreatedDate", row["CreatedDate"], "Notes", row["Notes"], "Title", row["Title"]);
             }
 

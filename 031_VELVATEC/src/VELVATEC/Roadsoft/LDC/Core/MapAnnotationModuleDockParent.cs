@@ -497,6 +497,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
                     // so base.Dispose still runs.
                     if (_MapAnnotationDataManager != null)
                         MapAnnotationDataManager = null;
+                    // The layer outlives this window: its selection must no longer reach a closed one.
+                    PluginMapLayer = null;
                 }
                 catch (Exception ex)
                 {
