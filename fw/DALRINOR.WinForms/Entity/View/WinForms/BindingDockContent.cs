@@ -36,6 +36,15 @@ namespace DALRINOR.Entity.View.WinForms
 
 		public ICTTSettings Settings { get; set; }
 
+		/// <summary>
+		/// Under Mono a docked form squeezed to no height has its window unmapped and mapped again without end (stack
+		/// overflow): it is kept at least one pixel high and wide.
+		/// </summary>
+		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+		{
+			base.SetBoundsCore(x, y, Math.Max(width, 1), Math.Max(height, 1), specified);
+		}
+
 		/// <summary>Whether the window reads and writes its size in <see cref="Settings"/>.</summary>
 		public bool HasSettings { get; set; }
 
