@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// </summary>
     public class CityTownshipLookup : Lookup<LookupValue>
     {
-        public CityTownshipLookup() : base("SELECT Code, Description FROM zlkROAD_Ownership ORDER BY Description", OMDAL.ConnectionProvider) { }
+        public CityTownshipLookup() : base("SELECT Code, Jurisdiction AS Description FROM FW_CountyCityList_VIEW ORDER BY Jurisdiction", OMDAL.ConnectionProvider) { }
     }
 
     /// <summary>

@@ -67,5 +67,18 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
             DAL.OMDAL.Waterway.Delete(id);
         }
+
+        /// <summary>
+        /// The same stored waterway (by ID), so the list finds a waterway again after it reloads.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj is Waterway other && other.ID == ID;
+        }
+
+        public override int GetHashCode()
+        {
+            return ID;
+        }
     }
 }

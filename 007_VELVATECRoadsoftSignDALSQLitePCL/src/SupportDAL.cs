@@ -98,7 +98,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
             short retValue = 0;
             // MAX over no rows gives NULL, which does not parse, so retValue stays 0; a weight
             // that does not fit in a short also leaves 0.
-            short.TryParse(x.ToString(), out retValue);
+            short.TryParse(System.Convert.ToString(x), out retValue);
             return retValue;
         }
 

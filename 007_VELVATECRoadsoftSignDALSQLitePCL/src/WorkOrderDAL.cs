@@ -192,14 +192,15 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
         }
 
         /// <summary>
-        /// Replaces the order's links: all existing rows are deleted first, then the given list is
-        /// inserted again, so assets left out of the list are unlinked.
+        /// Replaces the order's links on the support whose assets were loaded: its existing rows
+        /// are deleted first, then the given list is inserted again, so assets left out of the list
+        /// are unlinked; the links on the order's other supports stay.
         /// </summary>
-        private void UpdateAssets(IList<WorkOrderAsset> workOrderAssets, int id)
+        private void UpdateAssets(IList<WorkOrderAsset> workOrderAssets, int id, int supportID)
         {
-            string sqlDeleteWOA = @"DELETE FROM SIGN_WOSuppSign WHERE WOItemID=@WorkOrderID";
+            string sqlDeleteWOA = @"DELETE FROM SIGN_WOSuppSign WHERE WOItemID=@WorkOrderID AND SupportID=@SupportID";
 
-            Inline.ExecuteNonQuery(this.ConnectionProvider, sqlDeleteWOA, "@WorkOrderID", id);
+            Inline.ExecuteNonQuery(this.ConnectionProvider, sqlDeleteWOA, "@WorkOrderID", id, "@SupportID", supportID);
 
             CreateAssets(workOrderAssets, id, 0);
         }
@@ -286,7 +287,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 
             // This runs after the order row is updated and as a separate statement, so a failure
             // here leaves the new order fields saved along with the old links removed.
-            UpdateAssets(workOrder.WorkOrderAssets, workOrder.ID);
+            UpdateAssets(workOrder.WorkOrderAssets, workOrder.ID, workOrder.SupportID);
         }
 
         #endregion IDAL members

@@ -34,13 +34,13 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     DateTime date = (DateTime)row["Date"];
                     RetroCondition condition = (RetroCondition)(byte)row["Condition"];
 
-                    // These direct casts throw on DBNull, so the columns are expected to hold
-                    // values.
-                    string inspectors = (string)row["Inspectors"];
+                    // The flags are expected to hold values; the texts may be NULL (no crew or
+                    // vehicle chosen yet) and read as empty.
+                    string inspectors = row["Inspectors"] as string ?? string.Empty;
                     bool sixtyYearsPlus = (bool)row["SixtyYearsPlus"];
-                    string vehicle = (string)row["Vehicle"];
+                    string vehicle = row["Vehicle"] as string ?? string.Empty;
                     bool headLampsChecked = (bool)row["HeadlightsChecked"];
-                    string memo = (string)row["Memo"];
+                    string memo = row["Memo"] as string ?? string.Empty;
 
                     bool isNew = false;
                     // The IsNew column is optional. When the result set lacks it, the visual

@@ -1910,9 +1910,8 @@ namespace VELVATEC.Tatuk
 
                 if (pixelBuffer > 0)
                 {
-                    // The buffer has no units, so the pixel count is added directly in the
-                    // viewer's map units.
-                    BufferExtent(ref extent, pixelBuffer, null, viewer);
+                    // The pixels become map units at the zoom (pixels per map unit) just shown.
+                    BufferExtent(ref extent, pixelBuffer / viewer.Zoom, null, viewer);
                     viewer.VisibleExtent = extent;
                 }
             }

@@ -37,6 +37,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
             Icon = Properties.Resources.ratings_icon;
 
             VELVATEC.Roadsoft.Road.OM.DAL.OMDAL = new RoadSQLiteDataAccessLayer(ldcManager.ConnectionInfo, false);
+            Lookups.ResetLookups();
             RoadCustomFieldsApp.Initialize(ldcManager.ConnectionInfo);
             new DBContextManager(RoadCustomFieldsApp.DBContext, SQLLanguageService.SQLite);
 
@@ -73,6 +74,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
             base.OnLoad(e);
             try
             {
+                LDCManager.ActiveLayer = PluginMapLayer;
                 _RoadDataManager = new RoadDataManager(LDCManager);
                 var ratingForm = new RoadRatingForm(_RoadDataManager);
                 ratingForm.SaveEvent += RatingForm_SaveEvent;
@@ -138,14 +140,18 @@ namespace VELVATEC.Roadsoft.LDC.Road
         }
 
         /// <summary>
-        /// A saved rating shows on the map: the segment's shape takes the rating status.
+        /// The segment's inventory (shoulders, curb and gutter, user-defined fields) is saved with its rating, and
+        /// the rating shows on the map: the segment's shape takes the rating status.
         /// </summary>
         private void RatingForm_SaveEvent(object sender, EventArgs e)
         {
             try
             {
                 Segment segment = _RoadDataManager.CurrentSegment;
-                if (segment == null || segment.UID <= 0 || PluginMapLayer == null)
+                if (segment == null)
+                    return;
+                VELVATEC.Roadsoft.Road.OM.DAL.OMDAL.Segment.Save(segment);
+                if (segment.UID <= 0 || PluginMapLayer == null)
                     return;
                 PluginMapLayer.GetShape(segment.UID).MakeEditable().SetField("Status", segment.LDCRating.Status);
                 PluginMapLayer.SaveAll();

@@ -26,6 +26,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
         private void URCISampleModuleDockParent_Load(object sender, EventArgs e)
         {
             try {
+                LDCManager.ActiveLayer = PluginMapLayer;
                 // The data manager must exist before the form, the renderer and the selection
                 // sync, because each of those reads it.
                 _URCISampleDataManager = new URCISampleDataManager(LDCManager);

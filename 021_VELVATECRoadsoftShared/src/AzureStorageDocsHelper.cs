@@ -6,7 +6,8 @@ namespace VELVATEC.Roadsoft.Shared
 {
     public static class AzureStorageDocsHelper
     {
-        public const string AZURE_STORAGE_CONNECTION_STRING = "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>";
+        /// <summary>The program's storage connection (the setting OnlineBackupConnectionString), as for the other cloud files.</summary>
+        public static string AZURE_STORAGE_CONNECTION_STRING => SharedUtils.AzureConnectionString;
         public static AzureStorageHelper CloudHelper { get; private set; }
 
         public static string DocCloudKey { get; private set; }

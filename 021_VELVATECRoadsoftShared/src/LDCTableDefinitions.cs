@@ -367,6 +367,8 @@ namespace VELVATEC.Roadsoft.Shared
 
                     foreach (LDCTable table in PointPMarkViewCreationScripts)
                         _ModuleViewList.Add(table);
+
+                    _ModuleViewList.Add(new LDCTable(-1, RoadsoftModuleType.LinearPavementMarking, "dbo.LMARK_Linear", VIEW_LMARK_DBOLINEAR));
                 }
                 return _ModuleViewList;
             }
@@ -663,6 +665,7 @@ namespace VELVATEC.Roadsoft.Shared
             }
         }
         const string VIEW_PMARK_DBOPOINT = @"CREATE VIEW [dbo.PMARK_Point] AS SELECT p.ID, '' AS PRNo, p.IsNew, p.IsUpdated, p.IsDeleted FROM PMARK_Point p ";
+        const string VIEW_LMARK_DBOLINEAR = @"CREATE VIEW [dbo.LMARK_Linear] AS SELECT l.ID, l.Segment, l.IsNew, l.IsUpdated, l.IsDeleted FROM LMARK_Linear l ";
         static List<LDCTable> CulvertViewCreationScripts
         {
             get
@@ -725,6 +728,8 @@ namespace VELVATEC.Roadsoft.Shared
                 countList.Add(new LDCTable(8, moduleType, "PMARK_WorkOrder", TABLE_PMARK_WORKORDER));
                 countList.Add(new LDCTable(9, moduleType, "PMARK_WOPMark", TABLE_PMARK_WOPMARK));
                 countList.Add(new LDCTable(10, moduleType, "zlkPMARK_Activity", TABLE_PMARK_ZLK_ACTIVITY));
+                countList.Add(new LDCTable(11, moduleType, "zlkPMARK_ActivityType", TABLE_PMARK_ZLK_ACTIVITYTYPE));
+                countList.Add(new LDCTable(12, moduleType, "zlkPMARK_WorkAuthorization", TABLE_PMARK_ZLK_WORKAUTHORIZATION));
 
                 return countList;
             }
@@ -1975,6 +1980,12 @@ INSERT INTO zlkExportTables VALUES (20,'FW_CountyCityList_VIEW','Culvert','') ";
 
         const string TABLE_PMARK_ZLK_ACTIVITY = @"CREATE TABLE zlkPMARK_Activity (Code INTEGER NOT NULL PRIMARY KEY, Description varchar(50) DEFAULT '', Abbreviation varchar(50) DEFAULT '');
                                         INSERT INTO zlkExportTables VALUES (10,'zlkPMARK_Activity','PavementMarkingPoint','')";
+
+        const string TABLE_PMARK_ZLK_ACTIVITYTYPE = @"CREATE TABLE zlkPMARK_ActivityType (Code INTEGER NOT NULL PRIMARY KEY, Description varchar(50) DEFAULT '', Abbreviation varchar(50) DEFAULT '');
+                                        INSERT INTO zlkExportTables VALUES (11,'zlkPMARK_ActivityType','PavementMarkingPoint','')";
+
+        const string TABLE_PMARK_ZLK_WORKAUTHORIZATION = @"CREATE TABLE zlkPMARK_WorkAuthorization (Code INTEGER NOT NULL PRIMARY KEY, Description varchar(50) DEFAULT '', Abbreviation varchar(50) DEFAULT '');
+                                        INSERT INTO zlkExportTables VALUES (12,'zlkPMARK_WorkAuthorization','PavementMarkingPoint','')";
 
         #endregion
         #region zlk tables

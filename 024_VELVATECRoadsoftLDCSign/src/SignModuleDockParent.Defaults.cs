@@ -8,7 +8,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
     /// <summary>
     /// The support and sign defaults windows, opened by the host's defaults event (the main
     /// window's Defaults command or this window's "Edit ... Defaults" items) while this window is
-    /// open; on closing, the data manager lets go of the host's events.
+    /// open; the field visibility chosen there is kept in the settings file. On closing, the data
+    /// manager lets go of the host's events.
     /// </summary>
     public partial class SignModuleDockParent
     {
@@ -45,7 +46,10 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                         }
                         _SignDefaultsFormDockParent = null;
                         break;
+                    default:
+                        return;
                 }
+                LDCManager.Settings.Save(LDCManager.SettingsPath);
             }
             catch (Exception ex)
             {

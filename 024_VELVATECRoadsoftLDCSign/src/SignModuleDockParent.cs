@@ -741,6 +741,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                     reorderSignsForm.ShowDialog(this);
                     if (reorderSignsForm.SignsReordered)
                     {
+                        this._SignDataManager.UpdateSupportSignCodes(this._SignDataManager.CurrentSupport.ID);
                         PopulateSignListDGV();
                     }
                 }
@@ -998,6 +999,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         {
             try
             {
+                this._SignDataManager.UpdateSupportSignCodes(this._SignDataManager.CurrentSupport.ID);
                 this.PopulateSignListDGV();
             }
             catch (Exception ex)
@@ -1170,6 +1172,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
 
             this._SignDataManager.CurrentSign.Reorder(newOrdering);
             this._SignDataManager.CurrentSupport.PopulateSigns(this._SignDataManager.CurrentSupport.ID);
+            this._SignDataManager.UpdateSupportSignCodes(this._SignDataManager.CurrentSupport.ID);
 
             PopulateSignListDGV();
         }

@@ -780,6 +780,7 @@ namespace VELVATEC.Roadsoft.LDC
                                 continue;
                             if (!File.Exists(Path.Combine(ldcFilesFolder, Path.GetFileName(entry.Name))))
                             {
+                                Directory.CreateDirectory(ldcFilesFolder);
                                 using (FileStream stream = new FileStream(destination, FileMode.Create))
                                 {
                                     entry.Open().CopyTo(stream);

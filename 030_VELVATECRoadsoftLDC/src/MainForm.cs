@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.LDC
                     return;
 
                 string module = (_DockPanel.ActiveContent as PluginDockContent)?.Name
-                    ?? _ModuleWindows.Values.FirstOrDefault(w => w.IsActivated)?.Name ?? string.Empty;
+                    ?? _ModuleWindows.Values.FirstOrDefault(w => w.IsActivated || w.ContainsFocus)?.Name ?? string.Empty;
                 var args = new ShortCutKeyEventArgs(module, e);
                 if (e.Control)
                     _LDCManager.RaiseControlKeyPressed(args);

@@ -243,61 +243,7 @@ namespace VELVATEC.Roadsoft.LDC
                 // 4-25-25 Add New Methods to upload and download import .db objects from the Azure Blog Storage
                 SharedUtils.AzureConnectionString = Settings.Default.OnlineBackupConnectionString;
                 SharedUtils.AzureContainerKey = Settings.Default.CloudKey;
-                // Allow Roadsoft to bomb or error if this breaks.
-                // Clean up replaced databases before proceeding to Initialize() in case a user has pending updated databases.
-                // If there is a "Replaced_Databases" file, we need to determine what to delete, move and delete from cloud.
-                // First, we need to get a list of which files are on the cloud using ListAvailableExportsFromRoadsoftToLDC().
-                // we don't need to use these values but we need to make sure that there's files to delete from the cloud.
-                // Next, we need to look on disk what we find in the file, delete it if it exists, then move the temp file in if it exists.
-                // Finally delete the "Replaced_Databases" file.
-                // We should only be deleting .db files found in the "Replaced_Databases" file.
-                string replacePath = Path.Combine(SharedUtils.RSToLDCFolder, "Replaced_Databases");
-                if (File.Exists(replacePath))
-                {
-                    using (StreamReader read = new StreamReader(replacePath))
-                    {
-                        List<string> cloudExports;
-                        // With no container key, the cloud is not queried and no cloud copies are
-                        // deleted.
-                        if (SharedUtils.AzureContainerKey.IsNullOrEmpty())
-                        {
-                            cloudExports = new List<string>();
-                        }
-                        else
-                        {
-                            cloudExports = (await CloudServices.ListAvailableExportsFromRoadsoftToLDC()).Keys.ToList();
-                        }
-                        string filePath = read.ReadLine();
-                        // Each line names one database path. Reading stops at end of file or at a
-                        // line reading "EOF".
-                        while (filePath != null && !filePath.Equals("EOF"))
-                        {
-                            if (File.Exists(filePath))
-                            {
-                                File.Delete(filePath);
-                            }
-                            // Path.Combine returns the second part unchanged when it is rooted, so
-                            // an absolute listed path looks for its temp file next to the database
-                            // itself.
-                            string tempPathSB = Path.Combine(SharedUtils.RSToLDCFolder, filePath + ".ldcTemp");
-                            if (File.Exists(tempPathSB))
-                            {
-                                File.Move(tempPathSB, filePath);
-                            }
-
-                            // A cloud copy is deleted only when it appears in the listing taken
-                            // above, so files missing from the cloud are never deleted there.
-                            if (cloudExports.Contains(Path.GetFileNameWithoutExtension(filePath) + ".ldcCloud"))
-                            {
-                                CloudServices.DeleteFile(Path.GetFileNameWithoutExtension(filePath) + ".ldcCloud");
-                            }
-                            filePath = read.ReadLine();
-                        }
-                    }
-                    // Deleted only after every entry is handled. If an exception stops the loop,
-                    // the file stays and the remaining entries run again on the next start.
-                    File.Delete(replacePath);
-                }
+                await CleanUpReplacedDatabases();
 
                 this.Initialize();
 
@@ -309,6 +255,69 @@ namespace VELVATEC.Roadsoft.LDC
             catch (Exception e2)
             {
                 this.DisplayException(e2);
+            }
+        }
+
+        /// <summary>
+        /// Finishes a restore that replaced the open database (LoginForm.LoadDatabase wrote Replaced_Databases and the
+        /// .ldcTemp copies before restarting).
+        /// </summary>
+        internal static async System.Threading.Tasks.Task CleanUpReplacedDatabases()
+        {
+            // Allow Roadsoft to bomb or error if this breaks.
+            // Clean up replaced databases before proceeding to Initialize() in case a user has pending updated databases.
+            // If there is a "Replaced_Databases" file, we need to determine what to delete, move and delete from cloud.
+            // First, we need to get a list of which files are on the cloud using ListAvailableExportsFromRoadsoftToLDC().
+            // we don't need to use these values but we need to make sure that there's files to delete from the cloud.
+            // Next, we need to look on disk what we find in the file, delete it if it exists, then move the temp file in if it exists.
+            // Finally delete the "Replaced_Databases" file.
+            // We should only be deleting .db files found in the "Replaced_Databases" file.
+            string replacePath = Path.Combine(SharedUtils.RSToLDCFolder, "Replaced_Databases");
+            if (File.Exists(replacePath))
+            {
+                using (StreamReader read = new StreamReader(replacePath))
+                {
+                    List<string> cloudExports;
+                    // With no container key, the cloud is not queried and no cloud copies are
+                    // deleted.
+                    if (SharedUtils.AzureContainerKey.IsNullOrEmpty())
+                    {
+                        cloudExports = new List<string>();
+                    }
+                    else
+                    {
+                        cloudExports = (await CloudServices.ListAvailableExportsFromRoadsoftToLDC()).Keys.ToList();
+                    }
+                    string filePath = read.ReadLine();
+                    // Each line names one database path. Reading stops at end of file or at a
+                    // line reading "EOF".
+                    while (filePath != null && !filePath.Equals("EOF"))
+                    {
+                        if (File.Exists(filePath))
+                        {
+                            File.Delete(filePath);
+                        }
+                        // Path.Combine returns the second part unchanged when it is rooted, so
+                        // an absolute listed path looks for its temp file next to the database
+                        // itself.
+                        string tempPathSB = Path.Combine(SharedUtils.RSToLDCFolder, filePath + ".ldcTemp");
+                        if (File.Exists(tempPathSB))
+                        {
+                            File.Move(tempPathSB, filePath);
+                        }
+
+                        // A cloud copy is deleted only when it appears in the listing taken
+                        // above, so files missing from the cloud are never deleted there.
+                        if (cloudExports.Contains(Path.GetFileNameWithoutExtension(filePath) + ".ldcCloud"))
+                        {
+                            CloudServices.DeleteFile(Path.GetFileNameWithoutExtension(filePath) + ".ldcCloud");
+                        }
+                        filePath = read.ReadLine();
+                    }
+                }
+                // Deleted only after every entry is handled. If an exception stops the loop,
+                // the file stays and the remaining entries run again on the next start.
+                File.Delete(replacePath);
             }
         }
 

@@ -44,10 +44,26 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 
         public SidewalkModel() : base(App.OM?.Sidewalk)
         {
+            _NonDirtyingPropertyChangedList.Add(nameof(Inspections));
+            _NonDirtyingPropertyChangedList.Add(nameof(WorkOrders));
         }
 
         [Browsable(false)]
         public SidewalkDefaults Defaults => SidewalkDefaults.Current;
+
+        /// <summary>Announced as a property change: the module window turns its Save button on and off with it.</summary>
+        [Browsable(false)]
+        public override bool IsDirty
+        {
+            get => base.IsDirty;
+            protected set
+            {
+                if (base.IsDirty == value)
+                    return;
+                base.IsDirty = value;
+                OnPropertyChanged();
+            }
+        }
 
         [Browsable(false)]
         [Column("PRNo", SqlDbType.Int)]

@@ -63,6 +63,8 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             }
             LDCUtils.CreateCommonViews(connectionInfo);
             new DBContextManager(new DrainageStructureDBContext(connectionInfo, SQLiteLanguageService.Current), SQLiteLanguageService.Current);
+            new DBContextManager(new VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertDBContext(connectionInfo), SQLiteLanguageService.Current);
+            new DBContextManager(new VELVATEC.Roadsoft.Driveway.OM.DrivewayDBContext(connectionInfo), SQLiteLanguageService.Current);
 
             var network = new SampleNetwork();
             using (var db = new SampleDb(connectionInfo))
@@ -133,7 +135,16 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                         "FromDesc", network.PlaceName(segment.From, road), "ToDesc", network.PlaceName(segment.To, road),
                         "Width", road.Paved ? 24 : 18, "Lanes", 2, "CityTwp", 3301, "ThruLanes", 2,
                         "SurfSubtype", road.Paved ? 1 : 4, "RatingDate", new DateTime(2024, 5, 20), "Rating", road.Paved ? 6 + segment.FWSegID % 3 : 5,
-                        "Status", road.Paved ? 2 : 4, "IsUpdated", 0);
+                        "Status", 2, "IsUpdated", 0, "RightOfWay", 66, "Commercial", 0, "MaintainedBy", 1, "TrafVol", 0, "TrafVolDesign", 0,
+                        "L1ShWidth", 2, "L1ShType", 2, "R1ShWidth", 2, "R1ShType", 2, "L2ShWidth", 0, "L2ShType", 0, "R2ShWidth", 0, "R2ShType", 0,
+                        "CurbGutterL", 0, "CurbGutterConfigL", 0, "CurbGutterYrL", 0, "CurbGutterRevealL", 0, "CurbGutterRtgL", 0,
+                        "CurbGutterR", 0, "CurbGutterConfigR", 0, "CurbGutterYrR", 0, "CurbGutterRevealR", 0, "CurbGutterRtgR", 0,
+                        "Generic1", 0, "Generic2", 0, "Generic3", 0, "Generic4", 0, "RestrictType", 0, "Treatment", 0,
+                        "AccessControl", 0, "DividedDirection", 0, "MedianType", 0, "FacilityType", 0, "GovOwner", 1);
+                    db.Insert("ROAD_RatingHistory", "RatingSegID", RoadSegmentID(segment), "RSMDate", new DateTime(2022, 6, 1), "SurfCond", road.Paved ? 7 : 0,
+                        "BaseCond", road.Paved ? 8 : 0, "DrainCond", 0, "RideCond", 0, "WidthRating", road.Paved ? 0 : 2, "DrainageRating", road.Paved ? 0 : 2,
+                        "StructureRating", road.Paved ? 0 : 3, "Treatment", 0, "Crew", "J. Rivera", "SurfSubtype", road.Paved ? 1 : 4, "Purpose", 1);
+                    db.Insert("ROAD_AliasSegment", "ID", 1, "SegmentID", RoadSegmentID(segment), "Name", road.Name, "FullName", road.Name, "IsDefault", 1, "IsUser", 0);
                 }
             }
         }
@@ -164,6 +175,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                     "Height", 36, "Width", 36, "SizeUnit", 1, "WidthUnit", 1, "Length", 40, "LengthUnit", 2, "DepthCovr", 2.5, "CovrUnit", 2,
                     "MaterialType", 1, "MaterialSubType", 1, "OwnerCode", 33, "CustodianCode", 33 },
                     LinearReference(network, network.Road(prNo), mp), Unchanged));
+                db.Insert("dbo.CulvertCustomFields", "ID", id, "Guid", Guid.NewGuid().ToString());
             }
 
             var driveways = new[] { (1, 1001, 0.3, 30.0), (2, 1001, 0.7, -30.0), (3, 1002, 0.25, 30.0) };
@@ -173,6 +185,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Insert("Driveway", Row(new object[] { "ID", id, "DriveType", 1, "SideOfSt", offset > 0 ? 2 : 1, "SurfType", 40, "SurfWidth", 16, "SurfLength", 60,
                     "Address", 1200 + 100 * id, "sDesc", "Residential drive", "Lat", at.Latitude, "Long", at.Longitude, "RSside", offset > 0 ? 2 : 1 },
                     LinearReference(network, network.Road(prNo), mp), Unchanged));
+                db.Insert("dbo.DrivewayCustomFields", "ID", id, "Guid", Guid.NewGuid().ToString());
             }
 
             var guardrails = new[] { (1, 1005, 0.40, 0.55, 18.0, "GR-001"), (2, 1004, 0.45, 0.60, -18.0, "GR-002"), (3, 1005, 0.70, 0.85, 18.0, "GR-003") };
@@ -195,7 +208,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             db.Insert("ROAD_GenericRef", "InvLblGen1", "Drainage", "InvLblGen2", "Lighting", "InvLblGen3", "Mailboxes", "InvLblGen4", "Notes");
 
             var supports = new[] { (1, 1003, 0.98, 20.0, new[] { ("R1-1", "Stop") }), (2, 1005, 0.02, 20.0, new[] { ("R1-1", "Stop") }),
-                (3, 1001, 0.5, 20.0, new[] { ("R2-1", "Speed Limit 45"), ("W1-4", "Reverse Curve") }) };
+                (3, 1001, 0.5, 20.0, new[] { ("R2-1", "Speed Limit 45"), ("W1-4", "Reverse Curve") }), (4, 1001, 0.8, 20.0, new[] { ("W3-1", "Stop Ahead") }) };
             int signID = 1;
             foreach (var (id, prNo, mp, offset, signs) in supports)
             {
@@ -232,10 +245,15 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 foreach (var (n, markType, side) in lines)
                 {
                     db.Insert("LMARK_Linear", "ID", segment.FWSegID * 10 + n, "Segment", segment.FWSegID, "MarkType", markType, "Material", 1, "Width", 4, "WidthUnit", 1,
-                        "Offset", side == 0 ? 0 : 11, "OffsetSide", side + 1, "OffsetUnit", 1, "Memo", string.Empty, "LtoROffset", side == 1 ? 0 : side == 0 ? 12 : 24,
+                        "Offset", side == 0 ? 0 : 11, "OffsetSide", side + 1, "OffsetUnit", 1, "Memo", string.Empty, "LtoROffset", side == 1 ? 0 : side == 0 ? 1 : 2,
                         "Recessed", 0, "IsDeleted", 0, "IsUpdated", 0, "IsNew", 0);
                 }
             }
+
+            db.Insert("LMARK_Project", "ID", 1, "EnteredDate", InventoryDate, "CompletionEstimate", new DateTime(2025, 9, 30), "ProjectNumber", 1, "Contractor", 1,
+                "Status", 0, "Priority", 0, "Material", 1, "MaterialUnits", 2, "EstimatedCost", 4200, "ActualCost", 0, "EstimatedMaterial", 10560, "ActualMaterial", 0,
+                "EstimatedVolumeMaterial", 0, "ActualVolumeMaterial", 0, "VolumeMaterialUnit", 0, "ShortDesc", "Restripe Main St", "ProjectReason", "Faded lines");
+            db.Insert("LMARK_ProjectFWSegMst", "ProjectID", 1, "FWSegID", 1);
 
             var pointMarks = new[] { (1, 1003, 0.99, 1, "Stop bar at Oak St"), (2, 1004, 0.01, 2, "Straight arrow") };
             foreach (var (id, prNo, mp, markType, description) in pointMarks)
@@ -353,7 +371,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             {
                 foreach (var s in network.Segments)
                     layer.Add(network.Between(s.Road, s.BMP, s.EMP), "SegmentID", RoadSegmentID(s), "FWSegID", s.FWSegID, "PRNo", s.Road.PRNo,
-                        "BMP", s.BMP, "EMP", s.EMP, "Status", s.Road.Paved ? 2 : 4, "Label", s.Road.Name);
+                        "BMP", s.BMP, "EMP", s.EMP, "Status", 2, "Label", s.Road.Name);
             }
             WritePointLayer(connectionInfo, extent, "TTK_Culvert", "SELECT ID, Longitude, Latitude, UserCvrtNo FROM Culvert");
             WritePointLayer(connectionInfo, extent, "TTK_Sign", "SELECT ID, user_y, user_x, signsMUTCD, 0 AS inspStatus, 0 AS MeasuredStatus FROM SIGN_Support");
@@ -378,6 +396,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             {
                 layer.Add(network.Between(network.Road(1005), 0.40, 0.55, 18), "ID", 1, "Label", "GR-001");
                 layer.Add(network.Between(network.Road(1004), 0.45, 0.60, -18), "ID", 2, "Label", "GR-002");
+                layer.Add(network.Between(network.Road(1005), 0.70, 0.85, 18), "ID", 3, "Label", "GR-003");
             }
             using (var layer = new SampleLayer(connectionInfo, "TTK_PMarkL", TGIS_ShapeType.Arc, extent, Number("ID"), Number("ORIG_ID"), Number("Status")))
             {
@@ -389,8 +408,8 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 foreach (var s in network.Road(1002).Segments)
                     layer.Add(network.Between(s.Road, s.BMP, s.EMP, -40), "ID", s.FWSegID, "Label", "Oak St sidewalk");
             }
-            using (var layer = new SampleLayer(connectionInfo, "TTK_URCI", TGIS_ShapeType.Arc, extent, Number("ID"), Text("Label", 50)))
-                layer.Add(network.Between(network.Road(1006), 0.1, 0.2), "ID", 1, "Label", "URCI 72");
+            using (var layer = new SampleLayer(connectionInfo, "TTK_URCI", TGIS_ShapeType.Arc, extent, Number("ID"), Number("IsNew"), Text("Label", 50)))
+                layer.Add(network.Between(network.Road(1006), 0.1, 0.2), "ID", 1, "IsNew", 0, "Label", "URCI 72");
         }
 
         /// <summary>

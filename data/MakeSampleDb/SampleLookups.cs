@@ -15,7 +15,11 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
     {
         public static void Write(SampleDb db)
         {
-            Codes(db, "zlkROAD_SurfaceType", "Asphalt", "Concrete", "Composite", "Gravel", "Seal coat", "Brick", "Earth");
+            // Paser: the rating scale of the surface type (10 paved, 5 unpaved); 32 and 33 are the unpaved types; 30 is the 'Undefined'
+            // type the rating form starts on.
+            foreach (var (code, description, paser) in new[] { (1, "Asphalt", 10), (2, "Concrete", 10), (3, "Composite", 10), (32, "Gravel", 5),
+                (5, "Seal coat", 10), (6, "Brick", 10), (33, "Earth", 5), (30, Undefined, 0) })
+                db.Insert("zlkROAD_SurfaceType", "Code", code, "Description", description, "Paser", paser);
             Codes(db, "zlkROAD_FunctionClass", "Interstate", "Other freeway", "Other principal arterial", "Minor arterial", "Major collector", "Minor collector", "Local");
             Codes(db, "zlkROAD_ACT51", "County primary", "County local", "City major", "City minor", "State trunkline");
             Codes(db, "zlkROAD_SurfaceRating", Enumerable.Range(1, 10).Select(i => "PASER " + i).ToArray());
@@ -28,12 +32,23 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             Codes(db, "zlkROAD_CurbAndGutter", "Concrete curb and gutter", "Asphalt curb", "Mountable curb");
             Codes(db, "zlkROAD_RestrictType", "Seasonal weight restriction", "Truck route");
             Codes(db, "zlkROAD_Ownership", "County", "City", "Township", "State", "Private");
-            foreach (var (code, surface, description) in new[] { (1, 1, "Hot mix asphalt"), (2, 2, "Plain concrete"), (3, 3, "Asphalt over concrete"), (4, 4, "Crushed gravel") })
+            foreach (var table in new[] { "zlkROAD_ShoulderType", "zlkROAD_CurbAndGutter", "zlkROAD_CurbGutterConfig", "zlkROAD_CurbReveal", "zlkROAD_RestrictType",
+                "zlkROAD_InvGeneric1", "zlkROAD_InvGeneric2", "zlkROAD_InvGeneric3", "zlkROAD_InvGeneric4" })
+                db.Insert(table, "Code", 0, "Description", Undefined);
+            Codes(db, "zlkROAD_CurbGutterConfig", "Curb and gutter", "Curb only");
+            Codes(db, "zlkROAD_CurbReveal", "6 inch", "4 inch");
+            Codes(db, "zlkROAD_InvGeneric1", "Open ditch", "Enclosed");
+            db.Insert("FW_CountyCityList_VIEW", "Code", 3301, "Jurisdiction", "Sample Township");
+            foreach (var (code, surface, description) in new[] { (1, 1, "Hot mix asphalt"), (2, 2, "Plain concrete"), (3, 3, "Asphalt over concrete"), (4, 32, "Crushed gravel"), (30, 30, Undefined) })
                 db.Insert("ROAD_zlk_SurfaceSubType", "Code", code, "SurfTypeID", surface, "Description", description, "Abbreviation", description.Substring(0, 6),
-                    "DefRoadWidth", code == 4 ? 18 : 24, "DefLSWidth", 2, "DefRSWidth", 2, "Archive", 0, "MIRESurfaceType", surface);
+                    "DefRoadWidth", code == 4 ? 18 : 24, "DefLSWidth", 2, "DefRSWidth", 2, "Archive", 0, "MIRESurfaceType", code == 30 ? 0 : code);
+            foreach (var (id, description, reset) in new[] { (1, "Crack seal", 0), (2, "Mill and overlay", 9) })
+                db.Insert("ROAD_zlk_Treatment", "ActivityID", id, "SurfTypeID", 1, "Reset", reset, "MinTrigger", 5, "MaxTrigger", 8, "Description", description,
+                    "SurfaceSqYd", 1.5, "ShoulderSqYd", 0, "ActivityType", reset == 0 ? 3 : 2, "YLR", 0, "Archive", 0);
 
             // The modules read code 0 as "no value chosen" in these tables.
-            foreach (var table in new[] { "zlkCULV_Type", "zlkCULV_Shape", "zlkCULV_EndStructure", "zlkCULV_Rating", "zlkCULV_MaterialSubType", "zlkDW_DriveType" })
+            foreach (var table in new[] { "zlkCULV_Type", "zlkCULV_Shape", "zlkCULV_EndStructure", "zlkCULV_Rating", "zlkCULV_MaterialSubType", "zlkDW_DriveType",
+                "zlkCULV_Activity", "zlkCULV_ActivityType", "zlkCULV_WorkAuthorization" })
                 db.Insert(table, "Code", 0, "Description", "Undefined");
             foreach (var (id, name) in new[] { (0, "Undefined"), (1, "Sycamore Creek"), (2, "Mud Creek") })
                 db.Insert("CULV_Water", "ID", id, "Name", name);
@@ -52,6 +67,9 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             foreach (var (code, description) in new[] { (10, "Concrete"), (20, "Asphalt"), (30, "Undefined"), (40, "Gravel"), (50, "Earth") })
                 db.Insert("zlkDW_SurfaceType", "Code", code, "Description", description, "Abbreviation", description);
 
+            foreach (var table in new[] { "Beam", "Post", "Block", "End", "Purpose", "Activity", "WorkType", "Generic1", "Generic2", "Generic3", "Generic4" })
+                db.Insert("zlkGRAIL_" + table, "Code", 0, "Description", "Undefined");
+            Codes(db, "zlkGRAIL_Generic1", "County", "State");
             Codes(db, "zlkGRAIL_Type", "W-beam", "Thrie-beam", "Cable", "Box beam");
             Codes(db, "zlkGRAIL_Purpose", "Embankment", "Fixed object", "Culvert end", "Bridge approach");
             Codes(db, "zlkGRAIL_End", "Buried in backslope", "Energy absorbing", "Turned down", "Blunt");
@@ -78,6 +96,15 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                     "BackgroundColor", (int)background, "LegendColor", (int)legend, "AuxColor1", 0, "AuxColor2", 0, "BoldSymbol", 0, "SheetShape", (int)shape, "IsUpdated", 0, "IsNew", 0);
             FromEnum<SignType>(db, "zlkSIGN_SignType");
             FromEnum<FunctionalClass>(db, "zlkSIGN_FuncCat");
+            foreach (var (category, weight) in new[] { (FunctionalClass.Undefined, 1), (FunctionalClass.Guide, 2), (FunctionalClass.Street, 1), (FunctionalClass.Warning, 4),
+                (FunctionalClass.Regulatory, 5), (FunctionalClass.School, 5), (FunctionalClass.Immediate, 5) })
+                db.Insert("SIGN_CategoryWt", "Code", (int)category, "Description", category.ToString(), "CategWeight", weight);
+            foreach (var (condition, weight) in new[] { (Condition.NotRated, 0), (Condition.Satisfactory, 0), (Condition.SatisfactoryNote, 1), (Condition.Replace, 5),
+                (Condition.Repair, 3), (Condition.Missing, 5), (Condition.Maintain, 2), (Condition.SystemChange, 1), (Condition.Flag, 1) })
+                db.Insert("SIGN_CondWt", "Code", (int)condition, "Description", condition.ToString(), "CondWeight", weight);
+            foreach (var (obstruction, weight) in new[] { (Obstruction.None, 0), (Obstruction.NoObstruction, 0), (Obstruction.Branch, 2), (Obstruction.Tree, 4),
+                (Obstruction.Vegetation, 2), (Obstruction.Other, 2), (Obstruction.NeedsRelocation, 3), (Obstruction.Maintain, 1), (Obstruction.Flag, 1) })
+                db.Insert("SIGN_ObstrWt", "Code", (int)obstruction, "Description", obstruction.ToString(), "ObstrWeight", weight);
             FromEnum<BackgroundColor>(db, "zlkSIGN_BackgroundColor");
             FromEnum<LegendColor>(db, "zlkSIGN_LegendColor");
             FromEnum<SheetShape>(db, "zlkSIGN_SheetShape");
@@ -107,12 +134,18 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             db.Insert("SIGN_RetroProduct", "ID", 0, "RetroType", 0, "Warranty", 0);
             db.Insert("SIGN_RetroProduct", "ID", 1, "RetroType", 2, "Manufacturer", "Sample Sheeting Co.", "BrandName", "High Intensity", "SeriesNumber", "3900",
                 "Warranty", 10, "CurrentLotNumber", "L2025-04");
+            db.Insert("SIGN_RetroBlanketGroup", "ID", 0, "Description", Undefined, "ReplacementYear", 0, "Memo", string.Empty);
+            db.Insert("SIGN_RetroControlGroup", "ID", 0, "Description", Undefined, "Condition", 0, "Memo", string.Empty);
+            db.Insert("SIGN_RetroBlanketGroup", "ID", 1, "Description", "Zone A (Maple Rd)", "ReplacementYear", 2032, "Memo", string.Empty);
+            db.Insert("SIGN_RetroControlGroup", "ID", 1, "Description", "Yard control signs", "Condition", 1, "Memo", string.Empty);
             FromEnum<StatusWorkOrder>(db, "zlkWO_Status");
             FromEnum<PriorityWorkOrder>(db, "zlkWO_Priority");
 
-            foreach (var (id, name, leftPartial, rightPartial, isDouble) in new[] { (1, "Double solid yellow center line", 0, 0, 1), (2, "Dashed yellow center line", 0, 0, 0), (3, "Solid white edge line", 0, 0, 0), (4, "Dashed white lane line", 0, 0, 0) })
+            foreach (var (id, name, lineStyle, color) in new[] { (1, "Solid yellow", 0, 1), (2, "Dashed yellow", 1, 1), (3, "Solid white", 0, 2), (4, "Dashed white", 1, 2) })
+                db.Insert("LMARK_LinearPartial", "ID", id, "Name", name, "Description", name, "Abbreviation", name, "UserDefined", 0, "LineStyle", lineStyle, "Color", color, "UseShapeA", 0);
+            foreach (var (id, name, leftPartial, rightPartial, isDouble) in new[] { (1, "Double solid yellow center line", 1, 1, 1), (2, "Dashed yellow center line", 2, 2, 0), (3, "Solid white edge line", 3, 3, 0), (4, "Dashed white lane line", 4, 4, 0) })
                 db.Insert("LMARK_LinearType", "ID", id, "Name", name, "Description", name, "Abbreviation", "LT" + id, "UserDefined", 0,
-                    "DisplayPriority", id, "SafetyPriority", id, "LeftPartial", leftPartial, "RightPartial", rightPartial, "IsDouble", isDouble);
+                    "DisplayPriority", id, "SafetyPriority", Math.Min(id, 3), "LeftPartial", leftPartial, "RightPartial", rightPartial, "IsDouble", isDouble);
             Named(db, "LMARK_zlk_Material", "Waterborne paint", "Thermoplastic", "Epoxy", "Polyurea");
             foreach (var (id, name, multiplier) in new[] { (1, "Yellow", 1), (2, "White", 1) })
                 db.Insert("LMARK_zlk_Color", "ID", id, "Name", name, "Description", name, "Abbreviation", name.Substring(0, 1), "UserDefined", 0, "Multiplier", multiplier);
@@ -121,14 +154,18 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Insert("LMARK_zlk_SafetyPriority", "ID", id, "Name", name, "Description", name, "Abbreviation", name, "UserDefined", 0, "Multiplier", multiplier);
             db.Insert("LMARK_zlk_Condition", "ID", 0, "Name", "Undefined", "Description", "Undefined", "Abbreviation", "Undefined", "UserDefined", 0);
             Named(db, "LMARK_zlk_Condition", "Good", "Fair", "Poor");
+            db.Insert("LMARK_LinearDefaults", "ID", 0, "Name", Undefined, "Description", Undefined, "Abbreviation", Undefined, "UserDefined", 0, "MarkType", 0,
+                "Material", 0, "Width", 0, "WidthUnit", 0, "Offset", 0, "OffsetSide", 0, "OffsetUnit", 0, "Recessed", 0);
+            Named(db, "LMARK_zlk_ProjectNumber", "LM-2025-01");
+            Named(db, "LMARK_zlk_Contractor", "Lakeshore Striping");
 
-            foreach (var (code, category, description) in new[] { (1, 1, "Stop bar"), (2, 2, "Straight arrow"), (3, 2, "Turn arrow"), (4, 3, "Crosswalk"), (5, 4, "ONLY legend") })
+            foreach (var (code, category, description) in new[] { (0, 0, "Undefined"), (1, 1, "Stop bar"), (2, 2, "Straight arrow"), (3, 2, "Turn arrow"), (4, 3, "Crosswalk"), (5, 4, "ONLY legend") })
                 db.Insert("PMARK_PointType", "Code", code, "Category", category, "Description", description, "Abbreviation", description);
-            foreach (var (id, description) in new[] { (1, "Thermoplastic"), (2, "Preformed tape"), (3, "Paint") })
+            foreach (var (id, description) in new[] { (0, "Undefined"), (1, "Thermoplastic"), (2, "Preformed tape"), (3, "Paint") })
                 db.Insert("PMARK_Material", "ID", id, "Description", description, "Abbreviation", description);
-            foreach (var (id, description, color) in new[] { (1, "White", 0xFFFFFF), (2, "Yellow", 0x00FFFF) })
+            foreach (var (id, description, color) in new[] { (0, "Undefined", 0), (1, "White", 0xFFFFFF), (2, "Yellow", 0x00FFFF) })
                 db.Insert("PMARK_Color", "ID", id, "Description", description, "Abbreviation", description, "Color", color);
-            foreach (var (id, description) in new[] { (1, "Install"), (2, "Refresh"), (3, "Remove") })
+            foreach (var (id, description) in new[] { (0, "Undefined"), (1, "Install"), (2, "Refresh"), (3, "Remove") })
                 db.Insert("zlkPMARK_WorkType", "ID", id, "Description", description, "Abbreviation", description);
             foreach (var (code, description) in new[] { (0, "Undefined"), (1, "Repaint"), (2, "Replace"), (3, "Remove") })
                 db.Insert("zlkPMARK_Activity", "Code", code, "Description", description, "Abbreviation", description);

@@ -52,7 +52,14 @@ namespace VisualHint.SmartPropertyGrid
         public Color BackColor { get; set; } = Color.Empty;
         public Color ForeColor { get; set; } = Color.Empty;
         public Color DisabledForeColor { get; set; } = Color.Empty;
-        public Font Font { get; set; }
+        private Font _Font;
+
+        /// <summary>The row's font; a property row without its own has the grid's, as the callers' <c>new Font(Property.Font, style)</c> expects.</summary>
+        public Font Font
+        {
+            get { return _Font ?? (IsCategory ? null : Grid.Font); }
+            set { _Font = value; }
+        }
 
         public PropertyFeel Feel
         {

@@ -44,6 +44,7 @@ namespace LDC.Tests
                 if (field.FieldType == typeof(DBStatisticsModel))
                     field.SetValue(info, new DBStatisticsModel());
             typeof(DBStatisticsViewModel).GetField("_ConnectionInfo", Any).SetValue(info, db);
+            typeof(DBStatisticsViewModel).GetProperty("DBPath").SetValue(info, db.Database);
             typeof(DBStatisticsViewModel).GetField("_FrameworkInfo", Any).SetValue(info, new FWVersionInfo());
             Call(info, "Load");
             typeof(LDCManager).GetField("_DBInfo", Any).SetValue(manager, info);

@@ -207,7 +207,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
          if (shapes.Any())
          {
             Segment s = shapes.First();
-            if (CurrentSegment.UID == s.UID)
+            if (CurrentSegment?.UID == s.UID)
             {
                return false;
             }

@@ -139,7 +139,7 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>The descriptions of the values of <typeparamref name="T"/>, led by "ALL" when <paramref name="includeAll"/>.</summary>
         public static List<string> MakeEnumDescriptionList<T>(bool includeAll) where T : struct, Enum
         {
-            var list = Enum.GetValues(typeof(T)).Cast<Enum>().Select(GetDescription).ToList();
+            var list = Enum.GetValues(typeof(T)).Cast<Enum>().Select(GetDescription).Distinct().ToList();
             if (includeAll)
                 list.Insert(0, "ALL");
             return list;
@@ -216,7 +216,10 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>A size in pixels at 96 DPI scaled to the DPI of the monitor showing <paramref name="control"/>.</summary>
         public static int AdjustSizeDimensionForDPI(int size, Control control)
         {
-            int dpi = control?.DeviceDpi ?? 96;
+            int dpi = 96;
+            if (control != null)
+                using (Graphics graphics = control.CreateGraphics())
+                    dpi = (int)graphics.DpiX;
             return dpi <= 96 ? size : (int)Math.Round(size * dpi / 96d);
         }
 
@@ -232,7 +235,8 @@ namespace VELVATEC.Roadsoft.Shared
         public static Image ResizeImage(Image image, int width, int height)
         {
             var bitmap = new Bitmap(Math.Max(1, width), Math.Max(1, height));
-            bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
+            if (image.HorizontalResolution > 0 && image.VerticalResolution > 0)
+                bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
             using (var graphics = Graphics.FromImage(bitmap))
             {
                 graphics.CompositingQuality = CompositingQuality.HighQuality;

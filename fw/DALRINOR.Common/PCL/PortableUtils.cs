@@ -62,10 +62,16 @@ namespace DALRINOR.Common.PCL
             }
         }
 
+        /// <summary>The attribute on the enum member of this value; where several names share the value (aliases), the one that carries it.</summary>
         private static T Attribute<T>(Enum value) where T : Attribute
         {
-            var field = value.GetType().GetField(value.ToString());
-            return field?.GetCustomAttribute<T>(false);
+            foreach (var field in value.GetType().GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                var attribute = field.GetCustomAttribute<T>(false);
+                if (attribute != null && Equals(field.GetValue(null), value))
+                    return attribute;
+            }
+            return null;
         }
     }
 }

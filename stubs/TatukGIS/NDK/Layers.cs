@@ -164,7 +164,7 @@ namespace TatukGIS.NDK
             Extent = extent ?? new TGIS_Extent();
         }
 
-        private void Changed()
+        protected void Changed()
         {
             _QueryTable = null;
             _QueryResults.Clear();
@@ -456,11 +456,25 @@ namespace TatukGIS.NDK
         {
             if (!_QueryResults.TryGetValue(query, out var uids))
             {
-                uids = new HashSet<int>(QueryTable().Select(NormalizeQuery(query)).Select(r => (int)r["GIS_UID"]));
+                try
+                {
+                    uids = new HashSet<int>(QueryTable().Select(NormalizeQuery(query)).Select(r => (int)r["GIS_UID"]));
+                }
+                catch (EvaluateException) when (ReadAttributes())
+                {
+                    return Select(query);
+                }
+                catch (EvaluateException)
+                {
+                    uids = new HashSet<int>();
+                }
                 _QueryResults[query] = uids;
             }
             return uids;
         }
+
+        /// <summary>Reads the stored fields and values again (a query named a field the layer did not have); false when the layer has no store to read.</summary>
+        protected internal virtual bool ReadAttributes() => false;
 
         private static string NormalizeQuery(string query) =>
             query.Replace("==", "=").Replace("!=", "<>").Replace("\"", "'");

@@ -162,19 +162,51 @@ namespace TatukGIS.NDK
                         shapes[Convert.ToInt32(reader[0])] = shape;
                     }
                 }
-                using (var command = Command(connection, null, $"SELECT * FROM {FeaTable}"))
-                using (var reader = command.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        int uid = Convert.ToInt32(reader["UID"]);
-                        if (!shapes.TryGetValue(uid, out var shape)) continue;
-                        foreach (var field in Fields) shape.Values[field.Name] = TGIS_FieldInfo.Coerce(field, reader[field.Name]);
-                    }
-                }
+                ReadFeatures(connection, uid => shapes.TryGetValue(uid, out var shape) ? shape : null);
                 foreach (var pair in shapes) Attach(pair.Value, pair.Key, false);
             }
             IsOpened = true;
+        }
+
+        /// <summary>Reads the attribute table as it is now (the program also changes it with its own SQL) into the unchanged shapes; true when it found new columns.</summary>
+        protected internal override bool ReadAttributes()
+        {
+            if (!IsOpened) return false;
+            bool added;
+            using (var connection = OpenConnection())
+                added = ReadFeatures(connection, uid => GetShape(uid) is TGIS_Shape shape && !shape.IsModified ? shape : null);
+            Changed();
+            return added;
+        }
+
+        private bool ReadFeatures(DbConnection connection, Func<int, TGIS_Shape> shapeOf)
+        {
+            bool added = false;
+            using (var command = Command(connection, null, $"SELECT * FROM {FeaTable}"))
+            using (var reader = command.ExecuteReader())
+            {
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    string name = reader.GetName(i);
+                    if (string.Equals(name, "UID", StringComparison.OrdinalIgnoreCase) || Fields.Any(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase))) continue;
+                    Type type = reader.GetFieldType(i);
+                    Fields.Add(new TGIS_FieldInfo
+                    {
+                        Name = name,
+                        FieldType = type == typeof(bool) ? TGIS_FieldType.Boolean : type == typeof(DateTime) ? TGIS_FieldType.Date
+                            : type == typeof(double) || type == typeof(float) || type == typeof(decimal) ? TGIS_FieldType.Float
+                            : type == typeof(long) || type == typeof(int) || type == typeof(short) || type == typeof(byte) ? TGIS_FieldType.Number : TGIS_FieldType.String
+                    });
+                    added = true;
+                }
+                while (reader.Read())
+                {
+                    var shape = shapeOf(Convert.ToInt32(reader["UID"]));
+                    if (shape == null) continue;
+                    foreach (var field in Fields) shape.Values[field.Name] = TGIS_FieldInfo.Coerce(field, reader[field.Name]);
+                }
+            }
+            return added;
         }
 
         private static double ToDouble(object value) => value == null || value is DBNull ? 0 : Convert.ToDouble(value, CultureInfo.InvariantCulture);

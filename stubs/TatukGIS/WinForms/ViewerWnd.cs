@@ -265,6 +265,8 @@ namespace TatukGIS.NDK.WinForms
         public void InvalidateExtent(TGIS_Extent extent, bool deep = false)
         {
             if (IsLocked || IsDisposed) return;
+            if (deep)
+                foreach (var layer in Items.OfType<TGIS_LayerVector>()) layer.ReadAttributes();
             if (IsHandleCreated && InvokeRequired) BeginInvoke((Action)Invalidate);
             else Invalidate();
         }

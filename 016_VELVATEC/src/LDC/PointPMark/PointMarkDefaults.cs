@@ -253,16 +253,16 @@ namespace VELVATEC.LDC.PointPMark
             if(_PtMarkData.LaneDirection != LaneDirection.Undefined)
                 pointMark.LaneDirection = _PtMarkData.LaneDirection;
 
-            if(_PtMarkData.MarkType.ID > 0)
+            if(_PtMarkData.MarkType?.ID > 0)
                 pointMark.MarkType = _PtMarkData.MarkType;
 
-            if (_PtMarkData.Material.ID > 0)
+            if (_PtMarkData.Material?.ID > 0)
                 pointMark.Material = _PtMarkData.Material;
 
             if (_PtMarkData.MaterialThickness > 0)
                 pointMark.MaterialThickness = _PtMarkData.MaterialThickness;
 
-            if(_PtMarkData.Color.ID > 0)
+            if(_PtMarkData.Color?.ID > 0)
                 pointMark.Color = _PtMarkData.Color;
 
             if (_PtMarkData.Length > 0)
@@ -326,14 +326,14 @@ namespace VELVATEC.LDC.PointPMark
         {
             _settings.PointMarkDefault.UseDefaults = _PtMarkData.UseDefaults;
             _settings.PointMarkDefault.BlackContrast = _PtMarkData.BlackContrast;
-            _settings.PointMarkDefault.Color = _PtMarkData.Color.ID;
+            _settings.PointMarkDefault.Color = _PtMarkData.Color?.ID ?? 0;
             _settings.PointMarkDefault.Description = _PtMarkData.Description.ToSafeString();
             _settings.PointMarkDefault.LaneDirection = (Byte)_PtMarkData.LaneDirection;
             _settings.PointMarkDefault.LateralOffset = _PtMarkData.LateralOffset;
             _settings.PointMarkDefault.Length = _PtMarkData.Length;
             _settings.PointMarkDefault.LengthUnit = (int)_PtMarkData.LengthUnit ;
-            _settings.PointMarkDefault.MarkType = _PtMarkData.MarkType.ID;
-            _settings.PointMarkDefault.Material = _PtMarkData.Material.ID;
+            _settings.PointMarkDefault.MarkType = _PtMarkData.MarkType?.ID ?? 0;
+            _settings.PointMarkDefault.Material = _PtMarkData.Material?.ID ?? 0;
             _settings.PointMarkDefault.MaterialThickness = _PtMarkData.MaterialThickness;
             _settings.PointMarkDefault.Memo = _PtMarkData.Memo.ToSafeString();
             _settings.PointMarkDefault.OffsetSide = (int)_PtMarkData.OffsetSide;

@@ -673,7 +673,7 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
             DateTime dtValue = (DateTime)_SmartPropertyGrid.FindProperty( (int)MaintenanceFields.Date ).Property.Value.GetValue();
             // Drops the time part so only the calendar date is saved.
             dtValue = dtValue.Date;
-            string sCrew = _SmartPropertyGrid.FindProperty( (int)MaintenanceFields.Crew ).Property.Value.GetValue().ToString();
+            string sCrew = _SmartPropertyGrid.FindProperty( (int)MaintenanceFields.Crew ).Property.Value.GetValue().ToSafeString();
             WorkTypeLookupValue wtltv = (WorkTypeLookupValue)_SmartPropertyGrid.FindProperty( (int)MaintenanceFields.Type ).Property.Value.GetValue();
 
             PropertyEnumerator prop = _SmartPropertyGrid.FindProperty( (int)MaintenanceFields.Memo );

@@ -86,6 +86,7 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
             base.OnLoad(e);
             try
             {
+                LDCManager.ActiveLayer = PluginMapLayer;
                 foreach (DockContent form in _Forms)
                     form.Show(_DockPanel, DockState.Document);
                 _PointMarkForm.Activate();

@@ -36,6 +36,16 @@ namespace DALRINOR.Entity.View.WinForms
 
 		public ICTTSettings Settings { get; set; }
 
+		/// <summary>The resolution of the window's screen (Mono's WinForms has no Control.DeviceDpi).</summary>
+		public new int DeviceDpi
+		{
+			get
+			{
+				using (var graphics = CreateGraphics())
+					return (int)graphics.DpiX;
+			}
+		}
+
 		/// <summary>
 		/// Under Mono a docked form squeezed to no height has its window unmapped and mapped again without end (stack
 		/// overflow): it is kept at least one pixel high and wide.

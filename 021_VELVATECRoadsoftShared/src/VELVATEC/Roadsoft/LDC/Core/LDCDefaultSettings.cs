@@ -136,6 +136,12 @@ namespace VELVATEC.Roadsoft.LDC.Core
         }
 
         public List<string> PreviousVehicles => _PreviousVehicles ?? (_PreviousVehicles = new List<string>());
+
+        /// <summary>No procedure chosen yet: the name of the sign model's RetroVisualProcedureType.None, which the retro forms parse.</summary>
+        protected override void SetDefaults()
+        {
+            _Procedure = "None";
+        }
     }
 
     /// <summary>The values a new driveway starts with (lookup IDs and units as stored in the database).</summary>

@@ -37,7 +37,11 @@ namespace DALRINOR.LDC.Sidewalk
 
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, AutoSize = true };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, AutoSize = true };
-            ok.Click += (sender, args) => Divide();
+            FormClosing += (sender, args) =>
+            {
+                if (DialogResult == DialogResult.OK)
+                    Divide();
+            };
             AcceptButton = ok;
             CancelButton = cancel;
             Controls.Add(new FlowLayoutPanel

@@ -203,8 +203,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 {
                     // A row matches when its name contains the filter or the filter contains its
                     // name, both lower-cased. An empty filter matches every row.
-                    if (row.Cells["Name"].Value.ToSafeString().ToLower().Contains(searchfilter) |
-                       searchfilter.Contains(row.Cells["Name"].Value.ToSafeString().ToLower()))
+                    if (row.Cells[NameColumn.Name].Value.ToSafeString().ToLower().Contains(searchfilter) |
+                       searchfilter.Contains(row.Cells[NameColumn.Name].Value.ToSafeString().ToLower()))
                     {
                         row.Visible = true;
                     }
@@ -419,11 +419,11 @@ namespace VELVATEC.Roadsoft.LDC.Core
             if (PhotoDecider(fi))
             {
                 var photo = (LDCPhotoStoreFile)_DataManager.FileManager.GetPhoto(file.FSID, file.Module, file.FeatureID);
-                index = dataGrid.Rows.Add(icon, fi.Name);
+                index = dataGrid.Rows.Add(icon.ToBitmap(), fi.Name);
                 _LoadLater.Add(dataGrid.Rows[index], photo);
             }
             else
-            { index = dataGrid.Rows.Add(icon, fi.Name); }
+            { index = dataGrid.Rows.Add(icon.ToBitmap(), fi.Name); }
 
             // Every row, photo or not, is mapped to its store file for the menu actions.
             _Dictonary.Add(dataGrid.Rows[index], file);
@@ -471,7 +471,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
                                                                           fileToAdd.FullName, "");
                 if (!_Dictonary.Values.Select(val => val.FSID).Contains(file.FSID))
                 {
-                    index = dataGrid.Rows.Add(icon, ((LDCFileStoreFile)file).OriginalFilename);
+                    index = dataGrid.Rows.Add(icon.ToBitmap(), ((LDCFileStoreFile)file).OriginalFilename);
                     _Dictonary.Add(dataGrid.Rows[index], file);
                 }
             }

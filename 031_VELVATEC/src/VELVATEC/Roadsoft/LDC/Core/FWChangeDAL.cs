@@ -75,8 +75,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
             DateTime createdDate = DateTime.Parse(row["CreatedDate"].ToSafeString());
             string frameworkVersion = row["FrameworkVersion"].ToSafeString();
             int contactInfoFK = int.Parse(row["ContactInfoID"].ToSafeString());
-            // IsSubmitted is stored as an integer; any nonzero value reads as true.
-            bool isSubmitted = Convert.ToBoolean(int.Parse(row["IsSubmitted"].ToString()));
+            // IsSubmitted is a bit column, which the SQLite provider reads as a bool.
+            bool isSubmitted = Convert.ToBoolean(row["IsSubmitted"]);
             string imageName = row["ImageName"].ToSafeString();
             string submissionDescription = row["SubmissionDescription"].ToSafeString();
             string title = row["Title"].ToSafeString();

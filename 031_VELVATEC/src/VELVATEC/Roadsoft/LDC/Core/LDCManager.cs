@@ -27,6 +27,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
     {
         private const string LayerPrefix = "TTK_";
         private const string CulvertSurveyTable = "CULV_StreamCrossingSurvey";
+        private const int SelectTolerancePixels = 5;
 
         /// <summary>DBVersion.DataCollectionType flag of a PASER quick-rating database (beside RALLANEX 1 and Mobile 2).</summary>
         private const int PaserQRCollectionFlag = 4;
@@ -44,6 +45,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
         {
             Current = this;
             MainMapViewer = new TGIS_ViewerWnd { Dock = DockStyle.Fill };
+            MainMapViewer.MouseUp += MainMapViewer_MouseUp;
         }
 
         #region Events
@@ -433,6 +435,23 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 Settings.LayerVisibility[layer.Name] = layer.Visible;
                 SaveSettings();
             }
+        }
+
+        /// <summary>
+        /// A click with the select tool selects the active layer's (the module's) shape nearest to it within a few pixels,
+        /// or clears that layer's selection; Ctrl adds to it. Nothing changes while the selection is locked.
+        /// </summary>
+        private void MainMapViewer_MouseUp(object sender, MouseEventArgs e)
+        {
+            var layer = ActiveLayer;
+            if (e.Button != MouseButtons.Left || MainMapViewer.Mode != TatukGIS.NDK.TGIS_ViewerMode.Select || _IsSelectionLocked
+                || !(layer?.TGISLayer is TatukGIS.NDK.TGIS_LayerVector vector))
+                return;
+            var shape = vector.Locate(MainMapViewer.ScreenToMap(e.Location), SelectTolerancePixels / MainMapViewer.Zoom);
+            if (shape != null)
+                layer.SelectShape(shape.Uid, (Control.ModifierKeys & Keys.Control) == 0);
+            else
+                layer.ClearSelections(true);
         }
 
         /// <summary>A layer added once the map is up goes onto the main map too.</summary>

@@ -110,6 +110,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
 			// Builds a fresh layer from the same connection and name, then deep-copies the
 			// remaining state into it.
 			LDCSqlMapLayer copy = new LDCSqlMapLayer(ConnectionInfo, LayerName);
+			if (IsOpen)
+				copy.OpenLayer();
 			CreateDeepCopy(copy);
 			return copy;
 		}

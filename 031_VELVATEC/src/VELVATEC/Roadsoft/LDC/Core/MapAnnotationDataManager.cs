@@ -157,6 +157,14 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
 		#endregion Events
 
+		/// <summary>
+		/// Stops answering the manager's shortcut keys, once the window that owned this data manager has let it go.
+		/// </summary>
+		internal void Detach()
+		{
+			_LDCManager.ShortCutKeyPressed -= OnShortCutKeyEvent;
+		}
+
 		private void OnShortCutKeyEvent(object sender, ShortCutKeyEventArgs e)
 		{
 			// Keys act only while the map annotation dock is the current module. Ctrl+Enter saves

@@ -47,7 +47,10 @@ namespace VELVATEC.Roadsoft.LDC.Core
                     // Unhook from the old manager before replacing it. Otherwise its LDCManager
                     // keeps calling into this panel and keeps the panel alive.
                     if (_MapAnnotationDataManager != null)
+                    {
                         _MapAnnotationDataManager.LDCManager.ControlKeyPressed -= LDCManager_ControlKeyPressed;
+                        _MapAnnotationDataManager.Detach();
+                    }
                     _MapAnnotationDataManager = value;
                     if (_MapAnnotationDataManager != null)
                         _MapAnnotationDataManager.LDCManager.ControlKeyPressed += LDCManager_ControlKeyPressed;
@@ -179,6 +182,9 @@ namespace VELVATEC.Roadsoft.LDC.Core
         {
             try
             {
+                // The data manager adds, selects and updates on the active layer: this module's, as for the other modules.
+                if (PluginMapLayer != null)
+                    LDCManager.ActiveLayer = PluginMapLayer;
                 using (new HushHelper(this))
                 {
                     SetSelectedMapAnnotationFromSelection();
@@ -458,7 +464,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
                     string parentDataSQL = "SELECT s.ID FROM TTK_MapAnnotation_FEA s WHERE s.UID=@UID";
                     MapAnnotation mapAnnotation = new MapAnnotation(Convert.ToInt32(DALUtils.Inline.GetScalar(LDCManager.ConnectionInfo, parentDataSQL,
                         "@UID", lastUID)));
-                    _MapAnnotationDataManager.CurrentMapAnnotation = mapAnnotation;
+                    // The property: a window opened on a layer that already has a selection has no data manager yet.
+                    MapAnnotationDataManager.CurrentMapAnnotation = mapAnnotation;
 
                     _SelectedButton.Text = mapAnnotation.ToPrettyString();
                 }

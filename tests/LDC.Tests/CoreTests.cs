@@ -1,0 +1,410 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.Utils;
+using VELVATEC.Roadsoft.LDC;
+using VELVATEC.Roadsoft.LDC.Core;
+using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Shared.EnhancedLookup;
+using VELVATEC.Roadsoft.Shared.Forms;
+using Xunit;
+
+namespace LDC.Tests
+{
+    /// <summary>The program's own jobs: login and database, backup, export, documents and lookup tables.</summary>
+    public class CoreTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static T Get<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
+
+        static object Call(object target, string name, params object[] args) =>
+            target.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
+
+        static object Scalar(IDBConnectionProvider db, string sql, params object[] args) => DALUtils.Inline.GetScalar(db, sql, args);
+
+        /// <summary>
+        /// The open database named in the settings, and its path and map in its statistics, as the login form finds them once
+        /// the program opened it; disposing names none again, so the next start does not reopen it.
+        /// </summary>
+        static IDisposable NameDatabaseInSettings(LDCManager manager, string path)
+        {
+            typeof(LDCSettings).GetField("_DBPath", Any).SetValue(manager.Settings, path);
+            typeof(DBStatisticsViewModel).GetProperty("DBPath").SetValue(manager.DBInfo, path);
+            manager.DBInfo.FrameworkInfo.JurisdictionName = (string)Scalar(manager.ConnectionInfo, "SELECT JurisdictionName FROM FW_VersionInfo");
+            return new Unnamed(manager);
+        }
+
+        sealed class Unnamed : IDisposable
+        {
+            readonly LDCManager _Manager;
+            public Unnamed(LDCManager manager) => _Manager = manager;
+            public void Dispose() => _Manager.Settings.DBPath = string.Empty;
+        }
+
+        [Fact]
+        public void LoginMovesTheOldStoredFilesIntoLDCFilesAndKeepsTheCrewAndTheDatabasePath()
+        {
+            File.Delete(LDCManager.SettingsPath);
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            using var named = NameDatabaseInSettings(manager, db.Database);
+            string folder = Path.GetDirectoryName(db.Database);
+            string legacy = Path.Combine(folder, "sample"), store = Path.Combine(folder, "LDCFiles");
+            Directory.CreateDirectory(legacy);
+            Directory.CreateDirectory(store);
+            File.WriteAllText(Path.Combine(legacy, "AB12.FSF"), "document");
+            File.WriteAllText(Path.Combine(legacy, "inlet.jpg.NEW"), "photo");
+            File.WriteAllText(Path.Combine(legacy, "outlet.jpg"), "survey photo");
+            DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO CULV_StreamCrossingSurvey (ID, CulvertID, SurveyDate, PhotoOutlet) VALUES (1, 1, @Date, @Photo)",
+                "@Date", new DateTime(2026, 5, 1), "@Photo", "outlet.jpg");
+
+            using (var dialogs = new Dialogs())
+            using (var login = new LoginForm(manager))
+            {
+                login.Show();
+                Assert.Equal("sample", Get<TextBox>(login, "_DatabaseTextBox").Text);
+                var crew = Get<ComboBox>(login, "_WorkCrewCombobox");
+                crew.Focus();
+                crew.Text = "North crew";
+                Get<Button>(login, "_OKButton").Focus();
+                Get<Button>(login, "_OKButton").PerformClick();
+
+                Assert.Empty(dialogs.Seen);
+                Assert.Equal(DialogResult.OK, login.DialogResult);
+                Assert.False(login.Visible);
+            }
+
+            Assert.Equal(new[] { "AB12.FSF", "inlet.jpg", "outlet.jpg" }, Directory.GetFiles(store).Select(Path.GetFileName).OrderBy(f => f));
+            var saved = LDCSettings.Load(LDCManager.SettingsPath);
+            Assert.Equal(db.Database, saved.DBPath);
+            Assert.Equal("North crew", saved.WorkCrew);
+            Assert.Contains("North crew", saved.PreviousWorkCrews);
+        }
+
+        [Fact]
+        public void LoginRefusesAMissingCrewAndADatabaseOfAnotherVersionAndOffersTheExportForAnOlderOne()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            using var named = NameDatabaseInSettings(manager, db.Database);
+            using (var login = new LoginForm(manager))
+            {
+                login.Show();
+                var ok = Get<Button>(login, "_OKButton");
+                using (var dialogs = new Dialogs("No", "OK"))
+                {
+                    Get<ComboBox>(login, "_WorkCrewCombobox").Text = "  ";
+                    ok.PerformClick();
+                    DALUtils.Inline.ExecuteNonQuery(db, "UPDATE DBVersion SET Version = '2025.9'");
+                    Call(manager, "ReadDBVersion", db);
+                    Get<ComboBox>(login, "_WorkCrewCombobox").Text = "North crew";
+                    ok.PerformClick();
+                    DALUtils.Inline.ExecuteNonQuery(db, "UPDATE DBVersion SET Version = '2027.1'");
+                    Call(manager, "ReadDBVersion", db);
+                    ok.PerformClick();
+
+                    Assert.Equal(new[] { "Invalid Work Crew Specified", "Database Out of Date: Export Data?", "Invalid Database", "Invalid Database" },
+                        dialogs.Titles);
+                    Assert.Contains("Please update the LDC", dialogs.Seen[3]);
+                }
+                Assert.True(login.Visible);
+            }
+            Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(db.Database), "LDCFiles")));
+        }
+
+        [Fact]
+        public void MainWindowShowsTheStatisticsOfTheOpenDatabase()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            using var named = NameDatabaseInSettings(manager, db.Database);
+            var rows = new List<string>();
+            using (var main = TestProgram.MainWindow(manager))
+            using (new Dialogs(form =>
+            {
+                rows.Add(form.Text);
+                rows.AddRange(GridRows(Get<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_StatusPropertyGrid")));
+                form.Close();
+                return true;
+            }))
+            {
+                main.Show();
+                Get<ToolStripMenuItem>(main, "_DBStatisticsMenuItem").PerformClick();
+                main.Close();
+            }
+
+            Assert.StartsWith("Current DB Statistics v", rows[0]);
+            Assert.Contains("Database Information/Database Path:=" + db.Database, rows);
+            Assert.Contains("Culvert Data/Total Culverts:=" + Scalar(db, "SELECT COUNT(*) FROM Culvert"), rows);
+        }
+
+        /// <summary>Category/label=value of each row of a property grid.</summary>
+        static IEnumerable<string> GridRows(VisualHint.SmartPropertyGrid.PropertyGrid grid)
+        {
+            IEnumerable<string> Rows(VisualHint.SmartPropertyGrid.Property property, string path)
+            {
+                var children = Get<List<VisualHint.SmartPropertyGrid.Property>>(property, "ChildList");
+                string name = path + property.DisplayName;
+                return children.Count == 0
+                    ? new[] { name + "=" + property.Value?.DisplayString }
+                    : children.SelectMany(c => Rows(c, name + "/"));
+            }
+            return Get<List<VisualHint.SmartPropertyGrid.Property>>(grid, "Roots").SelectMany(r => Rows(r, string.Empty));
+        }
+
+        [Fact]
+        public void BackupZipsTheDatabaseAndStoredFilesAndTheLoginRestoresIt()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            using var named = NameDatabaseInSettings(manager, db.Database);
+            DALUtils.Inline.ExecuteNonQuery(db, "UPDATE Culvert SET Memo = 'Backed up' WHERE ID = 1");
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            File.WriteAllText(Path.Combine(manager.FileStoreDirectory, "CD34.FSF"), "stored document");
+            string target = Path.Combine(Path.GetDirectoryName(db.Database), "backups");
+
+            using (var dialogs = new Dialogs("Yes", "OK"))
+            using (var backup = new BackupForm(manager))
+            {
+                backup.Show();
+                Get<ComboBox>(backup, "_PathComboBox").Text = target;
+                Get<Button>(backup, "_BackupButton").PerformClick();
+                Assert.Equal(new[] { "Backup Path", "Backup Created" }, dialogs.Titles);
+            }
+            string zip = Directory.GetFiles(target).Single();
+            Assert.Matches(@"LDC_BKUP_\d{4}_\d\d_\d\d_\d\d_\d\d\.ldcz$", zip);
+            Assert.Contains(target, LDCSettings.Load(LDCManager.SettingsPath).RecentBackupPaths);
+
+            string restored = Path.Combine(SharedUtils.RSToLDCFolder, "sample.ldcdb");
+            foreach (var file in Directory.GetFiles(SharedUtils.RSToLDCFolder, "sample.ldcdb*"))
+                File.Delete(file);
+            File.Delete(Path.Combine(SharedUtils.RSToLDCFolder, "LDCFiles", "CD34.FSF"));
+            var context = new CapturingContext();
+            var previous = SynchronizationContext.Current;
+            using (new Dialogs("No"))
+            using (var login = new LoginForm(manager, true))
+            {
+                login.Show();
+                SynchronizationContext.SetSynchronizationContext(context);
+                try
+                {
+                    Call(login, "LoadDatabase", zip);
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
+            }
+
+            Assert.Contains("License", context.Error?.Message ?? "");
+            Assert.Equal("Backed up", Scalar(new DALRINOR.Entity.Storage.SQLite.SQLiteConnectionInfo(restored), "SELECT Memo FROM Culvert WHERE ID = 1"));
+            Assert.Equal("stored document", File.ReadAllText(Path.Combine(SharedUtils.RSToLDCFolder, "LDCFiles", "CD34.FSF")));
+        }
+
+        [Fact]
+        public void ExportWritesTheChangedRowsAndTheNewStoredFilesIntoAPackageTheDesktopReads()
+        {
+            File.Delete(LDCManager.SettingsPath);
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            using var named = NameDatabaseInSettings(manager, db.Database);
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            VELVATEC.Roadsoft.Culvert.OM.PCL.DAL.OMDAL = new VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL.CulvertSQLiteDataAccessLayer(db);
+            var culvert = new VELVATEC.Roadsoft.Culvert.OM.PCL.Culvert(1) { Memo = "Outlet's apron washed out" };
+            culvert.Save();
+            string photo = Path.Combine(Path.GetDirectoryName(db.Database), "apron.txt");
+            File.WriteAllText(photo, "apron notes");
+            var stored = new LDCPhotoStoreManager(manager).AddFile(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Culvert, 1, photo, "");
+            string target = Path.Combine(Path.GetDirectoryName(db.Database), "exports");
+            Directory.CreateDirectory(target);
+
+            using (var dialogs = new Dialogs("OK"))
+            using (var export = new ExportForm(manager))
+            {
+                export.Show();
+                Get<ComboBox>(export, "_PathComboBox").Text = target;
+                Get<Button>(export, "_ExportButton").PerformClick();
+                Assert.Equal(new[] { "Export Created" }, dialogs.Titles);
+            }
+
+            string package = Directory.GetFiles(target).Single();
+            Assert.Matches(@"LDCtoRS_\d+_\d{4}_\d\d_\d\d_\d\d_\d\d\.ldc2rs$", package);
+            Assert.True(VELVATEC.Roadsoft.Shared.LDCUtils.LDCExportContainsData(package));
+            Assert.Contains(target, LDCSettings.Load(LDCManager.SettingsPath).RecentExportPaths);
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(package))
+            {
+                Assert.Equal(new[] { "LDCtoRS.sql", stored.Hash + ".FSF" }.OrderBy(n => n), zip.Entries.Select(e => e.FullName).OrderBy(n => n));
+                string script;
+                using (var reader = new StreamReader(zip.GetEntry("LDCtoRS.sql").Open()))
+                    script = reader.ReadToEnd();
+                var culvertRows = script.Split('\n').Where(l => l.StartsWith("INSERT INTO [#LDC_Culvert] ")).ToList();
+                Assert.Equal(Convert.ToInt32(Scalar(db, "SELECT COUNT(*) FROM Culvert WHERE IsAdjusted=1 OR IsDeleted=1 OR IsUpdated=1 OR IsNew=1")), culvertRows.Count);
+                Assert.Contains(culvertRows, l => l.Contains("N'Outlet''s apron washed out'"));
+                Assert.Contains("CREATE TABLE [#LDC_DBVersion]", script);
+                Assert.Contains("INSERT INTO [#LDC_FS_FileStore] ", script);
+            }
+        }
+
+        [Fact]
+        public void DocumentsOfTheSelectedSupportAreStoredRenamedSearchedAndDeleted()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            string folder = Path.GetDirectoryName(db.Database);
+            string report = Path.Combine(folder, "inspection report.txt"), photo = Path.Combine(folder, "post.jpg");
+            File.WriteAllText(report, "cracked base");
+            using (var image = new System.Drawing.Bitmap(40, 30))
+                image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+            using (var dialogs = new Dialogs("Yes"))
+            using (var main = TestProgram.MainWindow(manager, new VELVATEC.Roadsoft.LDC.Sign.SignPluginManager()))
+            {
+                main.Show();
+                var window = main.InstancePluginForm(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign);
+                var layer = (LDCSqlMapLayer)manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Sign)];
+                layer.SelectShape(Convert.ToInt32(Scalar(db, "SELECT UID FROM TTK_Sign_FEA WHERE ID = 1")), true);
+                Application.DoEvents();
+                var docs = (DocsForm)window.GetType().GetProperty("DocsForm", Any).GetValue(window);
+                var data = Get<IModuleDataManager>(docs, "_DataManager");
+                var grid = Get<DataGridView>(docs, "dataGrid");
+
+                typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { report, photo } });
+                data.UpdateFeature();
+                Assert.Equal(new[] { "inspection report.txt", "post.jpg" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                Call(docs, "toolStripMenuItemRename_Click", null, EventArgs.Empty);
+                var edit = Get<TextBox>(docs, "_EditFileName");
+                edit.Text = "base report.txt";
+                Call(docs, "_EditFileName_KeyDown", edit, new KeyEventArgs(Keys.Return));
+
+                Get<TextBox>(docs, "_SearchTextBox").Text = "BASE";
+                for (var waited = System.Diagnostics.Stopwatch.StartNew(); grid.Rows[1].Visible && waited.ElapsedMilliseconds < 3000; )
+                    Application.DoEvents();
+                Assert.Equal(new[] { "base report.txt" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[1].Value));
+
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                Call(docs, "ToolStripMenuItemDelete_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Change File Name? | ", "Delete Document | " }, dialogs.Seen.Select(d => d.Substring(0, d.IndexOf(" | ") + 3)));
+                main.Close();
+            }
+
+            var reopened = new DALRINOR.Entity.Storage.SQLite.SQLiteConnectionInfo(db.Database);
+            var stored = DALUtils.Inline.GetDataTable(reopened, "SELECT s.ID, s.OriginalFileName, s.Hash FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID " +
+                "WHERE f.ModuleID = @Module AND f.FeatureID = 1 AND f.Status <> 2", "@Module", DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign.ID).Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal("base report.txt", stored["OriginalFileName"]);
+            string storedFile = Path.Combine(manager.FileStoreDirectory, stored["Hash"] + ".FSF");
+            Assert.Equal(new[] { storedFile }, Directory.GetFiles(manager.FileStoreDirectory));
+            Assert.Equal("cracked base", File.ReadAllText(storedFile));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT IsUpdated FROM SIGN_Support WHERE ID = 1")));
+
+            File.Delete(storedFile);
+            var missing = new LDCPhotoStoreManager(manager).GetFile(Convert.ToInt32(stored["ID"]), DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1);
+            byte[] shown = ((LDCFileStoreFile)missing).File;
+            Assert.Equal(File.ReadAllBytes(Path.Combine(manager.FileStoreDirectory, "FILE_NOT_FOUND.jpg")), shown);
+        }
+
+        [Fact]
+        public void ErrorsAreShownInADialogThatClosesAndGridsSortTheirBindingLists()
+        {
+            using (var dialogs = new Dialogs("OK"))
+            using (var owner = new Form())
+            {
+                owner.Show();
+                new InvalidOperationException("Layer could not be opened").DisplayException(owner);
+                Assert.Equal(new[] { "Error" }, dialogs.Titles);
+                Assert.Contains("Layer could not be opened", dialogs.Seen[0]);
+
+                var list = new DALRINOR.Common.WinForms.BindingLists.SortableBindingList<System.IO.FileInfo>(
+                    new[] { "b.txt", "c.txt", "a.txt" }.Select(n => new System.IO.FileInfo(n)).ToList());
+                var grid = new DataGridView { DataSource = list };
+                owner.Controls.Add(grid);
+                grid.Sort(grid.Columns["Name"], System.ComponentModel.ListSortDirection.Descending);
+                Assert.Equal(new[] { "c.txt", "b.txt", "a.txt" }, list.Select(f => f.Name));
+            }
+        }
+
+        /// <summary>Runs what an async void method posts back, keeping the error it throws there.</summary>
+        sealed class CapturingContext : SynchronizationContext
+        {
+            public Exception Error;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                try
+                {
+                    d(state);
+                }
+                catch (Exception ex)
+                {
+                    Error = ex;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs (message boxes, error dialogs) that open while it lives: presses the first button named in the
+    /// answers, else the dialog's first button; keeps each dialog's title and message.
+    /// </summary>
+    sealed class Dialogs : IDisposable
+    {
+        readonly System.Windows.Forms.Timer _Timer = new System.Windows.Forms.Timer { Interval = 100 };
+        readonly string[] _Answers = new string[0];
+        public readonly List<string> Seen = new List<string>();
+        public IEnumerable<string> Titles => Seen.Select(d => d.Substring(0, d.IndexOf(" | ")));
+
+        readonly Func<Form, bool?> _Handle;
+
+        public Dialogs(params string[] answers)
+        {
+            _Answers = answers;
+            _Timer.Tick += (s, e) => Answer();
+            _Timer.Start();
+        }
+
+        /// <summary>
+        /// Hands each dialog to <paramref name="handle"/> first: true when it dealt with it, null to leave it to another
+        /// Dialogs (one answering the dialogs opened inside its handling), false to answer it as an unexpected dialog.
+        /// </summary>
+        public Dialogs(Func<Form, bool?> handle)
+        {
+            _Handle = handle;
+            _Timer.Tick += (s, e) => Answer();
+            _Timer.Start();
+        }
+
+        static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        void Answer()
+        {
+            var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (form != null)
+            {
+                bool? handled = _Handle?.Invoke(form);
+                if (handled != false && _Handle != null)
+                    return;
+                var message = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as string
+                    ?? string.Join(" ", Descendants(form).OfType<Label>().Select(l => l.Text));
+                Seen.Add(form.Text + " | " + message);
+                var buttons = Descendants(form).OfType<Button>().ToList();
+                var button = buttons.FirstOrDefault(b => _Answers.Contains(b.Text.Replace("&", string.Empty))) ?? buttons.FirstOrDefault();
+                if (button != null)
+                    button.PerformClick();
+                else
+                    form.Close();
+            }
+        }
+
+        public void Dispose() => _Timer.Dispose();
+    }
+}

@@ -1,0 +1,652 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DALRINOR.Entity.Storage.SQLite;
+using DALRINOR.Roadsoft.Shared.PCL;
+using VELVATEC.Roadsoft.LDC;
+using VELVATEC.Roadsoft.LDC.Core;
+using VELVATEC.Roadsoft.LDC.Guardrail;
+using VELVATEC.Roadsoft.LDC.PointPMark;
+using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Shared.Forms;
+using TatukGIS.NDK;
+using Xunit;
+using DALUtils = VELVATEC.Common.DB.DALUtils;
+
+namespace LDC.Tests
+{
+    /// <summary>The guardrail and point marking modules' jobs, from their windows opened by the main window on the sample database.</summary>
+    public class GuardrailPointMarkTests
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+
+        /// <summary>
+        /// The main window with one module window open. Dialogs are answered from a timer by the queued answers (each run by
+        /// the dialog's own message loop, so an answer may open further dialogs); any other dialog is cancelled and, like an
+        /// error the window shows, recorded in Errors.
+        /// </summary>
+        sealed class ModuleWindow : IDisposable
+        {
+            public readonly SQLiteConnectionInfo Db = TestDatabase.Sample();
+            public readonly LDCManager Manager;
+            public readonly MainForm Main;
+            public readonly PluginDockContent Window;
+            public readonly List<string> Errors = new List<string>();
+            readonly Queue<Tuple<Func<Form, bool>, Action<Form>>> _Answers = new Queue<Tuple<Func<Form, bool>, Action<Form>>>();
+            readonly Dictionary<Form, int> _Answering = new Dictionary<Form, int>();
+            readonly string _Settings = File.Exists(LDCManager.SettingsPath) ? File.ReadAllText(LDCManager.SettingsPath) : null;
+            readonly Timer _Timer = new Timer { Interval = 100 };
+            readonly ErrorListener _Listener;
+
+            public ModuleWindow(IPluginManager plugin)
+            {
+                _Listener = new ErrorListener(Errors);
+                Trace.Listeners.Add(_Listener);
+                Manager = TestProgram.Open(Db);
+                Main = TestProgram.MainWindow(Manager, plugin);
+                Main.Show();
+                _Timer.Tick += (s, e) => AnswerDialogs();
+                _Timer.Start();
+                try
+                {
+                    Window = Main.InstancePluginForm(plugin.ImplementsModule());
+                    Application.DoEvents();
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception(string.Join("\n", Errors), ex);
+                }
+            }
+
+            public void NoErrors() => Assert.True(Errors.Count == 0, string.Join("\n", Errors));
+
+            public T Get<T>(string field) => (T)Window.GetType().GetField(field, Any).GetValue(Window);
+
+            public LDCSqlMapLayer Layer(RoadsoftLayerType type) => (LDCSqlMapLayer)Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(type)];
+
+            /// <summary>Queues the answer to the next dialog the test expects: one that <paramref name="matches"/>.</summary>
+            public void Answer(Func<Form, bool> matches, Action<Form> answer) => _Answers.Enqueue(Tuple.Create(matches, answer));
+
+            public void Answer(DialogResult result) => Answer(f => true, f => f.DialogResult = result);
+
+            public void Answer<T>(Action<T> answer) where T : Form => Answer(f => f is T, f => answer((T)f));
+
+            /// <summary>Answers the next dialog of the named (module-internal) form type.</summary>
+            public void Answer(string formType, Action<Form> answer) => Answer(f => f.GetType().Name == formType, answer);
+
+            /// <summary>Answers MapPointEdit with OK when its OK button is enabled (a road near the point), else records it.</summary>
+            public void AnswerMapPoint() => Answer<MapPointEdit>(f =>
+            {
+                var ok = f.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).First(b => b.Text == "OK");
+                if (!ok.Enabled)
+                    Errors.Add("MapPointEdit without a road: " + string.Join(" ", f.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()).Select(l => l.Text)));
+                f.DialogResult = ok.Enabled ? DialogResult.OK : DialogResult.Cancel;
+            });
+
+            public void Click(string handler, object target = null)
+            {
+                target = target ?? Window;
+                target.GetType().GetMethod(handler, Any).Invoke(target, new object[] { null, EventArgs.Empty });
+                Application.DoEvents();
+            }
+
+            /// <summary>Puts the emulated GPS at a point of the given framework segment, a fraction along it.</summary>
+            public void GpsAt(int fwSegID, double along)
+            {
+                var snap = (TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer;
+                TGIS_Shape segment = null;
+                for (int uid = 1; segment == null; uid++)
+                {
+                    var shape = snap.GetShape(uid);
+                    if (Convert.ToInt32(shape.GetField("FWSegID")) == fwSegID)
+                        segment = shape;
+                }
+                var at = segment.GetPoint(0, 0);
+                var to = segment.GetPoint(0, segment.GetPartSize(0) - 1);
+                var gps = Manager.GPSHelper;
+                gps.EmulateGPS = true;
+                gps.Start("EMU", 4800);
+                var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
+                foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y + (to.Y - at.Y) * along, at.X + (to.X - at.X) * along, 90.0, 20.0 }))
+                    typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
+                Application.DoEvents();
+            }
+
+            void AnswerDialogs()
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!form.Modal || !form.Visible)
+                        continue;
+                    if (_Answering.ContainsKey(form))
+                    {
+                        if (++_Answering[form] == 50)
+                        {
+                            Errors.Add("dialog left open by its answer: " + form.Text);
+                            form.DialogResult = DialogResult.Cancel;
+                        }
+                        continue;
+                    }
+                    if (_Answers.Count > 0 && _Answers.Peek().Item1(form))
+                    {
+                        var answer = _Answers.Dequeue().Item2;
+                        _Answering[form] = 0;
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            try
+                            {
+                                answer(form);
+                            }
+                            catch (Exception ex)
+                            {
+                                Errors.Add("answer to " + form.Text + ": " + ex);
+                                form.Close();
+                            }
+                        }));
+                        continue;
+                    }
+                    Errors.Add("dialog: " + form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    form.DialogResult = DialogResult.Cancel;
+                }
+            }
+
+            /// <summary>Closes the program (the settings are written as it closes) and reads its settings file as the next start does.</summary>
+            public LDCSettings SettingsAfterClosing()
+            {
+                _Timer.Stop();
+                Main.Close();
+                Main.Dispose();
+                Manager.Dispose();
+                return LDCSettings.Load(LDCManager.SettingsPath);
+            }
+
+            public void Dispose()
+            {
+                _Timer.Stop();
+                if (!Main.IsDisposed)
+                {
+                    Main.Close();
+                    Main.Dispose();
+                }
+                Trace.Listeners.Remove(_Listener);
+                if (_Settings == null)
+                    File.Delete(LDCManager.SettingsPath);
+                else
+                    File.WriteAllText(LDCManager.SettingsPath, _Settings);
+            }
+        }
+
+        sealed class ErrorListener : TraceListener
+        {
+            readonly List<string> _Errors;
+            public ErrorListener(List<string> errors) { _Errors = errors; }
+            public override void Write(string message) { }
+            public override void WriteLine(string message) { }
+            public override void WriteLine(string message, string category)
+            {
+                if (category == "DisplayException")
+                    _Errors.Add(message);
+            }
+        }
+
+        static object Scalar(SQLiteConnectionInfo db, string sql, params object[] args) =>
+            DALUtils.Inline.GetScalar(new SQLiteConnectionInfo(db.Database), sql, args);
+
+        static long Count(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt64(Scalar(db, sql, args));
+
+        static int Int(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt32(Scalar(db, sql, args));
+
+        static T F<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
+
+        static void Call(object target, string method) => target.GetType().GetMethod(method, Any).Invoke(target, new object[] { null, EventArgs.Empty });
+
+        /// <summary>Sets the value of a dialog's property-grid row, as the user does in the grid.</summary>
+        static void Grid(Form form, int id, object value) =>
+            F<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_SmartPropertyGrid").FindProperty(id).Property.Value.SetValue(value);
+
+        static VisualHint.SmartPropertyGrid.PropertyGrid GridOf(object form) => F<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_SmartPropertyGrid");
+
+        static VisualHint.SmartPropertyGrid.PropertyEnumerator Row(VisualHint.SmartPropertyGrid.PropertyGrid grid, string label)
+        {
+            foreach (var row in grid)
+                if (row.Property.DisplayName == label || row.Property.Name == label)
+                    return row;
+            throw new ArgumentException("No row " + label);
+        }
+
+        /// <summary>A value typed or picked in a property grid row, committed as the grid commits an edit.</summary>
+        static void Edit(object form, string label, object value)
+        {
+            var grid = GridOf(form);
+            var row = Row(grid, label);
+            row.Property.Value.SetValue(value);
+            var changed = (Delegate)typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetField("PropertyChanged", Any).GetValue(grid);
+            changed?.DynamicInvoke(grid, new VisualHint.SmartPropertyGrid.PropertyChangedEventArgs(row));
+        }
+
+        /// <summary>A click on a check box row of a property grid, as the user toggles it.</summary>
+        static void Toggle(object form, string label) =>
+            typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetMethod("ToggleValue", Any).Invoke(GridOf(form), new object[] { Row(GridOf(form), label).Property });
+
+        /// <summary>A text custom field defined on an asset's custom-fields table, as an export from the office brings it.</summary>
+        static void DefineCustomField(DALRINOR.Common.DB.PCL.IDBSet set, string displayName) =>
+            set.CustomFieldHelper.AddCustomField(new DALRINOR.Entity.Storage.CustomColumn
+            {
+                DisplayName = displayName,
+                CustomType = DALRINOR.Common.DB.PCL.DAL.CustomType.TypeValues.First(t => t.Name == "Text")
+            });
+
+        /// <summary>The main window's Defaults command for one module.</summary>
+        static void MainDefaults(ModuleWindow w, string menuItem)
+        {
+            w.Main.GetType().GetMethod("DefaultsMenuItem_Click", Any).Invoke(w.Main, new object[] { F<ToolStripItem>(w.Main, menuItem), EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>A photo added in the module's documents form for the current asset, as the file dialog hands it over.</summary>
+        static void AddPhoto(ModuleWindow w, DocsForm docs, string name)
+        {
+            Directory.CreateDirectory(w.Manager.FileStoreDirectory);
+            string photo = Path.Combine(Path.GetDirectoryName(w.Db.Database), name);
+            using (var image = new System.Drawing.Bitmap(40, 30))
+                image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+            typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { photo } });
+            F<IModuleDataManager>(docs, "_DataManager").UpdateFeature();
+        }
+
+        static long Documents(ModuleWindow w, RoadsoftModuleType module, int id) => Count(w.Db,
+            "SELECT COUNT(*) FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID WHERE f.ModuleID = @Module AND f.FeatureID = @ID AND f.Status <> 2",
+            "@Module", module.ID, "@ID", id);
+
+        static void SelectShape(ModuleWindow w, RoadsoftLayerType layer, string table, int id)
+        {
+            w.Layer(layer).SelectShape(Convert.ToInt32(Scalar(w.Db, "SELECT UID FROM " + table + " WHERE ID = @ID", "@ID", id)), true);
+            Application.DoEvents();
+        }
+
+        static ModuleWindow Guardrails() => new ModuleWindow(new GuardrailPluginManager());
+
+        static GuardrailDataManager GuardrailData(ModuleWindow w) => w.Get<GuardrailDataManager>("_GuardrailDataManager");
+
+        static ModuleWindow PointMarks() => new ModuleWindow(new PointPavementMarkPluginManager());
+
+        static PointMarkDataManager PointMarkData(ModuleWindow w) => w.Get<PointMarkDataManager>("_PointMarkDataManager");
+
+        static Form PointMarkForm(ModuleWindow w, string type) => w.Get<List<WeifenLuo.WinFormsUI.Docking.DockContent>>("_Forms").First(f => f.GetType().Name == type);
+
+        [Fact]
+        public void GuardrailWindowLoadsTheGuardrailSelectedOnTheMapAndStepsToTheNextOnTheRoad()
+        {
+            using (var w = Guardrails())
+            {
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                Assert.Equal(1, GuardrailData(w).CurrentGuardrail.ID);
+
+                w.Click("_NextGuardrail_Click");
+                Assert.Equal(3, GuardrailData(w).CurrentGuardrail.ID);
+                w.Click("_PreviousGuardrailButton_Click");
+
+                w.NoErrors();
+                Assert.Equal(1, GuardrailData(w).CurrentGuardrail.ID);
+                Assert.Equal("GR-001", GuardrailData(w).CurrentGuardrail.UserGrailID);
+            }
+        }
+
+        [Fact]
+        public void GuardrailIsSavedWithItsCustomFieldAndDeletedWithItsShapeAndDocuments()
+        {
+            using (var w = Guardrails())
+            {
+                DefineCustomField(VELVATEC.Roadsoft.Guardrail.OM.GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields, "Contractor");
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                GuardrailData(w).CurrentGuardrail.Description = "Rail by the lake";
+                Edit(w.Get<Form>("_CustomFieldsForm"), "Contractor", "Acme Rail");
+                w.Click("_SaveButton_Click");
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 2);
+                AddPhoto(w, w.Get<DocsForm>("_DocsForm"), "bent post.jpg");
+                Assert.Equal(1, Documents(w, RoadsoftModuleType.Guardrail, 2));
+                w.Answer(DialogResult.Yes);
+                w.Click("_GuardrailForm_Delete");
+
+                w.NoErrors();
+                Assert.Null(GuardrailData(w).CurrentGuardrail);
+                Assert.Equal("Rail by the lake", Scalar(w.Db, "SELECT sDesc FROM Grail WHERE ID = 1"));
+                Assert.Equal("Acme Rail", Scalar(w.Db, "SELECT Contractor FROM [dbo.GrailCustomFields] WHERE ID = 1"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM Grail WHERE ID = 2 AND IsDeleted = 0"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM TTK_Grail_FEA WHERE ID = 2"));
+                Assert.Equal(0, Documents(w, RoadsoftModuleType.Guardrail, 2));
+            }
+        }
+
+        [Fact]
+        public void GuardrailBeamsDefaultPostsAndUserDefinedFieldsAreSaved()
+        {
+            using (var w = Guardrails())
+            {
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Answer("MaterialForm", f =>
+                {
+                    Grid(f, -1, VELVATEC.Roadsoft.Guardrail.OM.Lookups.BeamLookup.GetByID(2));
+                    Grid(f, -2, (short)4);
+                    Grid(f, -3, "12 ft");
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Click("_AddBeamButton_Click", w.Get<Form>("_BeamForm"));
+                w.Manager.Settings.GuardrailPostDefault.PostType = 1;
+                w.Manager.Settings.GuardrailPostDefault.PostQuantity = 6;
+                w.Answer(DialogResult.Yes);
+                w.Click("_SetPostDefaultsMenuItem_Click");
+                GuardrailData(w).CurrentGuardrail.GenericFields.Generic1 = VELVATEC.Roadsoft.Guardrail.OM.Lookups.Generic1Lookup.GetByID(2);
+                w.Click("_SaveButton_Click");
+
+                w.NoErrors();
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Material WHERE GrailID = 1 AND Material = 1 AND Type = 2 AND Quantity = 4 AND sSize = '12 ft'"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Material WHERE GrailID = 1 AND Material = 2 AND Type = 1 AND Quantity = 6"));
+                Assert.Equal(2L, Convert.ToInt64(Scalar(w.Db, "SELECT Generic1 FROM GRAIL_GenericFields WHERE GrailID = 1")));
+            }
+        }
+
+        [Fact]
+        public void GuardrailInspectionMaintenanceAndACompletedWorkOrderAreRecorded()
+        {
+            using (var w = Guardrails())
+            {
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Answer("ActivityForm", f =>
+                {
+                    F<VELVATEC.Roadsoft.Guardrail.OM.Inspection>(f, "_Inspection").Condition = VELVATEC.Roadsoft.Guardrail.OM.GuardrailCondition.Fair;
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Click("_AddInspectionButton_Click", w.Get<Form>("_InspectionForm"));
+                w.Answer("ActivityForm", f =>
+                {
+                    F<VELVATEC.Roadsoft.Guardrail.OM.Maintenance>(f, "_Maintenance").WorkType = VELVATEC.Roadsoft.Guardrail.OM.Lookups.WorkTypeLookup.GetByID(1);
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Click("_AddMaintenanceButton_Click", w.Get<Form>("_MaintenanceForm"));
+                w.Answer("ActivityForm", f =>
+                {
+                    Grid(f, -12, "WO-7");
+                    Grid(f, -11, VELVATEC.Roadsoft.Guardrail.OM.Lookups.ActivityLookup.GetByID(1));
+                    Grid(f, -8, "Replace end terminal");
+                    Grid(f, -3, VELVATEC.Roadsoft.Guardrail.OM.StatusWorkOrder.Assigned);
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Answer("ActivityForm", f =>
+                {
+                    F<VELVATEC.Roadsoft.Guardrail.OM.Maintenance>(f, "_Maintenance").WorkType = VELVATEC.Roadsoft.Guardrail.OM.Lookups.WorkTypeLookup.GetByID(2);
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Click("_AddWorkOrderButton_Click", w.Get<Form>("_WorkOrderListForm"));
+
+                w.NoErrors();
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Inspection WHERE GrailID = 1 AND Condition = 2"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Maintenance WHERE GrailID = 1 AND WorkType = 1"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_WorkOrder o JOIN GRAIL_WOGrail l ON l.WOItemID = o.ID WHERE l.GrailID = 1 AND o.UserWorkOrderID = 'WO-7'"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Maintenance WHERE GrailID = 1 AND WorkType = 2"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM Grail WHERE ID = 1 AND IsUpdated = 1"));
+            }
+        }
+
+        [Fact]
+        public void PointMarkWindowLoadsThePointMarkSelectedOnTheMap()
+        {
+            using (var w = PointMarks())
+            {
+                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 2);
+
+                w.NoErrors();
+                Assert.Equal(2, PointMarkData(w).CurrentPointMark.ID);
+                Assert.Equal("Straight arrow", PointMarkData(w).CurrentPointMark.Description);
+            }
+        }
+
+        [Fact]
+        public void PointMarkAddedAtTheGpsPointWithDefaultsIsAdjustedSavedAndDeleted()
+        {
+            using (var w = PointMarks())
+            {
+                var data = PointMarkData(w);
+                w.Manager.Settings.PointMarkDefault.UseDefaults = true;
+                w.Manager.Settings.PointMarkDefault.Description = "Default mark";
+                int segment = Int(w.Db, "SELECT FWSegID FROM PMARK_Point WHERE ID = 2");
+                w.GpsAt(segment, 0.3);
+                w.AnswerMapPoint();
+                w.Click("AddButton_Click");
+
+                int id = Int(w.Db, "SELECT MAX(ID) FROM PMARK_Point");
+                w.NoErrors();
+                Assert.Equal(3, id);
+                Assert.Equal(id, data.CurrentPointMark?.ID);
+                double added = Convert.ToDouble(Scalar(w.Db, "SELECT MP FROM PMARK_Point WHERE ID = 3"));
+
+                w.GpsAt(segment, 0.7);
+                w.AnswerMapPoint();
+                w.Click("AdjustButton_Click");
+                data.CurrentPointMark.Memo = "Faded";
+                w.Manager.RaiseShortCutKeyPressed(new ShortCutKeyEventArgs("PointMarkModuleDockParent", new KeyEventArgs(Keys.Control | Keys.Enter)));
+
+                w.NoErrors();
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Point WHERE ID = 3 AND IsNew = 1 AND GPS = 1 AND Description = 'Default mark' AND Memo = 'Faded'"));
+                Assert.True(Convert.ToDouble(Scalar(w.Db, "SELECT MP FROM PMARK_Point WHERE ID = 3")) > added);
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM TTK_PMarkP_FEA WHERE ID = 3"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM [dbo.PMARK_PointCustomFields] WHERE ID = 3"));
+
+                w.Answer(DialogResult.Yes);
+                w.Click("PointMarkForm_DeleteRequest");
+
+                w.NoErrors();
+                Assert.Null(data.CurrentPointMark);
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Point WHERE ID = 3 AND IsDeleted = 0"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM TTK_PMarkP_FEA WHERE ID = 3"));
+            }
+        }
+
+        [Fact]
+        public void GuardrailDefaultsAndFieldVisibilityFromTheMainWindowAreKeptAndApplied()
+        {
+            using (var w = Guardrails())
+            {
+                w.Answer("GuardrailDefaultsFormDockParent", f =>
+                {
+                    var defaults = F<Form>(f, "_GuardrailDefaultForm");
+                    F<VELVATEC.LDC.Guardrail.GuardrailDefaults>(defaults, "_GuardrailDefault").Description = "Default rail";
+                    F<CheckBox>(defaults, "_UseDefaultsCheckbox").Checked = true;
+                    Call(defaults, "_SaveButton_Click");
+                    Toggle(F<Form>(f, "_GuardrailFieldSettingsForm"), "Description");
+                    f.Close();
+                });
+                MainDefaults(w, "_DefaultsGuardrailMenuItem");
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 3);
+                w.Answer(DialogResult.Yes);
+                w.Click("_SetGuardrailDefaultsMenuItem_Click");
+
+                w.NoErrors();
+                Assert.Equal("Default rail", Scalar(w.Db, "SELECT sDesc FROM Grail WHERE ID = 3"));
+                var kept = w.SettingsAfterClosing();
+                Assert.True(kept.UseGuardrailDefaults);
+                Assert.Equal("Default rail", kept.GuardrailDefault.Description);
+                Assert.NotEqual(new LDCSettings().GuardrailFields.Description, kept.GuardrailFields.Description);
+            }
+        }
+
+        [Fact]
+        public void PointMarkEditWithItsCustomFieldAndAPhotoIsSaved()
+        {
+            using (var w = PointMarks())
+            {
+                DefineCustomField(VELVATEC.Roadsoft.PointPMark.OM.PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields, "Crew");
+                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 1);
+                PointMarkData(w).CurrentPointMark.Memo = "Worn at the edges";
+                Edit(PointMarkForm(w, "CustomFieldsForm"), "Crew", "North crew");
+                w.Click("SaveButton_Click");
+                AddPhoto(w, (DocsForm)PointMarkForm(w, "DocsForm"), "faded bar.jpg");
+
+                w.NoErrors();
+                Assert.Equal("Worn at the edges", Scalar(w.Db, "SELECT Memo FROM PMARK_Point WHERE ID = 1"));
+                Assert.Equal(1, Count(w.Db, "SELECT IsUpdated FROM PMARK_Point WHERE ID = 1"));
+                Assert.Equal("North crew", Scalar(w.Db, "SELECT Crew FROM [dbo.PMARK_PointCustomFields] WHERE ID = 1"));
+                Assert.Equal(1, Documents(w, RoadsoftModuleType.PointPavementMarking, 1));
+            }
+        }
+
+        [Fact]
+        public void PointMarkMaintenanceIsRecordedWithAWorkTypeAddedInTheLookupEditor()
+        {
+            using (var w = PointMarks())
+            {
+                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 2);
+                var maintenance = PointMarkForm(w, "MaintenanceForm");
+                w.Answer<EnhancedLookupTableEditForm>(table =>
+                {
+                    F<Button>(table, "_AddButton").PerformClick();
+                    table.Close();
+                });
+                w.Answer<EnhancedLookupValueEditForm>(value =>
+                {
+                    value.LookupValue.Description = "Re-stripe";
+                    value.LookupValue.Abbreviation = "RS";
+                    F<Button>(value, "_SaveButton").PerformClick();
+                });
+                w.Click("_EditWorkTypesToolStripMenuItem_Click", maintenance);
+                w.Answer("ActivityForm", f =>
+                {
+                    Grid(f, -3, VELVATEC.Roadsoft.PointPMark.OM.Lookups.WorkTypeLookup.First(t => t.Description == "Re-stripe"));
+                    Grid(f, -1, DateTime.Today);
+                    Grid(f, -2, "South crew");
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Click("_AddMaintenanceButton_Click", maintenance);
+
+                w.NoErrors();
+                int workType = Int(w.Db, "SELECT ID FROM zlkPMARK_WorkType WHERE Description = 'Re-stripe'");
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Maintenance WHERE PMarkID = 2 AND WorkType = @T AND Crew = 'South crew'", "@T", workType));
+            }
+        }
+
+        [Fact]
+        public void PointMarkWorkOrderIsAddedAndCompletingItAddsMaintenance()
+        {
+            using (var w = PointMarks())
+            {
+                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 1);
+                w.Answer("ActivityForm", f =>
+                {
+                    Grid(f, -11, "WO-P1");
+                    Grid(f, -12, VELVATEC.Roadsoft.PointPMark.OM.Lookups.ActivityLookup.GetByID(1));
+                    Grid(f, -8, "Repaint stop bar");
+                    Call(f, "_SaveButton_Click");
+                });
+                var list = PointMarkForm(w, "WorkOrderListForm");
+                w.Click("_AddWorkOrderButton_Click", list);
+                int order = Int(w.Db, "SELECT ID FROM PMARK_WorkOrder WHERE UserWorkOrderID = 'WO-P1'");
+                w.Answer("ActivityForm", f =>
+                {
+                    F<VELVATEC.Roadsoft.PointPMark.OM.WorkOrder>(f, "_WorkOrder").Status = VELVATEC.Roadsoft.PointPMark.OM.StatusWorkOrder.Completed;
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Answer("ActivityForm", f =>
+                {
+                    Grid(f, -1, DateTime.Today);
+                    Grid(f, -3, VELVATEC.Roadsoft.PointPMark.OM.Lookups.WorkTypeLookup.GetByID(2));
+                    Call(f, "_SaveButton_Click");
+                });
+                VisualHint.SmartPropertyGrid.PropertyEnumerator edit = null;
+                foreach (var row in GridOf(list))
+                    edit = edit ?? (row.Property.Id == order ? row : null);
+                list.GetType().GetMethod("_SmartPropertyGrid_PropertyButtonClicked", Any).Invoke(list, new object[] { null, new VisualHint.SmartPropertyGrid.PropertyButtonClickedEventArgs(edit) });
+                Application.DoEvents();
+
+                w.NoErrors();
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_WorkOrder o JOIN PMARK_WOPMark l ON l.WOItemID = o.ID WHERE l.PointMarkID = 1 AND o.UserWorkOrderID = 'WO-P1' AND l.Activity = 1"));
+                Assert.Equal(2, Count(w.Db, "SELECT Status FROM PMARK_WorkOrder WHERE ID = @ID", "@ID", order));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Maintenance WHERE PMarkID = 1 AND WorkType = 2"));
+            }
+        }
+
+        [Fact]
+        public void PointMarkDefaultsAndFieldVisibilityFromTheMainWindowAreKept()
+        {
+            using (var w = PointMarks())
+            {
+                w.Answer("PointMarkDefaultsFormDockParent", f =>
+                {
+                    var defaults = F<Form>(f, "_PtMarkDefaultsForm");
+                    Edit(defaults, "Description", "Arrow default");
+                    F<CheckBox>(defaults, "_UseDefaultsCheckbox").Checked = true;
+                    Call(defaults, "_SaveButton_Click");
+                    Toggle(F<Form>(f, "_PtMarkFieldSettingsForm"), "Description");
+                    f.Close();
+                });
+                MainDefaults(w, "_DefaultsMarkingMenuItem");
+
+                w.NoErrors();
+                var kept = w.SettingsAfterClosing();
+                Assert.True(kept.PointMarkDefault.UseDefaults);
+                Assert.Equal("Arrow default", kept.PointMarkDefault.Description);
+                Assert.NotEqual(new LDCSettings().PointMarkFields.Description, kept.PointMarkFields.Description);
+            }
+        }
+
+        [Fact]
+        public void GuardrailEntriesMissingTheirRequiredChoiceAreRefusedAndAnOpenWorkOrderAddsNoMaintenance()
+        {
+            using (var w = Guardrails())
+            {
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                var refusals = new List<string>();
+                Action<Form> refuse = box => { refusals.Add(box.Text); box.DialogResult = DialogResult.OK; };
+                w.Answer("ActivityForm", f =>
+                {
+                    w.Answer(f2 => true, refuse);
+                    Call(f, "_SaveButton_Click");
+                    f.DialogResult = DialogResult.Cancel;
+                });
+                w.Click("_AddInspectionButton_Click", w.Get<Form>("_InspectionForm"));
+                w.Answer("MaterialForm", f =>
+                {
+                    Grid(f, -2, (short)3);
+                    w.Answer(f2 => true, refuse);
+                    Call(f, "_SaveButton_Click");
+                    f.DialogResult = DialogResult.Cancel;
+                });
+                w.Click("_AddBlockButton_Click", w.Get<Form>("_BlockForm"));
+                w.Answer("ActivityForm", f =>
+                {
+                    Grid(f, -12, "WO-8");
+                    Grid(f, -11, VELVATEC.Roadsoft.Guardrail.OM.Lookups.ActivityLookup.GetByID(2));
+                    Grid(f, -8, "Check anchors");
+                    Call(f, "_SaveButton_Click");
+                });
+                w.Click("_AddWorkOrderButton_Click", w.Get<Form>("_WorkOrderListForm"));
+
+                w.NoErrors();
+                Assert.Equal(new[] { "Choose a Condition", "Choose Type" }, refusals);
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Inspection"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Material"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_WorkOrder WHERE UserWorkOrderID = 'WO-8' AND Status = 0"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Maintenance"));
+            }
+        }
+
+        [Fact]
+        public void PointMarkIsNotAddedWithoutARoadAtTheGpsAndNothingIsSavedWithoutASelection()
+        {
+            using (var w = PointMarks())
+            {
+                w.Click("AddButton_Click");
+                w.Click("AdjustButton_Click");
+                w.Click("SaveButton_Click");
+
+                w.NoErrors();
+                Assert.Null(PointMarkData(w).CurrentPointMark);
+                Assert.Equal(2, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Point"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Point WHERE IsUpdated = 1 OR IsAdjusted = 1"));
+            }
+        }
+    }
+}
