@@ -63,6 +63,8 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             }
             LDCUtils.CreateCommonViews(connectionInfo);
             new DBContextManager(new DrainageStructureDBContext(connectionInfo, SQLiteLanguageService.Current), SQLiteLanguageService.Current);
+            new DBContextManager(new CustomPointDBContext(connectionInfo, SQLiteLanguageService.Current), SQLiteLanguageService.Current);
+            new DBContextManager(new CustomLineDBContext(connectionInfo, SQLiteLanguageService.Current), SQLiteLanguageService.Current);
             new DBContextManager(new VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertDBContext(connectionInfo), SQLiteLanguageService.Current);
             new DBContextManager(new VELVATEC.Roadsoft.Driveway.OM.DrivewayDBContext(connectionInfo), SQLiteLanguageService.Current);
 
@@ -378,6 +380,14 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             WritePointLayer(connectionInfo, extent, "TTK_PMarkP", "SELECT ID, Longitude, Latitude, Description FROM PMARK_Point");
             WritePointLayer(connectionInfo, extent, "TTK_Storm_DrainageStructure", "SELECT s.ID, r.Longitude, r.Latitude, s.ExternalUniqueID, 'Drainage Structure' AS AssetType "
                 + "FROM [Stormwater01.DrainageStructure] s INNER JOIN [Network.PointReference] r ON r.ID = s.PointReferenceID");
+            foreach (var type in new[] { typeof(DrainagePipe), typeof(DrainageBasin), typeof(CustomPoint), typeof(CustomLine) })
+            {
+                var d = type.GetCustomAttribute<MapShapeLayerAttribute>().LayerDefaults;
+                var shapeType = d.ShapeType == TGISShapeType.ShapePoint ? TGIS_ShapeType.Point : d.ShapeType == TGISShapeType.Polygon ? TGIS_ShapeType.Polygon : TGIS_ShapeType.Arc;
+                using (new SampleLayer(connectionInfo, d.ShapeTable, shapeType, extent, Number("ID"), Text("Label", 100)))
+                {
+                }
+            }
             using (var rows = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(connectionInfo, "SELECT * FROM MapAnnotation"))
             using (var layer = new SampleLayer(connectionInfo, "TTK_MapAnnotation", TGIS_ShapeType.Point, extent, Number("ID"), Number("PRNo"), Text("RoadName", 100), Float("MP"),
                        Text("CreatedBy", 50), Date("CreatedDate"), Text("Notes", 255), Text("Title", 100)))

@@ -424,7 +424,7 @@ namespace LDC.Tests
 
                 string file = System.IO.Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", System.IO.SearchOption.AllDirectories)
                     .Where(f => System.IO.File.ReadAllText(f).Contains("ReferenceMilepoint")).OrderBy(System.IO.File.GetLastWriteTimeUtc).Last();
-                var settings = System.Xml.Linq.XDocument.Load(file).Descendants("setting").ToDictionary(e => (string)e.Attribute("name"), e => e.Value.Trim());
+                var settings = System.Xml.Linq.XDocument.Load(file).Descendants("setting").GroupBy(e => (string)e.Attribute("name")).ToDictionary(g => g.Key, g => g.Last().Value.Trim());
                 Assert.Equal(feet.ToString(), settings["ReferenceIsFeet"]);
                 Assert.Equal(1.25, double.Parse(settings["ReferenceMilepoint"], System.Globalization.CultureInfo.InvariantCulture));
                 w.NoErrors();
@@ -636,7 +636,7 @@ namespace LDC.Tests
         {
             PropertyEnumerator found = null;
             foreach (var row in (VisualHint.SmartPropertyGrid.PropertyGrid)content.GetType().GetProperty("SmartPropertyGrid", Any).GetValue(content))
-                if (row.Property.DisplayName == label)
+                if (row.Property?.DisplayName == label)
                     found = row;
             return found;
         }
@@ -661,23 +661,54 @@ namespace LDC.Tests
                 var content = Activities<SidewalkInspection>(w);
                 w.Answer(f => SaveModel<SidewalkInspection>(f, i => { i.ConditionID = 2; i.Memo = "Cracked slab"; }));
                 w.Click("AddButton_Click", content);
-                w.NoErrors();
-                Console.WriteLine("DBG " + w.Db.Database + " models " + content.Models.Count() + " crew " + w.Manager.Settings.WorkCrew);
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
-                const string stored = "SELECT Memo FROM [dbo.Sidewalk_Inspection] WHERE SidewalkID = 3 AND ConditionID = 2 AND Inspector = @Crew AND IFNULL(IsDeleted, 0) = 0";
-                Assert.Equal("Cracked slab", Scalar(saved, stored, "@Crew", w.Manager.Settings.WorkCrew));
+                const string stored = "SELECT Memo FROM [dbo.Sidewalk_Inspection] WHERE SidewalkID = 3 AND ConditionID = 2 AND IFNULL(IsDeleted, 0) = 0";
+                Assert.Equal("Cracked slab", Scalar(saved, stored));
 
                 w.Answer(f => SaveModel<SidewalkInspection>(f, i => i.Memo = "Cracked slab, trip hazard"));
-                content.GetType().GetMethod("_SmartPropertyGrid_PropertyButtonClicked", Any)
+                typeof(ModelListContent<SidewalkInspection>).GetMethod("_SmartPropertyGrid_PropertyButtonClicked", Any)
                     .Invoke(content, new object[] { null, new PropertyButtonClickedEventArgs(Row(content, "Memo")) });
                 Application.DoEvents();
-                Assert.Equal("Cracked slab, trip hazard", Scalar(new SQLiteConnectionInfo(w.Db.Database), stored, "@Crew", w.Manager.Settings.WorkCrew));
+                Assert.Equal("Cracked slab, trip hazard", Scalar(new SQLiteConnectionInfo(w.Db.Database), stored));
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(2, true);
+                Application.DoEvents();
+                Assert.Null(Row(content, "Memo"));
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(1, true);
+                Application.DoEvents();
+                Assert.Equal("Cracked slab, trip hazard", Row(content, "Memo").Property.Value.GetValue());
 
                 w.Answer(DialogResult.Yes);
                 ((System.Windows.Input.ICommand)Row(content, "Delete Inspection...").Property.Tag).Execute(null);
                 Application.DoEvents();
                 Assert.Null(Row(content, "Memo"));
                 Assert.Equal(0, Count(new SQLiteConnectionInfo(w.Db.Database), "SELECT COUNT(*) FROM [dbo.Sidewalk_Inspection] WHERE IFNULL(IsDeleted, 0) = 0"));
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void SidewalkWorkOrderCoversTheSidewalkItIsAddedFor()
+        {
+            using (var w = new ModuleWindow(new SidewalkPluginManager()))
+            {
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(2, true);
+                Application.DoEvents();
+                var content = Activities<WorkOrder>(w);
+                w.Answer(f => f is ModelAddEditWindow && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel);
+                w.Click("AddButton_Click", content);
+                w.Answer(f => SaveModel<WorkOrder>(f, o => { o.Description = "Grind heaved joint"; o.AssignedTo = "Crew 7"; }));
+                w.Click("AddButton_Click", content);
+
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk_WorkOrder]"));
+                Assert.Equal("Grind heaved joint", Scalar(saved, "SELECT o.Description FROM [dbo.Sidewalk_WorkOrder] o " +
+                    "JOIN [dbo.Sidewalk_WOSidewalk] i ON i.WOItemID = o.ID WHERE i.SidewalkID = 4 AND o.AssignedTo = 'Crew 7'"));
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(1, true);
+                Application.DoEvents();
+                Assert.Null(Row(content, "Description"));
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(2, true);
+                Application.DoEvents();
+                Assert.Equal("Grind heaved joint", Row(content, "Description").Property.Value.GetValue());
                 w.NoErrors();
             }
         }

@@ -6,10 +6,12 @@ using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.LDC.Core;
 using DALRINOR.Roadsoft.Custom.OM.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01;
 using VELVATEC.Roadsoft.LDC;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.Shared.Forms;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 using DALUtils = VELVATEC.Common.DB.DALUtils;
 
@@ -31,25 +33,32 @@ namespace LDC.Tests
 
         static void Click(object target, string handler)
         {
-            target.GetType().GetMethod(handler, Any).Invoke(target, new object[] { null, EventArgs.Empty });
+            var type = target.GetType();
+            while (type.GetMethod(handler, Any | BindingFlags.DeclaredOnly) == null)
+                type = type.BaseType;
+            type.GetMethod(handler, Any | BindingFlags.DeclaredOnly).Invoke(target, new object[] { null, EventArgs.Empty });
             Application.DoEvents();
         }
 
-        /// <summary>Answers every modal dialog with <paramref name="result"/> from a timer while <paramref name="action"/> runs.</summary>
+        /// <summary>Answers every modal dialog with <paramref name="result"/> from a timer while <paramref name="action"/> runs; an error shown fails the test.</summary>
         static void Answering(DialogResult result, Action action)
         {
+            var errors = new System.Collections.Generic.List<string>();
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
                     var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    System.IO.File.AppendAllText("/tmp/ldc/storm.trace", "forms: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Modal + f.Visible + ":" + f.Text + string.Join("|", f.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text)))) + "\n");
-                    if (form != null)
-                        form.DialogResult = result;
+                    if (form == null)
+                        return;
+                    if (form.Text == "Error")
+                        errors.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    form.DialogResult = result;
                 };
                 timer.Start();
                 action();
             }
+            Assert.Empty(errors);
         }
 
         static void Select(LDCManager manager, string layer, int id)
@@ -57,6 +66,202 @@ namespace LDC.Tests
             var mapLayer = manager.MapLayers[layer];
             mapLayer.SelectShape(Convert.ToInt32(Scalar(manager.ConnectionInfo, "SELECT UID FROM " + layer + "_FEA WHERE ID = @ID", "@ID", id)), true);
             Application.DoEvents();
+        }
+
+        static void Press(object window, string button)
+        {
+            var control = (Control)window.GetType().GetProperty(button, Any).GetValue(window);
+            typeof(Control).GetMethod("OnClick", Any).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        /// <summary>Puts the emulated GPS on the first segment of road <paramref name="prNo"/>, a fraction along it.</summary>
+        static void GpsAt(LDCManager manager, int prNo, double along)
+        {
+            var snap = (TatukGIS.NDK.TGIS_LayerVector)manager.GPSSnapMapLayer.TGISLayer;
+            TatukGIS.NDK.TGIS_Shape segment = null;
+            for (int uid = 1; segment == null; uid++)
+                if (Convert.ToInt32(snap.GetShape(uid).GetField("PRNo")) == prNo)
+                    segment = snap.GetShape(uid);
+            var at = segment.GetPoint(0, 0);
+            var to = segment.GetPoint(0, segment.GetPartSize(0) - 1);
+            var gps = manager.GPSHelper;
+            gps.EmulateGPS = true;
+            gps.Start("EMU", 4800);
+            var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
+            foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y + (to.Y - at.Y) * along, at.X + (to.X - at.X) * along, 90.0, 20.0 }))
+                typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void EachStormwaterAndCustomAssetWindowOpensFromTheMainWindow()
+        {
+            var manager = TestProgram.Open(TestDatabase.Sample(), Providers);
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                foreach (var name in new[] { "Drainage Structure", "Drainage Pipe", "Drainage Basin", "Custom Point", "Custom Line" })
+                {
+                    var window = main.InstancePluginForm(Module(name));
+                    Application.DoEvents();
+                    Assert.True(window.Visible, name);
+                }
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void TheDrainageWindowRestoresItsSavedDockLayoutAndFallsBackToTheDefaultOnABrokenOne()
+        {
+            var manager = TestProgram.Open(TestDatabase.Sample(), Providers);
+            var settings = manager.Settings.DrainageStructureSettings;
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                Application.DoEvents();
+                Assert.Equal(DockState.DockBottomAutoHide, window.DocumentAttachments.DockState);
+                window.DocumentAttachments.DockState = DockState.DockRight;
+                using (var stream = new System.IO.MemoryStream())
+                {
+                    Field<DockPanel>(window, "_DockPanel").SaveAsXml(stream, System.Text.Encoding.Unicode);
+                    settings.DockPanelStateXML = System.Text.Encoding.Unicode.GetString(stream.ToArray()).TrimStart('\uFEFF');
+                }
+                main.Close();
+            }
+            foreach (var (layout, expected) in new[] { (settings.DockPanelStateXML, DockState.DockRight), ("<broken", DockState.DockBottomAutoHide) })
+            {
+                manager = TestProgram.Open(TestDatabase.Sample(), Providers);
+                manager.Settings.DrainageStructureSettings.DockPanelStateXML = layout;
+                using (var main = TestProgram.MainWindow(manager))
+                {
+                    main.Show();
+                    var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                    Application.DoEvents();
+                    Assert.Equal(expected, window.DocumentAttachments.DockState);
+                    Assert.Equal(DockState.Document, ((DockContent)window.GetType().GetProperty("AssetContent", Any).GetValue(window)).DockState);
+                    main.Close();
+                }
+            }
+            Assert.Equal(string.Empty, manager.Settings.DrainageStructureSettings.DockPanelStateXML);
+        }
+
+        [Fact]
+        public void ACustomPointAddedAtTheGpsPointIsSavedWithItsShape()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db, Providers);
+            int id;
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<CustomPoint>)main.InstancePluginForm(Module("Custom Point"));
+                manager.ActiveLayer = manager.MapLayers["GALBETIA_Custom_Point"];
+                Application.DoEvents();
+                GpsAt(manager, 1001, 0.3);
+                Answering(DialogResult.OK, () => Press(window, "AddButton"));
+                id = window.DataManager.CurrentEntity.ID;
+                Click(window, "SaveButton_Click");
+                main.Close();
+            }
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal(1001L, Convert.ToInt64(Scalar(reopened, "SELECT r.CorridorID FROM [CustomModule.Point] p JOIN [Network.PointReference] r ON r.AssetID = p.ID AND r.LayerTypeID = 1000 WHERE p.ID = @ID", "@ID", id)));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM GALBETIA_Custom_Point_FEA WHERE ID = @ID", "@ID", id)));
+        }
+
+        [Fact]
+        public void APipeEntranceAddedToAStructureIsSavedWithIt()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db, Providers);
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                Answering(DialogResult.Cancel, () => Select(manager, "TTK_Storm_DrainageStructure", 1));
+                var structure = window.DataManager.CurrentEntity;
+                var entrance = (DrainageStructurePipe)structure.CreateNode();
+                entrance.EdgeID = 7;
+                structure.AddNode(entrance);
+                Click(window, "SaveButton_Click");
+                main.Close();
+            }
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM [Stormwater01.DrainageStructurePipe] WHERE NodeID = 1 AND DrainagePipeID = 7 AND IsDrainagePipeDefined = 1")));
+        }
+
+        /// <summary>
+        /// Issue 4: an entity saved, read back and deleted through its DBSet on a second database opened in the same
+        /// session; the change flags the program added to the first database's tables must not be assumed in the second
+        /// (it threw "no such column: IsDeleted" while the database statistics were read).
+        /// </summary>
+        [Fact]
+        public void AnEntityIsSavedReadAndDeletedThroughItsDBSetOnASecondDatabaseOfTheSession()
+        {
+            TestProgram.Open(TestDatabase.Sample(), Providers);
+            var db = TestDatabase.Sample();
+            TestProgram.Open(db, Providers);
+            var set = (RoadsoftShapeDBSet<DrainageStructure>)ModuleProviderManager.GetEntityMirrorPluginManager(Module("Drainage Structure")).ShapeDBSet;
+            var structure = new DrainageStructure { ExternalUniqueID = "CB-300" };
+            set.Create(structure);
+            structure.GroupName = "Elm St";
+            structure.Save();
+            var read = set.Retrieve(structure.ID);
+            Assert.Equal(("CB-300", "Elm St"), (read.ExternalUniqueID, read.GroupName));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT IsNew FROM [Stormwater01.DrainageStructure] WHERE ID = @ID", "@ID", structure.ID)));
+            read.Delete();
+            Assert.Null(set.Retrieve(structure.ID));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT COUNT(*) FROM [Stormwater01.DrainageStructure] WHERE ID = @ID", "@ID", structure.ID)));
+        }
+
+        [Fact]
+        public void ADrainageStructureAddedAtTheGpsPointIsEditedSavedAndDeletedAndAnotherAdjusted()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db, Providers);
+            int id;
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                manager.ActiveLayer = manager.MapLayers["TTK_Storm_DrainageStructure"];
+                Application.DoEvents();
+                GpsAt(manager, 1002, 0.5);
+                Answering(DialogResult.OK, () => Press(window, "AddButton"));
+                id = window.DataManager.CurrentEntity.ID;
+                Assert.True(id > 3);
+                window.DataManager.CurrentEntity.ExternalUniqueID = "CB-200";
+                Click(window, "SaveButton_Click");
+                Press(window, "PrevButton");
+                Assert.Equal(1, window.DataManager.CurrentEntity.ID);
+                main.Close();
+            }
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal("CB-200", Scalar(reopened, "SELECT ExternalUniqueID FROM [Stormwater01.DrainageStructure] WHERE ID = @ID", "@ID", id));
+            Assert.Equal(1002L, Convert.ToInt64(Scalar(reopened, "SELECT r.CorridorID FROM [Stormwater01.DrainageStructure] s JOIN [Network.PointReference] r ON r.ID = s.PointReferenceID WHERE s.ID = @ID", "@ID", id)));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM TTK_Storm_DrainageStructure_FEA WHERE ID = @ID", "@ID", id)));
+
+            manager = TestProgram.Open(reopened, Providers);
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                Select(manager, "TTK_Storm_DrainageStructure", id);
+                Assert.Equal("CB-200", window.DataManager.CurrentEntity.ExternalUniqueID);
+                Click(window, "_AssetContent_DeleteLocationRequested");
+                manager.ActiveLayer = manager.MapLayers["TTK_Storm_DrainageStructure"];
+                Answering(DialogResult.Cancel, () => Select(manager, "TTK_Storm_DrainageStructure", 2));
+                GpsAt(manager, 1001, 0.5);
+                Answering(DialogResult.OK, () => Press(window, "AdjustButton"));
+                Click(window, "SaveButton_Click");
+                main.Close();
+            }
+            Assert.Equal(1001L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT r.CorridorID FROM [Stormwater01.DrainageStructure] s JOIN [Network.PointReference] r ON r.ID = s.PointReferenceID WHERE s.ID = 2")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT IsAdjusted FROM [Stormwater01.DrainageStructure] WHERE ID = 2")));
+            reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal(0L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM [Stormwater01.DrainageStructure] WHERE ID = @ID", "@ID", id)));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM TTK_Storm_DrainageStructure_FEA WHERE ID = @ID", "@ID", id)));
         }
 
         [Fact]
@@ -72,18 +277,18 @@ namespace LDC.Tests
                 var layer = (TatukGIS.NDK.TGIS_LayerVector)manager.MapLayers["TTK_Storm_DrainageStructure"].TGISLayer;
                 Func<int, System.Drawing.Color> colour = id => ((TatukGIS.NDK.TGIS_ParamsSectionVector)typeof(TatukGIS.NDK.TGIS_LayerVector).GetMethod("ParamsFor", Any)
                     .Invoke(layer, new object[] { layer.GetShape(Convert.ToInt32(Scalar(db, "SELECT UID FROM TTK_Storm_DrainageStructure_FEA WHERE ID = @ID", "@ID", id))) })).Marker.Color;
-                System.IO.File.AppendAllText("/tmp/ldc/storm.trace", "open\n");
                 Assert.Equal(System.Drawing.Color.Red, colour(2));
-                System.IO.File.AppendAllText("/tmp/ldc/storm.trace", "red\n");
                 Answering(DialogResult.Cancel, () => Select(manager, "TTK_Storm_DrainageStructure", 2));
                 Assert.Equal(2, window.DataManager.CurrentEntity.ID);
                 var helpers = (System.Collections.IDictionary)Field<object>(window, "_ModelListHelper");
                 var inspections = helpers.Values.Cast<ModelListInitializationHelper>().Select(h => h.Content).Single(c => c.GetType().GetGenericArguments().Contains(typeof(DrainageStructureInspection)));
-                System.IO.File.AppendAllText("/tmp/ldc/storm.trace", "selected\n");
                 Answering(DialogResult.OK, () => Click(inspections, "AddButton_Click"));
+                Click(window, "SaveButton_Click");
+                Assert.Equal(System.Drawing.Color.LimeGreen, colour(2));
+                Assert.Equal(System.Drawing.Color.Red, colour(1));
                 main.Close();
             }
-            Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT COUNT(*) FROM [Stormwater01.DrainageStructureInspection] WHERE DrainageStructureID = 2")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT COUNT(*) FROM [Stormwater01.DrainageStructureInspection] WHERE AssetID = 2")));
             Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT Inspected FROM TTK_Storm_DrainageStructure_FEA WHERE ID = 2")));
         }
     }

@@ -25,7 +25,7 @@ namespace DALRINOR.Common.PCL
             EditorCategoryName = editorCategoryName ?? string.Empty;
             ModelName = string.IsNullOrEmpty(modelName) ? modelType.DisplayName() : modelName;
             Properties = modelType.GetRuntimeProperties()
-                .Where(p => p.GetMethod != null && !p.GetMethod.IsStatic && p.GetIndexParameters().Length == 0)
+                .Where(p => p.GetMethod != null && p.GetMethod.IsPublic && !p.GetMethod.IsStatic && p.GetIndexParameters().Length == 0)
                 .GroupBy(p => p.Name)
                 .Select(g => g.OrderBy(p => Depth(modelType, p.DeclaringType)).First())
                 .Where(p => p.IsBrowsable() || p.GetCustomAttribute<SubCategoryModelAttribute>(true) != null)

@@ -27,7 +27,7 @@ namespace DALRINOR.Entity.Storage.SQLite
                 var existing = DBContextManager.ColumnNames(provider, language, initializer.Table);
                 if (DBContextManager.IsView(provider, language, initializer.Table))
                 {
-                    initializer.TracksDataCollectChanges = _Flags.All(existing.Contains);
+                    initializer.SetTracksDataCollectChanges(provider, _Flags.All(existing.Contains));
                     continue;
                 }
                 foreach (var flag in _Flags.Where(f => !existing.Contains(f)))
@@ -35,7 +35,7 @@ namespace DALRINOR.Entity.Storage.SQLite
                     DALUtils.Inline.ExecuteNonQuery(provider, "ALTER TABLE " + initializer.TableKey + " ADD "
                         + language.CreateColumnDefinition(new ColumnAttribute(flag, SqlDbType.Bit), "0"));
                 }
-                initializer.TracksDataCollectChanges = true;
+                initializer.SetTracksDataCollectChanges(provider, true);
             }
         }
     }

@@ -253,7 +253,7 @@ namespace DALRINOR.Entity.Storage
             if (IsView)
                 return;
             var key = "[" + Initializer.KeyPair.Value.Name + "]=@ID";
-            if (Initializer.TracksDataCollectChanges)
+            if (Initializer.TracksDataCollectChanges(ConnectionProvider))
             {
                 DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, "DELETE FROM " + Initializer.TableKey + " WHERE " + key + " AND [IsNew]=1", "@ID", id);
                 DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, "UPDATE " + Initializer.TableKey + " SET [IsDeleted]=1 WHERE " + key, "@ID", id);
@@ -480,7 +480,7 @@ namespace DALRINOR.Entity.Storage
                 AddParameter(names, parameters, kvp.Value.Name, ValueConverter.ToDatabase(kvp.Key.GetValue(entity)));
             foreach (var resolver in HostRelationships(initializer))
                 AddParameter(names, parameters, resolver.HostColumn.Name, ForeignKeyOf(resolver, entity));
-            if (initializer.TracksDataCollectChanges)
+            if (initializer.TracksDataCollectChanges(ConnectionProvider))
             {
                 AddParameter(names, parameters, "IsNew", true);
                 AddParameter(names, parameters, "IsUpdated", true);
@@ -508,7 +508,7 @@ namespace DALRINOR.Entity.Storage
                 AddParameter(names, parameters, kvp.Value.Name, ValueConverter.ToDatabase(kvp.Key.GetValue(entity)));
             foreach (var resolver in HostRelationships(initializer))
                 AddParameter(names, parameters, resolver.HostColumn.Name, ForeignKeyOf(resolver, entity));
-            if (initializer.TracksDataCollectChanges)
+            if (initializer.TracksDataCollectChanges(ConnectionProvider))
                 AddParameter(names, parameters, "IsUpdated", true);
             if (names.Count == 0)
                 return;
@@ -533,7 +533,7 @@ namespace DALRINOR.Entity.Storage
         private string Where(string condition)
         {
             var conditions = new List<string>();
-            if (Initializer.TracksDataCollectChanges)
+            if (Initializer.TracksDataCollectChanges(ConnectionProvider))
                 conditions.Add("COALESCE([IsDeleted],0)=0");
             if (!string.IsNullOrEmpty(condition))
                 conditions.Add("(" + condition + ")");

@@ -160,11 +160,21 @@ namespace DALRINOR.Entity.Storage
 
         public IEntityDBInitializer SettingsInitializer { get; protected set; }
 
+        private readonly HashSet<string> _DataCollectDatabases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
         /// <summary>
-        /// Whether the table carries the data collection's change flags (IsNew, IsUpdated, IsDeleted, IsAdjusted),
-        /// see <see cref="SQLite.LDCCrudMechanicHelper"/>.
+        /// Whether the table in the provider's database carries the data collection's change flags (IsNew, IsUpdated,
+        /// IsDeleted, IsAdjusted), see <see cref="SQLite.LDCCrudMechanicHelper"/>; another database opened later may not yet.
         /// </summary>
-        public bool TracksDataCollectChanges { get; internal set; }
+        public bool TracksDataCollectChanges(IDBConnectionProvider provider) => provider != null && _DataCollectDatabases.Contains(provider.Database);
+
+        internal void SetTracksDataCollectChanges(IDBConnectionProvider provider, bool tracks)
+        {
+            if (tracks)
+                _DataCollectDatabases.Add(provider.Database);
+            else
+                _DataCollectDatabases.Remove(provider.Database);
+        }
 
         public virtual string CreateSqlScript
         {

@@ -72,7 +72,8 @@ namespace DALRINOR.LDC.Core
         /// </summary>
         private void DrainageStructure_CurrentDataChanged(object sender, EventArgs e)
         {
-            (CurrentEntity as DrainageStructure).Inspections.CollectionChanged += DrainageStructure_Inspections_CollectionChanged;
+            if (CurrentEntity is DrainageStructure structure)
+                structure.Inspections.CollectionChanged += DrainageStructure_Inspections_CollectionChanged;
         }
 
         private void DrainageStructure_Inspections_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

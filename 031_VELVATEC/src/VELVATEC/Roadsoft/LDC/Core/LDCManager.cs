@@ -329,13 +329,17 @@ namespace VELVATEC.Roadsoft.LDC.Core
         #region Map layers
 
         /// <summary>
-        /// One LDCSqlMapLayer per TTK_ layer of the database and the user's external file layers, put on the main map
+        /// One LDCSqlMapLayer per TTK_ layer of the database and per layer [dbo.zlkMAP_LayerDefaults] registers (the
+        /// entity-mirror modules' tables keep their own names), and the user's external file layers, put on the main map
         /// with the saved visibility and legends; then the hidden and scratch layers the GPS and modules work on.
         /// </summary>
         private void LoadMapLayers(IDBConnectionProvider connection)
         {
+            var registered = new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            using (var table = DALUtils.Inline.GetDataTable(connection, "SELECT ShapeTable FROM [dbo.zlkMAP_LayerDefaults] WHERE ShapeTable IS NOT NULL"))
+                registered.UnionWith(table.Rows.Cast<DataRow>().Select(row => (string)row[0]));
             foreach (string name in SqlMapLayer.AvailableLayers(connection)
-                .Where(n => n.StartsWith(LayerPrefix, StringComparison.OrdinalIgnoreCase)))
+                .Where(n => n.StartsWith(LayerPrefix, StringComparison.OrdinalIgnoreCase) || registered.Contains(n)))
             {
                 var layer = new LDCSqlMapLayer(connection, name);
                 if (layer.CanOpen(out string failure))

@@ -15,7 +15,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
     /// their AssetID and travel with it when the layer is exported. IsNew marks an asset made in
     /// the field, IsAdjusted one whose place was changed there.
     /// </summary>
-    public abstract class RoadsoftAssetBase<T, TProject, TWorkOrder, TInspection> : MirrorableShapeBaseModel<T>
+    public abstract class RoadsoftAssetBase<T, TProject, TWorkOrder, TInspection> : MirrorableShapeBaseModel<T>, IShape
         where T : RoadsoftAssetBase<T, TProject, TWorkOrder, TInspection>, new()
         where TWorkOrder : class, new()
         where TInspection : class, new()

@@ -992,6 +992,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         public override T Retrieve(int id, bool populateCollections = true, DbTransaction transaction = null, IRelationshipRecursionShield recursionShield = null)
         {
             var entity = base.Retrieve(id, populateCollections, transaction, recursionShield);
+            if (entity == null)
+                return null;
 
             var entityPointReferenceProperty = EntityInitializer.Type.GetRuntimeProperties().FirstOrDefault(pr => pr.PropertyType == typeof(PointReference));
             var networkAtt = typeof (T).GetCustomAttribute<LinearNetworkComponentAttribute>();
