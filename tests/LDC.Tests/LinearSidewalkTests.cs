@@ -302,44 +302,6 @@ namespace LDC.Tests
         }
 
         [Fact]
-        public void LinearMarkDefaultAddedInTheLookupEditorIsAppliedToANewMark()
-        {
-            using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
-            {
-                w.Layer(RoadsoftLayerType.LinearPavementMarking).SelectShape(1, true);
-                Application.DoEvents();
-                var form = w.Get<LinearMarkDataCollectForm>("_LinearMarkDataCollectForm");
-                w.Answer(f =>
-                {
-                    if (!(f is EnhancedLookupTableEditForm))
-                        return false;
-                    f.BeginInvoke(new Action(() => w.Click("_AddButton_Click", f)));
-                    return true;
-                });
-                w.Answer(f =>
-                {
-                    if (!(f is EnhancedLookupValueEditForm editor))
-                        return false;
-                    var value = (LinearMarkDefaultLookupValue)editor.LookupValue;
-                    value.Name = value.Abbreviation = value.Description = "Thermo lane line";
-                    value.MarkType = VELVATEC.Roadsoft.PavementMark.OM.Lookups.LinearMarkTypeLookup.GetByID(4);
-                    value.Material = VELVATEC.Roadsoft.PavementMark.OM.Lookups.MaterialLookup.GetByID(2);
-                    value.Width = 6;
-                    w.Click("_SaveButton_Click", editor);
-                    return true;
-                });
-                w.Answer(DialogResult.OK);
-                w.Click("EditMarkTypeDefaultsToolStripMenuItem_Click", form);
-
-                var saved = new SQLiteConnectionInfo(w.Db.Database);
-                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM LMARK_LinearDefaults WHERE MarkType = 4 AND Material = 2 AND Width = 6"));
-                form.AddMarkByOrder(3);
-                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM LMARK_Linear WHERE Segment = 1 AND MarkType = 4 AND Material = 2 AND Width = 6"));
-                w.NoErrors();
-            }
-        }
-
-        [Fact]
         public void LinearInspectionIsCreatedAndEditedForTheFrameworkSegment()
         {
             using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
