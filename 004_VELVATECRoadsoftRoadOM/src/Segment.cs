@@ -148,8 +148,18 @@ namespace VELVATEC.Roadsoft.Road.OM
         public byte Lanes
         {
             get { return _Lanes; }
-            set { SetField(ref _Lanes, value); }
+            set
+            {
+                if (SetField(ref _Lanes, value))
+                    LanesChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
+
+        /// <summary>
+        /// Refreshes the rating form's lanes box, bound to Lanes, when the lane buttons or keys change it: Mono's WinForms
+        /// bindings watch a "Changed" event of the property only, not PropertyChanged.
+        /// </summary>
+        public event EventHandler LanesChanged;
 
         public decimal Width
         {

@@ -446,6 +446,8 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
 				//Add Dockpanel state management for columns
 				ApplySavedDockPanelState();
 
+				// An added guardrail is selected on the active layer: this module's, as for the other modules.
+				LDCManager.ActiveLayer = PluginMapLayer;
 				SetSelectedGuardrailFromSelection();
 
 				//Get the saved legend states

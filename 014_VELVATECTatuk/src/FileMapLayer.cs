@@ -767,6 +767,8 @@ namespace VELVATEC.Tatuk
 
                 //Reopen the layer with the known specifics about whether the layer is a vector with saving or not.
                 mapLayer.TGISLayer = FileLayerFormat.CreateTGISLayer(fileMapLayer.Filename, fileMapLayer.LayerFormat.Format);
+                // On the viewer too the layer goes by its full path (FWChangeListForm finds and deletes its image layer by it).
+                mapLayer.TGISLayer.Name = mapLayer.Name;
                 mapLayer.TGISLayer.Open();
 
                 // The reopened layer is a new object, so RTree use is set again. Field rules are

@@ -135,6 +135,14 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
+        /// Drops the loaded LabelFields, so the next read loads the layer's fields as they are now.
+        /// </summary>
+        public void Refresh()
+        {
+            _LabelFieldList = null;
+        }
+
+        /// <summary>
         /// Loads the LabelFields for the MapLayer from the shape file.
         /// </summary>
         protected virtual void LoadLabelFields()

@@ -296,10 +296,11 @@ namespace VELVATEC.Roadsoft.LDC.Road
 		}
 
 		/// <summary>
-		/// Returns the most recently inspected sample whose applies-to range covers bmp on road
-		/// prno, or 0 when none exists. The range is half-open: BMP &lt;= bmp &lt; EMP.
+		/// Returns the most recently inspected sample other than sampleID whose applies-to range covers bmp on road
+		/// prno, or 0 when none exists. The range is half-open: BMP &lt;= bmp &lt; EMP. The query runs on its own
+		/// connection, which still sees the applies-to rows of a sample being adjusted that the save has deleted.
 		/// </summary>
-		private int GetLatestSampleID(int prno, decimal bmp)
+		private int GetLatestSampleID(int prno, decimal bmp, int sampleID)
 		{
 			using(DataTable table = new DataTable())
 			{
@@ -316,8 +317,10 @@ namespace VELVATEC.Roadsoft.LDC.Road
 	                                       FROM URCI_SampleAppliesTo
                                              INNER JOIN URCI_Sample ON URCI_SampleAppliesTo.SampleID=URCI_Sample.ID
 	                                       WHERE URCI_SampleAppliesTo.PRNO=@PRNo AND URCI_SampleAppliesTo.BMP<=@BMP AND URCI_SampleAppliesTo.EMP>@BMP
+                                             AND URCI_Sample.ID<>@SampleID
                                           ORDER BY URCI_Sample.InspectionDate DESC ";
 						cmd.AddParameterWithValue("@PRNo", prno);
+						cmd.AddParameterWithValue("@SampleID", sampleID);
 						cmd.AddParameterWithValue("@BMP", bmp);
 						using(var dbr = cmd.ExecuteReader())
 						{
@@ -712,7 +715,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
 
                                 // Now insert into the app-applies-to table:
                                 if(newSampleID > 0) {
-                                    var latestSampleID = GetLatestSampleID(_NewSample.BegPRNo, (decimal)_NewSample.BMP);
+                                    var latestSampleID = GetLatestSampleID(_NewSample.BegPRNo, (decimal)_NewSample.BMP, newSampleID);
                                     if (latestSampleID > 0) {
                                         VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(t,
                                             @"INSERT INTO URCI_SampleAppliesTo (SampleID, FWSegID, PRNo, BMP, EMP)

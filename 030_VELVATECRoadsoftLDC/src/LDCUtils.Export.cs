@@ -21,7 +21,7 @@ namespace VELVATEC.Roadsoft.LDC
     /// <summary>
     /// The export of the collected data to the desktop program and the backup of the stored files. An export is a zip
     /// (.ldc2rs) holding LDCtoRS.sql, a T-SQL script that loads every table listed in zlkExportTables (rows picked by
-    /// its filter clause) into a temp table [#LDC_name], and the files stored in the LDC since the database arrived.
+    /// its filter clause) into a temp table [#LDC_name], the files stored in the LDC since the database arrived and the GPS logs.
     /// </summary>
     internal static partial class LDCUtils
     {
@@ -110,6 +110,9 @@ namespace VELVATEC.Roadsoft.LDC
             {
                 File.WriteAllText(Path.Combine(stagingFolder, ExportScriptName), BuildExportScript(connection), Encoding.UTF8);
                 BackupExportPhotosAndDocs(ldcManager, stagingFolder, true);
+                if (Directory.Exists(ldcManager.GPSLogDirectory))
+                    foreach (string log in Directory.GetFiles(ldcManager.GPSLogDirectory, "*.log"))
+                        File.Copy(log, Path.Combine(stagingFolder, Path.GetFileName(log)));
 
                 object jurisdiction = DALUtils.Inline.GetScalar(connection, "SELECT JurisdictionCode FROM DBVersion");
                 string name = string.Format(CultureInfo.InvariantCulture, "LDCtoRS_{0}_{1:yyyy_MM_dd_HH_mm}{2}",

@@ -646,7 +646,7 @@ namespace VELVATEC.Roadsoft.LDC
 
         private void InitializeEntityMirror()
         {
-            EntityMirrorArchitecture.Initialize(new RoadsoftUserInterfaceHelper(), new DALRINOR.LDC.Core.ModuleProviderManager(), DALRINOR.Entity.Storage.SQLite.SQLiteLanguageService.Current);
+            EntityMirrorArchitecture.Initialize(new RoadsoftUserInterfaceHelper(), new DALRINOR.LDC.Core.ModuleProviderManager(LDCUtils.ReleaseVersion), DALRINOR.Entity.Storage.SQLite.SQLiteLanguageService.Current);
 
             // These are explicit casts, so they throw at startup if the helper lacks either
             // interface.

@@ -74,7 +74,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Execute(FrameworkVersionTable);
                 db.Insert("FW_VersionInfo", "JurisdictionType", (int)frameworkInfo.JurisdictionType, "JurisdictionCode", frameworkInfo.JurisdictionCode,
                     "JurisdictionName", frameworkInfo.JurisdictionName, "MapVersion", frameworkInfo.MapVersion, "MapMigrationVersion", frameworkInfo.MapVersion,
-                    "DistributionVersion", "3.0", "CustomCounties", string.Empty, "Projection", "4326", "StateCode", 26, "License", NoLicense,
+                    "DistributionVersion", "3.0", "CustomCounties", string.Empty, "Projection", MapEPSG.ToString(), "StateCode", 26, "License", NoLicense,
                     "IsMetric", 0, "CrashModuleEnabled", 0, "BridgeModuleEnabled", 0);
                 db.Execute(MapAnnotationTable);
                 db.Execute(NetworkRoadView);
@@ -359,7 +359,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
         {
             var corner1 = SampleNetwork.ToCoordinate(new Node(null, -0.5, -0.5));
             var corner2 = SampleNetwork.ToCoordinate(new Node(null, 2.5, 2.1));
-            var extent = new TGIS_Extent(corner1.Longitude, corner1.Latitude, corner2.Longitude, corner2.Latitude);
+            var extent = MapExtent(corner1, corner2);
 
             using (var layer = new SampleLayer(connectionInfo, "TTK_FWSeg", TGIS_ShapeType.Arc, extent,
                        Number("ID"), Number("FWSegID"), Number("PRNo"), Text("Name", 100), Float("Bmp"), Float("Emp"), Number("NFC")))

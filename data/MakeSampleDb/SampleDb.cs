@@ -71,6 +71,11 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
     /// </summary>
     internal sealed class SampleLayer : IDisposable
     {
+        /// <summary>The map's system (FW_VersionInfo.Projection): Michigan GeoRef, in meters, as the program's databases are.</summary>
+        public const int MapEPSG = 3078;
+
+        private static readonly ProjectionHelper Map = new ProjectionHelper(MapEPSG.ToString());
+
         private readonly TGIS_LayerSqlAbstract _Layer;
         private readonly TGIS_ShapeType _ShapeType;
 
@@ -90,13 +95,28 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
 
         public static TGIS_FieldInfo Date(string name) => new TGIS_FieldInfo { Name = name, FieldType = TGIS_FieldType.Date, Width = 25 };
 
-        /// <summary>Adds a shape through <paramref name="points"/> with field/value pairs; returns its UID.</summary>
+        /// <summary>The map extent holding the longitude/latitude box between two corners.</summary>
+        public static TGIS_Extent MapExtent(Coordinate southWest, Coordinate northEast)
+        {
+            var corners = new[] { southWest, northEast, new Coordinate(southWest.Longitude, northEast.Latitude), new Coordinate(northEast.Longitude, southWest.Latitude) }
+                .Select(ToMap).ToList();
+            return new TGIS_Extent(corners.Min(p => p.X), corners.Min(p => p.Y), corners.Max(p => p.X), corners.Max(p => p.Y));
+        }
+
+        private static TGIS_Point ToMap(Coordinate point)
+        {
+            double x = point.Longitude, y = point.Latitude;
+            Map.Project(ref x, ref y);
+            return new TGIS_Point(x, y);
+        }
+
+        /// <summary>Adds a shape through <paramref name="points"/> (longitude/latitude, projected onto the map) with field/value pairs; returns its UID.</summary>
         public int Add(IEnumerable<Coordinate> points, params object[] fieldValues)
         {
             var shape = _Layer.CreateShape(_ShapeType);
             shape.AddPart();
             foreach (var point in points)
-                shape.AddPoint(new TGIS_Point(point.Longitude, point.Latitude));
+                shape.AddPoint(ToMap(point));
             for (int i = 0; i + 1 < fieldValues.Length; i += 2)
                 shape.SetField((string)fieldValues[i], fieldValues[i + 1]);
             return shape.Uid;

@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                 db.Insert("LMARK_LinearType", "ID", id, "Name", name, "Description", name, "Abbreviation", "LT" + id, "UserDefined", 0,
                     "DisplayPriority", id, "SafetyPriority", Math.Min(id, 3), "LeftPartial", leftPartial, "RightPartial", rightPartial, "IsDouble", isDouble);
             Named(db, "LMARK_zlk_Material", "Waterborne paint", "Thermoplastic", "Epoxy", "Polyurea");
-            foreach (var (id, name, multiplier) in new[] { (1, "Yellow", 1), (2, "White", 1) })
+            foreach (var (id, name, multiplier) in new[] { (1, "Yellow", System.Drawing.Color.Yellow.ToArgb()), (2, "White", System.Drawing.Color.White.ToArgb()) })
                 db.Insert("LMARK_zlk_Color", "ID", id, "Name", name, "Description", name, "Abbreviation", name.Substring(0, 1), "UserDefined", 0, "Multiplier", multiplier);
             Named(db, "LMARK_zlk_LatOffset", "Center", "Left edge", "Right edge");
             foreach (var (id, name, multiplier) in new[] { (1, "High", 3), (2, "Medium", 2), (3, "Low", 1) })

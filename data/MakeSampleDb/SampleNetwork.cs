@@ -53,7 +53,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
     /// <summary>
     /// A small grid of rural roads south of Lansing, Michigan: two east-west roads two miles long, three north-south
     /// roads one mile long joining them, and a gravel lane north of the middle crossing. Positions are kept in miles
-    /// and turned into WGS84 longitude/latitude (the map's X/Y) near the origin.
+    /// and turned into WGS84 longitude/latitude near the origin (the map layers project them, see SampleLayer).
     /// </summary>
     internal sealed class SampleNetwork
     {

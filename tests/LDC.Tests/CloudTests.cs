@@ -356,35 +356,53 @@ namespace LDC.Tests
         }
 
         [Fact]
-        public void LoginsCloudDownloadListsTheDatabasePackagesAndDownloadsTheChosenOne()
+        public void LoginsCloudDownloadListsTheDatabasePackagesAndLoadsTheChosenOne()
         {
             OnWindowThread();
             var manager = OpenSent(out var sent);
-            string package = Path.ChangeExtension(sent.Database, ".ldcz");
+            using var named = CoreTests.NameDatabaseInSettings(manager, sent.Database);
+            string package = Path.ChangeExtension(sent.Database, ".ldcz"), entry = Path.GetFileNameWithoutExtension(sent.Database) + ".ldcdb";
             DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(sent, "UPDATE Culvert SET UserCvrtNo = 'From the cloud' WHERE ID = 1");
             using (var zip = ZipFile.Open(package, ZipArchiveMode.Create))
-                zip.CreateEntryFromFile(sent.Database, "cloud.ldcdb");
+                zip.CreateEntryFromFile(sent.Database, entry);
             Upload(_Cloud.ConnectionString, package, VELVATEC.Roadsoft.LDC.LDCUtils.CloudBlobProperties(manager));
             string downloads = Path.Combine(Path.GetDirectoryName(sent.Database), "downloads");
             Directory.CreateDirectory(downloads);
+            manager.Settings.LastLDCCloudDownloadPath = downloads;
+            Settings.Default.CloudKey = AzuriteFixture.Key;
+            string loaded = Path.Combine(SharedUtils.RSToLDCFolder, entry);
+            var seen = new List<string>();
+            int waited = 0;
 
-            using (var import = new CloudImportForm(true, downloads))
+            using (var login = new LoginForm(manager))
+            using (new Answers(form =>
             {
-                import.Show();
-                var grid = Get<DataGridView>(import, "_ExportsGrid");
-                PumpUntil(() => grid.Rows.Count > 0);
-                var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == Path.GetFileName(package));
-                Assert.Equal(Path.GetFileNameWithoutExtension(sent.Database), row.Cells[0].Value);
-                grid.CurrentCell = row.Cells[0];
-                Get<Button>(import, "_DownloadButton").PerformClick();
-                PumpUntil(() => import.DownloadedFileLocation.Length > 0);
-                Assert.Equal(DialogResult.OK, import.DialogResult);
-                Assert.Equal(Path.Combine(downloads, Path.GetFileName(package)), import.DownloadedFileLocation);
+                var grid = form is CloudImportForm ? Get<DataGridView>(form, "_ExportsGrid") : null;
+                if (grid == null)
+                {
+                    seen.Add(Message(form));
+                    Press(form, "OK");
+                }
+                else if (++waited > 300)
+                    form.Close();
+                else if (grid.Rows.Count > 0 && seen.Count == 0)
+                {
+                    var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == Path.GetFileName(package));
+                    seen.Add((string)row.Cells[0].Value);
+                    grid.CurrentCell = row.Cells[0];
+                    Get<Button>(form, "_DownloadButton").PerformClick();
+                }
+            }))
+            {
+                login.Show();
+                Get<Button>(login, "_DownloadDatabase").PerformClick();
+                PumpUntil(() => manager.Settings.DBPath == loaded);
             }
 
-            string folder = Path.Combine(downloads, "opened");
-            ZipFile.ExtractToDirectory(Path.Combine(downloads, Path.GetFileName(package)), folder);
-            Assert.Equal("From the cloud", DALRINOR.Common.DB.PCL.DALUtils.Inline.GetScalar(new SQLiteConnectionInfo(Path.Combine(folder, "cloud.ldcdb")), "SELECT UserCvrtNo FROM Culvert WHERE ID = 1"));
+            Assert.Equal(new[] { Path.GetFileNameWithoutExtension(sent.Database) }, seen);
+            Assert.Null(manager.ConnectionInfo);
+            Assert.Equal(downloads, LDCSettings.Load(LDCManager.SettingsPath).LastLDCCloudDownloadPath);
+            Assert.Equal("From the cloud", DALRINOR.Common.DB.PCL.DALUtils.Inline.GetScalar(new SQLiteConnectionInfo(loaded), "SELECT UserCvrtNo FROM Culvert WHERE ID = 1"));
         }
 
         [Fact]
@@ -519,6 +537,10 @@ namespace LDC.Tests
                     PumpUntil(() => Get<DataGridView>(list, "_ChangeRequestsDataGridView").Rows.Count == 1);
                     var listed = Get<VELVATEC.Roadsoft.Shared.OM.FWChange>(list, "_FWChange");
                     Assert.Equal("Missing cul-de-sac", listed.Title);
+                    Get<Button>(list, "_ApplyToMapButton").PerformClick();
+                    var outline = Get<VELVATEC.Tatuk.ScratchMapLayer>(list, "_OutlineLayer").TGISLayer;
+                    var placed = outline.FindFirst(outline.Extent, "ID=" + listed.ID).Extent;
+                    Assert.Equal(new[] { 499992d, 399692, 500408, 400008 }, new[] { placed.XMin, placed.YMin, placed.XMax, placed.YMax });
                     listed.PersonalNotes = "Seen on the May drive.";
                     Get<Button>(list, "_SaveButton").PerformClick();
                     var submitting = (Task<bool>)Call(list, "SubmitToCloud", listed);

@@ -32,7 +32,7 @@ namespace LDC.Tests
         /// The open database named in the settings, and its path and map in its statistics, as the login form finds them once
         /// the program opened it; disposing names none again, so the next start does not reopen it.
         /// </summary>
-        static IDisposable NameDatabaseInSettings(LDCManager manager, string path)
+        internal static IDisposable NameDatabaseInSettings(LDCManager manager, string path)
         {
             typeof(LDCSettings).GetField("_DBPath", Any).SetValue(manager.Settings, path);
             typeof(DBStatisticsViewModel).GetProperty("DBPath").SetValue(manager.DBInfo, path);
@@ -252,6 +252,41 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void ExportCarriesTheGpsLogOfTheEmulatedDrive()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            using var named = NameDatabaseInSettings(manager, db.Database);
+            var note = DALUtils.Inline.GetDataTable(db, "SELECT Latitude, Longitude FROM MapAnnotation WHERE ID = 1").Rows[0];
+            string target = Path.Combine(Path.GetDirectoryName(db.Database), "exports");
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var drive = typeof(MapTests).GetMethod("DriveGps", Any);
+                ((Form)drive.Invoke(null, new object[] { main, manager, Convert.ToDouble(note["Latitude"]), Convert.ToDouble(note["Longitude"]) })).Close();
+                using (var dialogs = new Dialogs("Yes", "OK"))
+                using (var export = new ExportForm(manager))
+                {
+                    export.Show();
+                    Get<ComboBox>(export, "_PathComboBox").Text = target;
+                    Get<Button>(export, "_ExportButton").PerformClick();
+                    Assert.Equal(new[] { "Export to Roadsoft", "Export Created" }, dialogs.Titles);
+                }
+                main.Close();
+            }
+
+            string package = Directory.GetFiles(target).Single();
+            Assert.True(VELVATEC.Roadsoft.Shared.LDCUtils.LDCExportContainsGPSLogs(package));
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(package))
+            using (var log = new StreamReader(zip.Entries.Single(e => e.FullName.EndsWith(".log")).Open()))
+            {
+                var position = log.ReadLine().Split(',');
+                Assert.Equal(Convert.ToDouble(note["Latitude"]), double.Parse(position[1], System.Globalization.CultureInfo.InvariantCulture), 5);
+                Assert.Equal(Convert.ToDouble(note["Longitude"]), double.Parse(position[2], System.Globalization.CultureInfo.InvariantCulture), 5);
+            }
+        }
+
+        [Fact]
         public void DocumentsOfTheSelectedSupportAreStoredRenamedSearchedAndDeleted()
         {
             var db = TestDatabase.Sample();
@@ -310,6 +345,55 @@ namespace LDC.Tests
             var missing = new LDCPhotoStoreManager(manager).GetFile(Convert.ToInt32(stored["ID"]), DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1);
             byte[] shown = ((LDCFileStoreFile)missing).File;
             Assert.Equal(File.ReadAllBytes(Path.Combine(manager.FileStoreDirectory, "FILE_NOT_FOUND.jpg")), shown);
+        }
+
+        [Fact]
+        public void LinearMarkColourAddedInTheLookupEditorIsStored()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            var colours = VELVATEC.Roadsoft.PavementMark.OM.Lookups.ColorLookup;
+            bool added = false, saved = false;
+            var listed = new List<string>();
+            using (var main = TestProgram.MainWindow(manager, new VELVATEC.LDC.PavementMark.Linear.LinearPavementMarkPluginManager()))
+            using (var dialogs = new Dialogs(form =>
+            {
+                switch (form)
+                {
+                    case EnhancedLookupTableEditForm table when !added:
+                        added = true;
+                        table.BeginInvoke(new Action(() => Get<Button>(table, "_AddButton").PerformClick()));
+                        return true;
+                    case EnhancedLookupValueEditForm editor when !saved:
+                        saved = true;
+                        editor.LookupValue.Description = "Lime";
+                        editor.LookupValue.Abbreviation = "LM";
+                        editor.BeginInvoke(new Action(() => Get<Button>(editor, "_SaveButton").PerformClick()));
+                        return true;
+                    case EnhancedLookupValueEditForm editor:
+                        editor.Close();
+                        return true;
+                    case EnhancedLookupTableEditForm table:
+                        listed.AddRange(Get<DataGridView>(table, "_DefinitionEditGridView").Rows.Cast<DataGridViewRow>()
+                            .Select(r => ((EnhancedLookupValue)r.DataBoundItem).Description));
+                        table.Close();
+                        return true;
+                }
+                return false;
+            }))
+            {
+                main.Show();
+                main.InstancePluginForm(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.LinearPavementMarking);
+                colours.Refresh();
+                EnhancedLookupTableEditForm.ShowDialogSingleModule(VELVATEC.Roadsoft.PavementMark.OM.Lookups.Instance().ModuleType.Name, colours, ModulePermissions.ReadWrite);
+                Assert.Empty(dialogs.Seen);
+                main.Close();
+            }
+
+            Assert.Contains("Lime", listed);
+            Assert.Equal("LM", Scalar(new DALRINOR.Entity.Storage.SQLite.SQLiteConnectionInfo(db.Database), "SELECT Abbreviation FROM LMARK_zlk_Color WHERE Description = 'Lime'"));
+            var yellowAgain = new VELVATEC.Roadsoft.PavementMark.OM.Linear.ColorLookupValue { Description = "Lemon", Color = System.Drawing.Color.Yellow };
+            Assert.False(yellowAgain.IsValid());
         }
 
         [Fact]

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Roadsoft.Shared.PCL;
@@ -14,6 +12,7 @@ using VELVATEC.Roadsoft.LDC.Driveway;
 using VELVATEC.Roadsoft.Shared;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
+using static LDC.Tests.TestWindows;
 using CulvertModel = VELVATEC.Roadsoft.Culvert.OM.PCL.Culvert;
 using DALUtils = VELVATEC.Common.DB.DALUtils;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
@@ -24,159 +23,17 @@ namespace LDC.Tests
     /// <summary>The culvert and driveway modules' jobs, from the main window's module windows on the sample database.</summary>
     public class CulvertDrivewayTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        static ModuleWindow Culverts() => Open(new CulvertPluginManager(), RoadsoftLayerType.Culvert);
 
-        /// <summary>
-        /// The main window with one module window open and its layer the active one (as the user picks it in the layer list
-        /// to select on the map). Dialogs are answered from a timer by the queued answers; any other
-        /// dialog is cancelled and, like an error the window shows, recorded in Errors.
-        /// </summary>
-        sealed class ModuleWindow : IDisposable
+        static ModuleWindow Driveways() => Open(new DrivewayPluginManager(), RoadsoftLayerType.Driveway);
+
+        /// <summary>The module window with its layer the active one (as the user picks it in the layer list to select on the map).</summary>
+        static ModuleWindow Open(IPluginManager plugin, RoadsoftLayerType layer)
         {
-            public readonly SQLiteConnectionInfo Db = TestDatabase.Sample();
-            public readonly LDCManager Manager;
-            public readonly MainForm Main;
-            public readonly PluginDockContent Window;
-            public readonly List<string> Errors = new List<string>();
-            readonly RoadsoftLayerType _LayerType;
-            readonly Queue<Func<Form, bool>> _Answers = new Queue<Func<Form, bool>>();
-            readonly Timer _Timer = new Timer { Interval = 100 };
-            readonly ErrorListener _Listener;
-
-            public ModuleWindow(IPluginManager plugin, RoadsoftLayerType layerType)
-            {
-                _LayerType = layerType;
-                _Listener = new ErrorListener(Errors);
-                Trace.Listeners.Add(_Listener);
-                Manager = TestProgram.Open(Db);
-                Main = TestProgram.MainWindow(Manager, plugin);
-                Main.Show();
-                _Timer.Tick += (s, e) => AnswerDialogs();
-                _Timer.Start();
-                Window = Main.InstancePluginForm(plugin.ImplementsModule());
-                Manager.ActiveLayer = Layer;
-                Application.DoEvents();
-            }
-
-            public T Field<T>(string name) => CulvertDrivewayTests.Field<T>(Window, name);
-
-            public LDCSqlMapLayer Layer => (LDCSqlMapLayer)Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(_LayerType)];
-
-            public string Table => SharedUtils.GetTatukLayerNameForLayer(_LayerType) + "_FEA";
-
-            public void Answer(Func<Form, bool> answer) => _Answers.Enqueue(answer);
-
-            public void Answer(DialogResult result) => Answer(f => { f.DialogResult = result; return true; });
-
-            /// <summary>Answers MapPointEdit with OK (its OK button must be enabled: a road near the GPS point).</summary>
-            public void AnswerMapPoint() => Answer(f =>
-            {
-                if (!(f is MapPointEdit))
-                    return false;
-                var ok = f.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).First(b => b.Text == "OK");
-                f.DialogResult = ok.Enabled ? DialogResult.OK : DialogResult.Cancel;
-                return true;
-            });
-
-            public void Select(int id)
-            {
-                Layer.SelectShape(Convert.ToInt32(Scalar(Db, "SELECT UID FROM " + Table + " WHERE ID = @ID", "@ID", id)), true);
-                Application.DoEvents();
-            }
-
-            public void Click(string handler, object target = null)
-            {
-                target = target ?? Window;
-                target.GetType().GetMethod(handler, Any).Invoke(target, new object[] { null, EventArgs.Empty });
-                Application.DoEvents();
-            }
-
-            /// <summary>Puts the emulated GPS at a point of the given framework segment, a fraction along it.</summary>
-            public void GpsAt(int fwSegID, double along)
-            {
-                var snap = (TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer;
-                TGIS_Shape segment = null;
-                for (int uid = 1; segment == null; uid++)
-                {
-                    var shape = snap.GetShape(uid);
-                    if (Convert.ToInt32(shape.GetField("FWSegID")) == fwSegID)
-                        segment = shape;
-                }
-                var at = segment.GetPoint(0, 0);
-                var to = segment.GetPoint(0, segment.GetPartSize(0) - 1);
-                double lon = at.X + (to.X - at.X) * along, lat = at.Y + (to.Y - at.Y) * along;
-                var gps = Manager.GPSHelper;
-                gps.EmulateGPS = true;
-                gps.Start("EMU", 4800);
-                var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
-                foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, lat, lon, 90.0, 20.0 }))
-                    typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
-                Application.DoEvents();
-            }
-
-            /// <summary>
-            /// The topmost dialog gets the next answer, once; an answer that acts on its dialog (clicks that open further
-            /// dialogs) does so through BeginInvoke. A dialog still open 5 seconds after its answer is cancelled and recorded.
-            /// </summary>
-            void AnswerDialogs()
-            {
-                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (form == null)
-                    return;
-                if (_Answered.TryGetValue(form, out DateTime answered))
-                {
-                    if (DateTime.Now - answered > TimeSpan.FromSeconds(5))
-                    {
-                        Errors.Add("dialog left open: " + form.Text);
-                        form.DialogResult = DialogResult.Cancel;
-                        form.Close();
-                    }
-                    return;
-                }
-                _Answered[form] = DateTime.Now;
-                if (_Answers.Count > 0 && _Answers.Peek()(form))
-                {
-                    _Answers.Dequeue();
-                    return;
-                }
-                Errors.Add("dialog: " + form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
-                form.DialogResult = DialogResult.Cancel;
-            }
-
-            readonly Dictionary<Form, DateTime> _Answered = new Dictionary<Form, DateTime>();
-
-            public void Dispose()
-            {
-                _Timer.Stop();
-                Main.Close();
-                Main.Dispose();
-                Trace.Listeners.Remove(_Listener);
-            }
-        }
-
-        sealed class ErrorListener : TraceListener
-        {
-            readonly List<string> _Errors;
-            public ErrorListener(List<string> errors) { _Errors = errors; }
-            public override void Write(string message) { }
-            public override void WriteLine(string message) { }
-            public override void WriteLine(string message, string category)
-            {
-                if (category == "DisplayException")
-                    _Errors.Add(message);
-            }
-        }
-
-        static ModuleWindow Culverts() => new ModuleWindow(new CulvertPluginManager(), RoadsoftLayerType.Culvert);
-
-        static ModuleWindow Driveways() => new ModuleWindow(new DrivewayPluginManager(), RoadsoftLayerType.Driveway);
-
-        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
-
-        static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, Any).Invoke(target, args);
+            var window = new ModuleWindow(plugin);
+            window.Manager.ActiveLayer = window.Layer(layer);
             Application.DoEvents();
+            return window;
         }
 
         /// <summary>The culvert dialog with the given title, filled in by <paramref name="fill"/> and saved with its save handler.</summary>
@@ -185,7 +42,7 @@ namespace LDC.Tests
             if (form.Text != title)
                 return false;
             fill(Field<PropertyGrid>(form, "_SmartPropertyGrid"));
-            form.BeginInvoke((Action)(() => Call(form, save, null, EventArgs.Empty)));
+            form.BeginInvoke((Action)(() => Click(form, save)));
             return true;
         };
 
@@ -206,6 +63,7 @@ namespace LDC.Tests
                 ? new VisualHint.SmartPropertyGrid.PropertyHyperLinkClickedEventArgs(row)
                 : (object)new VisualHint.SmartPropertyGrid.PropertyButtonClickedEventArgs(row);
             Call(form, handler, grid, args);
+            Application.DoEvents();
         }
 
         /// <summary>The text typed into an input box, confirmed with its OK button.</summary>
@@ -214,52 +72,19 @@ namespace LDC.Tests
             if (!(form is DALRINOR.Common.WinForms.InputBoxForm))
                 return false;
             Field<TextBox>(form, "_TextBox").Text = text;
-            form.BeginInvoke((Action)(() => Call(form, "OkButton_Click", null, EventArgs.Empty)));
+            form.BeginInvoke((Action)(() => Click(form, "OkButton_Click")));
             return true;
         };
-
-        static VisualHint.SmartPropertyGrid.PropertyEnumerator Row(PropertyGrid grid, string label)
-        {
-            foreach (var row in grid)
-                if (row.Property.DisplayName == label || row.Property.Name == label)
-                    return row;
-            throw new ArgumentException("No row " + label);
-        }
-
-        /// <summary>A text custom field defined on an asset's custom-fields table, as an export from the office brings it.</summary>
-        static void DefineCustomField(DALRINOR.Common.DB.PCL.IDBSet set, string displayName) =>
-            set.CustomFieldHelper.AddCustomField(new DALRINOR.Entity.Storage.CustomColumn
-            {
-                DisplayName = displayName,
-                CustomType = DALRINOR.Common.DB.PCL.DAL.CustomType.TypeValues.First(t => t.Name == "Text")
-            });
-
-        /// <summary>A click on a check box or choice row of a property grid, as the user toggles it.</summary>
-        static void Toggle(PropertyGrid grid, string label) =>
-            grid.GetType().GetMethod("ToggleValue", Any).Invoke(grid, new object[] { Row(grid, label).Property });
-
-        /// <summary>A value typed or picked in a property grid row, committed as the grid commits an edit.</summary>
-        static void Edit(PropertyGrid grid, string label, object value)
-        {
-            var row = Row(grid, label);
-            row.Property.Value.SetValue(value);
-            var changed = (Delegate)typeof(PropertyGrid).GetField("PropertyChanged", Any).GetValue(grid);
-            changed?.DynamicInvoke(grid, new VisualHint.SmartPropertyGrid.PropertyChangedEventArgs(row));
-        }
-
-        static object Scalar(SQLiteConnectionInfo db, string sql, params object[] args) => DALUtils.Inline.GetScalar(db, sql, args);
-
-        static long Count(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt64(Scalar(db, sql, args));
 
         [Fact]
         public void SelectingACulvertOnTheMapLoadsIt()
         {
             using (var culverts = Culverts())
             {
-                culverts.Select(2);
+                culverts.Select(RoadsoftLayerType.Culvert, 2);
 
                 Assert.Empty(culverts.Errors);
-                var data = culverts.Field<CulvertDataManager>("_CulvertDataManager");
+                var data = culverts.Get<CulvertDataManager>("_CulvertDataManager");
                 Assert.Equal(2, data.CurrentCulvert.ID);
                 Assert.Equal("C-002", data.CurrentCulvert.UserCulvertNo);
             }
@@ -270,10 +95,10 @@ namespace LDC.Tests
         {
             using (var driveways = Driveways())
             {
-                driveways.Select(3);
+                driveways.Select(RoadsoftLayerType.Driveway, 3);
 
                 Assert.Empty(driveways.Errors);
-                var data = driveways.Field<DrivewayDataManager>("_DrivewayDataManager");
+                var data = driveways.Get<DrivewayDataManager>("_DrivewayDataManager");
                 Assert.Equal(3, data.CurrentDriveway.ID);
                 Assert.Equal(1002, data.CurrentDriveway.PR.PRNo);
             }
@@ -283,7 +108,7 @@ namespace LDC.Tests
         {
             using (var culverts = Culverts())
             {
-                var data = culverts.Field<CulvertDataManager>("_CulvertDataManager");
+                var data = culverts.Get<CulvertDataManager>("_CulvertDataManager");
                 int segment = Convert.ToInt32(Scalar(culverts.Db, "SELECT FWSegID FROM Culvert WHERE ID = 1"));
                 culverts.GpsAt(segment, 0.2);
                 culverts.AnswerMapPoint();
@@ -320,7 +145,7 @@ namespace LDC.Tests
         {
             using (var driveways = Driveways())
             {
-                var data = driveways.Field<DrivewayDataManager>("_DrivewayDataManager");
+                var data = driveways.Get<DrivewayDataManager>("_DrivewayDataManager");
                 int segment = Convert.ToInt32(Scalar(driveways.Db, "SELECT FWSegID FROM Driveway WHERE ID = 3"));
                 driveways.GpsAt(segment, 0.2);
                 driveways.AnswerMapPoint();
@@ -345,7 +170,7 @@ namespace LDC.Tests
 
                 driveways.Answer(DialogResult.Yes);
                 driveways.Click("DrivewayForm_DeleteRequest");
-                driveways.Select(1);
+                driveways.Select(RoadsoftLayerType.Driveway, 1);
                 ((IModuleDataManager)data).UpdateFeature();
 
                 Assert.Empty(driveways.Errors);
@@ -397,9 +222,9 @@ namespace LDC.Tests
             using (var driveways = Driveways())
             {
                 DefineCustomField(VELVATEC.Roadsoft.Driveway.OM.DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields, "Inspector");
-                driveways.Select(2);
-                Edit(Field<PropertyGrid>(driveways.Field<object>("_DrivewayForm"), "_SmartPropertyGrid"), "Name", "Smith farm lane");
-                Edit(Field<PropertyGrid>(driveways.Field<object>("_CustomFieldsForm"), "_SmartPropertyGrid"), "Inspector", "J. Doe");
+                driveways.Select(RoadsoftLayerType.Driveway, 2);
+                Edit(Field<PropertyGrid>(driveways.Get<object>("_DrivewayForm"), "_SmartPropertyGrid"), "Name", "Smith farm lane");
+                Edit(Field<PropertyGrid>(driveways.Get<object>("_CustomFieldsForm"), "_SmartPropertyGrid"), "Inspector", "J. Doe");
                 driveways.Click("SaveButton_Click");
 
                 Assert.Empty(driveways.Errors);
@@ -414,8 +239,8 @@ namespace LDC.Tests
         {
             using (var culverts = Culverts())
             {
-                culverts.Select(1);
-                var form = culverts.Field<object>("_CulvertForm");
+                culverts.Select(RoadsoftLayerType.Culvert, 1);
+                var form = culverts.Get<object>("_CulvertForm");
                 var grid = Field<PropertyGrid>(form, "_SmartPropertyGrid");
                 culverts.Answer(list =>
                 {
@@ -424,7 +249,7 @@ namespace LDC.Tests
                     list.BeginInvoke((Action)(() =>
                     {
                         foreach (var button in new[] { "_NewButton_Click", "_EditButton_Click", "_NewButton_Click", "_DeleteButton_Click", "_OKButton_Click" })
-                            Call(list, button, null, EventArgs.Empty);
+                            Click(list, button);
                     }));
                     return true;
                 });
@@ -470,15 +295,15 @@ namespace LDC.Tests
         {
             using (var culverts = Culverts())
             {
-                culverts.Select(2);
-                var ratings = culverts.Field<DockContent[]>("_Forms").First(f => f.GetType().Name == "RatingForm");
+                culverts.Select(RoadsoftLayerType.Culvert, 2);
+                var ratings = culverts.Get<DockContent[]>("_Forms").First(f => f.GetType().Name == "RatingForm");
                 culverts.Answer(Filled("Add Rating", grid =>
                 {
                     Edit(grid, "Channel Rating", VELVATEC.Roadsoft.CulvertChannelWaterwayRatings.Good);
                     Edit(grid, "Waterway Rating", VELVATEC.Roadsoft.CulvertChannelWaterwayRatings.Fair);
                     Edit(grid, "Inspector", "R. Lee");
                 }));
-                Call(ratings, "_AddRatingButton_Click", null, EventArgs.Empty);
+                Click(ratings, "_AddRatingButton_Click");
 
                 var reopened = new SQLiteConnectionInfo(culverts.Db.Database);
                 Assert.Empty(culverts.Errors);
@@ -501,15 +326,15 @@ namespace LDC.Tests
         {
             using (var culverts = Culverts())
             {
-                culverts.Select(2);
-                var maintenance = culverts.Field<DockContent[]>("_Forms").First(f => f.GetType().Name == "MaintenanceForm");
+                culverts.Select(RoadsoftLayerType.Culvert, 2);
+                var maintenance = culverts.Get<DockContent[]>("_Forms").First(f => f.GetType().Name == "MaintenanceForm");
                 culverts.Answer(Filled("Add Maintenance", grid =>
                 {
                     Edit(grid, "Activity", CulvertActivity(1));
                     MaintenanceKind(grid);
                     Edit(grid, "Memo", "Cleared debris");
                 }));
-                Call(maintenance, "_AddMaintenanceButton_Click", null, EventArgs.Empty);
+                Click(maintenance, "_AddMaintenanceButton_Click");
 
                 var reopened = new SQLiteConnectionInfo(culverts.Db.Database);
                 Assert.Empty(culverts.Errors);
@@ -532,8 +357,8 @@ namespace LDC.Tests
         {
             using (var culverts = Culverts())
             {
-                culverts.Select(3);
-                var workOrders = culverts.Field<DockContent[]>("_Forms").First(f => f.GetType().Name == "WorkOrderListForm");
+                culverts.Select(RoadsoftLayerType.Culvert, 3);
+                var workOrders = culverts.Get<DockContent[]>("_Forms").First(f => f.GetType().Name == "WorkOrderListForm");
                 culverts.Answer(Filled("Add Work Order", grid =>
                 {
                     Edit(grid, "Work Order ID", "WO-5");
@@ -541,7 +366,7 @@ namespace LDC.Tests
                     Edit(grid, "Assigned To", "Road crew 2");
                     Edit(grid, "Short Desc.", "Replace the outlet pipe");
                 }));
-                Call(workOrders, "_AddWorkOrderButton_Click", null, EventArgs.Empty);
+                Click(workOrders, "_AddWorkOrderButton_Click");
 
                 var reopened = new SQLiteConnectionInfo(culverts.Db.Database);
                 Assert.Empty(culverts.Errors);
@@ -565,14 +390,14 @@ namespace LDC.Tests
         {
             using (var culverts = Culverts())
             {
-                culverts.Select(1);
-                var inspections = culverts.Field<DockContent[]>("_Forms").First(f => f.GetType().Name == "InspectionListForm");
+                culverts.Select(RoadsoftLayerType.Culvert, 1);
+                var inspections = culverts.Get<DockContent[]>("_Forms").First(f => f.GetType().Name == "InspectionListForm");
                 culverts.Answer(Filled("Add Inspection", grid =>
                 {
                     Edit(grid, "Inspector", "A. Diaz");
                     Edit(grid, "Overall", VELVATEC.Roadsoft.Culvert.OM.PCL.InspectionRating.Fair);
                 }, "OkButton_Click"));
-                Call(inspections, "_AddInspectionButton_Click", null, EventArgs.Empty);
+                Click(inspections, "_AddInspectionButton_Click");
 
                 var reopened = new SQLiteConnectionInfo(culverts.Db.Database);
                 Assert.Empty(culverts.Errors);
@@ -596,9 +421,10 @@ namespace LDC.Tests
             using (var culverts = Culverts())
             {
                 DefineCustomField(VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertCustomFieldsApp.DBContext.CulvertCustomFields, "Outlet Photo Ref");
-                culverts.Select(3);
-                var customFields = culverts.Field<DockContent[]>("_Forms").OfType<CustomFieldsForm>().Single();
+                culverts.Select(RoadsoftLayerType.Culvert, 3);
+                var customFields = culverts.Get<DockContent[]>("_Forms").OfType<CustomFieldsForm>().Single();
                 Call(customFields, "PopulateData");
+                Application.DoEvents();
                 Edit(customFields.PropertyGrid, "Outlet Photo Ref", "IMG-0042");
                 culverts.Click("SaveButton_Click");
 
@@ -622,7 +448,7 @@ namespace LDC.Tests
                     var grid = Field<PropertyGrid>(defaults, "_SmartPropertyGrid");
                     Edit(grid, "UseDefaults", true);
                     Edit(grid, "Description", "Default pipe");
-                    Call(defaults, "SaveButton_Click", null, EventArgs.Empty);
+                    Click(defaults, "SaveButton_Click");
                     Toggle(Field<PropertyGrid>(Field<object>(form, "_CulvertFieldSettingsForm"), "_SmartPropertyGrid"), "Memo");
                     form.DialogResult = DialogResult.OK;
                     return true;
@@ -655,10 +481,10 @@ namespace LDC.Tests
                 culverts.Click("AddButton_Click");
                 Assert.Equal(before, Count(culverts.Db, "SELECT COUNT(*) FROM Culvert"));
 
-                culverts.Select(1);
+                culverts.Select(RoadsoftLayerType.Culvert, 1);
                 culverts.Answer(DialogResult.No);
                 culverts.Click("CulvertForm_DeleteRequest");
-                Assert.Equal(1, culverts.Field<CulvertDataManager>("_CulvertDataManager").CurrentCulvert?.ID);
+                Assert.Equal(1, culverts.Get<CulvertDataManager>("_CulvertDataManager").CurrentCulvert?.ID);
 
                 Assert.Empty(culverts.Errors);
                 var reopened = new SQLiteConnectionInfo(culverts.Db.Database);

@@ -105,13 +105,13 @@ namespace LDC.Tests
                     if (Convert.ToInt32(shape.GetField("FWSegID")) == fwSegID)
                         segment = shape;
                 }
-                var at = segment.GetPoint(0, 0);
-                var to = segment.GetPoint(0, segment.GetPartSize(0) - 1);
+                var road = (TGIS_ShapeArc)segment;
+                var at = VELVATEC.Tatuk.TatukUtils.GetGPSPointFromMapPoint(snap.CS, road.GetPointOnLine(road.Length() * along, 0));
                 var gps = Manager.GPSHelper;
                 gps.EmulateGPS = true;
                 gps.Start("EMU", 4800);
                 var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
-                foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y + (to.Y - at.Y) * along, at.X + (to.X - at.X) * along, 90.0, 20.0 }))
+                foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y, at.X, 90.0, 20.0 }))
                     typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
                 Application.DoEvents();
             }
@@ -268,6 +268,26 @@ namespace LDC.Tests
             Application.DoEvents();
         }
 
+        /// <summary>A shape of a map layer, read from the database on a fresh connection.</summary>
+        static TGIS_ShapeArc Shape(SQLiteConnectionInfo db, string layer, string filter)
+        {
+            var read = VELVATEC.Tatuk.SqlMapLayer.InstanceTGISLayer(new SQLiteConnectionInfo(db.Database), layer);
+            read.Open();
+            return (TGIS_ShapeArc)read.FindFirst(null, filter);
+        }
+
+        static TGIS_Point Middle(TGIS_ShapeArc line) => line.GetPointOnLine(line.Length() / 2, 0);
+
+        /// <summary>Records the two ends of a guardrail with the GPS driving up the milepoints, pressing Add (or Adjust) at each.</summary>
+        static void LocateGuardrail(ModuleWindow w, string button, int fwSegID, double from, double to)
+        {
+            w.GpsAt(fwSegID, from - 0.05);
+            w.GpsAt(fwSegID, from);
+            w.Click(button);
+            w.GpsAt(fwSegID, to);
+            w.Click(button);
+        }
+
         static ModuleWindow Guardrails() => new ModuleWindow(new GuardrailPluginManager());
 
         static GuardrailDataManager GuardrailData(ModuleWindow w) => w.Get<GuardrailDataManager>("_GuardrailDataManager");
@@ -293,6 +313,85 @@ namespace LDC.Tests
                 w.NoErrors();
                 Assert.Equal(1, GuardrailData(w).CurrentGuardrail.ID);
                 Assert.Equal("GR-001", GuardrailData(w).CurrentGuardrail.UserGrailID);
+            }
+        }
+
+        [Fact]
+        public void GuardrailAddedFromTheGpsLiesOnTheLineClickedOnTheMapTenMetersBesideTheRoad()
+        {
+            using (var w = Guardrails())
+            {
+                byte clicked = 0;
+                TGIS_Point picked = null;
+                w.Answer<MapGuardrailAdd>(f =>
+                {
+                    clicked = (byte)(3 - f.GrailOneOrTwo);
+                    picked = Middle(F<TGIS_ShapeArc[]>(f, "_Lines")[clicked - 1]);
+                    var viewer = F<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>(f, "_Viewer");
+                    var at = viewer.MapToScreen(picked);
+                    f.GetType().GetMethod("Viewer_MouseUp", Any).Invoke(f, new object[] { viewer, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+                    f.DialogResult = DialogResult.OK;
+                });
+                LocateGuardrail(w, "_AddButton_Click", 3, 0.2, 0.5);
+
+                w.NoErrors();
+                Assert.Equal(4, GuardrailData(w).CurrentGuardrail?.ID);
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM Grail WHERE ID = 4 AND FWSegID = 3 AND RefPRNo = 1002 AND GrailLine = @Line AND IsNew = 1 "
+                    + "AND ABS(RefEndMP - 0.2) < 0.01 AND ABS(DepEndMP - 0.5) < 0.01 AND ABS(CalcLength - 0.3) < 0.01", "@Line", clicked));
+                var rail = Shape(w.Db, "TTK_Grail", "ID=4");
+                Assert.InRange(rail.Distance(picked, 0), 0, 1);
+                Assert.InRange(Shape(w.Db, "TTK_FWSeg", "FWSegID=3").Distance(Middle(rail), 0), 9.5, 10.5);
+                Assert.InRange(rail.Length(), 0.29 * 1609.344, 0.31 * 1609.344);
+            }
+        }
+
+        [Fact]
+        public void GuardrailAdjustedAtTheGpsMovesItsRowAndItsShape()
+        {
+            using (var w = Guardrails())
+            {
+                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Answer<MapGuardrailAdd>(f => f.DialogResult = DialogResult.OK);
+                LocateGuardrail(w, "_AdjustButton_Click", 7, 0.1, 0.25);
+
+                w.NoErrors();
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM Grail WHERE ID = 1 AND FWSegID = 7 AND IsAdjusted = 1 AND bGPS = 1 "
+                    + "AND ABS(RefEndMP - 0.1) < 0.01 AND ABS(DepEndMP - 0.25) < 0.01 AND ABS(CalcLength - 0.15) < 0.01"));
+                Assert.Equal(3, Count(w.Db, "SELECT COUNT(*) FROM Grail"));
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM TTK_Grail_FEA WHERE ID = 1"));
+                var rail = Shape(w.Db, "TTK_Grail", "ID=1");
+                var road = Shape(w.Db, "TTK_FWSeg", "FWSegID=7");
+                Assert.InRange(road.Distance(Middle(rail), 0), 9.5, 10.5);
+                Assert.InRange(TGIS_Utils.GisPoint2Point(road.GetPointOnLine(0.175 * road.Length(), 0), Middle(rail)), 9.5, 12);
+            }
+        }
+
+        [Fact]
+        public void DefaultMaterialsOfferedAfterAnAddAreKeptOrDroppedAsTheCrewFoundThem()
+        {
+            using (var w = Guardrails())
+            {
+                var settings = w.Manager.Settings;
+                settings.UseGuardrailBeamDefaults = true;
+                settings.GuardrailBeamDefault.BeamType = 2;
+                settings.GuardrailBeamDefault.BeamSize = "12 ft";
+                settings.GuardrailBeamDefault.BeamQuantity = 4;
+                settings.UseGuardrailPostDefaults = true;
+                settings.GuardrailPostDefault.PostType = 1;
+                settings.GuardrailPostDefault.PostQuantity = 6;
+                w.Answer<MapGuardrailAdd>(f => f.DialogResult = DialogResult.OK);
+                w.Answer<DefaultMtrlApplyForm>(f =>
+                {
+                    var materials = F<System.Data.DataTable>(f, "_Materials").Rows.Cast<System.Data.DataRow>().ToList();
+                    materials.Single(r => (string)r["Material"] == "Beam")["Quantity"] = (short)5;
+                    materials.Single(r => (string)r["Material"] == "Post")["Keep"] = false;
+                    Call(f, "OkButton_Click");
+                });
+                LocateGuardrail(w, "_AddButton_Click", 4, 0.3, 0.4);
+
+                w.NoErrors();
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Material WHERE GrailID = 4 AND Material = 1 AND Type = 2 AND sSize = '12 ft' AND Quantity = 5"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM GRAIL_Material WHERE GrailID = 4 AND Material = 2"));
             }
         }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Common.WinForms.EntityMirroring;
 using DALRINOR.Entity.View.WinForms;
@@ -25,6 +23,7 @@ using DALRINOR.LDC.Sidewalk.Controls;
 using DALRINOR.LDC.Sidewalk.Forms;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using Xunit;
+using static LDC.Tests.TestWindows;
 using DALUtils = VELVATEC.Common.DB.DALUtils;
 using Inspection = VELVATEC.Roadsoft.PavementMark.OM.Linear.Inspection;
 using SidewalkInspection = DALRINOR.Roadsoft.Sidewalk.OM.PCL.Inspection;
@@ -34,134 +33,8 @@ namespace LDC.Tests
     /// <summary>The linear pavement marking and sidewalk modules' jobs, from the main window on the sample database.</summary>
     public class LinearSidewalkTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-        /// <summary>
-        /// The main window with a module window open. The newest dialog is answered from a timer by the queued answers; any
-        /// other dialog is cancelled and, like an error the window shows, recorded in Errors.
-        /// </summary>
-        sealed class ModuleWindow : IDisposable
-        {
-            public readonly SQLiteConnectionInfo Db = TestDatabase.Sample();
-            public readonly LDCManager Manager;
-            public readonly MainForm Main;
-            public readonly PluginDockContent Window;
-            public readonly List<string> Errors = new List<string>();
-            readonly Queue<Func<Form, bool>> _Answers = new Queue<Func<Form, bool>>();
-            readonly Timer _Timer = new Timer { Interval = 100 };
-            readonly ErrorListener _Listener;
-
-            public ModuleWindow(IPluginManager plugin)
-            {
-                _Listener = new ErrorListener(Errors);
-                Trace.Listeners.Add(_Listener);
-                Manager = TestProgram.Open(Db);
-                Main = TestProgram.MainWindow(Manager, plugin);
-                Main.Show();
-                _Timer.Tick += (s, e) => AnswerDialogs();
-                _Timer.Start();
-                try
-                {
-                    Window = Main.InstancePluginForm(plugin.ImplementsModule());
-                    Application.DoEvents();
-                }
-                catch (Exception ex)
-                {
-                    throw new Exception(string.Join("\n", Errors), ex);
-                }
-            }
-
-            public T Get<T>(string field) => Field<T>(Window, field);
-
-            public LDCSqlMapLayer Layer(RoadsoftLayerType type) => (LDCSqlMapLayer)Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(type)];
-
-            public void Answer(Func<Form, bool> answer) => _Answers.Enqueue(answer);
-
-            public void Answer(DialogResult result) => Answer(f => { f.DialogResult = result; return true; });
-
-            public void AnswerOk(string title) => Answer(f => f.Text == title && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
-
-            public void Click(string handler, object target = null)
-            {
-                target = target ?? Window;
-                var type = target.GetType();
-                while (type.GetMethod(handler, Any) == null)
-                    type = type.BaseType;
-                var method = type.GetMethod(handler, Any);
-                method.Invoke(target, new object[] { null, method.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
-                Application.DoEvents();
-            }
-
-            /// <summary>Puts the emulated GPS (running, as the GPS emulator window sets it) at a point of the given framework segment, a fraction along it.</summary>
-            public void GpsAt(int fwSegID, double along, double course = 90)
-            {
-                var snap = (TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer;
-                TGIS_Shape segment = null;
-                for (int uid = 1; segment == null; uid++)
-                {
-                    var shape = snap.GetShape(uid);
-                    if (Convert.ToInt32(shape.GetField("FWSegID")) == fwSegID)
-                        segment = shape;
-                }
-                var at = segment.GetPoint(0, 0);
-                var to = segment.GetPoint(0, segment.GetPartSize(0) - 1);
-                double lon = at.X + (to.X - at.X) * along, lat = at.Y + (to.Y - at.Y) * along;
-                var gps = Manager.GPSHelper;
-                gps.EmulateGPS = true;
-                gps.Start("EMU", 4800);
-                Manager.IsGPSRunning = true;
-                var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
-                foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, lat, lon, course, 20.0 }))
-                    typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
-                Application.DoEvents();
-            }
-
-            void AnswerDialogs()
-            {
-                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                if (form == null)
-                    return;
-                if (_Answers.Count > 0 && _Answers.Peek()(form))
-                {
-                    _Answers.Dequeue();
-                    return;
-                }
-                Errors.Add("dialog: " + form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
-                form.DialogResult = DialogResult.Cancel;
-            }
-
-            public void NoErrors() => Assert.True(Errors.Count == 0, string.Join("\n", Errors));
-
-            public void Dispose()
-            {
-                Main.Close();
-                Main.Dispose();
-                _Timer.Stop();
-                Trace.Listeners.Remove(_Listener);
-            }
-        }
-
-        sealed class ErrorListener : TraceListener
-        {
-            readonly List<string> _Errors;
-            public ErrorListener(List<string> errors) { _Errors = errors; }
-            public override void Write(string message) { }
-            public override void WriteLine(string message) { }
-            public override void WriteLine(string message, string category)
-            {
-                if (category == "DisplayException")
-                    _Errors.Add(message);
-            }
-        }
-
-        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
-
-        static object Scalar(SQLiteConnectionInfo db, string sql, params object[] args) => DALUtils.Inline.GetScalar(db, sql, args);
-
         static string Marks(SQLiteConnectionInfo db, int segment) => string.Join(",", DALUtils.Inline.GetDataTable(db,
             "SELECT MarkType FROM LMARK_Linear WHERE Segment = @ID ORDER BY LtoROffset", "@ID", segment).Rows.Cast<System.Data.DataRow>().Select(r => r[0]));
-
-        static long Count(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt64(Scalar(db, sql, args));
 
         [Fact]
         public void LinearSelectingASegmentOnTheMapLoadsItsMarks()
@@ -302,6 +175,44 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void LinearMarkDefaultAddedInTheLookupEditorIsAppliedToANewMark()
+        {
+            using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
+            {
+                w.Layer(RoadsoftLayerType.LinearPavementMarking).SelectShape(1, true);
+                Application.DoEvents();
+                var form = w.Get<LinearMarkDataCollectForm>("_LinearMarkDataCollectForm");
+                w.Answer(f =>
+                {
+                    if (!(f is EnhancedLookupTableEditForm))
+                        return false;
+                    f.BeginInvoke(new Action(() => w.Click("_AddButton_Click", f)));
+                    return true;
+                });
+                w.Answer(f =>
+                {
+                    if (!(f is EnhancedLookupValueEditForm editor))
+                        return false;
+                    var value = (LinearMarkDefaultLookupValue)editor.LookupValue;
+                    value.Name = value.Abbreviation = value.Description = "Thermo lane line";
+                    value.MarkType = VELVATEC.Roadsoft.PavementMark.OM.Lookups.LinearMarkTypeLookup.GetByID(4);
+                    value.Material = VELVATEC.Roadsoft.PavementMark.OM.Lookups.MaterialLookup.GetByID(2);
+                    value.Width = 6;
+                    w.Click("_SaveButton_Click", editor);
+                    return true;
+                });
+                w.Answer(f => f is EnhancedLookupTableEditForm && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
+                w.Click("EditMarkTypeDefaultsToolStripMenuItem_Click", form);
+
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM LMARK_LinearDefaults WHERE MarkType = 4 AND Material = 2 AND Width = 6"));
+                form.AddMarkByOrder(3);
+                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM LMARK_Linear WHERE Segment = 1 AND MarkType = 4 AND Material = 2 AND Width = 6"));
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
         public void LinearInspectionIsCreatedAndEditedForTheFrameworkSegment()
         {
             using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
@@ -353,15 +264,57 @@ namespace LDC.Tests
                     project.ShortDesc = "Restripe Main St centre line";
                     w.Click("_SaveButton_Click", edit);
                 }
-                using (var complete = new CompleteProjectForm(project))
+                w.Answer(DialogResult.Yes);
+                w.Answer(f =>
                 {
-                    project.ActualCost = 3980;
-                    w.Click("ApplyButton_Click", complete);
-                }
+                    if (!(f is CompleteProjectForm))
+                        return false;
+                    Field<Project>(f, "_Project").ActualCost = 3980;
+                    w.Click("ApplyButton_Click", f);
+                    return true;
+                });
+                projects.GetType().GetMethod("_SmartPropertyGrid_HyperLinkPropertyClicked", Any)
+                    .Invoke(projects, new object[] { null, new PropertyHyperLinkClickedEventArgs(Row(projects, "Complete Project", "_SmartPropertyGrid")) });
+                Application.DoEvents();
+                Assert.Null(Row(projects, "Complete Project", "_SmartPropertyGrid"));
+
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
                 Assert.Equal("Restripe Main St centre line", Scalar(saved, "SELECT ShortDesc FROM LMARK_Project WHERE ID = 1"));
                 Assert.Equal(3980, Convert.ToDecimal(Scalar(saved, "SELECT ActualCost FROM LMARK_Project WHERE ID = 1")));
                 Assert.Equal(DateTime.Today, Convert.ToDateTime(Scalar(saved, "SELECT CompletionDate FROM LMARK_Project WHERE ID = 1")).Date);
+                Assert.Equal(2, Count(saved, "SELECT Status FROM LMARK_Project WHERE ID = 1"));
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void LinearProjectCompletionRefusedOrCancelledLeavesItOpen()
+        {
+            using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
+            {
+                w.Layer(RoadsoftLayerType.LinearPavementMarking).SelectShape(1, true);
+                Application.DoEvents();
+                var projects = new ProjectForm(w.Get<LinearMarkDataManager>("_LinearMarkDataManager"));
+                projects.GetType().GetMethod("PopulateSmartPropertyGrid", Any, null, Type.EmptyTypes, null).Invoke(projects, null);
+                Action complete = () => projects.GetType().GetMethod("_SmartPropertyGrid_HyperLinkPropertyClicked", Any)
+                    .Invoke(projects, new object[] { null, new PropertyHyperLinkClickedEventArgs(Row(projects, "Complete Project", "_SmartPropertyGrid")) });
+                w.Answer(DialogResult.No);
+                complete();
+                w.Answer(DialogResult.Yes);
+                w.Answer(f =>
+                {
+                    if (!(f is CompleteProjectForm))
+                        return false;
+                    Field<Project>(f, "_Project").ActualCost = 3980;
+                    w.Click("CancelButton_Click", f);
+                    return true;
+                });
+                complete();
+
+                Assert.NotNull(Row(projects, "Complete Project", "_SmartPropertyGrid"));
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.Equal(0, Count(saved, "SELECT Status FROM LMARK_Project WHERE ID = 1"));
+                Assert.NotEqual(3980, Convert.ToDecimal(Scalar(saved, "SELECT ActualCost FROM LMARK_Project WHERE ID = 1")));
                 w.NoErrors();
             }
         }
@@ -405,8 +358,8 @@ namespace LDC.Tests
                     order.Show();
                     Application.DoEvents();
                     var buttons = Field<Dictionary<Button, IOrderable>>(order, "_ButtonMap");
-                    order.GetType().GetField("_CurrentlyDraggedButton", Any).SetValue(order, buttons.Single(b => b.Value.ID == 4).Key);
-                    order.GetType().GetField("_CurrentDropLocationButton", Any).SetValue(order, buttons.Single(b => b.Value.ID == 1).Key);
+                    SetField(order, "_CurrentlyDraggedButton", buttons.Single(b => b.Value.ID == 4).Key);
+                    SetField(order, "_CurrentDropLocationButton", buttons.Single(b => b.Value.ID == 1).Key);
                     w.Click("OrderableButtonLayoutPanel_DragDrop", order);
                     w.Click("_SaveButton_Click", order);
                 }
@@ -477,6 +430,101 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void SidewalkLocatedByClicksOnTheMapIsStoredOnBothSides()
+        {
+            using (var w = new ModuleWindow(new SidewalkPluginManager()))
+            {
+                w.GpsAt(3, 0.5);
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                double bmp = Convert.ToDouble(Scalar(saved, "SELECT BMP FROM FWSegMst WHERE FWSegID = 3"));
+                double emp = Convert.ToDouble(Scalar(saved, "SELECT EMP FROM FWSegMst WHERE FWSegID = 3"));
+                double from = bmp + (emp - bmp) * 0.2, to = bmp + (emp - bmp) * 0.7;
+                w.Answer(f =>
+                {
+                    if (!(f is MapLineAddEditForm))
+                        return false;
+                    var side = Field<ComboBox>(f, "_Side");
+                    side.SelectedItem = side.Items.Cast<object>().Single(i => i.ToString() == "Both sides");
+                    var viewer = Field<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>(f, "_Viewer");
+                    foreach (var milepoint in new[] { from, to })
+                    {
+                        var at = viewer.MapToScreen(VELVATEC.Tatuk.TatukUtils.CreatePointFromMilepoint(Field<TGIS_ShapeArc>(f, "_Segment"), bmp, emp, milepoint));
+                        var click = new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0);
+                        typeof(Control).GetMethod("OnMouseDown", Any).Invoke(viewer, new object[] { click });
+                        typeof(Control).GetMethod("OnMouseUp", Any).Invoke(viewer, new object[] { click });
+                    }
+                    Field<Button>(f, "_OKButton").PerformClick();
+                    return true;
+                });
+                w.Click("_AddButton_Click");
+                w.NoErrors();
+
+                var added = DALUtils.Inline.GetDataTable(saved, "SELECT ID, BMP, EMP, Side FROM [dbo.Sidewalk] WHERE ID > 4 ORDER BY Side").Rows.Cast<System.Data.DataRow>().ToList();
+                Assert.Equal(new[] { (int)SideOfStreetOffset.Left, (int)SideOfStreetOffset.Right }.OrderBy(x => x), added.Select(r => Convert.ToInt32(r["Side"])));
+                foreach (var row in added)
+                {
+                    Assert.Equal(from, Convert.ToDouble(row["BMP"]), 2);
+                    Assert.Equal(to, Convert.ToDouble(row["EMP"]), 2);
+                    Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA WHERE ID = @ID", "@ID", row["ID"]));
+                }
+            }
+        }
+
+        [Fact]
+        public void SidewalkLocateWithoutARunningGpsOrCancelledStoresNothing()
+        {
+            using (var w = new ModuleWindow(new SidewalkPluginManager()))
+            {
+                w.Click("_AddButton_Click");
+                w.GpsAt(3, 0.5);
+                w.Answer(f => f is MapLineAddEditForm && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel);
+                w.Click("_AddButton_Click");
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk]"));
+                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA"));
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void SidewalkDeletedFromItsFormLeavesTheMapAndTheList()
+        {
+            using (var w = new ModuleWindow(new SidewalkPluginManager()))
+            {
+                var data = Field<SidewalkApp>(w.Window, "_App").DataManager;
+                var layer = w.Layer(RoadsoftLayerType.Sidewalk);
+                layer.SelectShape(2, true);
+                Application.DoEvents();
+                Assert.Equal(4, data.CurrentSidewalk.ID);
+                var form = w.Get<SidewalkForm>("_SidewalkForm");
+                Action delete = () =>
+                {
+                    form.GetType().GetMethod("Grid_HyperLinkPropertyClicked", Any)
+                        .Invoke(form, new object[] { null, new PropertyHyperLinkClickedEventArgs(Row(form, "Delete Sidewalk...", "_Grid")) });
+                    Application.DoEvents();
+                };
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                w.Answer(DialogResult.No);
+                delete();
+                Assert.Equal(4, data.CurrentSidewalk.ID);
+                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA WHERE ID = 4"));
+
+                w.Answer(DialogResult.Yes);
+                delete();
+                Assert.Null(data.CurrentSidewalk);
+                Assert.Null(Row(form, "Delete Sidewalk...", "_Grid"));
+                Assert.Null(layer.GetShape(2));
+                Assert.Equal(0, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA WHERE ID = 4"));
+                Assert.Equal(0, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE ID = 4 AND IFNULL(IsDeleted, 0) = 0"));
+                layer.SelectShape(1, true);
+                Application.DoEvents();
+                Assert.Equal(3, data.CurrentSidewalk.ID);
+                Assert.False(Field<Button>(w.Get<NextPrevControl>("_RightSidewalkControl"), "_NextSidewalkButton").Enabled);
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
         public void SidewalkEditAndItsObstructionsAreSaved()
         {
             using (var w = new ModuleWindow(new SidewalkPluginManager()))
@@ -535,7 +583,7 @@ namespace LDC.Tests
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
                 Assert.Equal("Curb & Walk Co.", Scalar(saved, "SELECT Contractor FROM [dbo.Sidewalk_Defaults] WHERE UseDefaults = 1 AND Width = 7"));
                 w.Answer(DialogResult.Yes);
-                ((ToolStripMenuItem)w.Window.GetType().GetProperty("ApplyDefaultsMenuItem", Any).GetValue(w.Window)).PerformClick();
+                Property<ToolStripMenuItem>(w.Window, "ApplyDefaultsMenuItem").PerformClick();
                 Assert.Equal(7, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 3")));
                 Assert.Equal("Curb & Walk Co.", Scalar(saved, "SELECT Contractor FROM [dbo.Sidewalk] WHERE ID = 3"));
                 Assert.Equal(5, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 4")));
@@ -554,7 +602,7 @@ namespace LDC.Tests
                     image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
                 w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(1, true);
                 Application.DoEvents();
-                var docs = (DocsForm)w.Window.GetType().GetProperty("DocsForm", Any).GetValue(w.Window);
+                var docs = Property<DocsForm>(w.Window, "DocsForm");
                 typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { photo } });
                 Field<SidewalkApp>(w.Window, "_App").DataManager.UpdateFeature();
 
@@ -594,10 +642,11 @@ namespace LDC.Tests
         static ActivityContent<T> Activities<T>(ModuleWindow w) where T : DALRINOR.Common.DB.PCL.IRoadsoftActivity<T>, new() =>
             w.Get<Dictionary<string, BindingDockContent>>("_Forms").Values.OfType<ActivityContent<T>>().Single();
 
-        static PropertyEnumerator Row(ModelListContentBase content, string label)
+        static PropertyEnumerator Row(object owner, string label, string grid = "SmartPropertyGrid")
         {
             PropertyEnumerator found = null;
-            foreach (var row in (VisualHint.SmartPropertyGrid.PropertyGrid)content.GetType().GetProperty("SmartPropertyGrid", Any).GetValue(content))
+            var type = owner.GetType();
+            foreach (var row in (VisualHint.SmartPropertyGrid.PropertyGrid)(type.GetProperty(grid, Any)?.GetValue(owner) ?? type.GetField(grid, Any).GetValue(owner)))
                 if (row.Property?.DisplayName == label)
                     found = row;
             return found;
@@ -672,6 +721,45 @@ namespace LDC.Tests
                 Application.DoEvents();
                 Assert.Equal("Grind heaved joint", Row(content, "Description").Property.Value.GetValue());
                 w.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void LinearMarkTypeEditorPreviewsTheTypeBesideTheSegmentAndSavesANewSingleLineType()
+        {
+            using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
+            {
+                using (var editor = new MarkTypeEditorForm(w.Layer(RoadsoftLayerType.LinearPavementMarking), w.Manager.CurrentUserPermissions.Pavement))
+                {
+                    editor.Show();
+                    Application.DoEvents();
+                    var segment = ((TGIS_LayerVector)w.Layer(RoadsoftLayerType.LinearPavementMarking).TGISLayer)
+                        .GetShape(Field<VELVATEC.Roadsoft.PavementMark.OM.Linear.Segment>(editor, "_DefaultSegment").UID);
+                    var preview = (TGIS_LayerVector)Field<VELVATEC.Tatuk.MapLayer>(editor, "_LinearMarkSegmentLayer").TGISLayer;
+                    Func<string> metersBeside = () => string.Join(" ", preview.Loop().Cast<TGIS_ShapeArc>()
+                        .Select(line => Math.Round(segment.Distance(line.GetPointOnLine(line.Length() / 2, 0), 0))));
+                    Assert.Equal("25 25", metersBeside());
+
+                    w.Answer(f =>
+                    {
+                        if (!(f is DALRINOR.Common.WinForms.InputBoxForm))
+                            return false;
+                        Field<TextBox>(f, "_TextBox").Text = "Bike lane line";
+                        f.AcceptButton.PerformClick();
+                        return true;
+                    });
+                    w.Click("_AddNewButton_Click", editor);
+                    var quantity = Row(editor, "Line Quantity", "_SmartPropertyGrid");
+                    quantity.Property.Value.SetValue(LinearMarkType.Count.Single);
+                    editor.GetType().GetMethod("_SmartPropertyGrid_PropertyChanged", Any)
+                        .Invoke(editor, new object[] { null, new VisualHint.SmartPropertyGrid.PropertyChangedEventArgs(quantity) });
+                    Assert.Equal("0", metersBeside());
+                    w.Click("_SaveAllButton_Click", editor);
+                }
+
+                w.NoErrors();
+                Assert.Equal(1, Count(new SQLiteConnectionInfo(w.Db.Database),
+                    "SELECT COUNT(*) FROM LMARK_LinearType WHERE Description = 'Bike lane line' AND UserDefined = 1 AND IsDouble = 0"));
             }
         }
     }

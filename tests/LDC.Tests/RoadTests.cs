@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Roadsoft.Shared.PCL;
+using TatukGIS.NDK;
 using VELVATEC.Roadsoft.LDC;
 using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.LDC.Road;
@@ -14,57 +13,13 @@ using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
+using static LDC.Tests.TestWindows;
 
 namespace LDC.Tests
 {
     /// <summary>The road and URCI sample modules' jobs, driven from the main window on the sample database.</summary>
     public class RoadTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-
-        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
-
-        /// <summary>Answers the modal dialogs the windows open and keeps the errors they show (traced by DisplayException).</summary>
-        sealed class Dialogs : TraceListener
-        {
-            readonly Timer _Timer = new Timer { Interval = 300 };
-            public readonly List<string> Errors = new List<string>();
-            public readonly List<string> Shown = new List<string>();
-            public DialogResult Answer = DialogResult.Cancel;
-            /// <summary>What the user does in a dialog before it is answered.</summary>
-            public Action<Form> Use = form => { };
-
-            public Dialogs()
-            {
-                Trace.Listeners.Add(this);
-                _Timer.Tick += (s, e) =>
-                {
-                    foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        Shown.Add(form.Text);
-                        Use(form);
-                        form.DialogResult = Answer;
-                    }
-                };
-                _Timer.Start();
-            }
-
-            public override void Write(string message) { }
-            public override void WriteLine(string message) { }
-            public override void WriteLine(string message, string category)
-            {
-                if (category == "DisplayException")
-                    Errors.Add(message);
-            }
-
-            protected override void Dispose(bool disposing)
-            {
-                Trace.Listeners.Remove(this);
-                _Timer.Dispose();
-                base.Dispose(disposing);
-            }
-        }
-
         static long Scalar(string database, string sql, params object[] args) =>
             Convert.ToInt64(DALUtils.Inline.GetScalar(new SQLiteConnectionInfo(database), sql, args));
 
@@ -72,13 +27,8 @@ namespace LDC.Tests
         static void Edit(object form, int rowID, object value)
         {
             var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_SmartPropertyGrid");
-            var row = grid.FindProperty(rowID);
-            row.Property.Value.SetValue(value);
-            var changed = (Delegate)typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetField("PropertyChanged", Any).GetValue(grid);
-            changed?.DynamicInvoke(grid, new VisualHint.SmartPropertyGrid.PropertyChangedEventArgs(row));
+            TestWindows.Edit(grid, grid.FindProperty(rowID), value);
         }
-
-        static void Call(object target, string method) => target.GetType().GetMethod(method, Any).Invoke(target, new object[] { null, EventArgs.Empty });
 
         static List<string> Rows(object form)
         {
@@ -88,13 +38,20 @@ namespace LDC.Tests
             return rows;
         }
 
-        static void Rate(RoadWindow road, int rating)
+        static void Rate(ModuleWindow road, int rating)
         {
-            var form = road.Form<RoadRatingForm>();
+            var form = Form<RoadRatingForm>(road);
             form.Activate();
             Field<RadioButton>(form, "_RatingButton" + rating).PerformClick();
             Field<Button>(form, "_SaveButton").PerformClick();
         }
+
+        /// <summary>The framework segments a URCI sample applies to (URCI_SampleAppliesTo).</summary>
+        static long[] AppliesTo(SQLiteConnectionInfo db, object sampleID) =>
+            DALUtils.Inline.GetDataTable(db, "SELECT FWSegID FROM URCI_SampleAppliesTo WHERE SampleID = @ID ORDER BY FWSegID", "@ID", sampleID)
+                .Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt64(r[0])).ToArray();
+
+        static TGIS_LayerVector Layer(LDCManager manager, RoadsoftLayerType type) => (TGIS_LayerVector)manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(type)].TGISLayer;
 
         /// <summary>The segment read back through the road data layer on a new connection to the database.</summary>
         static Segment Reopen(SQLiteConnectionInfo db, int segmentID)
@@ -103,75 +60,63 @@ namespace LDC.Tests
             return new Segment(segmentID);
         }
 
-        /// <summary>The sample database opened as the program opens it, its main window with the road and URCI modules, a module window open.</summary>
-        sealed class RoadWindow : IDisposable
+        /// <summary>The sample database (the SQL run on it first) opened as the program opens it, its main window with the road and URCI modules, the module's window open.</summary>
+        static ModuleWindow Open(RoadsoftModuleType module, params string[] sqlBeforeOpening)
         {
-            public readonly SQLiteConnectionInfo Db = TestDatabase.Sample();
-            public readonly LDCManager Manager;
-            public readonly MainForm Main;
-            public readonly PluginDockContent Window;
-            public readonly Dialogs Dialogs = new Dialogs();
+            var db = TestDatabase.Sample();
+            foreach (string sql in sqlBeforeOpening)
+                DALUtils.Inline.ExecuteNonQuery(db, sql);
+            var manager = TestProgram.Open(db);
+            manager.Settings.WorkCrew = "Crew 2"; // as the login form asks it
+            IPluginManager road = new RoadPluginManager(), urci = new URCISamplePluginManager();
+            return module == RoadsoftModuleType.Road ? new ModuleWindow(manager, road, urci) : new ModuleWindow(manager, urci, road);
+        }
 
-            public RoadWindow(params string[] sqlBeforeOpening) : this(RoadsoftModuleType.Road, sqlBeforeOpening) { }
+        static ModuleWindow Road(params string[] sqlBeforeOpening) => Open(RoadsoftModuleType.Road, sqlBeforeOpening);
 
-            public RoadWindow(RoadsoftModuleType module, params string[] sqlBeforeOpening)
-            {
-                foreach (string sql in sqlBeforeOpening)
-                    DALUtils.Inline.ExecuteNonQuery(Db, sql);
-                Manager = TestProgram.Open(Db);
-                Manager.Settings.WorkCrew = "Crew 2"; // as the login form asks it
-                Main = TestProgram.MainWindow(Manager, new RoadPluginManager(), new URCISamplePluginManager());
-                try
+        static RoadDataManager Data(ModuleWindow road) => road.Get<RoadDataManager>("_RoadDataManager");
+
+        static T Form<T>(ModuleWindow road) => road.Get<DockPanel>("_DockPanel").Contents.OfType<T>().Single();
+
+        /// <summary>Selects the segment's shape on the road layer (TTK_RptSeg_FEA UID = segment - 100 in the sample).</summary>
+        static void Select(ModuleWindow road, int segmentID) => road.Layer(RoadsoftLayerType.Road).SelectShape(segmentID - 100, true);
+
+        /// <summary>Splits the selected segment with the window's command, entering the milepoint (null keeps the middle it offers) and the description.</summary>
+        static void Split(ModuleWindow road, string milepoint, string description)
+        {
+            foreach (string typed in new[] { milepoint, description })
+                road.Answer(box =>
                 {
-                    Main.Show();
-                    Window = Main.InstancePluginForm(module);
-                }
-                catch
-                {
-                    Dispose();
-                    throw;
-                }
-            }
-
-            public void AssertNoErrors() => Assert.True(Dialogs.Errors.Count == 0, string.Join("\n", Dialogs.Errors));
-
-            public RoadDataManager Data => Field<RoadDataManager>(Window, "_RoadDataManager");
-
-            public T Form<T>() => Field<DockPanel>(Window, "_DockPanel").Contents.OfType<T>().Single();
-
-            /// <summary>Selects the segment's shape on the road layer (TTK_RptSeg_FEA UID = segment - 100 in the sample).</summary>
-            public void Select(int segmentID) =>
-                Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.Road)].SelectShape(segmentID - 100, true);
-
-            public void Dispose()
-            {
-                Main.Close();
-                Main.Dispose();
-                Dialogs.Dispose();
-            }
+                    var text = box.Controls[0].Controls.OfType<TextBox>().Single();
+                    text.Text = typed ?? text.Text;
+                    ((Button)box.AcceptButton).PerformClick();
+                    box.DialogResult = DialogResult.OK;
+                    return true;
+                });
+            road.Get<ToolStrip>("_ToolStrip").Items.OfType<ToolStripButton>().Single(b => b.Text.StartsWith("Split")).PerformClick();
         }
 
         [Fact]
         public void SelectingASegmentOnTheMapLoadsItInTheRoadWindow()
         {
-            using (var road = new RoadWindow())
+            using (var road = Road())
             {
-                road.Select(102);
+                Select(road, 102);
 
-                Assert.Equal(102, road.Data.CurrentSegment.ID);
-                Assert.Equal("River Rd", road.Data.CurrentSegment.FromDescription);
-                road.AssertNoErrors();
+                Assert.Equal(102, Data(road).CurrentSegment.ID);
+                Assert.Equal("River Rd", Data(road).CurrentSegment.FromDescription);
+                road.NoErrors();
             }
         }
 
         [Fact]
         public void RatingASegmentSavesItsRatingAndShowsItsStatusOnTheMap()
         {
-            var road = new RoadWindow();
+            var road = Road();
             using (road)
             {
-                road.Select(102);
-                var form = road.Form<RoadRatingForm>();
+                Select(road, 102);
+                var form = Form<RoadRatingForm>(road);
                 Field<RadioButton>(form, "_RatingButton7").PerformClick();
                 Field<RadioButton>(form, "_BaseButton8").PerformClick();
                 Field<RadioButton>(form, "_RideButton6").PerformClick();
@@ -179,7 +124,7 @@ namespace LDC.Tests
                 Field<CheckBox>(form, "_TreatmentCheckBox").Checked = true;
                 Field<ComboBox>(form, "_TreatmentComboBox").SelectedValue = (short)2;
                 Field<Button>(form, "_SaveButton").PerformClick();
-                road.AssertNoErrors();
+                road.NoErrors();
             }
             var saved = Reopen(road.Db, 102);
             Assert.Equal((PavementPaserRatings.FairPlus, BaseDrainRideRatings.SlightlyDeteriorated, BaseDrainRideRatings.Deteriorated, LDCRatingStatus.Rated),
@@ -191,42 +136,64 @@ namespace LDC.Tests
         }
 
         [Fact]
-        public void ShortcutKeysRateAndSaveClearUndoesItAndIBRModeNeedsAllThreeRatings()
+        public void LanesSetByShiftDigitAndSteppedWithinEightByUpAndDownAreSavedWithTheRating()
         {
-            var road = new RoadWindow();
+            var road = Road();
             using (road)
             {
-                road.Select(101);
+                Select(road, 104);
+                var form = Form<RoadRatingForm>(road);
+                typeof(MainForm).GetMethod("OnKeyDown", Any).Invoke(road.Main, new object[] { new KeyEventArgs(Keys.Control | Keys.Shift | Keys.D8) });
+                Field<Button>(form, "_UpButton").PerformClick();
+                Field<Button>(form, "_DownButton").PerformClick();
+                Field<Button>(form, "_DownButton").PerformClick();
+                Assert.Equal("6", Field<TextBox>(form, "_NumberOfLanesTextBox").Text);
+                Rate(road, 8);
+                road.NoErrors();
+            }
+            Assert.Equal((byte)6, Reopen(road.Db, 104).Lanes);
+        }
+
+        [Fact]
+        public void ShortcutKeysRateAndSaveClearUndoesItAndIBRModeNeedsAllThreeRatings()
+        {
+            var road = Road();
+            using (road)
+            {
+                Select(road, 101);
                 Action<Keys> press = key => typeof(MainForm).GetMethod("OnKeyDown", Any).Invoke(road.Main, new object[] { new KeyEventArgs(Keys.Control | key) });
                 press(Keys.D4);
                 press(Keys.B);
+                press(Keys.S);
                 press(Keys.Enter);
                 var rated = Reopen(road.Db, 101);
-                Assert.Equal((PavementPaserRatings.MarginalMinus, BaseDrainRideRatings.ExtremelyDeteriorated, LDCRatingStatus.Rated),
-                    (rated.LDCRating.SurfaceRating, rated.LDCRating.BaseRating, rated.LDCRating.Status));
+                Assert.Equal((PavementPaserRatings.MarginalMinus, BaseDrainRideRatings.ExtremelyDeteriorated, LDCRatingStatus.Rated, "Plain concrete"),
+                    (rated.LDCRating.SurfaceRating, rated.LDCRating.BaseRating, rated.LDCRating.Status, rated.SurfaceSubtype.Description));
 
-                var form = road.Form<RoadRatingForm>();
+                var form = Form<RoadRatingForm>(road);
                 Field<Button>(form, "_ClearButton").PerformClick();
                 Assert.Equal((PavementPaserRatings.None, LDCRatingStatus.Deleted), (Reopen(road.Db, 101).LDCRating.SurfaceRating, Reopen(road.Db, 101).LDCRating.Status));
 
                 road.Manager.Settings.IBRMode = true;
-                road.Select(108);
+                Select(road, 108);
                 Field<RadioButton>(form, "_IBRWidthButtonGood").PerformClick();
+                road.Answer(DialogResult.Cancel);
                 Field<Button>(form, "_SaveButton").PerformClick();
                 Assert.Equal(LDCRatingStatus.InNetworkToBeRated, Reopen(road.Db, 108).LDCRating.Status);
-                Assert.Contains("Invalid IBR Rating", road.Dialogs.Shown);
+                Assert.Contains("Invalid IBR Rating", road.Shown);
 
                 Field<RadioButton>(form, "_IBRDrainageButtonFair").PerformClick();
                 Field<RadioButton>(form, "_IBRStructureButtonPoor").PerformClick();
-                road.Dialogs.Answer = DialogResult.OK;
+                road.Answer(DialogResult.OK);
                 Field<Button>(form, "_SaveButton").PerformClick();
-                road.Dialogs.Use = memo =>
+                road.Answer(memo =>
                 {
-                    if (memo is IBRMemoForm)
-                        Field<TextBox>(memo, "_MemoTextBox").Text = "Ditch washed out";
-                };
+                    Field<TextBox>(memo, "_MemoTextBox").Text = "Ditch washed out";
+                    memo.DialogResult = DialogResult.OK;
+                    return memo is IBRMemoForm;
+                });
                 Field<Button>(form, "_IBRMemoButton").PerformClick();
-                road.AssertNoErrors();
+                road.NoErrors();
                 road.Manager.Settings.IBRMode = false;
             }
             var ibr = Reopen(road.Db, 108).LDCRating;
@@ -237,12 +204,12 @@ namespace LDC.Tests
         [Fact]
         public void AQuickRatingIsLoggedOnceInPaserQRWithItsComments()
         {
-            var road = new RoadWindow("UPDATE DBVersion SET DataCollectionType = 4",
+            var road = Road("UPDATE DBVersion SET DataCollectionType = 4",
                 "CREATE TABLE ROAD_PaserQR (SegmentID INTEGER, RatingDate SmallDateTime, Rating SMALLINT, Rater varchar(50), Latitude FLOAT, Longitude FLOAT, Comments TEXT, IsNew BIT)");
             using (road)
             {
-                road.Select(108);
-                var form = road.Form<RoadRatingForm>();
+                Select(road, 108);
+                var form = Form<RoadRatingForm>(road);
                 Assert.False(Field<RadioButton>(form, "_RatingButton5").Visible);
                 Field<RadioButton>(form, "_RatingButton6").PerformClick();
                 var comments = Field<TextBox>(form, "_CommentsTextBox");
@@ -250,7 +217,7 @@ namespace LDC.Tests
                 form.ValidateChildren();
                 Field<Button>(form, "_SaveButton").PerformClick();
                 Field<Button>(form, "_SaveButton").PerformClick();
-                road.AssertNoErrors();
+                road.NoErrors();
             }
             Assert.Equal(1, Scalar(road.Db.Database, "SELECT COUNT(*) FROM ROAD_PaserQR WHERE SegmentID = 108 AND IsNew = 1 AND Rating = 6 AND Comments = 'Cracks at the joints'"));
             Assert.Equal(PavementPaserRatings.FairMinus, Reopen(road.Db, 108).LDCRating.SurfaceRating);
@@ -259,26 +226,26 @@ namespace LDC.Tests
         [Fact]
         public void ShouldersCurbAndUserFieldsAreSavedWithTheSegmentAndOfferedAsDefaultsForTheNext()
         {
-            var road = new RoadWindow();
+            var road = Road();
             using (road)
             {
-                road.Select(101);
-                var shoulders = road.Form<ShoulderForm>();
+                Select(road, 101);
+                var shoulders = Form<ShoulderForm>(road);
                 Edit(shoulders, -1, Lookups.ShoulderTypeLookup.GetByID(1));
                 Edit(shoulders, -3, "4");
-                Edit(road.Form<CurbGutterForm>(), -3, Lookups.CurbGutterTypeLookup.GetByID(1));
-                Edit(road.Form<UserDefinedForm>(), 101, Lookups.Generic1Lookup.GetByID(1));
+                Edit(Form<CurbGutterForm>(road), -3, Lookups.CurbGutterTypeLookup.GetByID(1));
+                Edit(Form<UserDefinedForm>(road), 101, Lookups.Generic1Lookup.GetByID(1));
                 shoulders.Activate();
                 Field<Button>(shoulders, "_CopyDataAsDefault").PerformClick();
                 Rate(road, 8);
 
-                road.Select(102);
-                road.Dialogs.Answer = DialogResult.Yes;
+                Select(road, 102);
+                road.Answer(DialogResult.Yes);
                 shoulders.Activate();
                 Field<Button>(shoulders, "_CarryForward").PerformClick();
                 Rate(road, 8);
-                road.AssertNoErrors();
-                Assert.Contains("Overwrite Data?", road.Dialogs.Shown);
+                road.NoErrors();
+                Assert.Contains("Overwrite Data?", road.Shown);
             }
             var first = Reopen(road.Db, 101);
             Assert.Equal((1, 4m, 1, 1), (first.Shoulders.Left1.Type.ID, first.Shoulders.Left1.Width, first.CurbGutters.Left.Type.ID, first.GenericFields.Generic1.ID));
@@ -289,41 +256,41 @@ namespace LDC.Tests
         [Fact]
         public void RatingHistoryIsFilledOnRequestOrAutomaticallyWhenShown()
         {
-            using (var road = new RoadWindow())
+            using (var road = Road())
             {
-                var history = road.Form<RatingHistoryForm>();
+                var history = Form<RatingHistoryForm>(road);
                 history.Activate();
-                road.Select(101);
+                Select(road, 101);
                 Assert.Equal(new[] { "Click 'Populate Rating History' Button" }, Rows(history));
                 Field<Button>(history, "_PopulateHistoryButton").PerformClick();
                 Assert.Equal(new DateTime(2022, 6, 1).ToShortDateString(), Rows(history)[0]);
                 Assert.Contains(Rows(history), r => r.StartsWith("Surface=7"));
 
                 road.Manager.AutoPopulateRoadRatingHistory = true;
-                road.Select(108);
+                Select(road, 108);
                 Assert.Contains(Rows(history), r => r.StartsWith("Structure=Good"));
-                road.AssertNoErrors();
+                road.NoErrors();
             }
         }
 
         [Fact]
         public void UnpavedSegmentsAreValidatedInBulk()
         {
-            var road = new RoadWindow();
+            var road = Road();
             using (road)
             {
-                road.Dialogs.Use = form =>
+                road.Answer(form =>
                 {
-                    if (!(form is UnvalidatedNonPavedSegmentsForm))
-                        return;
                     var rows = Field<System.Data.DataTable>(form, "_SegmentDataTable").Rows;
                     Assert.Equal(new object[] { 108 }, rows.Cast<System.Data.DataRow>().Select(r => r["SegmentID"]).ToArray());
-                    Call(form, "_CheckAllToolStripMenuItem_Click");
-                    Call(form, "_ValidateButton_Click");
-                };
+                    Click(form, "_CheckAllToolStripMenuItem_Click");
+                    Click(form, "_ValidateButton_Click");
+                    form.DialogResult = DialogResult.Cancel;
+                    return true;
+                });
                 Field<ToolStrip>(road.Window, "_ToolStrip").Items.OfType<ToolStripButton>().Single(b => b.Text.StartsWith("Unvalidated")).PerformClick();
-                road.AssertNoErrors();
-                Assert.Equal(new[] { "Unvalidated Non-Paved Segments" }, road.Dialogs.Shown);
+                road.NoErrors();
+                Assert.Equal(new[] { "Unvalidated Non-Paved Segments" }, road.Shown);
             }
             var validated = Reopen(road.Db, 108).LDCRating;
             Assert.Equal((LDCRatingStatus.Validated, PavementPaserRatings.NA, DateTime.Today), (validated.Status, validated.SurfaceRating, validated.Date.Date));
@@ -331,27 +298,68 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void ASegmentSplitAtItsMiddleGivesTheRestToANewSegmentWithItsData()
+        {
+            var road = Road();
+            long before = Scalar(road.Db.Database, "SELECT MAX(SegmentID) FROM ROAD_Segment");
+            Segment original;
+            using (road)
+            {
+                Select(road, 101);
+                original = Data(road).CurrentSegment;
+                Split(road, null, "Culvert crossing");
+                road.NoErrors();
+                Assert.Equal(new[] { "Split Segment", "Split Segment" }, road.Shown);
+            }
+            int added = (int)Scalar(road.Db.Database, "SELECT MAX(SegmentID) FROM ROAD_Segment");
+            Assert.Equal(before + 1, added);
+            decimal middle = Math.Round((original.BMP + original.EMP) / 2, 3);
+            var first = Reopen(road.Db, 101);
+            var rest = Reopen(road.Db, added);
+            Assert.Equal((original.BMP, middle, "Culvert crossing"), (first.BMP, first.EMP, first.ToDescription));
+            Assert.Equal((middle, original.EMP, "Culvert crossing", original.FromDescription), (rest.BMP, rest.EMP, rest.FromDescription, first.FromDescription));
+            Assert.Equal((original.Lanes, original.SurfaceSubtype.ID, original.DefaultAlias?.Name), (rest.Lanes, rest.SurfaceSubtype.ID, rest.DefaultAlias?.Name));
+            Assert.Equal(1, Scalar(road.Db.Database, "SELECT COUNT(*) FROM ROAD_AliasSegment WHERE SegmentID = @ID", "@ID", added));
+        }
+
+        [Fact]
+        public void ARatingIsAlsoSavedOnAShortPieceSplitOffTheSegmentButNotOnItsOtherNeighbour()
+        {
+            var road = Road();
+            using (road)
+            {
+                Select(road, 102);
+                Split(road, (Data(road).CurrentSegment.EMP - 0.002m).ToString("0.000"), "Bridge deck");
+                Rate(road, 6);
+                road.NoErrors();
+            }
+            int piece = (int)Scalar(road.Db.Database, "SELECT MAX(SegmentID) FROM ROAD_Segment");
+            var rating = Reopen(road.Db, piece).LDCRating;
+            Assert.Equal((PavementPaserRatings.FairMinus, LDCRatingStatus.Rated), (rating.SurfaceRating, rating.Status));
+            Assert.Equal(LDCRatingStatus.InNetworkToBeRated, Reopen(road.Db, 101).LDCRating.Status);
+        }
+
+        [Fact]
         public void AURCISampleAddedAtASampleLocationTakesDistressesAndItsURCIIsComputed()
         {
-            var urci = new RoadWindow(RoadsoftModuleType.URCISample);
+            var urci = Open(RoadsoftModuleType.URCISample);
             using (urci)
             {
                 urci.Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.URCISample)].SelectShape(1, true);
-                urci.Dialogs.Answer = DialogResult.Yes;
+                urci.Answer(DialogResult.Yes);
                 Field<Button>(urci.Window, "_AddButton").PerformClick();
-                urci.AssertNoErrors();
-                Assert.Equal(new[] { "Enter Sample using same location?" }, urci.Dialogs.Shown);
+                urci.NoErrors();
+                Assert.Equal(new[] { "Enter Sample using same location?" }, urci.Shown);
 
-                urci.Dialogs.Use = form =>
+                urci.Answer(form =>
                 {
-                    if (!(form is URCIAddDistressForm))
-                        return;
                     Field<ComboBox>(form, "_DistressTypeComboBox").SelectedItem = URCI_DistressType.Potholes;
                     Field<ComboBox>(form, "_SeverityComboBox").SelectedItem = URCI_Severity.High;
                     Field<NumericUpDown>(form, "_QuantityUpDown").Value = 30;
                     ((Button)form.AcceptButton).PerformClick();
-                };
-                urci.Dialogs.Answer = DialogResult.OK;
+                    form.DialogResult = DialogResult.OK;
+                    return true;
+                });
                 var sampleForm = Field<URCISampleForm>(urci.Window, "_URCISampleForm");
                 var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(sampleForm, "_URCISmartPropertyGrid");
                 VisualHint.SmartPropertyGrid.PropertyEnumerator add = null;
@@ -363,7 +371,7 @@ namespace LDC.Tests
                 Field<Button>(urci.Window, "_SaveButton").PerformClick();
                 Field<Button>(urci.Window, "_PreviousURCISampleButton").PerformClick();
                 Assert.Equal(1, Field<URCISampleDataManager>(urci.Window, "_URCISampleDataManager").CurrentURCISample.ID);
-                urci.AssertNoErrors();
+                urci.NoErrors();
             }
             var db = new SQLiteConnectionInfo(urci.Db.Database);
             var sample = DALUtils.Inline.GetDataTable(db, "SELECT * FROM URCI_Sample WHERE ID > 1").Rows.Cast<System.Data.DataRow>().Single();
@@ -377,22 +385,108 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void AURCISampleIsLocatedFromTheGPSStartAndEndAdjustedAndReachedByPreviousAndNext()
+        {
+            var urci = Open(RoadsoftModuleType.URCISample);
+            int pine = (int)Scalar(urci.Db.Database, "SELECT SegmentID FROM ROAD_Segment WHERE PRNo = (SELECT PRNo FROM URCI_Sample WHERE ID = 1)");
+            var segment = DALUtils.Inline.GetDataTable(urci.Db, "SELECT FWSegID, BMP, EMP FROM ROAD_Segment WHERE SegmentID = @ID", "@ID", pine).Rows[0];
+            double bmp = Convert.ToDouble(segment["BMP"]), length = Convert.ToDouble(segment["EMP"]) - bmp;
+            int added;
+            using (urci)
+            {
+                urci.Answer(DialogResult.OK);
+                urci.Answer(DialogResult.OK);
+                var add = Field<Button>(urci.Window, "_AddButton");
+                urci.GpsAt(pine - 100, 0.5);
+                add.PerformClick();
+                urci.GpsAt(pine - 100, 0.8);
+                add.PerformClick();
+                var data = Field<URCISampleDataManager>(urci.Window, "_URCISampleDataManager");
+                added = data.CurrentURCISample.ID;
+                Assert.Equal(bmp + 0.5 * length, (double)data.CurrentURCISample.BMP, 3);
+
+                urci.GpsAt(pine - 100, 0.6);
+                Field<Button>(urci.Window, "_AdjustButton").PerformClick();
+                urci.GpsAt(pine - 100, 0.9);
+                add.PerformClick();
+                Field<Button>(urci.Window, "_PreviousURCISampleButton").PerformClick();
+                Assert.Equal(1, data.CurrentURCISample.ID);
+                Field<Button>(urci.Window, "_NextURCISampleButton").PerformClick();
+                Assert.Equal(added, data.CurrentURCISample.ID);
+                Assert.Equal(new[] { "Confirm Location", "Confirm Location" }, urci.Shown);
+                urci.NoErrors();
+            }
+            var db = new SQLiteConnectionInfo(urci.Db.Database);
+            var sample = DALUtils.Inline.GetDataTable(db, "SELECT * FROM URCI_Sample WHERE ID = @ID", "@ID", added).Rows[0];
+            Assert.Equal((1L, bmp + 0.6 * length, bmp + 0.9 * length), (Convert.ToInt64(sample["IsNew"]), Math.Round(Convert.ToDouble(sample["BMP"]), 3), Math.Round(Convert.ToDouble(sample["EMP"]), 3)));
+            Assert.Equal(new[] { Convert.ToInt64(segment["FWSegID"]) }, AppliesTo(db, added));
+
+            using (var reopened = TestProgram.Open(db))
+            {
+                var road = (TGIS_ShapeArc)Layer(reopened, RoadsoftLayerType.Road).GetShape(pine - 100);
+                var samples = Layer(reopened, RoadsoftLayerType.URCISample);
+                var shapes = new List<TGIS_Shape>();
+                for (var shape = samples.FindFirst(samples.Extent, "ID=" + added); shape != null; shape = samples.FindNext())
+                    shapes.Add(shape);
+                var located = (TGIS_ShapeArc)shapes.Single();
+                Assert.Equal(0.3, located.Length() / road.Length(), 2);
+                var pastTheFirstEnd = road.GetPointOnLine(road.Length() * 0.85, 0);
+                Assert.True(located.Distance(pastTheFirstEnd, 0) < road.Length() / 1000 && road.Distance(located.GetPoint(0, 0), 0) < road.Length() / 1000);
+            }
+        }
+
+        [Fact]
+        public void AURCISampleOverTwoFrameworkSegmentsAppliesToBothAndOneEndingOnAnotherRoadIsRefused()
+        {
+            var urci = Open(RoadsoftModuleType.URCISample);
+            using (urci)
+            {
+                urci.Answer(DialogResult.OK);
+                urci.Answer(DialogResult.OK);
+                var add = Field<Button>(urci.Window, "_AddButton");
+                urci.GpsAt(1, 0.8);
+                add.PerformClick();
+                urci.GpsAt(3, 0.5);
+                add.PerformClick();
+                urci.GpsAt(1, 0.8);
+                add.PerformClick();
+                urci.GpsAt(2, 0.3);
+                add.PerformClick();
+                Assert.Equal(new[] { "Invalid Sample Location", "Confirm Location" }, urci.Shown);
+                urci.NoErrors();
+            }
+            var db = new SQLiteConnectionInfo(urci.Db.Database);
+            var sample = DALUtils.Inline.GetDataTable(db, "SELECT * FROM URCI_Sample WHERE ID > 1").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal((1001L, 0.8, 1.3), (Convert.ToInt64(sample["PRNo"]), Math.Round(Convert.ToDouble(sample["BMP"]), 3), Math.Round(Convert.ToDouble(sample["EMP"]), 3)));
+            Assert.Equal(new long[] { 1, 2 }, AppliesTo(db, sample["ID"]));
+            using (var reopened = TestProgram.Open(db))
+            {
+                var samples = Layer(reopened, RoadsoftLayerType.URCISample);
+                var located = (TGIS_ShapeArc)samples.FindFirst(samples.Extent, "ID=" + sample["ID"]);
+                Assert.Equal(0.5, located.Length() / ((TGIS_ShapeArc)Layer(reopened, RoadsoftLayerType.Road).GetShape(101 - 100)).Length(), 2);
+            }
+        }
+
+        [Fact]
         public void ASaveWithoutSurfaceRatingOrWithBadLanesOrUndefinedSubtypeIsRefusedAndWritesNothing()
         {
-            var road = new RoadWindow();
+            var road = Road();
             using (road)
             {
-                road.Select(104);
-                var form = road.Form<RoadRatingForm>();
+                Select(road, 104);
+                var form = Form<RoadRatingForm>(road);
                 var save = Field<Button>(form, "_SaveButton");
+                road.Answer(DialogResult.Cancel);
                 save.PerformClick();
                 Field<RadioButton>(form, "_RatingButton5").PerformClick();
                 Field<TextBox>(form, "_NumberOfLanesTextBox").Text = "9";
+                road.Answer(DialogResult.Cancel);
                 save.PerformClick();
                 Field<TextBox>(form, "_NumberOfLanesTextBox").Text = "2";
                 Field<ComboBox>(form, "_SurfaceTypeComboBox").SelectedItem = Lookups.SurfaceSubTypeLookup.GetByID(SurfaceSubtype.UndefinedValue.ID);
+                road.Answer(DialogResult.Cancel);
                 save.PerformClick();
-                Assert.Equal(new[] { "Invalid Surface Rating", "Invalid Number of Lanes", "Invalid Surface Type" }, road.Dialogs.Shown);
+                Assert.Equal(new[] { "Invalid Surface Rating", "Invalid Number of Lanes", "Invalid Surface Type" }, road.Shown);
             }
             var segment = Reopen(road.Db, 104);
             Assert.Equal((LDCRatingStatus.InNetworkToBeRated, (byte)2), (segment.LDCRating.Status, segment.Lanes));

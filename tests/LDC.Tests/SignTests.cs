@@ -87,8 +87,9 @@ namespace LDC.Tests
             /// <summary>The emulated GPS reports the given point of a framework segment, a little off the road.</summary>
             public void DriveTo(int fwSegID, double percent)
             {
-                var segment = (TGIS_ShapeArc)((TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer).FindFirst(null, "FWSegID=" + fwSegID);
-                TGIS_Point point = segment.GetPointOnLine(percent * segment.Length(), 0);
+                var snap = (TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer;
+                var segment = (TGIS_ShapeArc)snap.FindFirst(null, "FWSegID=" + fwSegID);
+                TGIS_Point point = VELVATEC.Tatuk.TatukUtils.GetGPSPointFromMapPoint(snap.CS, segment.GetPointOnLine(percent * segment.Length(), 0));
                 var gps = Manager.GPSHelper;
                 if (!gps.EmulateGPS)
                 {
@@ -350,6 +351,28 @@ namespace LDC.Tests
         }
     
         [Fact]
+        public void TheFirstSignOnTheStripMovesOnlyRight()
+        {
+            using (var sign = new SignWindow())
+            {
+                sign.Select(3);
+                var strip = Field<DataGridView>(sign.Window, "_SignListDataGridView");
+                var cell = strip.GetCellDisplayRectangle(0, 0, false);
+                Call(sign.Window, "_SignListDataGridView_MouseDown", strip, new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
+                Assert.False(Field<ToolStripItem>(sign.Window, "_MoveLeft").Enabled);
+                var moveRight = Field<ToolStripItem>(sign.Window, "_MoveRight");
+                Assert.True(moveRight.Enabled);
+                Call(sign.Window, "_SignContextMenuStrip_ItemClicked", moveRight.Owner, new ToolStripItemClickedEventArgs(moveRight));
+                Application.DoEvents();
+                sign.NoErrors();
+
+                Assert.Equal(new[] { "R2-1", "W1-4", "" }, strip.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText));
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal("R2-1,W1-4", Scalar(reopened, "SELECT group_concat(MUTCD) FROM (SELECT MUTCD FROM SIGN WHERE SupportID = 3 ORDER BY Ordering DESC)"));
+            }
+        }
+
+        [Fact]
         public void AnInspectionIsAddedThenEditedTheSameDayAndMarksTheSupportInspected()
         {
             using (var sign = new SignWindow())
@@ -478,6 +501,42 @@ namespace LDC.Tests
         }
     
         [Fact]
+        public void SignTypeAndCodeDefaultsFromTheModuleMenuAreSetOnSignsCodeFirst()
+        {
+            using (var sign = new SignWindow())
+            {
+                sign.Answer("SignDefaultsFormDockParent", f =>
+                {
+                    var type = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(f, "_SignTypeDefaultsForm");
+                    type.Activate();
+                    Field<ComboBox>(type, "_SignDefaultComboBox").SelectedValue = SignType.Warning;
+                    Field<SignTypeDefault>(type, "_SignTypeDefault").InventoryNumber = "INV-W";
+                    Call(type, "_SaveButton_Click", null, EventArgs.Empty);
+                    var code = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(f, "_SignCodeDefaultsForm");
+                    code.Activate();
+                    var codes = Field<ComboBox>(code, "_SignDefaultComboBox");
+                    codes.SelectedItem = codes.Items.Cast<MUTCD>().First(m => m.Code == "R2-1");
+                    Field<SignCodeDefault>(code, "_SignCodeDefault").InventoryNumber = "INV-R2";
+                    Call(code, "_SaveButton_Click", null, EventArgs.Empty);
+                    f.DialogResult = DialogResult.OK;
+                });
+                sign.Click("_EditSignDefaultsToolStripMenuItem_Click");
+                sign.Select(3);
+                foreach (var code in new[] { "R2-1", "W1-4" })
+                {
+                    sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == code));
+                    sign.Answer(DialogResult.Yes);
+                    sign.Click("_SetSignToDefaultsToolStripMenuItem_Click");
+                }
+                sign.NoErrors();
+
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal("INV-R2", Scalar(reopened, "SELECT UserInvNo FROM SIGN WHERE SupportID = 3 AND MUTCD = 'R2-1'"));
+                Assert.Equal("INV-W", Scalar(reopened, "SELECT UserInvNo FROM SIGN WHERE SupportID = 3 AND MUTCD = 'W1-4'"));
+            }
+        }
+
+        [Fact]
         public void ASignsRetroRecordIsStartedPutInABlanketGroupAndVisuallyAssessed()
         {
             using (var sign = new SignWindow())
@@ -504,6 +563,135 @@ namespace LDC.Tests
         }
     
         [Fact]
+        public void ARetroMeasurementIsTakenThenEditedAndTheMapShowsTheMeasuredStatusLegend()
+        {
+            using (var sign = new SignWindow())
+            {
+                sign.Manager.Settings.SignLegend = "Status";
+                sign.Select(3);
+                sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
+                Application.DoEvents();
+                int signID = sign.Data.CurrentSign.ID;
+                var retro = Field<object>(sign.Window, "_RetroForm");
+                sign.AnswerGrid("RetroAssessmentForm", (-2, (short)20), (-3, (short)30), (-4, "RM-922"));
+                Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
+                sign.AnswerGrid("RetroAssessmentForm", (-2, (short)250));
+                ClickLink(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(retro, "_SmartPropertyGrid"), -3);
+                sign.NoErrors();
+
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                long retroID = Count(reopened, "SELECT ID FROM SIGN_Retro WHERE SignID = @ID AND SupportID = 3 AND UseMeasurement = 1", "@ID", signID);
+                Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_RetroMeasurement WHERE RetroID = @ID AND BackgroundReading = 250 AND LegendReading = 30 AND Instrument = 'RM-922' AND IsFailed = 0", "@ID", retroID));
+                Assert.Equal(2L, Count(reopened, "SELECT MeasuredStatus FROM TTK_Sign_FEA WHERE ID = 3"));
+                Assert.Equal("MeasuredStatus", LDCSettings.Load(LDCManager.SettingsPath).SignLegend);
+                Assert.Equal(new[] { "MeasuredStatus" }, sign.Layer.LegendManager.Select(l => l.Query.Field.Name).Distinct());
+            }
+        }
+
+        [Fact]
+        public void AMeasurementNeedsItsReadingsAndTheSignsAstmTypeAndALowReadingFails()
+        {
+            using (var sign = new SignWindow())
+            {
+                DALUtils.Inline.ExecuteNonQuery(sign.Db, "UPDATE SIGN SET BackgrdRetroType = 0 WHERE SupportID = 4");
+                var retro = Field<object>(sign.Window, "_RetroForm");
+                var seen = new List<string>();
+                sign.Select(4);
+                sign.Answer(f => f.Text == "Background ASTM type required", f => { seen.Add(f.Text); f.DialogResult = DialogResult.OK; });
+                Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
+                Application.DoEvents();
+
+                sign.Select(3);
+                sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
+                Application.DoEvents();
+                sign.Answer("RetroAssessmentForm", f =>
+                {
+                    var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(f, "_SmartPropertyGrid");
+                    grid.FindProperty(-3).Property.Value.SetValue((short)30);
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
+                    grid.FindProperty(-2).Property.Value.SetValue((short)20);
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
+                });
+                sign.Answer(f => f.Text == "Enter Background Reading", f => { seen.Add(f.Text); f.DialogResult = DialogResult.OK; });
+                Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
+                Application.DoEvents();
+                sign.NoErrors();
+
+                Assert.Equal(new[] { "Background ASTM type required", "Enter Background Reading" }, seen);
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal(0L, Count(reopened, "SELECT COUNT(*) FROM SIGN_RetroMeasurement m JOIN SIGN_Retro r ON r.ID = m.RetroID WHERE r.SupportID = 4"));
+                Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_RetroMeasurement WHERE BackgroundReading = 20 AND IsFailed = 1"));
+                Assert.Equal(0L, Count(reopened, "SELECT MeasuredStatus FROM TTK_Sign_FEA WHERE ID = 4"));
+            }
+        }
+
+        /// <summary>A row of a list dialog's grid is clicked, as the dialog reads a click, and OK pressed.</summary>
+        static void PickRow(Form dialog, string gridName, Func<object, bool> item)
+        {
+            var grid = Field<DataGridView>(dialog, gridName);
+            var row = grid.Rows.Cast<DataGridViewRow>().First(r => item(r.DataBoundItem));
+            var cell = grid.GetCellDisplayRectangle(0, row.Index, false);
+            Call(dialog, gridName + "_MouseDown", grid, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
+            Call(dialog, "_OKButton_Click", null, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void ASignIsPutInAControlGroupPickedFromItsList()
+        {
+            using (var sign = new SignWindow())
+            {
+                sign.Select(3);
+                int signID = sign.Data.CurrentSign.ID;
+                var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_RetroForm"), "_SmartPropertyGrid");
+                ClickLink(grid, -1);
+                sign.Answer("RetroControlGroupListForm", f => PickRow(f, "_GroupDataGridView", g => ((RetroControlGroup)g).ID == 1));
+                ClickButton(grid, -6);
+                sign.NoErrors();
+
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_Retro WHERE SignID = @ID AND SupportID = 3 AND ControlGroupID = 1 AND UseControl = 1", "@ID", signID));
+            }
+        }
+
+        [Fact]
+        public void ARetroProductPickedForTheLegendGivesTheSignItsTypeAndLot()
+        {
+            using (var sign = new SignWindow())
+            {
+                sign.Select(3);
+                int signID = sign.Data.CurrentSign.ID;
+                sign.Answer("RetroProductListForm", f => PickRow(f, "_ProductDataGridView", p => ((RetroProduct)p).ID == 1));
+                ClickButton(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignForm"), "_SignSmartPropertyGrid"), -16);
+                sign.NoErrors();
+
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN WHERE ID = @ID AND LegendProduct = 1 AND LegendRetroType = 2 AND LegendLotNo = 'L2025-04'", "@ID", signID));
+            }
+        }
+
+        [Fact]
+        public void SignsReorderedInTheReorderDialogKeepTheirNewOrder()
+        {
+            using (var sign = new SignWindow())
+            {
+                sign.Select(3);
+                sign.Answer("ReorderSignsForm", f =>
+                {
+                    var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(f, "_SignListSmartPropertyGrid");
+                    Call(f, "_SignListSmartPropertyGrid_PropertyUpDown", grid,
+                        new VisualHint.SmartPropertyGrid.PropertyUpDownEventArgs(grid.FindProperty(3), VisualHint.SmartPropertyGrid.PropertyUpDownEventArgs.UpDownButtons.Up, ""));
+                    f.Close();
+                });
+                sign.Click("_ReorderSignsButton_Click");
+                sign.NoErrors();
+
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal("R2-1,W1-4", Scalar(reopened, "SELECT group_concat(MUTCD) FROM (SELECT MUTCD FROM SIGN WHERE SupportID = 3 ORDER BY Ordering DESC)"));
+                Assert.Equal(new[] { "R2-1", "W1-4" }, new SupportDetails(3).Signs.Select(s => s.MUTCDCode));
+            }
+        }
+
+        [Fact]
         public void SignsRatedOnTheMoveAreStoredAsTheSupportsInspection()
         {
             using (var sign = new SignWindow())
@@ -521,6 +709,28 @@ namespace LDC.Tests
                 Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_Inspection WHERE ID = @ID AND SupportID = 3", "@ID", id));
                 Assert.Equal(2L, Count(reopened, "SELECT COUNT(*) FROM SIGN_SignCond WHERE InspectID = @ID", "@ID", id));
                 Assert.Equal((long)SignStatus.Complete, Count(reopened, "SELECT inspStatus FROM TTK_Sign_FEA WHERE ID = 3"));
+            }
+        }
+
+        [Fact]
+        public void NightRatingDoesNotStartWhileSignsAreInspectedOnTheMove()
+        {
+            using (var sign = new SignWindow())
+            {
+                var onTheMove = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_InspectionOnTheMoveForm");
+                onTheMove.Activate();
+                Application.DoEvents();
+                Call(onTheMove, "_ConfirmSpecsButton_Click", null, EventArgs.Empty);
+                var rating = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_RetroRatingForm");
+                rating.Activate();
+                Application.DoEvents();
+                bool refused = false;
+                sign.Answer(f => f.Text == "Unable to collect data.", f => { refused = true; f.DialogResult = DialogResult.OK; });
+                Call(rating, "_StartButton_Click", null, EventArgs.Empty);
+                sign.NoErrors();
+
+                Assert.True(refused);
+                Assert.False(Field<SplitContainer>(rating, "_RatingPanel").Visible);
             }
         }
 
@@ -574,6 +784,11 @@ namespace LDC.Tests
                 var rating = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_RetroRatingForm");
                 rating.Activate();
                 Application.DoEvents();
+                var specs = Field<UserControl>(rating, "_SpecsControl");
+                Field<ComboBox>(specs, "_VehicleCombobox").Text = "Night van 7";
+                var aged = Field<CheckBox>(specs, "_AgeCheckBox");
+                aged.Checked = !aged.Checked;
+                Field<ComboBox>(specs, "_ProcedureCombobox").SelectedValue = RetroVisualProcedureType.ComparisonPanels;
                 Call(rating, "_StartButton_Click", null, EventArgs.Empty);
                 sign.Select(3);
                 var grid = Field<DataGridView>(rating, "_SignGrid");
@@ -583,8 +798,9 @@ namespace LDC.Tests
                 sign.NoErrors();
 
                 var reopened = new SQLiteConnectionInfo(sign.Db.Database);
-                Assert.Equal((long)RetroCondition.Replace, Count(reopened,
-                    "SELECT v.Condition FROM SIGN_RetroVisual v JOIN SIGN_Retro r ON r.ID = v.RetroID WHERE r.SignID = 3 AND r.SupportID = 3 AND r.UseVisual = 1"));
+                Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_RetroVisual v JOIN SIGN_Retro r ON r.ID = v.RetroID " +
+                    "WHERE r.SignID = 3 AND r.SupportID = 3 AND r.UseVisual = 1 AND v.Condition = @Condition AND v.Vehicle = 'Night van 7' AND v.SixtyYearsPlus = @Aged AND v.ProcedureType = @Procedure",
+                    "@Condition", (int)RetroCondition.Replace, "@Aged", aged.Checked, "@Procedure", (int)RetroVisualProcedureType.ComparisonPanels));
                 Assert.Equal(0L, Count(reopened, "SELECT COUNT(*) FROM SIGN_Retro WHERE SupportID = 3 AND SignID <> 3"));
                 Assert.Equal(4, sign.Data.CurrentSupport.ID);
             }

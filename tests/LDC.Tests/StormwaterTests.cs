@@ -61,6 +61,25 @@ namespace LDC.Tests
             Assert.Empty(errors);
         }
 
+        /// <summary>Answers the map line dialog the add and adjust buttons open: the line begins <paramref name="fromBottom"/> miles up its segment.</summary>
+        static void AnsweringLine(decimal fromBottom, Action action)
+        {
+            using (var timer = new Timer { Interval = 200 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<MapLineAddEditForm>().LastOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    var bottom = Field<NumericUpDown>(form, "_BottomMP");
+                    bottom.Value = bottom.Minimum + fromBottom;
+                    Field<Button>(form, "_OKButton").PerformClick();
+                };
+                timer.Start();
+                action();
+            }
+        }
+
         static void Select(LDCManager manager, string layer, int id)
         {
             var mapLayer = manager.MapLayers[layer];
@@ -83,13 +102,13 @@ namespace LDC.Tests
             for (int uid = 1; segment == null; uid++)
                 if (Convert.ToInt32(snap.GetShape(uid).GetField("PRNo")) == prNo)
                     segment = snap.GetShape(uid);
-            var at = segment.GetPoint(0, 0);
-            var to = segment.GetPoint(0, segment.GetPartSize(0) - 1);
+            var at = VELVATEC.Tatuk.TatukUtils.GetGPSPointFromMapPoint(snap.CS,
+                VELVATEC.Tatuk.TatukUtils.CreatePointFromMilepoint((TatukGIS.NDK.TGIS_ShapeArc)segment, 0, 1, along));
             var gps = manager.GPSHelper;
             gps.EmulateGPS = true;
             gps.Start("EMU", 4800);
             var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
-            foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y + (to.Y - at.Y) * along, at.X + (to.X - at.X) * along, 90.0, 20.0 }))
+            foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y, at.X, 90.0, 20.0 }))
                 typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
             Application.DoEvents();
         }
@@ -290,6 +309,94 @@ namespace LDC.Tests
             }
             Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT COUNT(*) FROM [Stormwater01.DrainageStructureInspection] WHERE AssetID = 2")));
             Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT Inspected FROM TTK_Storm_DrainageStructure_FEA WHERE ID = 2")));
+        }
+
+        /// <summary>
+        /// Job 6: a database last prepared by an earlier release (2020.2), so lacking the columns the 2020.3 step adds, is
+        /// brought up to the program's release by the providers the program makes when it opens the database.
+        /// </summary>
+        [Fact]
+        public void OpeningADatabaseOfAnEarlierReleaseRunsTheStormwaterUpgradeSteps()
+        {
+            var db = TestDatabase.Sample();
+            TestProgram.Open(db, Providers);
+            var older = new SQLiteConnectionInfo(db.Database);
+            DALUtils.Inline.ExecuteNonQuery(older, "UPDATE [EntityMirror.ModuleVersion] SET Version = @Version WHERE Provider = @Provider",
+                "@Version", "2020.2", "@Provider", typeof(EntityMirrorDrainageStructureProvider).FullName);
+            foreach (var column in new[] { "GroupName", "StructureDepth", "StructureDepthUnitID", "SumpCapacity", "SumpCapacityUnitID" })
+                DALUtils.Inline.ExecuteNonQuery(older, "DROP INDEX IF EXISTS IX_Stormwater01_DrainageStructure_" + column + "; ALTER TABLE [Stormwater01.DrainageStructure] DROP COLUMN " + column);
+            DALUtils.Inline.ExecuteNonQuery(older, "ALTER TABLE [Stormwater01.DrainageStructurePipe] DROP COLUMN IsDrainagePipeDefined");
+
+            TestProgram.Open(db, Providers);
+
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal(typeof(MainForm).Assembly.GetName().Version.ToString(), Scalar(reopened, "SELECT Version FROM [EntityMirror.ModuleVersion] WHERE Provider = @Provider", "@Provider", typeof(EntityMirrorDrainageStructureProvider).FullName));
+            Assert.Equal(5L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM pragma_table_info('Stormwater01.DrainageStructure') WHERE name IN ('GroupName', 'StructureDepth', 'StructureDepthUnitID', 'SumpCapacity', 'SumpCapacityUnitID')")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM pragma_table_info('Stormwater01.DrainageStructurePipe') WHERE name = 'IsDrainagePipeDefined'")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM [EntityMirror.FilterField] WHERE FieldName = 'GroupName' AND LayerTypeID = @Layer", "@Layer", Module("Drainage Structure").LayerID)));
+        }
+
+        [Fact]
+        public void DrainagePipesAddedOnTheMapLineAreAdjustedSteppedThroughSavedAndDeleted()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db, Providers);
+            int first, second;
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainagePipe>)main.InstancePluginForm(Module("Drainage Pipe"));
+                manager.ActiveLayer = manager.MapLayers["TTK_Storm_DrainageLine"];
+                Application.DoEvents();
+                GpsAt(manager, 1002, 0.5);
+                AnsweringLine(0m, () => Press(window, "AddButton"));
+                first = window.DataManager.CurrentEntity.ID;
+                AnsweringLine(0m, () => Press(window, "AddButton"));
+                second = window.DataManager.CurrentEntity.ID;
+                Assert.NotEqual(first, second);
+                AnsweringLine(0.05m, () => Press(window, "AdjustButton"));
+                window.DataManager.CurrentEntity.GroupName = "Outfall 4";
+                Click(window, "SaveButton_Click");
+                Press(window, "PrevButton");
+                Assert.Equal(first, window.DataManager.CurrentEntity.ID);
+                Click(window, "_AssetContent_DeleteLocationRequested");
+                main.Close();
+            }
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal("Outfall 4", Scalar(reopened, "SELECT GroupName FROM [Stormwater01.DrainagePipe] WHERE ID = @ID AND IsAdjusted = 1", "@ID", second));
+            Assert.Equal(0.05, Convert.ToDouble(Scalar(reopened, "SELECT r.BMP - s.BMP FROM [Network.LineSingleLinkReference] r JOIN FWSegMst s ON s.FWSegID = r.LinkID WHERE r.AssetID = @ID AND r.LayerTypeID = 40", "@ID", second)), 3);
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM TTK_Storm_DrainageLine_FEA WHERE ID = @ID", "@ID", second)));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM [Stormwater01.DrainagePipe] WHERE ID = @ID", "@ID", first)));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM TTK_Storm_DrainageLine_FEA WHERE ID = @ID", "@ID", first)));
+        }
+
+        [Fact]
+        public void AWorkOrderAndAPhotoAddedToADrainageStructureAreSavedWithIt()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db, Providers);
+            System.IO.Directory.CreateDirectory(manager.FileStoreDirectory);
+            string photo = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(db.Database), "grate.jpg");
+            using (var image = new System.Drawing.Bitmap(40, 30))
+                image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                Answering(DialogResult.Cancel, () => Select(manager, "TTK_Storm_DrainageStructure", 3));
+                var helpers = (System.Collections.IDictionary)Field<object>(window, "_ModelListHelper");
+                var workOrders = helpers.Values.Cast<ModelListInitializationHelper>().Select(h => h.Content).Single(c => c.GetType().GetGenericArguments().Contains(typeof(DrainageStructureWorkOrder)));
+                Answering(DialogResult.OK, () => Click(workOrders, "AddButton_Click"));
+                window.DataManager.CurrentEntity.WorkOrders.Single().SedimentRemoved = 2.5;
+                Click(window, "SaveButton_Click");
+                typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(window.DocumentAttachments, new object[] { new[] { photo } });
+                window.DataManager.UpdateFeature();
+                main.Close();
+            }
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal(2.5, Convert.ToDouble(Scalar(reopened, "SELECT SedimentRemoved FROM [Stormwater01.DrainageStructureWorkOrder] WHERE AssetID = 3")));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID WHERE f.ModuleID = @Module AND f.FeatureID = 3 AND s.OriginalFileName = 'grate.jpg'", "@Module", Module("Drainage Structure").ID)));
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT IsUpdated FROM [Stormwater01.DrainageStructure] WHERE ID = 3")));
         }
     }
 }

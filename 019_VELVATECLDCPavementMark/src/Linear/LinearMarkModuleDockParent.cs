@@ -197,6 +197,9 @@ namespace VELVATEC.LDC.PavementMark.Linear
             LDCManager.ShortCutKeyPressed += LDCManager_ShortCutKeyPressed;
             LinearMarkSettings.EventSender = this;
             DAL.OMDAL = new LinearMarkSQLiteDataAccessLayer(ldcManager.ConnectionInfo);
+            var lookupManagers = VELVATEC.Roadsoft.Shared.Forms.EnhancedLookupTableEditForm.LookupManagerDictionary ?? new Dictionary<string, ILookupManager>();
+            lookupManagers[ImplementsModule.Name] = VELVATEC.Roadsoft.PavementMark.OM.Lookups.Instance();
+            VELVATEC.Roadsoft.Shared.Forms.EnhancedLookupTableEditForm.LookupManagerDictionary = lookupManagers;
             ldcManager.RaiseDefaultsForm += RaiseDefaultsFormEvent;
 
             Name = nameof(LinearMarkModuleDockParent);

@@ -116,10 +116,9 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             // DialogResult is set before saving, so the caller sees OK even if Update throws and
             // the form stays open.
             this.DialogResult = System.Windows.Forms.DialogResult.OK;
-            _Project.Update();
-            // The status is set after Update, so the completed status is not part of this save; a
-            // later save must store it. Lookup ID 2 is taken as the completed status.
+            // Lookup ID 2 is taken as the completed status.
             _Project.Status = SharedLookups.StatusLookup.GetByID(2);
+            _Project.Update();
             this.Close();
         }
 

@@ -123,11 +123,14 @@ namespace DALRINOR.Common.PCL.BindingLists
 
     public static class BindingListHelper
     {
-        /// <summary>The values of the enum as (description, value) pairs, for list controls (DisplayMember "Key", ValueMember "Value").</summary>
+        /// <summary>
+        /// The distinct values of the enum in ascending order (an alias name adds no item) as (description, value) pairs, for
+        /// list controls (DisplayMember "Key", ValueMember "Value").
+        /// </summary>
         public static BindingList<KeyValuePair<string, TEnum>> GenerateEnumerationDescriptionBindingList<TEnum>() where TEnum : struct
         {
             var list = new BindingList<KeyValuePair<string, TEnum>>();
-            foreach (TEnum value in Enum.GetValues(typeof(TEnum)))
+            foreach (TEnum value in Enum.GetValues(typeof(TEnum)).Cast<TEnum>().Distinct())
                 list.Add(new KeyValuePair<string, TEnum>(PortableUtils.GetEnumDescription((Enum)(object)value), value));
             return list;
         }

@@ -1,8 +1,11 @@
-// Stand-in for the TatukGIS DK.NET library: coordinate systems and units. Plain: geographic systems convert
-// degrees to radians for ToWGS/FromWGS, other systems pass coordinates through unchanged.
+// Stand-in for the TatukGIS DK.NET library: coordinate systems and units. ToWGS/FromWGS take and give WGS84 longitude/
+// latitude in radians: geographic systems convert their degrees, projected systems project through their WKT with the
+// ProjNET package (GPS positions are taken as the system's own datum), unknown systems pass coordinates through.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ProjNet.CoordinateSystems;
+using ProjNet.CoordinateSystems.Transformations;
 
 namespace TatukGIS.NDK
 {
@@ -92,9 +95,35 @@ namespace TatukGIS.NDK
 
     public class TGIS_CSProjectedCoordinateSystem : TGIS_CSCoordinateSystem
     {
+        private MathTransform _FromGeographic, _ToGeographic;
+
         internal TGIS_CSProjectedCoordinateSystem(int epsg, string wkt, TGIS_CSUnits units) : base(epsg, wkt) { Units = units; }
 
         public TGIS_CSUnits Units { get; }
+
+        /// <summary>The projection from the system's own longitude/latitude in degrees, or back to them.</summary>
+        private MathTransform Projection(bool inverse)
+        {
+            if (_FromGeographic == null)
+            {
+                var projected = (ProjectedCoordinateSystem)new CoordinateSystemFactory().CreateFromWkt(FullWKT);
+                _FromGeographic = new CoordinateTransformationFactory().CreateFromCoordinateSystems(projected.GeographicCoordinateSystem, projected).MathTransform;
+                _ToGeographic = _FromGeographic.Inverse();
+            }
+            return inverse ? _ToGeographic : _FromGeographic;
+        }
+
+        public override TGIS_Point ToWGS(TGIS_Point ptg)
+        {
+            double[] lonLat = Projection(true).Transform(new[] { ptg.X, ptg.Y });
+            return new TGIS_Point(lonLat[0] * Math.PI / 180, lonLat[1] * Math.PI / 180);
+        }
+
+        public override TGIS_Point FromWGS(TGIS_Point ptg)
+        {
+            double[] xy = Projection(false).Transform(new[] { ptg.X * 180 / Math.PI, ptg.Y * 180 / Math.PI });
+            return new TGIS_Point(xy[0], xy[1]);
+        }
     }
 
     public class TGIS_CSGeographicCoordinateSystemList
@@ -110,12 +139,13 @@ namespace TatukGIS.NDK
         public TGIS_CSGeographicCoordinateSystem ByWKT(string wkt) => _Items.FirstOrDefault(c => CSMatch.Same(c, wkt));
     }
 
+    /// <summary>EPSG 3078 (Michigan GeoRef) is Hotine oblique Mercator variant A, measured from the natural origin, which is ProjNET's "Oblique_Mercator".</summary>
     public class TGIS_CSProjectedCoordinateSystemList
     {
         private readonly List<TGIS_CSProjectedCoordinateSystem> _Items = new List<TGIS_CSProjectedCoordinateSystem>
         {
-            new TGIS_CSProjectedCoordinateSystem(3078, "PROJCS[\"NAD83_Michigan_Oblique_Mercator\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\",SPHEROID[\"GRS_1980\",6378137,298.257222101]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Hotine_Oblique_Mercator_Azimuth_Natural_Origin\"],UNIT[\"Meter\",1],AUTHORITY[\"EPSG\",3078]]", TGIS_CSUnitsList.Meter),
-            new TGIS_CSProjectedCoordinateSystem(3857, "PROJCS[\"WGS_1984_Web_Mercator_Auxiliary_Sphere\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Mercator_Auxiliary_Sphere\"],UNIT[\"Meter\",1],AUTHORITY[\"EPSG\",3857]]", TGIS_CSUnitsList.Meter),
+            new TGIS_CSProjectedCoordinateSystem(3078, "PROJCS[\"NAD83_Michigan_Oblique_Mercator\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"D_North_American_1983\",SPHEROID[\"GRS_1980\",6378137,298.257222101]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Oblique_Mercator\"],PARAMETER[\"latitude_of_center\",45.3091666666667],PARAMETER[\"longitude_of_center\",-86],PARAMETER[\"azimuth\",337.25556],PARAMETER[\"rectified_grid_angle\",337.25556],PARAMETER[\"scale_factor\",0.9996],PARAMETER[\"false_easting\",2546731.496],PARAMETER[\"false_northing\",-4354009.816],UNIT[\"Meter\",1],AUTHORITY[\"EPSG\",3078]]", TGIS_CSUnitsList.Meter),
+            new TGIS_CSProjectedCoordinateSystem(3857, "PROJCS[\"WGS_1984_Web_Mercator_Auxiliary_Sphere\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Pseudo-Mercator\"],PARAMETER[\"latitude_of_origin\",0],PARAMETER[\"central_meridian\",0],PARAMETER[\"scale_factor\",1],PARAMETER[\"false_easting\",0],PARAMETER[\"false_northing\",0],UNIT[\"Meter\",1],AUTHORITY[\"EPSG\",3857]]", TGIS_CSUnitsList.Meter),
         };
 
         public TGIS_CSProjectedCoordinateSystem ByEPSG(int epsg) =>

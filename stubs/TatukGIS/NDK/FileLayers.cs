@@ -1,5 +1,6 @@
 // Stand-in for the TatukGIS DK.NET library: file layers. Shapefiles are read and written through
-// NetTopologySuite.IO.Esri.Shapefile; the other formats exist with their paths and refuse to open.
+// NetTopologySuite.IO.Esri.Shapefile; pictures are placed by their world file (not drawn); the other formats exist with their
+// paths and refuse to open.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -118,8 +119,28 @@ namespace TatukGIS.NDK
     {
         public string PathTAB => PathWithExtension(".tab");
 
-        public override void Open() =>
-            throw new NotSupportedException("The " + GetType().Name.Substring("TGIS_Layer".Length) + " image format is not supported; only shapefiles and SQL layers can be opened (" + Path + ").");
+        /// <summary>
+        /// Opens a picture System.Drawing reads (JPG, PNG, BMP, GIF, TIFF) placed by its world file (.jgw, .jpgw or .wld:
+        /// pixel width, two rotation terms, pixel height, then the centre of the upper-left pixel); the extent covers its corners.
+        /// </summary>
+        public override void Open()
+        {
+            string extension = System.IO.Path.GetExtension(Path ?? string.Empty);
+            string world = extension.Length < 3 ? null : new[] { "." + extension[1] + extension[extension.Length - 1] + "w", extension + "w", ".wld" }
+                .Select(PathWithExtension).FirstOrDefault(File.Exists);
+            if (world == null || !(this is TGIS_LayerJPG || this is TGIS_LayerPNG || this is TGIS_LayerBMP || this is TGIS_LayerGIF || this is TGIS_LayerTIFF))
+                throw new NotSupportedException("The " + GetType().Name.Substring("TGIS_Layer".Length) + " image can not be opened; only pictures with a world file, shapefiles and SQL layers can (" + Path + ").");
+            System.Drawing.Size size;
+            using (var stream = File.OpenRead(Path))
+            using (var image = System.Drawing.Image.FromStream(stream, false, false))
+                size = image.Size;
+            double[] w = File.ReadAllLines(world).Where(l => l.Trim().Length > 0).Take(6)
+                .Select(l => double.Parse(l, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            var corners = new[] { (-0.5, -0.5), (size.Width - 0.5, -0.5), (-0.5, size.Height - 0.5), (size.Width - 0.5, size.Height - 0.5) }
+                .Select(c => (X: w[0] * c.Item1 + w[2] * c.Item2 + w[4], Y: w[1] * c.Item1 + w[3] * c.Item2 + w[5])).ToList();
+            Extent = new TGIS_Extent(corners.Min(c => c.X), corners.Min(c => c.Y), corners.Max(c => c.X), corners.Max(c => c.Y));
+            base.Open();
+        }
     }
 
     public class TGIS_LayerCSV : TGIS_LayerUnsupportedVector { }

@@ -13,13 +13,34 @@ namespace TatukGIS.NDK
     {
         public TGIS_Shape MakeBuffer(TGIS_Shape shape, double distance) => MakeBuffer(shape, distance, 8, true);
 
-        /// <summary>A polygon around the shape at <paramref name="distance"/>, with <paramref name="points"/> segments per quarter circle.</summary>
+        /// <summary>
+        /// A polygon around the shape at <paramref name="distance"/>, with <paramref name="points"/> segments per quarter circle.
+        /// The outline of a line's buffer starts at the far point of the cap round the line's first point (callers that split
+        /// it into the two sides of the line walk it from there).
+        /// </summary>
         public TGIS_Shape MakeBuffer(TGIS_Shape shape, double distance, int points, bool fixShape)
         {
             var geometry = shape.Geometry.Buffer(distance, new BufferParameters(Math.Max(1, points)));
             var polygon = new TGIS_ShapePolygon();
             Geo.FromGeometry(geometry, polygon);
+            if (shape is TGIS_ShapeArc && polygon.Parts.Count == 1)
+                StartBehind(shape.Parts[0], polygon.Parts[0], distance);
             return polygon;
+        }
+
+        private static void StartBehind(List<TGIS_Point> line, List<TGIS_Point> ring, double distance)
+        {
+            TGIS_Point first = line[0], next = line.FirstOrDefault(p => Geo.Dist(p, first) > 0);
+            if (next == null || ring.Count < 3)
+                return;
+            double length = Geo.Dist(first, next);
+            var behind = new TGIS_Point(first.X - (next.X - first.X) / length * distance, first.Y - (next.Y - first.Y) / length * distance);
+            ring.RemoveAt(ring.Count - 1);
+            int start = Enumerable.Range(0, ring.Count).OrderBy(i => Geo.Dist(ring[i], behind)).First();
+            var rotated = ring.Skip(start).Concat(ring.Take(start)).ToList();
+            ring.Clear();
+            ring.AddRange(rotated);
+            ring.Add(new TGIS_Point(ring[0].X, ring[0].Y));
         }
 
         /// <summary>A valid copy of the shape (self-intersections and ring errors repaired).</summary>

@@ -212,8 +212,12 @@ namespace DALRINOR.LDC.Core
         private static readonly Dictionary<RoadsoftModuleType, EntityMirrorPluginManager> _AllLoadedModules = new Dictionary<RoadsoftModuleType, EntityMirrorPluginManager>();
         private static readonly Dictionary<Type, EntityMirrorModuleProvider> _DBContextModuleManagers = new Dictionary<Type, EntityMirrorModuleProvider>();
         private static readonly Dictionary<Type, List<RoadsoftModuleType>> _EMProviderModules = new Dictionary<Type, List<RoadsoftModuleType>>();
-        public ModuleProviderManager()
+        private readonly Version _ReleaseVersion;
+
+        /// <param name="releaseVersion">The program's release; each provider brings an opened database up to it.</param>
+        public ModuleProviderManager(Version releaseVersion)
         {
+            _ReleaseVersion = releaseVersion;
             // Modules are rebuilt on every connection change; a cleared connection leaves the last
             // loaded modules in place.
             LDCManager.Current.PropertyChanged += (sender, args) =>
@@ -348,6 +352,7 @@ namespace DALRINOR.LDC.Core
                 var dbContextType = provider.Key;
                 var emModuleProvider = provider.Value;
 
+                emModuleProvider.Initialize(LDCManager.Current, LDCManager.Current.ConnectionInfo, _ReleaseVersion);
                 var managers = GenericLDCModuleUtils.InstanceModuleManagersAndMapLayers(emModuleProvider.DBContext, emModuleProvider.ResourceManager);
 
                 foreach (var instanceManagersAndMapLayer in managers)

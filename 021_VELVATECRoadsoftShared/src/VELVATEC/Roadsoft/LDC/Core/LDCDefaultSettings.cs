@@ -116,7 +116,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
         /// <summary>Feet around the vehicle within which signs are inspected on the move.</summary>
         public int BufferDistance { get { return _BufferDistance; } set { Set(ref _BufferDistance, value); } }
-        public string Instrument { get { return _Instrument; } set { Set(ref _Instrument, value); } }
+        /// <summary>The last retroreflectometer used; empty until one is typed (a measurement row never stores NULL for it).</summary>
+        public string Instrument { get { return _Instrument ?? string.Empty; } set { Set(ref _Instrument, value); } }
         public bool IsHeadlightsAimed { get { return _IsHeadlightsAimed; } set { Set(ref _IsHeadlightsAimed, value); } }
         public bool IsOverSixty { get { return _IsOverSixty; } set { Set(ref _IsOverSixty, value); } }
         public string Procedure { get { return _Procedure; } set { Set(ref _Procedure, value); } }

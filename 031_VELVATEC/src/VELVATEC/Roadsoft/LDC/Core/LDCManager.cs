@@ -23,7 +23,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
     /// viewer, the GPS snapped to the road segments, and the events the main window raises for the modules. The
     /// one live instance is <see cref="Current"/>.
     /// </summary>
-    public class LDCManager : MapLayersManager<MapLayer>
+    public class LDCManager : MapLayersManager<MapLayer>, DALRINOR.Entity.Storage.IEntityMirrorPluginLoader
     {
         private const string LayerPrefix = "TTK_";
         private const string CulvertSurveyTable = "CULV_StreamCrossingSurvey";
@@ -81,6 +81,19 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
         public DBStatisticsViewModel DBInfo => _DBInfo;
 
+        /// <summary>The map's layers of the entity-mirror modules, by layer type.</summary>
+        public DALRINOR.Common.DB.PCL.Export.EntityMirrorMapLayerList EntityMirrorMapLayerList
+        {
+            get
+            {
+                var list = new DALRINOR.Common.DB.PCL.Export.EntityMirrorMapLayerList();
+                foreach (var layerType in RoadsoftLayerType.Modules.Where(l => l.IsEntityMirrorModule))
+                    if (MapLayers[layerType.TatukLayerName] is MapLayer layer)
+                        list.Add(new EntityMirrorMapLayer(layerType, layer));
+                return list;
+            }
+        }
+
         public string DBVersion { get; private set; }
 
         public string RSVersion { get; private set; }
@@ -91,6 +104,9 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
         /// <summary>The folder of the open database's stored files (LDCFiles beside the database); null while none is open.</summary>
         public string FileStoreDirectory => _ConnectionInfo == null ? null : Path.Combine(Path.GetDirectoryName(_ConnectionInfo.Database), "LDCFiles");
+
+        /// <summary>The folder of the open database's GPS logs (GPSLogs beside the database), which an export carries; null while none is open.</summary>
+        public string GPSLogDirectory => _ConnectionInfo == null ? null : Path.Combine(Path.GetDirectoryName(_ConnectionInfo.Database), "GPSLogs");
 
         /// <summary>The main map; the main window hosts it. Every layer of <see cref="MapLayersManager{T}.MapLayers"/> is on it.</summary>
         public TGIS_ViewerWnd MainMapViewer { get; }
@@ -490,6 +506,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 PositionalChangeTolerance = gps.PositionalChangeTolerance
             };
             _GPSHelper.PropertyChanged += GPSHelper_PropertyChanged;
+            _GPSHelper.PositionChanged += GPSHelper_PositionChanged;
 
             if (!string.IsNullOrEmpty(gps.COM))
             {
@@ -505,6 +522,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
             if (_GPSHelper == null)
                 return;
             _GPSHelper.PropertyChanged -= GPSHelper_PropertyChanged;
+            _GPSHelper.PositionChanged -= GPSHelper_PositionChanged;
             _GPSHelper.Dispose();
             _GPSHelper = null;
             if (_IsGPSRunning)
@@ -519,6 +537,15 @@ namespace VELVATEC.Roadsoft.LDC.Core
             if (e.PropertyName == nameof(GpsSnapHelper.CurrentReferencedPoint)
                 && _GPSHelper.CurrentReferencedPoint.ReferencedShapeUID != _CurrentSegmentUID)
                 CurrentSegmentNeedsChange?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Appends each position to the day's log (GPS_yyyy_MM_dd.log: local time, latitude, longitude).</summary>
+        private void GPSHelper_PositionChanged(object sender, DALRINOR.Common.PCL.UtilityTypes.PositionEventArgs e)
+        {
+            Directory.CreateDirectory(GPSLogDirectory);
+            DateTime now = DateTime.Now;
+            File.AppendAllText(Path.Combine(GPSLogDirectory, now.ToString("'GPS_'yyyy_MM_dd'.log'", System.Globalization.CultureInfo.InvariantCulture)),
+                string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-ddTHH:mm:ss},{1:0.0000000},{2:0.0000000}\r\n", now, e.Latitude, e.Longitude));
         }
 
         #endregion
@@ -587,6 +614,21 @@ namespace VELVATEC.Roadsoft.LDC.Core
                     Current = null;
             }
             base.Dispose(disposing);
+        }
+
+        private sealed class EntityMirrorMapLayer : DALRINOR.Common.DB.PCL.Export.IEntityMirrorMapLayer
+        {
+            private readonly MapLayer _Layer;
+
+            public EntityMirrorMapLayer(RoadsoftLayerType layerType, MapLayer layer)
+            {
+                LayerType = layerType;
+                _Layer = layer;
+            }
+
+            public object LayerType { get; }
+
+            public void RefreshLabelManager() => _Layer.LabelManager.Refresh();
         }
     }
 }
