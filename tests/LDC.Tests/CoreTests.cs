@@ -262,8 +262,7 @@ namespace LDC.Tests
             using (var main = TestProgram.MainWindow(manager))
             {
                 main.Show();
-                var drive = typeof(MapTests).GetMethod("DriveGps", Any);
-                ((Form)drive.Invoke(null, new object[] { main, manager, Convert.ToDouble(note["Latitude"]), Convert.ToDouble(note["Longitude"]) })).Close();
+                TestWindows.DriveGps(main, manager, Convert.ToDouble(note["Latitude"]), Convert.ToDouble(note["Longitude"])).Close();
                 using (var dialogs = new Dialogs("Yes", "OK"))
                 using (var export = new ExportForm(manager))
                 {

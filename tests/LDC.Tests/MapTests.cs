@@ -21,10 +21,6 @@ namespace LDC.Tests
         static long Scalar(IDBConnectionProvider db, string sql, params object[] args) =>
             Convert.ToInt64(DALUtils.Inline.GetScalar(db, sql, args));
 
-        /// <summary>CoreTests drives the GPS through this by reflection.</summary>
-        static GPSEmulatorForm DriveGps(MainForm main, LDCManager manager, double latitude, double longitude) =>
-            TestWindows.DriveGps(main, manager, latitude, longitude);
-
         static PropertyEnumerator GridRow(Control window, Func<VisualHint.SmartPropertyGrid.Property, bool> match)
         {
             var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(window, "_SmartPropertyGrid");
