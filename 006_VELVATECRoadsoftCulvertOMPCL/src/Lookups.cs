@@ -28,7 +28,6 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private static DefaultLookup<OutletTypeLookupValue> _OutletTypeLookup;
         private static DefaultLookup<ShapeLookupValue> _ShapeLookup;        
         private static WaterwayLookup _WaterwayLookup;
-        private static object _WaterwayLookupProvider;
         private static DefaultLookup<WorkAuthorizationLookupValue> _WorkAuthorizationLookup;
 
         /// <summary>
@@ -130,16 +129,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public static WaterwayLookup WaterwayLookup
         {
             [DebuggerStepThrough]
-            get
-            {
-                // The waterways are read through the culvert data layer: another database (a new data layer) reads them anew.
-                if (_WaterwayLookup == null || _WaterwayLookupProvider != DAL.OMDAL.ConnectionProvider)
-                {
-                    _WaterwayLookupProvider = DAL.OMDAL.ConnectionProvider;
-                    _WaterwayLookup = new WaterwayLookup();
-                }
-                return _WaterwayLookup;
-            }
+            get { return _WaterwayLookup ?? (_WaterwayLookup = new WaterwayLookup()); }
         }
 
         [DisplayName("Culvert Work Authorization")]

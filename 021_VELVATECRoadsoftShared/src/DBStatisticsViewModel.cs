@@ -171,8 +171,8 @@ namespace VELVATEC.Roadsoft.Shared
         [ReadOnly(true)]
         public int CulvertWorkOrdersAdded
         {
-            get { return Stats.CulvertMaintenanceAdded; }
-            private set { Stats.CulvertMaintenanceAdded = value; }
+            get { return Stats.CulvertWorkOrdersAdded; }
+            private set { Stats.CulvertWorkOrdersAdded = value; }
         }
 
         [ReadOnly(true)]

@@ -699,13 +699,14 @@ namespace VELVATEC.Roadsoft.LDC
 
         /// <summary>
         /// Refresh paints the splash right away, before the rest of the constructor work or the
-        /// restart handler continues.
+        /// restart handler continues. Under Mono, Show raises Shown at once: a start that failed
+        /// there has already closed the splash.
         /// </summary>
         private void ShowSplashForm()
         {
             this.SplashForm = new SplashForm(SplashForm.Mode.HideClose);
             this.SplashForm.Show();
-            this.SplashForm.Refresh();
+            this.SplashForm?.Refresh();
         }
 
         private void Shutdown()

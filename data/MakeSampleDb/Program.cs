@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -267,14 +268,14 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             }
 
             var oak = network.Road(1002);
-            foreach (var segment in oak.Segments)
+            foreach (var (id, segment, side) in OakSidewalks(network))
             {
-                var begin = network.At(oak, segment.BMP, -40);
-                var end = network.At(oak, segment.EMP, -40);
-                db.Insert("dbo.Sidewalk", Row(new object[] { "ID", segment.FWSegID, "MaterialID", 1, "SideOfStreetID", 1, "RelationToStreetID", 1, "ConditionID", 2,
+                var begin = network.At(oak, segment.BMP, 30 * side);
+                var end = network.At(oak, segment.EMP, 30 * side);
+                db.Insert("dbo.Sidewalk", Row(new object[] { "ID", id, "MaterialID", 1, "SideOfStreetID", side == 1 ? 2 : 1, "RelationToStreetID", 1, "ConditionID", 2,
                     "ConditionYear", 2024, "StartCurbRampID", 1, "EndCurbRampID", 1, "Length", Math.Round((segment.EMP - segment.BMP) * 5280, 1), "Width", 5,
                     "Thickness", 4, "NumSlabs", 1056, "DateInstalled", new DateTime(2001, 9, 1), "DateInspected", new DateTime(2024, 5, 2), "Inspector", "J. Rivera",
-                    "Side", 1, "PRNo", oak.PRNo, "FWSegID", segment.FWSegID, "BPT", segment.From.PtID, "EPT", segment.To.PtID, "BPTOffset", 0, "EPTOffset", 0,
+                    "Side", side, "PRNo", oak.PRNo, "FWSegID", segment.FWSegID, "BPT", segment.From.PtID, "EPT", segment.To.PtID, "BPTOffset", 0, "EPTOffset", 0,
                     "BMP", segment.BMP, "EMP", segment.EMP, "BegLatitude", begin.Latitude, "BegLongitude", begin.Longitude,
                     "EndLatitude", end.Latitude, "EndLongitude", end.Longitude, "OwnerMaintainerID", 1 }, Unchanged));
             }
@@ -298,9 +299,17 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
 
         private static readonly (int ID, double MP, string Number)[] DrainageStructures = { (1, 0.2, "CB-101"), (2, 0.6, "CB-102"), (3, 1.3, "CB-103") };
 
+        /// <summary>Oak St's sidewalks, one per framework segment on each side: right (Side 1, south) and left (Side -1, north).</summary>
+        private static IEnumerable<(int ID, FrameworkSegment Segment, int Side)> OakSidewalks(SampleNetwork network)
+        {
+            var segments = network.Road(1002).Segments;
+            return segments.Select(s => (s.FWSegID, s, 1)).Concat(segments.Select(s => (s.FWSegID + segments.Count, s, -1)));
+        }
+
         /// <summary>
         /// Catch basins along Oak St, in the stormwater module's tables (created above from its context, as the module's
-        /// provider does when the program opens the database), each with its point reference on the road network.
+        /// provider does when the program opens the database), each with its point reference on the road network; and a
+        /// drainage basin beside them with its polygon reference.
         /// </summary>
         private static void WriteDrainageStructures(SampleDb db, SampleNetwork network)
         {
@@ -318,6 +327,22 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
                     "StructureDepth", 4.5, "IsNew", 0, "IsAdjusted", 0, "PointReferenceID", id);
                 db.Insert("Stormwater01.DrainageStructureCustomFields", "ID", id, "Guid", Guid.NewGuid().ToString());
             }
+            network.ReferencePoint(oak, BasinMP, out Node basinNode, out double basinNodeMP);
+            db.Insert("Network.PolygonReference", "ID", 1, "Guid", Guid.NewGuid().ToString(), "MeasurePoint", BasinMP, "RefMiles", Math.Round(BasinMP - basinNodeMP, 3),
+                "PointID", basinNode.PtID, "AssetID", 1, "LayerTypeID", typeof(DrainageBasin).GetCustomAttribute<MapShapeLayerAttribute>().LayerDefaults.ID,
+                "NetworkID", RoadsoftNetwork.Road.ID, "CorridorID", oak.PRNo, "LinkID", network.SegmentAt(oak, BasinMP).FWSegID, "OffsetPosition", 0, "IsNew", 0, "IsDeleted", 0);
+            db.Insert("Network.PolygonReferenceCustomFields", "ID", 1, "Guid", Guid.NewGuid().ToString());
+            db.Insert("Stormwater01.DrainageBasin", "ID", 1, "Guid", Guid.NewGuid().ToString(), "IsNew", 0, "IsAdjusted", 0, "PolygonReferenceID", 1);
+            db.Insert("Stormwater01.DrainageBasinCustomFields", "ID", 1, "Guid", Guid.NewGuid().ToString());
+        }
+
+        private const double BasinMP = 1.0;
+
+        /// <summary>The drainage basin beside Oak St around <see cref="BasinMP"/>, right of the road.</summary>
+        private static Coordinate[] BasinOutline(SampleNetwork network)
+        {
+            var oak = network.Road(1002);
+            return new[] { network.At(oak, BasinMP - 0.1, 40), network.At(oak, BasinMP + 0.1, 40), network.At(oak, BasinMP + 0.1, 300), network.At(oak, BasinMP - 0.1, 300) };
         }
 
         /// <summary>
@@ -384,8 +409,10 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             {
                 var d = type.GetCustomAttribute<MapShapeLayerAttribute>().LayerDefaults;
                 var shapeType = d.ShapeType == TGISShapeType.ShapePoint ? TGIS_ShapeType.Point : d.ShapeType == TGISShapeType.Polygon ? TGIS_ShapeType.Polygon : TGIS_ShapeType.Arc;
-                using (new SampleLayer(connectionInfo, d.ShapeTable, shapeType, extent, Number("ID"), Text("Label", 100)))
+                using (var layer = new SampleLayer(connectionInfo, d.ShapeTable, shapeType, extent, Number("ID"), Text("Label", 100)))
                 {
+                    if (type == typeof(DrainageBasin))
+                        layer.Add(BasinOutline(network), "ID", 1, "Label", "Oak St basin");
                 }
             }
             using (var rows = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(connectionInfo, "SELECT * FROM MapAnnotation"))
@@ -415,8 +442,8 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             }
             using (var layer = new SampleLayer(connectionInfo, "TTK_Sidewalk", TGIS_ShapeType.Arc, extent, Number("ID"), Text("Label", 50)))
             {
-                foreach (var s in network.Road(1002).Segments)
-                    layer.Add(network.Between(s.Road, s.BMP, s.EMP, -40), "ID", s.FWSegID, "Label", "Oak St sidewalk");
+                foreach (var (id, s, side) in OakSidewalks(network))
+                    layer.Add(network.Between(s.Road, s.BMP, s.EMP, 30 * side), "ID", id, "Label", "Oak St sidewalk");
             }
             using (var layer = new SampleLayer(connectionInfo, "TTK_URCI", TGIS_ShapeType.Arc, extent, Number("ID"), Number("IsNew"), Text("Label", 50)))
                 layer.Add(network.Between(network.Road(1006), 0.1, 0.2), "ID", 1, "IsNew", 0, "Label", "URCI 72");

@@ -4,12 +4,10 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Timer = System.Windows.Forms.Timer;
 using Azure.Storage.Blobs;
 using DALRINOR.Common.AzureStorage;
 using DALRINOR.Entity.Storage.SQLite;
@@ -19,6 +17,7 @@ using VELVATEC.Roadsoft.LDC.Core;
 using VELVATEC.Roadsoft.LDC.Properties;
 using VELVATEC.Roadsoft.Shared;
 using Xunit;
+using static LDC.Tests.TestWindows;
 
 namespace LDC.Tests
 {
@@ -106,7 +105,6 @@ namespace LDC.Tests
     /// <summary>The cloud jobs (key, file management, download at login, export upload, documents, start-up clean-up) against Azurite.</summary>
     public class CloudTests : IClassFixture<AzuriteFixture>, IDisposable
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
         readonly AzuriteFixture _Cloud;
         readonly string _PreviousConnection = SharedUtils.AzureConnectionString, _PreviousKey = SharedUtils.AzureContainerKey;
         readonly string _PreviousSettingsKey = Settings.Default.CloudKey;
@@ -116,7 +114,7 @@ namespace LDC.Tests
             _Cloud = cloud;
             SharedUtils.AzureConnectionString = cloud.ConnectionString;
             SharedUtils.AzureContainerKey = AzuriteFixture.Key;
-            typeof(CloudServices).GetField("_CloudHelper", Any).SetValue(null, null);
+            SetField(typeof(CloudServices), "_CloudHelper", null);
         }
 
         public void Dispose()
@@ -124,19 +122,10 @@ namespace LDC.Tests
             SharedUtils.AzureConnectionString = _PreviousConnection;
             SharedUtils.AzureContainerKey = _PreviousKey;
             Settings.Default.CloudKey = _PreviousSettingsKey;
-            typeof(CloudServices).GetField("_CloudHelper", Any).SetValue(null, null);
+            SetField(typeof(CloudServices), "_CloudHelper", null);
         }
 
-        static T Get<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
-
-        static object Call(object target, string name, params object[] args) =>
-            target.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
-
-        static IEnumerable<Control> Descendants(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
-        static string Message(Form form) =>
-            form.Text + ": " + (form.GetType().GetField("msgbox_text", Any)?.GetValue(form) as string ?? string.Join(" ", Descendants(form).OfType<Label>().Select(l => l.Text)));
+        static string Message(Form form) => form.Text + ": " + Dialogs.Message(form);
 
         /// <summary>Presses the named button of a dialog; a dialog without it is closed.</summary>
         static void Press(Form form, string button)
@@ -148,38 +137,8 @@ namespace LDC.Tests
                 form.Close();
         }
 
-        /// <summary>Hands the top modal dialog to a handler, which answers it, every tenth of a second while it lives.</summary>
-        sealed class Answers : IDisposable
-        {
-            readonly Timer _Timer = new Timer { Interval = 100 };
-
-            public Answers(Action<Form> handle)
-            {
-                _Timer.Tick += (s, e) =>
-                {
-                    var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                    if (form != null)
-                        handle(form);
-                };
-                _Timer.Start();
-            }
-
-            public void Dispose() => _Timer.Dispose();
-        }
-
         /// <summary>The window thread's context, as Application.Run sets it, so the forms' awaits come back to the window thread.</summary>
         static void OnWindowThread() => System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-
-        static void PumpUntil(Func<bool> done, int milliseconds = 20000)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done() && clock.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            Assert.True(done(), "timed out");
-        }
 
         List<string> Blobs(string container = AzuriteFixture.Key) =>
             new BlobContainerClient(_Cloud.ConnectionString, container).GetBlobs().Select(b => b.Name).OrderBy(n => n).ToList();
@@ -242,7 +201,7 @@ namespace LDC.Tests
             var manager = TestProgram.Open(TestDatabase.Sample());
             var seen = new List<string>();
             using (var main = TestProgram.MainWindow(manager))
-            using (new Answers(form =>
+            using (new Dialogs(form =>
             {
                 seen.Add(Message(form));
                 if (form is DALRINOR.Common.WinForms.InputBoxForm)
@@ -260,8 +219,8 @@ namespace LDC.Tests
             }))
             {
                 main.Show();
-                Get<ToolStripMenuItem>(main, "_SetCloudKeyMenuItem").PerformClick();
-                Get<ToolStripMenuItem>(main, "_ViewCloudKeyMenuItem").PerformClick();
+                Field<ToolStripMenuItem>(main, "_SetCloudKeyMenuItem").PerformClick();
+                Field<ToolStripMenuItem>(main, "_ViewCloudKeyMenuItem").PerformClick();
                 main.Close();
             }
 
@@ -277,7 +236,7 @@ namespace LDC.Tests
             var typed = new Queue<string>(new[] { "a", "", "no-such-county", AzuriteFixture.Key });
             var seen = new List<string>();
             string entered;
-            using (new Answers(form =>
+            using (new Dialogs(form =>
             {
                 seen.Add(Message(form));
                 if (form is DALRINOR.Common.WinForms.InputBoxForm)
@@ -318,7 +277,7 @@ namespace LDC.Tests
             var rows = new List<string>();
             bool deleting = false;
             using (var main = TestProgram.MainWindow(manager))
-            using (new Answers(form =>
+            using (new Dialogs(form =>
             {
                 if (!(form is CloudFileManagementForm))
                 {
@@ -326,25 +285,25 @@ namespace LDC.Tests
                     Press(form, "OK");
                 }
             }))
-            using (new Answers(form =>
+            using (new Dialogs(form =>
             {
                 if (form is CloudFileManagementForm management)
                 {
-                    if (deleting || !Get<TabControl>(management, "_TabControl").Enabled)
+                    if (deleting || !Field<TabControl>(management, "_TabControl").Enabled)
                         return;
                     foreach (var grid in new[] { "_RoadsoftGrid", "_MobileGrid", "_LDCGrid" })
-                        rows.AddRange(Get<DataGridView>(management, grid).Rows.Cast<DataGridViewRow>().Select(r => grid + " " + ((System.Data.DataRowView)r.DataBoundItem)["FullFileName"]));
-                    var roadsoft = Get<DataGridView>(management, "_RoadsoftGrid");
+                        rows.AddRange(Field<DataGridView>(management, grid).Rows.Cast<DataGridViewRow>().Select(r => grid + " " + ((System.Data.DataRowView)r.DataBoundItem)["FullFileName"]));
+                    var roadsoft = Field<DataGridView>(management, "_RoadsoftGrid");
                     roadsoft.CurrentCell = roadsoft.Rows.Cast<DataGridViewRow>()
                         .First(r => (string)((System.Data.DataRowView)r.DataBoundItem)["FullFileName"] == Path.GetFileName(package)).Cells[0];
                     deleting = true;
-                    Get<Button>(management, "_DeleteButton").PerformClick();
+                    Field<Button>(management, "_DeleteButton").PerformClick();
                     management.Close();
                 }
             }))
             {
                 main.Show();
-                Get<ToolStripMenuItem>(main, "_CloudCleanupMenuItem").PerformClick();
+                Field<ToolStripMenuItem>(main, "_CloudCleanupMenuItem").PerformClick();
                 main.Close();
             }
 
@@ -375,9 +334,9 @@ namespace LDC.Tests
             int waited = 0;
 
             using (var login = new LoginForm(manager))
-            using (new Answers(form =>
+            using (new Dialogs(form =>
             {
-                var grid = form is CloudImportForm ? Get<DataGridView>(form, "_ExportsGrid") : null;
+                var grid = form is CloudImportForm ? Field<DataGridView>(form, "_ExportsGrid") : null;
                 if (grid == null)
                 {
                     seen.Add(Message(form));
@@ -390,13 +349,13 @@ namespace LDC.Tests
                     var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[2].Value == Path.GetFileName(package));
                     seen.Add((string)row.Cells[0].Value);
                     grid.CurrentCell = row.Cells[0];
-                    Get<Button>(form, "_DownloadButton").PerformClick();
+                    Field<Button>(form, "_DownloadButton").PerformClick();
                 }
             }))
             {
                 login.Show();
-                Get<Button>(login, "_DownloadDatabase").PerformClick();
-                PumpUntil(() => manager.Settings.DBPath == loaded);
+                Field<Button>(login, "_DownloadDatabase").PerformClick();
+                PumpUntil(() => manager.Settings.DBPath == loaded, milliseconds: 20000);
             }
 
             Assert.Equal(new[] { Path.GetFileNameWithoutExtension(sent.Database) }, seen);
@@ -413,13 +372,13 @@ namespace LDC.Tests
             DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(db, "UPDATE Culvert SET UserCvrtNo = 'Exported', IsUpdated = 1 WHERE ID = 1");
             var before = Blobs();
             var seen = new List<string>();
-            using (new Answers(form => { seen.Add(Message(form)); Press(form, "OK"); }))
+            using (new Dialogs(form => { seen.Add(Message(form)); Press(form, "OK"); }))
             using (var export = new ExportForm(manager))
             {
                 export.Show();
-                Get<RadioButton>(export, "_ExportCloudRadio").Checked = true;
+                Field<RadioButton>(export, "_ExportCloudRadio").Checked = true;
                 Call(export, "Export");
-                PumpUntil(() => seen.Count > 0);
+                PumpUntil(() => seen.Count > 0, milliseconds: 20000);
                 Assert.StartsWith("Export Successful:", seen.Single());
             }
 
@@ -502,18 +461,18 @@ namespace LDC.Tests
             string received = Path.Combine(Path.GetTempPath(), "ldc-tests", Guid.NewGuid().ToString("N"));
             var change = new VELVATEC.Roadsoft.Shared.OM.FWChange("2026.1") { Image = MapImage() };
             var shown = new List<string>();
-            using (new Answers(form => { shown.Add(Message(form)); Press(form, "OK"); }))
+            using (new Dialogs(form => { shown.Add(Message(form)); Press(form, "OK"); }))
             using (var add = new FWChangeAddForm(change))
             {
                 add.Show();
                 change.Title = "Missing cul-de-sac";
                 change.SubmissionDescription = "Oak Ct is not on the map.";
-                Get<Button>(add, "_OKButton").PerformClick();
+                Field<Button>(add, "_OKButton").PerformClick();
             }
 
             using (var service = Process.Start(new ProcessStartInfo("mono", "\"" + server + "\" " + DALRINOR.Roadsoft.FWChangeRequestUploader.FWChangeRequestService.UploadUrl + " \"" + received + "\"")
                 { UseShellExecute = false }))
-            using (new Answers(form => { shown.Add(Message(form)); Press(form, "OK"); }))
+            using (new Dialogs(form => { shown.Add(Message(form)); Press(form, "OK"); }))
             using (var main = TestProgram.MainWindow(manager))
             {
                 try
@@ -530,21 +489,21 @@ namespace LDC.Tests
                         {
                             return false;
                         }
-                    });
+                    }, milliseconds: 20000);
                     main.Show();
-                    Get<ToolStripMenuItem>(main, "_FWChangeMenuItem").PerformClick();
+                    Field<ToolStripMenuItem>(main, "_FWChangeMenuItem").PerformClick();
                     var list = Application.OpenForms.OfType<FWChangeListForm>().Single();
-                    PumpUntil(() => Get<DataGridView>(list, "_ChangeRequestsDataGridView").Rows.Count == 1);
-                    var listed = Get<VELVATEC.Roadsoft.Shared.OM.FWChange>(list, "_FWChange");
+                    PumpUntil(() => Field<DataGridView>(list, "_ChangeRequestsDataGridView").Rows.Count == 1, milliseconds: 20000);
+                    var listed = Field<VELVATEC.Roadsoft.Shared.OM.FWChange>(list, "_FWChange");
                     Assert.Equal("Missing cul-de-sac", listed.Title);
-                    Get<Button>(list, "_ApplyToMapButton").PerformClick();
-                    var outline = Get<VELVATEC.Tatuk.ScratchMapLayer>(list, "_OutlineLayer").TGISLayer;
+                    Field<Button>(list, "_ApplyToMapButton").PerformClick();
+                    var outline = Field<VELVATEC.Tatuk.ScratchMapLayer>(list, "_OutlineLayer").TGISLayer;
                     var placed = outline.FindFirst(outline.Extent, "ID=" + listed.ID).Extent;
                     Assert.Equal(new[] { 499992d, 399692, 500408, 400008 }, new[] { placed.XMin, placed.YMin, placed.XMax, placed.YMax });
                     listed.PersonalNotes = "Seen on the May drive.";
-                    Get<Button>(list, "_SaveButton").PerformClick();
+                    Field<Button>(list, "_SaveButton").PerformClick();
                     var submitting = (Task<bool>)Call(list, "SubmitToCloud", listed);
-                    PumpUntil(() => submitting.IsCompleted);
+                    PumpUntil(() => submitting.IsCompleted, milliseconds: 20000);
                     Assert.True(submitting.Result);
                     list.Close();
                 }

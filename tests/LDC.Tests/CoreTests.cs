@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
@@ -13,28 +12,20 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 using VELVATEC.Roadsoft.Shared.Forms;
 using Xunit;
+using static LDC.Tests.TestWindows;
 
 namespace LDC.Tests
 {
     /// <summary>The program's own jobs: login and database, backup, export, documents and lookup tables.</summary>
     public class CoreTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-        static T Get<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
-
-        static object Call(object target, string name, params object[] args) =>
-            target.GetType().GetMethods(Any).First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(target, args);
-
-        static object Scalar(IDBConnectionProvider db, string sql, params object[] args) => DALUtils.Inline.GetScalar(db, sql, args);
-
         /// <summary>
         /// The open database named in the settings, and its path and map in its statistics, as the login form finds them once
         /// the program opened it; disposing names none again, so the next start does not reopen it.
         /// </summary>
         internal static IDisposable NameDatabaseInSettings(LDCManager manager, string path)
         {
-            typeof(LDCSettings).GetField("_DBPath", Any).SetValue(manager.Settings, path);
+            SetField(manager.Settings, "_DBPath", path);
             typeof(DBStatisticsViewModel).GetProperty("DBPath").SetValue(manager.DBInfo, path);
             manager.DBInfo.FrameworkInfo.JurisdictionName = (string)Scalar(manager.ConnectionInfo, "SELECT JurisdictionName FROM FW_VersionInfo");
             return new Unnamed(manager);
@@ -68,12 +59,12 @@ namespace LDC.Tests
             using (var login = new LoginForm(manager))
             {
                 login.Show();
-                Assert.Equal("sample", Get<TextBox>(login, "_DatabaseTextBox").Text);
-                var crew = Get<ComboBox>(login, "_WorkCrewCombobox");
+                Assert.Equal("sample", Field<TextBox>(login, "_DatabaseTextBox").Text);
+                var crew = Field<ComboBox>(login, "_WorkCrewCombobox");
                 crew.Focus();
                 crew.Text = "North crew";
-                Get<Button>(login, "_OKButton").Focus();
-                Get<Button>(login, "_OKButton").PerformClick();
+                Field<Button>(login, "_OKButton").Focus();
+                Field<Button>(login, "_OKButton").PerformClick();
 
                 Assert.Empty(dialogs.Seen);
                 Assert.Equal(DialogResult.OK, login.DialogResult);
@@ -96,14 +87,14 @@ namespace LDC.Tests
             using (var login = new LoginForm(manager))
             {
                 login.Show();
-                var ok = Get<Button>(login, "_OKButton");
+                var ok = Field<Button>(login, "_OKButton");
                 using (var dialogs = new Dialogs("No", "OK"))
                 {
-                    Get<ComboBox>(login, "_WorkCrewCombobox").Text = "  ";
+                    Field<ComboBox>(login, "_WorkCrewCombobox").Text = "  ";
                     ok.PerformClick();
                     DALUtils.Inline.ExecuteNonQuery(db, "UPDATE DBVersion SET Version = '2025.9'");
                     Call(manager, "ReadDBVersion", db);
-                    Get<ComboBox>(login, "_WorkCrewCombobox").Text = "North crew";
+                    Field<ComboBox>(login, "_WorkCrewCombobox").Text = "North crew";
                     ok.PerformClick();
                     DALUtils.Inline.ExecuteNonQuery(db, "UPDATE DBVersion SET Version = '2027.1'");
                     Call(manager, "ReadDBVersion", db);
@@ -122,6 +113,8 @@ namespace LDC.Tests
         public void MainWindowShowsTheStatisticsOfTheOpenDatabase()
         {
             var db = TestDatabase.Sample();
+            DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO CULV_Maint (ID, CulvertID) VALUES (1, 1), (2, 1)");
+            DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO CULV_WorkOrder (ID, UserWorkOrderID) VALUES (1, 'W1')");
             var manager = TestProgram.Open(db);
             using var named = NameDatabaseInSettings(manager, db.Database);
             var rows = new List<string>();
@@ -129,19 +122,21 @@ namespace LDC.Tests
             using (new Dialogs(form =>
             {
                 rows.Add(form.Text);
-                rows.AddRange(GridRows(Get<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_StatusPropertyGrid")));
+                rows.AddRange(GridRows(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_StatusPropertyGrid")));
                 form.Close();
                 return true;
             }))
             {
                 main.Show();
-                Get<ToolStripMenuItem>(main, "_DBStatisticsMenuItem").PerformClick();
+                Field<ToolStripMenuItem>(main, "_DBStatisticsMenuItem").PerformClick();
                 main.Close();
             }
 
             Assert.StartsWith("Current DB Statistics v", rows[0]);
             Assert.Contains("Database Information/Database Path:=" + db.Database, rows);
             Assert.Contains("Culvert Data/Total Culverts:=" + Scalar(db, "SELECT COUNT(*) FROM Culvert"), rows);
+            Assert.Contains("Culvert Data/Maintenance Added:=2", rows);
+            Assert.Contains("Culvert Data/Work Orders Added:=1", rows);
         }
 
         /// <summary>Category/label=value of each row of a property grid.</summary>
@@ -149,13 +144,13 @@ namespace LDC.Tests
         {
             IEnumerable<string> Rows(VisualHint.SmartPropertyGrid.Property property, string path)
             {
-                var children = Get<List<VisualHint.SmartPropertyGrid.Property>>(property, "ChildList");
+                var children = Field<List<VisualHint.SmartPropertyGrid.Property>>(property, "ChildList");
                 string name = path + property.DisplayName;
                 return children.Count == 0
                     ? new[] { name + "=" + property.Value?.DisplayString }
                     : children.SelectMany(c => Rows(c, name + "/"));
             }
-            return Get<List<VisualHint.SmartPropertyGrid.Property>>(grid, "Roots").SelectMany(r => Rows(r, string.Empty));
+            return Field<List<VisualHint.SmartPropertyGrid.Property>>(grid, "Roots").SelectMany(r => Rows(r, string.Empty));
         }
 
         [Fact]
@@ -173,8 +168,8 @@ namespace LDC.Tests
             using (var backup = new BackupForm(manager))
             {
                 backup.Show();
-                Get<ComboBox>(backup, "_PathComboBox").Text = target;
-                Get<Button>(backup, "_BackupButton").PerformClick();
+                Field<ComboBox>(backup, "_PathComboBox").Text = target;
+                Field<Button>(backup, "_BackupButton").PerformClick();
                 Assert.Equal(new[] { "Backup Path", "Backup Created" }, dialogs.Titles);
             }
             string zip = Directory.GetFiles(target).Single();
@@ -228,8 +223,8 @@ namespace LDC.Tests
             using (var export = new ExportForm(manager))
             {
                 export.Show();
-                Get<ComboBox>(export, "_PathComboBox").Text = target;
-                Get<Button>(export, "_ExportButton").PerformClick();
+                Field<ComboBox>(export, "_PathComboBox").Text = target;
+                Field<Button>(export, "_ExportButton").PerformClick();
                 Assert.Equal(new[] { "Export Created" }, dialogs.Titles);
             }
 
@@ -267,8 +262,8 @@ namespace LDC.Tests
                 using (var export = new ExportForm(manager))
                 {
                     export.Show();
-                    Get<ComboBox>(export, "_PathComboBox").Text = target;
-                    Get<Button>(export, "_ExportButton").PerformClick();
+                    Field<ComboBox>(export, "_PathComboBox").Text = target;
+                    Field<Button>(export, "_ExportButton").PerformClick();
                     Assert.Equal(new[] { "Export to Roadsoft", "Export Created" }, dialogs.Titles);
                 }
                 main.Close();
@@ -304,9 +299,9 @@ namespace LDC.Tests
                 var layer = (LDCSqlMapLayer)manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Sign)];
                 layer.SelectShape(Convert.ToInt32(Scalar(db, "SELECT UID FROM TTK_Sign_FEA WHERE ID = 1")), true);
                 Application.DoEvents();
-                var docs = (DocsForm)window.GetType().GetProperty("DocsForm", Any).GetValue(window);
-                var data = Get<IModuleDataManager>(docs, "_DataManager");
-                var grid = Get<DataGridView>(docs, "dataGrid");
+                var docs = Property<DocsForm>(window, "DocsForm");
+                var data = Field<IModuleDataManager>(docs, "_DataManager");
+                var grid = Field<DataGridView>(docs, "dataGrid");
 
                 typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { report, photo } });
                 data.UpdateFeature();
@@ -315,13 +310,12 @@ namespace LDC.Tests
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
                 Call(docs, "toolStripMenuItemRename_Click", null, EventArgs.Empty);
-                var edit = Get<TextBox>(docs, "_EditFileName");
+                var edit = Field<TextBox>(docs, "_EditFileName");
                 edit.Text = "base report.txt";
                 Call(docs, "_EditFileName_KeyDown", edit, new KeyEventArgs(Keys.Return));
 
-                Get<TextBox>(docs, "_SearchTextBox").Text = "BASE";
-                for (var waited = System.Diagnostics.Stopwatch.StartNew(); grid.Rows[1].Visible && waited.ElapsedMilliseconds < 3000; )
-                    Application.DoEvents();
+                Field<TextBox>(docs, "_SearchTextBox").Text = "BASE";
+                PumpUntil(() => !grid.Rows[1].Visible, milliseconds: 3000);
                 Assert.Equal(new[] { "base report.txt" }, grid.Rows.Cast<DataGridViewRow>().Where(r => r.Visible).Select(r => r.Cells[1].Value));
 
                 grid.ClearSelection();
@@ -361,19 +355,19 @@ namespace LDC.Tests
                 {
                     case EnhancedLookupTableEditForm table when !added:
                         added = true;
-                        table.BeginInvoke(new Action(() => Get<Button>(table, "_AddButton").PerformClick()));
+                        table.BeginInvoke(new Action(() => Field<Button>(table, "_AddButton").PerformClick()));
                         return true;
                     case EnhancedLookupValueEditForm editor when !saved:
                         saved = true;
                         editor.LookupValue.Description = "Lime";
                         editor.LookupValue.Abbreviation = "LM";
-                        editor.BeginInvoke(new Action(() => Get<Button>(editor, "_SaveButton").PerformClick()));
+                        editor.BeginInvoke(new Action(() => Field<Button>(editor, "_SaveButton").PerformClick()));
                         return true;
                     case EnhancedLookupValueEditForm editor:
                         editor.Close();
                         return true;
                     case EnhancedLookupTableEditForm table:
-                        listed.AddRange(Get<DataGridView>(table, "_DefinitionEditGridView").Rows.Cast<DataGridViewRow>()
+                        listed.AddRange(Field<DataGridView>(table, "_DefinitionEditGridView").Rows.Cast<DataGridViewRow>()
                             .Select(r => ((EnhancedLookupValue)r.DataBoundItem).Description));
                         table.Close();
                         return true;
@@ -432,62 +426,5 @@ namespace LDC.Tests
                 }
             }
         }
-    }
-
-    /// <summary>
-    /// Answers the modal dialogs (message boxes, error dialogs) that open while it lives: presses the first button named in the
-    /// answers, else the dialog's first button; keeps each dialog's title and message.
-    /// </summary>
-    sealed class Dialogs : IDisposable
-    {
-        readonly System.Windows.Forms.Timer _Timer = new System.Windows.Forms.Timer { Interval = 100 };
-        readonly string[] _Answers = new string[0];
-        public readonly List<string> Seen = new List<string>();
-        public IEnumerable<string> Titles => Seen.Select(d => d.Substring(0, d.IndexOf(" | ")));
-
-        readonly Func<Form, bool?> _Handle;
-
-        public Dialogs(params string[] answers)
-        {
-            _Answers = answers;
-            _Timer.Tick += (s, e) => Answer();
-            _Timer.Start();
-        }
-
-        /// <summary>
-        /// Hands each dialog to <paramref name="handle"/> first: true when it dealt with it, null to leave it to another
-        /// Dialogs (one answering the dialogs opened inside its handling), false to answer it as an unexpected dialog.
-        /// </summary>
-        public Dialogs(Func<Form, bool?> handle)
-        {
-            _Handle = handle;
-            _Timer.Tick += (s, e) => Answer();
-            _Timer.Start();
-        }
-
-        static IEnumerable<Control> Descendants(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
-        void Answer()
-        {
-            var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (form != null)
-            {
-                bool? handled = _Handle?.Invoke(form);
-                if (handled != false && _Handle != null)
-                    return;
-                var message = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(form) as string
-                    ?? string.Join(" ", Descendants(form).OfType<Label>().Select(l => l.Text));
-                Seen.Add(form.Text + " | " + message);
-                var buttons = Descendants(form).OfType<Button>().ToList();
-                var button = buttons.FirstOrDefault(b => _Answers.Contains(b.Text.Replace("&", string.Empty))) ?? buttons.FirstOrDefault();
-                if (button != null)
-                    button.PerformClick();
-                else
-                    form.Close();
-            }
-        }
-
-        public void Dispose() => _Timer.Dispose();
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Roadsoft.Shared.PCL;
@@ -15,237 +13,20 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using TatukGIS.NDK;
 using Xunit;
-using DALUtils = VELVATEC.Common.DB.DALUtils;
+using static LDC.Tests.TestWindows;
 
 namespace LDC.Tests
 {
     /// <summary>The guardrail and point marking modules' jobs, from their windows opened by the main window on the sample database.</summary>
     public class GuardrailPointMarkTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
-
-        /// <summary>
-        /// The main window with one module window open. Dialogs are answered from a timer by the queued answers (each run by
-        /// the dialog's own message loop, so an answer may open further dialogs); any other dialog is cancelled and, like an
-        /// error the window shows, recorded in Errors.
-        /// </summary>
-        sealed class ModuleWindow : IDisposable
-        {
-            public readonly SQLiteConnectionInfo Db = TestDatabase.Sample();
-            public readonly LDCManager Manager;
-            public readonly MainForm Main;
-            public readonly PluginDockContent Window;
-            public readonly List<string> Errors = new List<string>();
-            readonly Queue<Tuple<Func<Form, bool>, Action<Form>>> _Answers = new Queue<Tuple<Func<Form, bool>, Action<Form>>>();
-            readonly Dictionary<Form, int> _Answering = new Dictionary<Form, int>();
-            readonly string _Settings = File.Exists(LDCManager.SettingsPath) ? File.ReadAllText(LDCManager.SettingsPath) : null;
-            readonly Timer _Timer = new Timer { Interval = 100 };
-            readonly ErrorListener _Listener;
-
-            public ModuleWindow(IPluginManager plugin)
-            {
-                _Listener = new ErrorListener(Errors);
-                Trace.Listeners.Add(_Listener);
-                Manager = TestProgram.Open(Db);
-                Main = TestProgram.MainWindow(Manager, plugin);
-                Main.Show();
-                _Timer.Tick += (s, e) => AnswerDialogs();
-                _Timer.Start();
-                try
-                {
-                    Window = Main.InstancePluginForm(plugin.ImplementsModule());
-                    Application.DoEvents();
-                }
-                catch (Exception ex)
-                {
-                    throw new Exception(string.Join("\n", Errors), ex);
-                }
-            }
-
-            public void NoErrors() => Assert.True(Errors.Count == 0, string.Join("\n", Errors));
-
-            public T Get<T>(string field) => (T)Window.GetType().GetField(field, Any).GetValue(Window);
-
-            public LDCSqlMapLayer Layer(RoadsoftLayerType type) => (LDCSqlMapLayer)Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(type)];
-
-            /// <summary>Queues the answer to the next dialog the test expects: one that <paramref name="matches"/>.</summary>
-            public void Answer(Func<Form, bool> matches, Action<Form> answer) => _Answers.Enqueue(Tuple.Create(matches, answer));
-
-            public void Answer(DialogResult result) => Answer(f => true, f => f.DialogResult = result);
-
-            public void Answer<T>(Action<T> answer) where T : Form => Answer(f => f is T, f => answer((T)f));
-
-            /// <summary>Answers the next dialog of the named (module-internal) form type.</summary>
-            public void Answer(string formType, Action<Form> answer) => Answer(f => f.GetType().Name == formType, answer);
-
-            /// <summary>Answers MapPointEdit with OK when its OK button is enabled (a road near the point), else records it.</summary>
-            public void AnswerMapPoint() => Answer<MapPointEdit>(f =>
-            {
-                var ok = f.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).First(b => b.Text == "OK");
-                if (!ok.Enabled)
-                    Errors.Add("MapPointEdit without a road: " + string.Join(" ", f.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Label>()).Select(l => l.Text)));
-                f.DialogResult = ok.Enabled ? DialogResult.OK : DialogResult.Cancel;
-            });
-
-            public void Click(string handler, object target = null)
-            {
-                target = target ?? Window;
-                target.GetType().GetMethod(handler, Any).Invoke(target, new object[] { null, EventArgs.Empty });
-                Application.DoEvents();
-            }
-
-            /// <summary>Puts the emulated GPS at a point of the given framework segment, a fraction along it.</summary>
-            public void GpsAt(int fwSegID, double along)
-            {
-                var snap = (TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer;
-                TGIS_Shape segment = null;
-                for (int uid = 1; segment == null; uid++)
-                {
-                    var shape = snap.GetShape(uid);
-                    if (Convert.ToInt32(shape.GetField("FWSegID")) == fwSegID)
-                        segment = shape;
-                }
-                var road = (TGIS_ShapeArc)segment;
-                var at = VELVATEC.Tatuk.TatukUtils.GetGPSPointFromMapPoint(snap.CS, road.GetPointOnLine(road.Length() * along, 0));
-                var gps = Manager.GPSHelper;
-                gps.EmulateGPS = true;
-                gps.Start("EMU", 4800);
-                var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
-                foreach (var sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, at.Y, at.X, 90.0, 20.0 }))
-                    typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
-                Application.DoEvents();
-            }
-
-            void AnswerDialogs()
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Modal || !form.Visible)
-                        continue;
-                    if (_Answering.ContainsKey(form))
-                    {
-                        if (++_Answering[form] == 50)
-                        {
-                            Errors.Add("dialog left open by its answer: " + form.Text);
-                            form.DialogResult = DialogResult.Cancel;
-                        }
-                        continue;
-                    }
-                    if (_Answers.Count > 0 && _Answers.Peek().Item1(form))
-                    {
-                        var answer = _Answers.Dequeue().Item2;
-                        _Answering[form] = 0;
-                        form.BeginInvoke((Action)(() =>
-                        {
-                            try
-                            {
-                                answer(form);
-                            }
-                            catch (Exception ex)
-                            {
-                                Errors.Add("answer to " + form.Text + ": " + ex);
-                                form.Close();
-                            }
-                        }));
-                        continue;
-                    }
-                    Errors.Add("dialog: " + form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
-                    form.DialogResult = DialogResult.Cancel;
-                }
-            }
-
-            /// <summary>Closes the program (the settings are written as it closes) and reads its settings file as the next start does.</summary>
-            public LDCSettings SettingsAfterClosing()
-            {
-                _Timer.Stop();
-                Main.Close();
-                Main.Dispose();
-                Manager.Dispose();
-                return LDCSettings.Load(LDCManager.SettingsPath);
-            }
-
-            public void Dispose()
-            {
-                _Timer.Stop();
-                if (!Main.IsDisposed)
-                {
-                    Main.Close();
-                    Main.Dispose();
-                }
-                Trace.Listeners.Remove(_Listener);
-                if (_Settings == null)
-                    File.Delete(LDCManager.SettingsPath);
-                else
-                    File.WriteAllText(LDCManager.SettingsPath, _Settings);
-            }
-        }
-
-        sealed class ErrorListener : TraceListener
-        {
-            readonly List<string> _Errors;
-            public ErrorListener(List<string> errors) { _Errors = errors; }
-            public override void Write(string message) { }
-            public override void WriteLine(string message) { }
-            public override void WriteLine(string message, string category)
-            {
-                if (category == "DisplayException")
-                    _Errors.Add(message);
-            }
-        }
-
-        static object Scalar(SQLiteConnectionInfo db, string sql, params object[] args) =>
-            DALUtils.Inline.GetScalar(new SQLiteConnectionInfo(db.Database), sql, args);
-
-        static long Count(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt64(Scalar(db, sql, args));
-
-        static int Int(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt32(Scalar(db, sql, args));
-
-        static T F<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
-
-        static void Call(object target, string method) => target.GetType().GetMethod(method, Any).Invoke(target, new object[] { null, EventArgs.Empty });
-
         /// <summary>Sets the value of a dialog's property-grid row, as the user does in the grid.</summary>
-        static void Grid(Form form, int id, object value) =>
-            F<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_SmartPropertyGrid").FindProperty(id).Property.Value.SetValue(value);
+        static void Grid(Form form, int id, object value) => GridOf(form).FindProperty(id).Property.Value.SetValue(value);
 
-        static VisualHint.SmartPropertyGrid.PropertyGrid GridOf(object form) => F<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_SmartPropertyGrid");
-
-        static VisualHint.SmartPropertyGrid.PropertyEnumerator Row(VisualHint.SmartPropertyGrid.PropertyGrid grid, string label)
-        {
-            foreach (var row in grid)
-                if (row.Property.DisplayName == label || row.Property.Name == label)
-                    return row;
-            throw new ArgumentException("No row " + label);
-        }
-
-        /// <summary>A value typed or picked in a property grid row, committed as the grid commits an edit.</summary>
-        static void Edit(object form, string label, object value)
-        {
-            var grid = GridOf(form);
-            var row = Row(grid, label);
-            row.Property.Value.SetValue(value);
-            var changed = (Delegate)typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetField("PropertyChanged", Any).GetValue(grid);
-            changed?.DynamicInvoke(grid, new VisualHint.SmartPropertyGrid.PropertyChangedEventArgs(row));
-        }
-
-        /// <summary>A click on a check box row of a property grid, as the user toggles it.</summary>
-        static void Toggle(object form, string label) =>
-            typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetMethod("ToggleValue", Any).Invoke(GridOf(form), new object[] { Row(GridOf(form), label).Property });
-
-        /// <summary>A text custom field defined on an asset's custom-fields table, as an export from the office brings it.</summary>
-        static void DefineCustomField(DALRINOR.Common.DB.PCL.IDBSet set, string displayName) =>
-            set.CustomFieldHelper.AddCustomField(new DALRINOR.Entity.Storage.CustomColumn
-            {
-                DisplayName = displayName,
-                CustomType = DALRINOR.Common.DB.PCL.DAL.CustomType.TypeValues.First(t => t.Name == "Text")
-            });
+        static VisualHint.SmartPropertyGrid.PropertyGrid GridOf(object form) => Field<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_SmartPropertyGrid");
 
         /// <summary>The main window's Defaults command for one module.</summary>
-        static void MainDefaults(ModuleWindow w, string menuItem)
-        {
-            w.Main.GetType().GetMethod("DefaultsMenuItem_Click", Any).Invoke(w.Main, new object[] { F<ToolStripItem>(w.Main, menuItem), EventArgs.Empty });
-            Application.DoEvents();
-        }
+        static void MainDefaults(ModuleWindow w, string menuItem) => TestWindows.Click(w.Main, "DefaultsMenuItem_Click", Field<ToolStripItem>(w.Main, menuItem));
 
         /// <summary>A photo added in the module's documents form for the current asset, as the file dialog hands it over.</summary>
         static void AddPhoto(ModuleWindow w, DocsForm docs, string name)
@@ -255,18 +36,12 @@ namespace LDC.Tests
             using (var image = new System.Drawing.Bitmap(40, 30))
                 image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
             typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { photo } });
-            F<IModuleDataManager>(docs, "_DataManager").UpdateFeature();
+            Field<IModuleDataManager>(docs, "_DataManager").UpdateFeature();
         }
 
         static long Documents(ModuleWindow w, RoadsoftModuleType module, int id) => Count(w.Db,
             "SELECT COUNT(*) FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID WHERE f.ModuleID = @Module AND f.FeatureID = @ID AND f.Status <> 2",
             "@Module", module.ID, "@ID", id);
-
-        static void SelectShape(ModuleWindow w, RoadsoftLayerType layer, string table, int id)
-        {
-            w.Layer(layer).SelectShape(Convert.ToInt32(Scalar(w.Db, "SELECT UID FROM " + table + " WHERE ID = @ID", "@ID", id)), true);
-            Application.DoEvents();
-        }
 
         /// <summary>A shape of a map layer, read from the database on a fresh connection.</summary>
         static TGIS_ShapeArc Shape(SQLiteConnectionInfo db, string layer, string filter)
@@ -288,11 +63,11 @@ namespace LDC.Tests
             w.Click(button);
         }
 
-        static ModuleWindow Guardrails() => new ModuleWindow(new GuardrailPluginManager());
+        static ModuleWindow Guardrails() => new ModuleWindow(new GuardrailPluginManager()).KeepingSettings();
 
         static GuardrailDataManager GuardrailData(ModuleWindow w) => w.Get<GuardrailDataManager>("_GuardrailDataManager");
 
-        static ModuleWindow PointMarks() => new ModuleWindow(new PointPavementMarkPluginManager());
+        static ModuleWindow PointMarks() => new ModuleWindow(new PointPavementMarkPluginManager()).KeepingSettings();
 
         static PointMarkDataManager PointMarkData(ModuleWindow w) => w.Get<PointMarkDataManager>("_PointMarkDataManager");
 
@@ -303,7 +78,7 @@ namespace LDC.Tests
         {
             using (var w = Guardrails())
             {
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Select(RoadsoftLayerType.Guardrail, 1);
                 Assert.Equal(1, GuardrailData(w).CurrentGuardrail.ID);
 
                 w.Click("_NextGuardrail_Click");
@@ -326,10 +101,10 @@ namespace LDC.Tests
                 w.Answer<MapGuardrailAdd>(f =>
                 {
                     clicked = (byte)(3 - f.GrailOneOrTwo);
-                    picked = Middle(F<TGIS_ShapeArc[]>(f, "_Lines")[clicked - 1]);
-                    var viewer = F<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>(f, "_Viewer");
+                    picked = Middle(Field<TGIS_ShapeArc[]>(f, "_Lines")[clicked - 1]);
+                    var viewer = Field<TatukGIS.NDK.WinForms.TGIS_ViewerWnd>(f, "_Viewer");
                     var at = viewer.MapToScreen(picked);
-                    f.GetType().GetMethod("Viewer_MouseUp", Any).Invoke(f, new object[] { viewer, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
+                    Call(f, "Viewer_MouseUp", viewer, new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
                     f.DialogResult = DialogResult.OK;
                 });
                 LocateGuardrail(w, "_AddButton_Click", 3, 0.2, 0.5);
@@ -350,7 +125,7 @@ namespace LDC.Tests
         {
             using (var w = Guardrails())
             {
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Select(RoadsoftLayerType.Guardrail, 1);
                 w.Answer<MapGuardrailAdd>(f => f.DialogResult = DialogResult.OK);
                 LocateGuardrail(w, "_AdjustButton_Click", 7, 0.1, 0.25);
 
@@ -382,10 +157,10 @@ namespace LDC.Tests
                 w.Answer<MapGuardrailAdd>(f => f.DialogResult = DialogResult.OK);
                 w.Answer<DefaultMtrlApplyForm>(f =>
                 {
-                    var materials = F<System.Data.DataTable>(f, "_Materials").Rows.Cast<System.Data.DataRow>().ToList();
+                    var materials = Field<System.Data.DataTable>(f, "_Materials").Rows.Cast<System.Data.DataRow>().ToList();
                     materials.Single(r => (string)r["Material"] == "Beam")["Quantity"] = (short)5;
                     materials.Single(r => (string)r["Material"] == "Post")["Keep"] = false;
-                    Call(f, "OkButton_Click");
+                    Call(f, "OkButton_Click", null, EventArgs.Empty);
                 });
                 LocateGuardrail(w, "_AddButton_Click", 4, 0.3, 0.4);
 
@@ -401,11 +176,11 @@ namespace LDC.Tests
             using (var w = Guardrails())
             {
                 DefineCustomField(VELVATEC.Roadsoft.Guardrail.OM.GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields, "Contractor");
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Select(RoadsoftLayerType.Guardrail, 1);
                 GuardrailData(w).CurrentGuardrail.Description = "Rail by the lake";
-                Edit(w.Get<Form>("_CustomFieldsForm"), "Contractor", "Acme Rail");
+                Edit(GridOf(w.Get<Form>("_CustomFieldsForm")), "Contractor", "Acme Rail");
                 w.Click("_SaveButton_Click");
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 2);
+                w.Select(RoadsoftLayerType.Guardrail, 2);
                 AddPhoto(w, w.Get<DocsForm>("_DocsForm"), "bent post.jpg");
                 Assert.Equal(1, Documents(w, RoadsoftModuleType.Guardrail, 2));
                 w.Answer(DialogResult.Yes);
@@ -426,13 +201,13 @@ namespace LDC.Tests
         {
             using (var w = Guardrails())
             {
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Select(RoadsoftLayerType.Guardrail, 1);
                 w.Answer("MaterialForm", f =>
                 {
                     Grid(f, -1, VELVATEC.Roadsoft.Guardrail.OM.Lookups.BeamLookup.GetByID(2));
                     Grid(f, -2, (short)4);
                     Grid(f, -3, "12 ft");
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Click("_AddBeamButton_Click", w.Get<Form>("_BeamForm"));
                 w.Manager.Settings.GuardrailPostDefault.PostType = 1;
@@ -454,17 +229,17 @@ namespace LDC.Tests
         {
             using (var w = Guardrails())
             {
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Select(RoadsoftLayerType.Guardrail, 1);
                 w.Answer("ActivityForm", f =>
                 {
-                    F<VELVATEC.Roadsoft.Guardrail.OM.Inspection>(f, "_Inspection").Condition = VELVATEC.Roadsoft.Guardrail.OM.GuardrailCondition.Fair;
-                    Call(f, "_SaveButton_Click");
+                    Field<VELVATEC.Roadsoft.Guardrail.OM.Inspection>(f, "_Inspection").Condition = VELVATEC.Roadsoft.Guardrail.OM.GuardrailCondition.Fair;
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Click("_AddInspectionButton_Click", w.Get<Form>("_InspectionForm"));
                 w.Answer("ActivityForm", f =>
                 {
-                    F<VELVATEC.Roadsoft.Guardrail.OM.Maintenance>(f, "_Maintenance").WorkType = VELVATEC.Roadsoft.Guardrail.OM.Lookups.WorkTypeLookup.GetByID(1);
-                    Call(f, "_SaveButton_Click");
+                    Field<VELVATEC.Roadsoft.Guardrail.OM.Maintenance>(f, "_Maintenance").WorkType = VELVATEC.Roadsoft.Guardrail.OM.Lookups.WorkTypeLookup.GetByID(1);
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Click("_AddMaintenanceButton_Click", w.Get<Form>("_MaintenanceForm"));
                 w.Answer("ActivityForm", f =>
@@ -473,12 +248,12 @@ namespace LDC.Tests
                     Grid(f, -11, VELVATEC.Roadsoft.Guardrail.OM.Lookups.ActivityLookup.GetByID(1));
                     Grid(f, -8, "Replace end terminal");
                     Grid(f, -3, VELVATEC.Roadsoft.Guardrail.OM.StatusWorkOrder.Assigned);
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Answer("ActivityForm", f =>
                 {
-                    F<VELVATEC.Roadsoft.Guardrail.OM.Maintenance>(f, "_Maintenance").WorkType = VELVATEC.Roadsoft.Guardrail.OM.Lookups.WorkTypeLookup.GetByID(2);
-                    Call(f, "_SaveButton_Click");
+                    Field<VELVATEC.Roadsoft.Guardrail.OM.Maintenance>(f, "_Maintenance").WorkType = VELVATEC.Roadsoft.Guardrail.OM.Lookups.WorkTypeLookup.GetByID(2);
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Click("_AddWorkOrderButton_Click", w.Get<Form>("_WorkOrderListForm"));
 
@@ -496,7 +271,7 @@ namespace LDC.Tests
         {
             using (var w = PointMarks())
             {
-                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 2);
+                w.Select(RoadsoftLayerType.PointPavementMarking, 2);
 
                 w.NoErrors();
                 Assert.Equal(2, PointMarkData(w).CurrentPointMark.ID);
@@ -512,12 +287,12 @@ namespace LDC.Tests
                 var data = PointMarkData(w);
                 w.Manager.Settings.PointMarkDefault.UseDefaults = true;
                 w.Manager.Settings.PointMarkDefault.Description = "Default mark";
-                int segment = Int(w.Db, "SELECT FWSegID FROM PMARK_Point WHERE ID = 2");
+                int segment = (int)Count(w.Db, "SELECT FWSegID FROM PMARK_Point WHERE ID = 2");
                 w.GpsAt(segment, 0.3);
                 w.AnswerMapPoint();
                 w.Click("AddButton_Click");
 
-                int id = Int(w.Db, "SELECT MAX(ID) FROM PMARK_Point");
+                int id = (int)Count(w.Db, "SELECT MAX(ID) FROM PMARK_Point");
                 w.NoErrors();
                 Assert.Equal(3, id);
                 Assert.Equal(id, data.CurrentPointMark?.ID);
@@ -552,15 +327,15 @@ namespace LDC.Tests
             {
                 w.Answer("GuardrailDefaultsFormDockParent", f =>
                 {
-                    var defaults = F<Form>(f, "_GuardrailDefaultForm");
-                    F<VELVATEC.LDC.Guardrail.GuardrailDefaults>(defaults, "_GuardrailDefault").Description = "Default rail";
-                    F<CheckBox>(defaults, "_UseDefaultsCheckbox").Checked = true;
-                    Call(defaults, "_SaveButton_Click");
-                    Toggle(F<Form>(f, "_GuardrailFieldSettingsForm"), "Description");
+                    var defaults = Field<Form>(f, "_GuardrailDefaultForm");
+                    Field<VELVATEC.LDC.Guardrail.GuardrailDefaults>(defaults, "_GuardrailDefault").Description = "Default rail";
+                    Field<CheckBox>(defaults, "_UseDefaultsCheckbox").Checked = true;
+                    Call(defaults, "_SaveButton_Click", null, EventArgs.Empty);
+                    Toggle(GridOf(Field<Form>(f, "_GuardrailFieldSettingsForm")), "Description");
                     f.Close();
                 });
                 MainDefaults(w, "_DefaultsGuardrailMenuItem");
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 3);
+                w.Select(RoadsoftLayerType.Guardrail, 3);
                 w.Answer(DialogResult.Yes);
                 w.Click("_SetGuardrailDefaultsMenuItem_Click");
 
@@ -579,9 +354,9 @@ namespace LDC.Tests
             using (var w = PointMarks())
             {
                 DefineCustomField(VELVATEC.Roadsoft.PointPMark.OM.PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields, "Crew");
-                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 1);
+                w.Select(RoadsoftLayerType.PointPavementMarking, 1);
                 PointMarkData(w).CurrentPointMark.Memo = "Worn at the edges";
-                Edit(PointMarkForm(w, "CustomFieldsForm"), "Crew", "North crew");
+                Edit(GridOf(PointMarkForm(w, "CustomFieldsForm")), "Crew", "North crew");
                 w.Click("SaveButton_Click");
                 AddPhoto(w, (DocsForm)PointMarkForm(w, "DocsForm"), "faded bar.jpg");
 
@@ -598,18 +373,18 @@ namespace LDC.Tests
         {
             using (var w = PointMarks())
             {
-                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 2);
+                w.Select(RoadsoftLayerType.PointPavementMarking, 2);
                 var maintenance = PointMarkForm(w, "MaintenanceForm");
                 w.Answer<EnhancedLookupTableEditForm>(table =>
                 {
-                    F<Button>(table, "_AddButton").PerformClick();
+                    Field<Button>(table, "_AddButton").PerformClick();
                     table.Close();
                 });
                 w.Answer<EnhancedLookupValueEditForm>(value =>
                 {
                     value.LookupValue.Description = "Re-stripe";
                     value.LookupValue.Abbreviation = "RS";
-                    F<Button>(value, "_SaveButton").PerformClick();
+                    Field<Button>(value, "_SaveButton").PerformClick();
                 });
                 w.Click("_EditWorkTypesToolStripMenuItem_Click", maintenance);
                 w.Answer("ActivityForm", f =>
@@ -617,12 +392,12 @@ namespace LDC.Tests
                     Grid(f, -3, VELVATEC.Roadsoft.PointPMark.OM.Lookups.WorkTypeLookup.First(t => t.Description == "Re-stripe"));
                     Grid(f, -1, DateTime.Today);
                     Grid(f, -2, "South crew");
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Click("_AddMaintenanceButton_Click", maintenance);
 
                 w.NoErrors();
-                int workType = Int(w.Db, "SELECT ID FROM zlkPMARK_WorkType WHERE Description = 'Re-stripe'");
+                int workType = (int)Count(w.Db, "SELECT ID FROM zlkPMARK_WorkType WHERE Description = 'Re-stripe'");
                 Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Maintenance WHERE PMarkID = 2 AND WorkType = @T AND Crew = 'South crew'", "@T", workType));
             }
         }
@@ -632,32 +407,32 @@ namespace LDC.Tests
         {
             using (var w = PointMarks())
             {
-                SelectShape(w, RoadsoftLayerType.PointPavementMarking, "TTK_PMarkP_FEA", 1);
+                w.Select(RoadsoftLayerType.PointPavementMarking, 1);
                 w.Answer("ActivityForm", f =>
                 {
                     Grid(f, -11, "WO-P1");
                     Grid(f, -12, VELVATEC.Roadsoft.PointPMark.OM.Lookups.ActivityLookup.GetByID(1));
                     Grid(f, -8, "Repaint stop bar");
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 var list = PointMarkForm(w, "WorkOrderListForm");
                 w.Click("_AddWorkOrderButton_Click", list);
-                int order = Int(w.Db, "SELECT ID FROM PMARK_WorkOrder WHERE UserWorkOrderID = 'WO-P1'");
+                int order = (int)Count(w.Db, "SELECT ID FROM PMARK_WorkOrder WHERE UserWorkOrderID = 'WO-P1'");
                 w.Answer("ActivityForm", f =>
                 {
-                    F<VELVATEC.Roadsoft.PointPMark.OM.WorkOrder>(f, "_WorkOrder").Status = VELVATEC.Roadsoft.PointPMark.OM.StatusWorkOrder.Completed;
-                    Call(f, "_SaveButton_Click");
+                    Field<VELVATEC.Roadsoft.PointPMark.OM.WorkOrder>(f, "_WorkOrder").Status = VELVATEC.Roadsoft.PointPMark.OM.StatusWorkOrder.Completed;
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Answer("ActivityForm", f =>
                 {
                     Grid(f, -1, DateTime.Today);
                     Grid(f, -3, VELVATEC.Roadsoft.PointPMark.OM.Lookups.WorkTypeLookup.GetByID(2));
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 VisualHint.SmartPropertyGrid.PropertyEnumerator edit = null;
                 foreach (var row in GridOf(list))
                     edit = edit ?? (row.Property.Id == order ? row : null);
-                list.GetType().GetMethod("_SmartPropertyGrid_PropertyButtonClicked", Any).Invoke(list, new object[] { null, new VisualHint.SmartPropertyGrid.PropertyButtonClickedEventArgs(edit) });
+                Call(list, "_SmartPropertyGrid_PropertyButtonClicked", null, new VisualHint.SmartPropertyGrid.PropertyButtonClickedEventArgs(edit));
                 Application.DoEvents();
 
                 w.NoErrors();
@@ -674,11 +449,11 @@ namespace LDC.Tests
             {
                 w.Answer("PointMarkDefaultsFormDockParent", f =>
                 {
-                    var defaults = F<Form>(f, "_PtMarkDefaultsForm");
-                    Edit(defaults, "Description", "Arrow default");
-                    F<CheckBox>(defaults, "_UseDefaultsCheckbox").Checked = true;
-                    Call(defaults, "_SaveButton_Click");
-                    Toggle(F<Form>(f, "_PtMarkFieldSettingsForm"), "Description");
+                    var defaults = Field<Form>(f, "_PtMarkDefaultsForm");
+                    Edit(GridOf(defaults), "Description", "Arrow default");
+                    Field<CheckBox>(defaults, "_UseDefaultsCheckbox").Checked = true;
+                    Call(defaults, "_SaveButton_Click", null, EventArgs.Empty);
+                    Toggle(GridOf(Field<Form>(f, "_PtMarkFieldSettingsForm")), "Description");
                     f.Close();
                 });
                 MainDefaults(w, "_DefaultsMarkingMenuItem");
@@ -696,13 +471,13 @@ namespace LDC.Tests
         {
             using (var w = Guardrails())
             {
-                SelectShape(w, RoadsoftLayerType.Guardrail, "TTK_Grail_FEA", 1);
+                w.Select(RoadsoftLayerType.Guardrail, 1);
                 var refusals = new List<string>();
                 Action<Form> refuse = box => { refusals.Add(box.Text); box.DialogResult = DialogResult.OK; };
                 w.Answer("ActivityForm", f =>
                 {
                     w.Answer(f2 => true, refuse);
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                     f.DialogResult = DialogResult.Cancel;
                 });
                 w.Click("_AddInspectionButton_Click", w.Get<Form>("_InspectionForm"));
@@ -710,7 +485,7 @@ namespace LDC.Tests
                 {
                     Grid(f, -2, (short)3);
                     w.Answer(f2 => true, refuse);
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                     f.DialogResult = DialogResult.Cancel;
                 });
                 w.Click("_AddBlockButton_Click", w.Get<Form>("_BlockForm"));
@@ -719,7 +494,7 @@ namespace LDC.Tests
                     Grid(f, -12, "WO-8");
                     Grid(f, -11, VELVATEC.Roadsoft.Guardrail.OM.Lookups.ActivityLookup.GetByID(2));
                     Grid(f, -8, "Check anchors");
-                    Call(f, "_SaveButton_Click");
+                    Call(f, "_SaveButton_Click", null, EventArgs.Empty);
                 });
                 w.Click("_AddWorkOrderButton_Click", w.Get<Form>("_WorkOrderListForm"));
 

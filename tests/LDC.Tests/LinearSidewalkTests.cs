@@ -384,7 +384,7 @@ namespace LDC.Tests
 
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
                 w.NoErrors();
-                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE FWSegID = 3"));
+                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE FWSegID = 3 AND Side = 1"));
                 int added = Convert.ToInt32(Scalar(saved, "SELECT MAX(ID) FROM [dbo.Sidewalk]"));
                 double split = Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = 3"));
                 Assert.Equal(0.5, split, 1);
@@ -421,7 +421,7 @@ namespace LDC.Tests
                 w.NoErrors();
 
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
-                var added = Convert.ToInt32(Scalar(saved, "SELECT ID FROM [dbo.Sidewalk] WHERE FWSegID = 3 AND Side = @Left", "@Left", (int)SideOfStreetOffset.Left));
+                var added = Convert.ToInt32(Scalar(saved, "SELECT ID FROM [dbo.Sidewalk] WHERE ID > 6 AND FWSegID = 3 AND Side = @Left", "@Left", (int)SideOfStreetOffset.Left));
                 Assert.Equal(0.2, Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added)), 3);
                 Assert.Equal(0.6, Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added)), 3);
                 Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA WHERE ID = @ID", "@ID", added));
@@ -459,7 +459,7 @@ namespace LDC.Tests
                 w.Click("_AddButton_Click");
                 w.NoErrors();
 
-                var added = DALUtils.Inline.GetDataTable(saved, "SELECT ID, BMP, EMP, Side FROM [dbo.Sidewalk] WHERE ID > 4 ORDER BY Side").Rows.Cast<System.Data.DataRow>().ToList();
+                var added = DALUtils.Inline.GetDataTable(saved, "SELECT ID, BMP, EMP, Side FROM [dbo.Sidewalk] WHERE ID > 6 ORDER BY Side").Rows.Cast<System.Data.DataRow>().ToList();
                 Assert.Equal(new[] { (int)SideOfStreetOffset.Left, (int)SideOfStreetOffset.Right }.OrderBy(x => x), added.Select(r => Convert.ToInt32(r["Side"])));
                 foreach (var row in added)
                 {
@@ -480,8 +480,8 @@ namespace LDC.Tests
                 w.Answer(f => f is MapLineAddEditForm && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel);
                 w.Click("_AddButton_Click");
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
-                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk]"));
-                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA"));
+                Assert.Equal(4, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk]"));
+                Assert.Equal(4, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA"));
                 w.NoErrors();
             }
         }
@@ -533,7 +533,7 @@ namespace LDC.Tests
                 w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(2, true);
                 Application.DoEvents();
                 Assert.Equal(4, data.CurrentSidewalk.ID);
-                data.CurrentSidewalk.Width = 6;
+                Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(w.Get<SidewalkForm>("_SidewalkForm"), "_Grid"), "Width", 6.0);
                 Assert.True(w.Get<Button>("_SaveButton").Enabled);
                 w.Click("_SaveButton_Click");
 
@@ -554,6 +554,42 @@ namespace LDC.Tests
                 Assert.Equal("Heaved slab", Scalar(saved, "SELECT GROUP_CONCAT(z.Description) FROM [dbo.Sidewalk_Obstruction] o " +
                     "JOIN [dbo.zlkSidewalk_Obstruction] z ON z.Code = o.ObstructionID WHERE o.SidewalkID = 4 AND IFNULL(o.IsDeleted, 0) = 0"));
                 Assert.Equal(new[] { "Heaved slab" }, list.Items.Cast<object>().Select(o => o.ToString()));
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void SidewalkObstructionAddedInTheLookupEditorIsOfferedAndStored()
+        {
+            using (var w = new ModuleWindow(new SidewalkPluginManager()))
+            {
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(2, true);
+                Application.DoEvents();
+                var obstructions = w.Get<ObstructionForm>("_ObstructionForm");
+                w.Answer(f =>
+                {
+                    if (!(f is EnhancedLookupTableEditForm))
+                        return false;
+                    f.BeginInvoke(new Action(() => w.Click("_AddButton_Click", f)));
+                    return true;
+                });
+                w.Answer(f =>
+                {
+                    if (!(f is EnhancedLookupValueEditForm editor))
+                        return false;
+                    var value = (ObstructionLookupValue)editor.LookupValue;
+                    value.Name = value.Abbreviation = value.Description = "Tree root";
+                    f.BeginInvoke(new Action(() => w.Click("_SaveButton_Click", editor)));
+                    return true;
+                });
+                w.Answer(f => f is EnhancedLookupTableEditForm && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
+                Field<Button>(obstructions, "_EditListButton").PerformClick();
+
+                var values = Field<ComboBox>(obstructions, "_Values");
+                values.SelectedItem = values.Items.Cast<ObstructionLookupValue>().Single(v => v.Description == "Tree root");
+                Field<Button>(obstructions, "_AddButton").PerformClick();
+                Assert.Equal("Tree root", Scalar(new SQLiteConnectionInfo(w.Db.Database), "SELECT z.Description FROM [dbo.Sidewalk_Obstruction] o " +
+                    "JOIN [dbo.zlkSidewalk_Obstruction] z ON z.Code = o.ObstructionID WHERE o.SidewalkID = 4"));
                 w.NoErrors();
             }
         }
@@ -582,8 +618,11 @@ namespace LDC.Tests
 
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
                 Assert.Equal("Curb & Walk Co.", Scalar(saved, "SELECT Contractor FROM [dbo.Sidewalk_Defaults] WHERE UseDefaults = 1 AND Width = 7"));
+                w.Click("_DefaultsButton_Click");
+                var menu = Property<ContextMenuStrip>(w.Window, "DefaultContextMenuStrip");
+                Assert.True(menu.Visible);
                 w.Answer(DialogResult.Yes);
-                Property<ToolStripMenuItem>(w.Window, "ApplyDefaultsMenuItem").PerformClick();
+                menu.Items.Cast<ToolStripItem>().Single(i => i.Text == "Apply").PerformClick();
                 Assert.Equal(7, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 3")));
                 Assert.Equal("Curb & Walk Co.", Scalar(saved, "SELECT Contractor FROM [dbo.Sidewalk] WHERE ID = 3"));
                 Assert.Equal(5, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 4")));
@@ -615,7 +654,7 @@ namespace LDC.Tests
         }
 
         [Fact]
-        public void SidewalkSelectingOnTheMapLoadsIt()
+        public void SidewalkSelectedOnTheMapLoadsAndStepsAlongEachSide()
         {
             using (var w = new ModuleWindow(new SidewalkPluginManager()))
             {
@@ -629,11 +668,18 @@ namespace LDC.Tests
                 var right = w.Get<NextPrevControl>("_RightSidewalkControl");
                 var left = w.Get<NextPrevControl>("_LeftSidewalkControl");
                 Assert.False(Field<Button>(right, "_PreviousSidewalkButton").Enabled);
-                Assert.False(Field<Button>(left, "_SelectedSidewalkButton").Enabled);
+                Assert.False(Field<Button>(left, "_PreviousSidewalkButton").Enabled);
                 w.Click("_NextSidewalkButton_Click", right);
                 Assert.Equal(4, data.CurrentSidewalk.ID);
                 Assert.False(Field<Button>(right, "_NextSidewalkButton").Enabled);
                 w.Click("_PreviousSidewalkButton_Click", right);
+                Assert.Equal(3, data.CurrentSidewalk.ID);
+                w.Click("_NextSidewalkButton_Click", left);
+                Assert.Equal(6, data.CurrentSidewalk.ID);
+                Assert.False(Field<Button>(left, "_NextSidewalkButton").Enabled);
+                w.Click("_PreviousSidewalkButton_Click", left);
+                Assert.Equal(5, data.CurrentSidewalk.ID);
+                w.Click("_SelectedSidewalkButton_Click", right);
                 Assert.Equal(3, data.CurrentSidewalk.ID);
                 w.NoErrors();
             }

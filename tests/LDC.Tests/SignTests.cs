@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Roadsoft.Shared.PCL;
@@ -12,7 +10,7 @@ using VELVATEC.Roadsoft.LDC.Sign;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using Xunit;
-using TatukGIS.NDK;
+using static LDC.Tests.TestWindows;
 using DALUtils = VELVATEC.Common.DB.DALUtils;
 
 namespace LDC.Tests
@@ -20,182 +18,30 @@ namespace LDC.Tests
     /// <summary>The sign module's jobs, from the main window's sign window on the sample database.</summary>
     public class SignTests
     {
-        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
+        static ModuleWindow SignWindow() => new ModuleWindow(new SignPluginManager());
 
-        /// <summary>
-        /// The main window with the sign window open. Dialogs the jobs open are answered from a timer by the queued answers;
-        /// any other dialog is cancelled and, like an error the window shows, recorded in Errors.
-        /// </summary>
-        sealed class SignWindow : IDisposable
+        static SignDataManager Data(ModuleWindow sign) => sign.Get<SignDataManager>("_SignDataManager");
+
+        /// <summary>The sign library dialog is answered by picking the given code and pressing Select.</summary>
+        static void AnswerLibrary(ModuleWindow sign, string code) => sign.Answer(nameof(SignLibraryForm), f =>
         {
-            public readonly SQLiteConnectionInfo Db = TestDatabase.Sample();
-            public readonly LDCManager Manager;
-            public readonly MainForm Main;
-            public readonly SignModuleDockParent Window;
-            public readonly List<string> Errors = new List<string>();
-            readonly List<(Func<Form, bool> Match, Action<Form> Act)> _Answers = new List<(Func<Form, bool> Match, Action<Form> Act)>();
-            readonly Dictionary<Form, DateTime> _Handled = new Dictionary<Form, DateTime>();
-            readonly Timer _Timer = new Timer { Interval = 100 };
-            readonly ErrorListener _Listener;
+            var grid = Field<DataGridView>(f, "_SignDataGridView");
+            grid.ClearSelection();
+            grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == code).Selected = true;
+            Call(f, "ChangeSelectedItem");
+            Call(f, "_SelectSignButton_Click", null, EventArgs.Empty);
+        });
 
-            public SignWindow()
-            {
-                _Listener = new ErrorListener(Errors);
-                Trace.Listeners.Add(_Listener);
-                Manager = TestProgram.Open(Db);
-                Main = TestProgram.MainWindow(Manager, new SignPluginManager());
-                Main.Show();
-                _Timer.Tick += (s, e) => AnswerDialogs();
-                _Timer.Start();
-                try
-                {
-                    Window = (SignModuleDockParent)Main.InstancePluginForm(RoadsoftModuleType.Sign);
-                }
-                catch (Exception ex)
-                {
-                    throw new Exception(string.Join("\n", Errors), ex);
-                }
-            }
-
-            public SignDataManager Data => Field<SignDataManager>(Window, "_SignDataManager");
-
-            public LDCSqlMapLayer Layer => (LDCSqlMapLayer)Manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.Sign)];
-
-            /// <summary>
-            /// Queues the answer to the next dialog the match accepts; the answer runs once the timer's tick is over, so that
-            /// dialogs it opens in turn are answered too.
-            /// </summary>
-            public void Answer(Func<Form, bool> match, Action<Form> answer) => _Answers.Add((match, answer));
-
-            public void Answer(DialogResult result) => Answer(f => true, f => f.DialogResult = result);
-
-            /// <summary>The next dialog of the given form type is answered by the action.</summary>
-            public void Answer(string formType, Action<Form> answer) => Answer(f => f.GetType().Name == formType, answer);
-
-            public void Select(int supportID)
-            {
-                Layer.SelectShape(Convert.ToInt32(Scalar(Db, "SELECT UID FROM TTK_Sign_FEA WHERE ID = @ID", "@ID", supportID)), true);
-                Application.DoEvents();
-            }
-
-            public void Click(string handler, object sender = null)
-            {
-                Window.GetType().GetMethod(handler, Any).Invoke(Window, new[] { sender, EventArgs.Empty });
-                Application.DoEvents();
-            }
-
-            /// <summary>The emulated GPS reports the given point of a framework segment, a little off the road.</summary>
-            public void DriveTo(int fwSegID, double percent)
-            {
-                var snap = (TGIS_LayerVector)Manager.GPSSnapMapLayer.TGISLayer;
-                var segment = (TGIS_ShapeArc)snap.FindFirst(null, "FWSegID=" + fwSegID);
-                TGIS_Point point = VELVATEC.Tatuk.TatukUtils.GetGPSPointFromMapPoint(snap.CS, segment.GetPointOnLine(percent * segment.Length(), 0));
-                var gps = Manager.GPSHelper;
-                if (!gps.EmulateGPS)
-                {
-                    gps.EmulateGPS = true;
-                    gps.Start("EMU", 4800);
-                }
-                var compose = Type.GetType("DALRINOR.GPS.NmeaSentence, DALRINOR.GPS").GetMethod("Compose", Any);
-                foreach (string sentence in (string[])compose.Invoke(null, new object[] { DateTime.UtcNow, true, point.Y + 0.00005, point.X, 90.0, 20.0 }))
-                    typeof(DALRINOR.GPS.GPS).GetMethod("ReceiveEmulatedSentence", Any).Invoke(gps, new object[] { sentence });
-                Application.DoEvents();
-            }
-
-            /// <summary>The map point dialog is answered with its OK button, which is enabled once the point lies on a road.</summary>
-            public void AnswerMapPoint() => Answer(f => f is MapPointEdit, f =>
-            {
-                var ok = f.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<Button>()).First(b => b.Text == "OK");
-                f.DialogResult = ok.Enabled ? DialogResult.OK : DialogResult.Abort;
-            });
-
-            /// <summary>The sign library dialog is answered by picking the given code and pressing Select.</summary>
-            public void AnswerLibrary(string code) => Answer(nameof(SignLibraryForm), f =>
-            {
-                var grid = Field<DataGridView>(f, "_SignDataGridView");
-                grid.ClearSelection();
-                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[1].Value == code).Selected = true;
-                Call(f, "ChangeSelectedItem");
-                Call(f, "_SelectSignButton_Click", null, EventArgs.Empty);
-            });
-
-            /// <summary>A dialog with a property grid is answered by setting the given rows (by row ID) and pressing Save.</summary>
-            public void AnswerGrid(string formType, params (int Row, object Value)[] values) => Answer(formType, f =>
-            {
-                var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(f, "_SmartPropertyGrid");
-                foreach (var (row, value) in values)
-                    grid.FindProperty(row).Property.Value.SetValue(value);
-                Call(f, "_SaveButton_Click", null, EventArgs.Empty);
-            });
-
-            public void AnswerActivity(params (int Row, object Value)[] values) => AnswerGrid("ActivityForm", values);
-
-            void AnswerDialogs()
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-                {
-                    if (!form.Modal || !form.Visible)
-                        continue;
-                    if (_Handled.TryGetValue(form, out DateTime since))
-                    {
-                        if (DateTime.Now - since > TimeSpan.FromSeconds(20))
-                        {
-                            Errors.Add("left open: " + form.Text);
-                            form.DialogResult = DialogResult.Cancel;
-                        }
-                        continue;
-                    }
-                    _Handled[form] = DateTime.Now;
-                    if (_Answers.Count > 0 && _Answers[0].Match(form))
-                    {
-                        var answer = _Answers[0].Act;
-                        _Answers.RemoveAt(0);
-                        form.BeginInvoke((Action)(() =>
-                        {
-                            try
-                            {
-                                answer(form);
-                            }
-                            catch (Exception ex)
-                            {
-                                Errors.Add("answer to " + form.Text + ": " + ex);
-                                form.DialogResult = DialogResult.Cancel;
-                            }
-                        }));
-                        continue;
-                    }
-                    Errors.Add("dialog: " + form.GetType().Name + " " + form.Text + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
-                    form.DialogResult = DialogResult.Cancel;
-                }
-            }
-
-            public void NoErrors() => Assert.True(Errors.Count == 0, string.Join("\n", Errors));
-
-            public void Dispose()
-            {
-                Main.Close();
-                Main.Dispose();
-                _Timer.Stop();
-                Trace.Listeners.Remove(_Listener);
-            }
-        }
-
-        sealed class ErrorListener : TraceListener
+        /// <summary>A dialog with a property grid is answered by setting the given rows (by row ID) and pressing Save.</summary>
+        static void AnswerGrid(ModuleWindow sign, string formType, params (int Row, object Value)[] values) => sign.Answer(formType, f =>
         {
-            readonly List<string> _Errors;
-            public ErrorListener(List<string> errors) { _Errors = errors; }
-            public override void Write(string message) { }
-            public override void WriteLine(string message) { }
-            public override void WriteLine(string message, string category)
-            {
-                if (category == "DisplayException")
-                    _Errors.Add(message);
-            }
-        }
+            var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(f, "_SmartPropertyGrid");
+            foreach (var (row, value) in values)
+                grid.FindProperty(row).Property.Value.SetValue(value);
+            Call(f, "_SaveButton_Click", null, EventArgs.Empty);
+        });
 
-        static object Call(object target, string name, params object[] args) => target.GetType().GetMethod(name, Any).Invoke(target, args);
-
-        static T Field<T>(object target, string name) => (T)target.GetType().GetField(name, Any).GetValue(target);
+        static void AnswerActivity(ModuleWindow sign, params (int Row, object Value)[] values) => AnswerGrid(sign, "ActivityForm", values);
 
         /// <summary>A click on a link row of a property grid.</summary>
         static void ClickLink(VisualHint.SmartPropertyGrid.PropertyGrid grid, int id)
@@ -203,18 +49,6 @@ namespace LDC.Tests
             var clicked = (Delegate)typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetField("HyperLinkPropertyClicked", Any).GetValue(grid);
             clicked.DynamicInvoke(grid, new VisualHint.SmartPropertyGrid.PropertyHyperLinkClickedEventArgs(grid.FindProperty(id)));
             Application.DoEvents();
-        }
-
-        /// <summary>A click on a check box row of a property grid, found by its label.</summary>
-        static void Toggle(VisualHint.SmartPropertyGrid.PropertyGrid grid, string label)
-        {
-            foreach (var row in grid)
-                if (row.Property.DisplayName == label)
-                {
-                    grid.GetType().GetMethod("ToggleValue", Any).Invoke(grid, new object[] { row.Property });
-                    return;
-                }
-            throw new ArgumentException("No row " + label);
         }
 
         /// <summary>A click on the button of a property grid row.</summary>
@@ -225,60 +59,37 @@ namespace LDC.Tests
             Application.DoEvents();
         }
 
-        /// <summary>A value typed in a property grid row, found by its label, committed as the grid commits an edit.</summary>
-        static void Edit(VisualHint.SmartPropertyGrid.PropertyGrid grid, string label, object value)
-        {
-            VisualHint.SmartPropertyGrid.PropertyEnumerator row = null;
-            foreach (var candidate in grid)
-                if (candidate.Property.DisplayName == label)
-                    row = candidate;
-            row.Property.Value.SetValue(value);
-            var changed = (Delegate)typeof(VisualHint.SmartPropertyGrid.PropertyGrid).GetField("PropertyChanged", Any).GetValue(grid);
-            changed?.DynamicInvoke(grid, new VisualHint.SmartPropertyGrid.PropertyChangedEventArgs(row));
-        }
-
-        static void DefineTextField(DALRINOR.Common.DB.PCL.IDBSet set, string displayName) =>
-            set.CustomFieldHelper.AddCustomField(new DALRINOR.Entity.Storage.CustomColumn
-            {
-                DisplayName = displayName,
-                CustomType = DALRINOR.Common.DB.PCL.DAL.CustomType.TypeValues.First(t => t.Name == "Text")
-            });
-
-        static object Scalar(SQLiteConnectionInfo db, string sql, params object[] args) => DALUtils.Inline.GetScalar(db, sql, args);
-
-        static long Count(SQLiteConnectionInfo db, string sql, params object[] args) => Convert.ToInt64(Scalar(db, sql, args));
-
         [Fact]
         public void SelectingASupportOnTheMapLoadsItAndItsSigns()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
 
                 sign.NoErrors();
-                Assert.Equal(3, sign.Data.CurrentSupport.ID);
-                Assert.Equal(new[] { "R2-1", "W1-4" }, sign.Data.CurrentSupport.Signs.Select(s => s.MUTCDCode).OrderBy(c => c));
+                Assert.Equal(3, Data(sign).CurrentSupport.ID);
+                Assert.Equal(new[] { "R2-1", "W1-4" }, Data(sign).CurrentSupport.Signs.Select(s => s.MUTCDCode).OrderBy(c => c));
                 Assert.Equal(3, Field<DataGridView>(sign.Window, "_SignListDataGridView").ColumnCount);
-                Assert.Contains(sign.Data.CurrentSign.ID, sign.Data.CurrentSupport.Signs.Select(s => s.ID));
+                Assert.Contains(Data(sign).CurrentSign.ID, Data(sign).CurrentSupport.Signs.Select(s => s.ID));
             }
         }
     
         [Fact]
         public void ASupportAddedAtTheGpsPointIsStoredOnTheMapAndMovesWhenAdjusted()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 long before = Count(sign.Db, "SELECT COUNT(*) FROM SIGN_Support");
-                sign.DriveTo(Convert.ToInt32(Scalar(sign.Db, "SELECT FWSegID FROM SIGN_Support WHERE ID = 3")), 0.3);
+                sign.GpsAt(Convert.ToInt32(Scalar(sign.Db, "SELECT FWSegID FROM SIGN_Support WHERE ID = 3")), 0.3);
                 sign.AnswerMapPoint();
                 sign.Click("_AddButton_Click");
 
-                var added = sign.Data.CurrentSupport;
+                var added = Data(sign).CurrentSupport;
                 Assert.Equal(before + 1, Count(sign.Db, "SELECT COUNT(*) FROM SIGN_Support"));
                 Assert.Equal(1001, added.PR.PRNo);
                 double firstX = Convert.ToDouble(Scalar(sign.Db, "SELECT user_y FROM SIGN_Support WHERE ID = @ID", "@ID", added.ID));
 
-                sign.DriveTo(Convert.ToInt32(Scalar(sign.Db, "SELECT FWSegID FROM SIGN_Support WHERE ID = 3")), 0.7);
+                sign.GpsAt(Convert.ToInt32(Scalar(sign.Db, "SELECT FWSegID FROM SIGN_Support WHERE ID = 3")), 0.7);
                 sign.AnswerMapPoint();
                 sign.Click("_AdjustButton_Click");
                 sign.NoErrors();
@@ -286,24 +97,24 @@ namespace LDC.Tests
                 var reopened = new SQLiteConnectionInfo(sign.Db.Database);
                 Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM SIGN_Support WHERE ID = @ID AND IsNew = 1 AND IsAdjusted = 1 AND user_y <> @X", "@ID", added.ID, "@X", firstX));
                 Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM TTK_Sign_FEA WHERE ID = @ID", "@ID", added.ID));
-                Assert.Equal(added.ID, sign.Data.CurrentSupport.ID);
+                Assert.Equal(added.ID, Data(sign).CurrentSupport.ID);
             }
         }
     
         [Fact]
         public void SupportsArePagedAlongTheRouteSavedAndDeleted()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 sign.Click("_NextSupportButton_Click");
-                Assert.Equal(4, sign.Data.CurrentSupport.ID);
+                Assert.Equal(4, Data(sign).CurrentSupport.ID);
                 sign.Click("_PreviousSupportButton_Click");
-                Assert.Equal(3, sign.Data.CurrentSupport.ID);
+                Assert.Equal(3, Data(sign).CurrentSupport.ID);
 
-                sign.Data.CurrentSupport.Memo = "Post leaning";
+                Data(sign).CurrentSupport.Memo = "Post leaning";
                 sign.Click("_SaveButton_Click");
-                sign.Select(4);
+                sign.Select(RoadsoftLayerType.Sign, 4);
                 sign.Answer(DialogResult.Yes);
                 ClickLink(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SupportForm"), "_SupportSmartPropertyGrid"), -1);
                 sign.NoErrors();
@@ -313,32 +124,31 @@ namespace LDC.Tests
                 Assert.Equal(1L, Count(reopened, "SELECT IsDeleted FROM SIGN_Support WHERE ID = 4"));
                 Assert.Equal(0L, Count(reopened, "SELECT COUNT(*) FROM SIGN WHERE SupportID = 4"));
                 Assert.Equal(0L, Count(reopened, "SELECT COUNT(*) FROM TTK_Sign_FEA WHERE ID = 4"));
-                Assert.Null(sign.Data.CurrentSupport);
+                Assert.Null(Data(sign).CurrentSupport);
             }
         }
     
         [Fact]
         public void SignsAreAddedFromTheLibraryEditedMovedAndDeleted()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
-                sign.AnswerLibrary("R1-2");
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                AnswerLibrary(sign, "R1-2");
                 sign.Answer(DialogResult.No);
-                sign.Data.AddNewSign();
+                Data(sign).AddNewSign();
                 Application.DoEvents();
                 sign.NoErrors();
-                int added = sign.Data.CurrentSign.ID;
-                Assert.Equal("R1-2", sign.Data.CurrentSign.Mutcd.Code);
+                int added = Data(sign).CurrentSign.ID;
+                Assert.Equal("R1-2", Data(sign).CurrentSign.Mutcd.Code);
 
-                sign.Data.CurrentSign.Memo = "New yield sign";
+                Data(sign).CurrentSign.Memo = "New yield sign";
                 sign.Click("_SaveButton_Click");
                 var menu = Field<ContextMenuStrip>(sign.Window, "_SignContextMenuStrip");
-                sign.Window.GetType().GetMethod("_SignContextMenuStrip_ItemClicked", Any).Invoke(sign.Window,
-                    new object[] { menu, new ToolStripItemClickedEventArgs(Field<ToolStripItem>(sign.Window, "_MoveLeft")) });
-                Assert.Equal(new[] { "W1-4", "R1-2", "R2-1" }, sign.Data.CurrentSupport.Signs.Select(s => s.MUTCDCode));
+                Call(sign.Window, "_SignContextMenuStrip_ItemClicked", menu, new ToolStripItemClickedEventArgs(Field<ToolStripItem>(sign.Window, "_MoveLeft")));
+                Assert.Equal(new[] { "W1-4", "R1-2", "R2-1" }, Data(sign).CurrentSupport.Signs.Select(s => s.MUTCDCode));
 
-                sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
+                Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
                 sign.Answer(DialogResult.Yes);
                 ClickLink(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignForm"), "_SignSmartPropertyGrid"), -2);
                 sign.NoErrors();
@@ -353,9 +163,9 @@ namespace LDC.Tests
         [Fact]
         public void TheFirstSignOnTheStripMovesOnlyRight()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 var strip = Field<DataGridView>(sign.Window, "_SignListDataGridView");
                 var cell = strip.GetCellDisplayRectangle(0, 0, false);
                 Call(sign.Window, "_SignListDataGridView_MouseDown", strip, new MouseEventArgs(MouseButtons.Right, 1, cell.X + 2, cell.Y + 2, 0));
@@ -375,11 +185,11 @@ namespace LDC.Tests
         [Fact]
         public void AnInspectionIsAddedThenEditedTheSameDayAndMarksTheSupportInspected()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 var inspections = Field<object>(sign.Window, "_InspectionForm");
-                sign.AnswerActivity((-7, Condition.Replace), (3, Condition.Missing), (-4, "Crew A"));
+                AnswerActivity(sign, (-7, Condition.Replace), (3, Condition.Missing), (-4, "Crew A"));
                 Call(inspections, "_AddInspectionButton_Click", null, EventArgs.Empty);
                 sign.Answer("ActivityForm", f =>
                 {
@@ -401,11 +211,11 @@ namespace LDC.Tests
         [Fact]
         public void MaintenanceIsRecordedWithTheInspectionOfThatVisit()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
-                sign.AnswerActivity((-6, "Crew B"), (3, Lookups.WorkTypeLookup.GetByID(2)));
-                sign.AnswerActivity((3, Condition.Satisfactory));
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                AnswerActivity(sign, (-6, "Crew B"), (3, Lookups.WorkTypeLookup.GetByID(2)));
+                AnswerActivity(sign, (3, Condition.Satisfactory));
                 Call(Field<object>(sign.Window, "_MaintenanceForm"), "_AddMaintenanceButton_Click", null, EventArgs.Empty);
                 sign.NoErrors();
 
@@ -418,11 +228,11 @@ namespace LDC.Tests
         [Fact]
         public void AWorkOrderIsAddedAndEditedWithoutLosingItsOtherSupportsLinks()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 var workOrders = Field<object>(sign.Window, "_WorkOrderListForm");
-                sign.AnswerActivity((-12, "WO-7"), (-8, "Replace faded sign"), (3, Lookups.WorkTypeLookup.GetByID(2)));
+                AnswerActivity(sign, (-12, "WO-7"), (-8, "Replace faded sign"), (3, Lookups.WorkTypeLookup.GetByID(2)));
                 Call(workOrders, "_AddWorkOrderButton_Click", null, EventArgs.Empty);
                 long id = Count(sign.Db, "SELECT ID FROM SIGN_WorkOrder WHERE UserWorkOrderID = 'WO-7'");
                 DALUtils.Inline.ExecuteNonQuery(sign.Db, "INSERT INTO SIGN_WOSuppSign (WOItemID, SignID, SupportID, WorkType) VALUES (@ID, 4, 4, 2)", "@ID", id);
@@ -445,7 +255,7 @@ namespace LDC.Tests
         [Fact]
         public void SupportDefaultsFromTheDefaultsCommandAreKeptAndSetOnTheSupport()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 bool latOffsetShown = sign.Manager.Settings.SupportFields.LatOffset;
                 sign.Answer("SupportDefaultsFormDockParent", f =>
@@ -460,7 +270,7 @@ namespace LDC.Tests
                 });
                 Field<ToolStripMenuItem>(sign.Main, "_DefaultsSupportMenuItem").PerformClick();
                 Application.DoEvents();
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 sign.Answer(DialogResult.Yes);
                 sign.Click("_SetSupportToDefaultsToolStripMenuItem_Click");
                 sign.NoErrors();
@@ -475,7 +285,7 @@ namespace LDC.Tests
         [Fact]
         public void SignDefaultsFromTheDefaultsCommandAreKeptAndSetOnTheSign()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 bool descriptionShown = sign.Manager.Settings.SignFields.Description;
                 sign.Answer("SignDefaultsFormDockParent", f =>
@@ -488,8 +298,8 @@ namespace LDC.Tests
                 });
                 Field<ToolStripMenuItem>(sign.Main, "_DefaultsSignMenuItem").PerformClick();
                 Application.DoEvents();
-                sign.Select(3);
-                int signID = sign.Data.CurrentSign.ID;
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                int signID = Data(sign).CurrentSign.ID;
                 sign.Answer(DialogResult.Yes);
                 sign.Click("_SetSignToDefaultsToolStripMenuItem_Click");
                 sign.NoErrors();
@@ -503,7 +313,7 @@ namespace LDC.Tests
         [Fact]
         public void SignTypeAndCodeDefaultsFromTheModuleMenuAreSetOnSignsCodeFirst()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 sign.Answer("SignDefaultsFormDockParent", f =>
                 {
@@ -521,10 +331,10 @@ namespace LDC.Tests
                     f.DialogResult = DialogResult.OK;
                 });
                 sign.Click("_EditSignDefaultsToolStripMenuItem_Click");
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 foreach (var code in new[] { "R2-1", "W1-4" })
                 {
-                    sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == code));
+                    Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == code));
                     sign.Answer(DialogResult.Yes);
                     sign.Click("_SetSignToDefaultsToolStripMenuItem_Click");
                 }
@@ -539,10 +349,10 @@ namespace LDC.Tests
         [Fact]
         public void ASignsRetroRecordIsStartedPutInABlanketGroupAndVisuallyAssessed()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
-                int signID = sign.Data.CurrentSign.ID;
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                int signID = Data(sign).CurrentSign.ID;
                 var retro = Field<object>(sign.Window, "_RetroForm");
                 var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(retro, "_SmartPropertyGrid");
                 ClickLink(grid, -1);
@@ -552,7 +362,7 @@ namespace LDC.Tests
                     Call(f, "_OKButton_Click", null, EventArgs.Empty);
                 });
                 ClickButton(grid, -7);
-                sign.AnswerGrid("RetroAssessmentForm", (-8, RetroVisualProcedureType.CalibrationSigns));
+                AnswerGrid(sign, "RetroAssessmentForm", (-8, RetroVisualProcedureType.CalibrationSigns));
                 ClickLink(grid, -4);
                 sign.NoErrors();
 
@@ -565,17 +375,17 @@ namespace LDC.Tests
         [Fact]
         public void ARetroMeasurementIsTakenThenEditedAndTheMapShowsTheMeasuredStatusLegend()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 sign.Manager.Settings.SignLegend = "Status";
-                sign.Select(3);
-                sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
                 Application.DoEvents();
-                int signID = sign.Data.CurrentSign.ID;
+                int signID = Data(sign).CurrentSign.ID;
                 var retro = Field<object>(sign.Window, "_RetroForm");
-                sign.AnswerGrid("RetroAssessmentForm", (-2, (short)20), (-3, (short)30), (-4, "RM-922"));
+                AnswerGrid(sign, "RetroAssessmentForm", (-2, (short)20), (-3, (short)30), (-4, "RM-922"));
                 Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
-                sign.AnswerGrid("RetroAssessmentForm", (-2, (short)250));
+                AnswerGrid(sign, "RetroAssessmentForm", (-2, (short)250));
                 ClickLink(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(retro, "_SmartPropertyGrid"), -3);
                 sign.NoErrors();
 
@@ -584,25 +394,25 @@ namespace LDC.Tests
                 Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_RetroMeasurement WHERE RetroID = @ID AND BackgroundReading = 250 AND LegendReading = 30 AND Instrument = 'RM-922' AND IsFailed = 0", "@ID", retroID));
                 Assert.Equal(2L, Count(reopened, "SELECT MeasuredStatus FROM TTK_Sign_FEA WHERE ID = 3"));
                 Assert.Equal("MeasuredStatus", LDCSettings.Load(LDCManager.SettingsPath).SignLegend);
-                Assert.Equal(new[] { "MeasuredStatus" }, sign.Layer.LegendManager.Select(l => l.Query.Field.Name).Distinct());
+                Assert.Equal(new[] { "MeasuredStatus" }, sign.Layer(RoadsoftLayerType.Sign).LegendManager.Select(l => l.Query.Field.Name).Distinct());
             }
         }
 
         [Fact]
         public void AMeasurementNeedsItsReadingsAndTheSignsAstmTypeAndALowReadingFails()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 DALUtils.Inline.ExecuteNonQuery(sign.Db, "UPDATE SIGN SET BackgrdRetroType = 0 WHERE SupportID = 4");
                 var retro = Field<object>(sign.Window, "_RetroForm");
                 var seen = new List<string>();
-                sign.Select(4);
+                sign.Select(RoadsoftLayerType.Sign, 4);
                 sign.Answer(f => f.Text == "Background ASTM type required", f => { seen.Add(f.Text); f.DialogResult = DialogResult.OK; });
                 Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
                 Application.DoEvents();
 
-                sign.Select(3);
-                sign.Data.CurrentSign = new SignDetails(sign.Data.CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
                 Application.DoEvents();
                 sign.Answer("RetroAssessmentForm", f =>
                 {
@@ -638,10 +448,10 @@ namespace LDC.Tests
         [Fact]
         public void ASignIsPutInAControlGroupPickedFromItsList()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
-                int signID = sign.Data.CurrentSign.ID;
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                int signID = Data(sign).CurrentSign.ID;
                 var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_RetroForm"), "_SmartPropertyGrid");
                 ClickLink(grid, -1);
                 sign.Answer("RetroControlGroupListForm", f => PickRow(f, "_GroupDataGridView", g => ((RetroControlGroup)g).ID == 1));
@@ -656,10 +466,10 @@ namespace LDC.Tests
         [Fact]
         public void ARetroProductPickedForTheLegendGivesTheSignItsTypeAndLot()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
-                int signID = sign.Data.CurrentSign.ID;
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                int signID = Data(sign).CurrentSign.ID;
                 sign.Answer("RetroProductListForm", f => PickRow(f, "_ProductDataGridView", p => ((RetroProduct)p).ID == 1));
                 ClickButton(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignForm"), "_SignSmartPropertyGrid"), -16);
                 sign.NoErrors();
@@ -672,9 +482,9 @@ namespace LDC.Tests
         [Fact]
         public void SignsReorderedInTheReorderDialogKeepTheirNewOrder()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 sign.Answer("ReorderSignsForm", f =>
                 {
                     var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(f, "_SignListSmartPropertyGrid");
@@ -694,13 +504,13 @@ namespace LDC.Tests
         [Fact]
         public void SignsRatedOnTheMoveAreStoredAsTheSupportsInspection()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 var onTheMove = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_InspectionOnTheMoveForm");
                 onTheMove.Activate();
                 Application.DoEvents();
                 Call(onTheMove, "_ConfirmSpecsButton_Click", null, EventArgs.Empty);
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 Call(onTheMove, "_SubmitRatingsButton_Click", null, EventArgs.Empty);
                 sign.NoErrors();
 
@@ -715,7 +525,7 @@ namespace LDC.Tests
         [Fact]
         public void NightRatingDoesNotStartWhileSignsAreInspectedOnTheMove()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 var onTheMove = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_InspectionOnTheMoveForm");
                 onTheMove.Activate();
@@ -737,9 +547,9 @@ namespace LDC.Tests
         [Fact]
         public void ASupportPickedFromTheRouteListIsSelectedOnTheMap()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 sign.Answer("SupportListForm", f =>
                 {
                     var grid = Field<DataGridView>(f, "_SupportsDataGridView");
@@ -751,23 +561,23 @@ namespace LDC.Tests
                 sign.Click("_SelectedSignButton_Click");
                 sign.NoErrors();
 
-                Assert.Equal(4, sign.Data.CurrentSupport.ID);
-                Assert.Equal(Count(sign.Db, "SELECT UID FROM TTK_Sign_FEA WHERE ID = 4"), (long)sign.Layer.SelectedUIDs.Single());
+                Assert.Equal(4, Data(sign).CurrentSupport.ID);
+                Assert.Equal(Count(sign.Db, "SELECT UID FROM TTK_Sign_FEA WHERE ID = 4"), (long)sign.Layer(RoadsoftLayerType.Sign).SelectedUIDs.Single());
             }
         }
     
         [Fact]
         public void AUserSignAddedToTheLibraryIsKept()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 sign.Answer(nameof(SignLibraryForm), f =>
                 {
                     Call(f, "_AddSignButton_Click", null, EventArgs.Empty);
                     f.DialogResult = DialogResult.Cancel;
                 });
-                sign.AnswerGrid("AddSignLibraryItemForm", (1, "X-1"), (2, "Private Drive"));
+                AnswerGrid(sign, "AddSignLibraryItemForm", (1, "X-1"), (2, "Private Drive"));
                 ClickLink(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignForm"), "_SignSmartPropertyGrid"), -12);
                 sign.NoErrors();
 
@@ -779,7 +589,7 @@ namespace LDC.Tests
         [Fact]
         public void NightRetroRatingsAreSavedAsVisualAssessmentsAndMoveToTheNextSupport()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 var rating = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_RetroRatingForm");
                 rating.Activate();
@@ -790,7 +600,7 @@ namespace LDC.Tests
                 aged.Checked = !aged.Checked;
                 Field<ComboBox>(specs, "_ProcedureCombobox").SelectedValue = RetroVisualProcedureType.ComparisonPanels;
                 Call(rating, "_StartButton_Click", null, EventArgs.Empty);
-                sign.Select(3);
+                sign.Select(RoadsoftLayerType.Sign, 3);
                 var grid = Field<DataGridView>(rating, "_SignGrid");
                 grid.Rows.Cast<DataGridViewRow>().First(r => (int)r.Cells[0].Value == 3).Cells[3].Value = RetroCondition.Replace;
                 Call(rating, "_SaveButton_Click", null, EventArgs.Empty);
@@ -802,19 +612,19 @@ namespace LDC.Tests
                     "WHERE r.SignID = 3 AND r.SupportID = 3 AND r.UseVisual = 1 AND v.Condition = @Condition AND v.Vehicle = 'Night van 7' AND v.SixtyYearsPlus = @Aged AND v.ProcedureType = @Procedure",
                     "@Condition", (int)RetroCondition.Replace, "@Aged", aged.Checked, "@Procedure", (int)RetroVisualProcedureType.ComparisonPanels));
                 Assert.Equal(0L, Count(reopened, "SELECT COUNT(*) FROM SIGN_Retro WHERE SupportID = 3 AND SignID <> 3"));
-                Assert.Equal(4, sign.Data.CurrentSupport.ID);
+                Assert.Equal(4, Data(sign).CurrentSupport.ID);
             }
         }
     
         [Fact]
         public void SupportAndSignCustomFieldsAreSavedWithTheSupport()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
-                DefineTextField(SupportCustomFieldsApp.DBContext.SupportCustomFields, "Inspector");
-                DefineTextField(SignCustomFieldsApp.DBContext.SignCustomFields, "Lot");
-                sign.Select(3);
-                int signID = sign.Data.CurrentSign.ID;
+                DefineCustomField(SupportCustomFieldsApp.DBContext.SupportCustomFields, "Inspector");
+                DefineCustomField(SignCustomFieldsApp.DBContext.SignCustomFields, "Lot");
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                int signID = Data(sign).CurrentSign.ID;
                 Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SupportCustomFieldsForm"), "_SmartPropertyGrid"), "Inspector", "Post replaced 2025");
                 Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignCustomFieldsForm"), "_SmartPropertyGrid"), "Lot", "L-77");
                 sign.Click("_SaveButton_Click");
@@ -829,10 +639,10 @@ namespace LDC.Tests
         [Fact]
         public void TheLastSignOfASupportIsKeptAndNothingIsAdjustedWithoutASupport()
         {
-            using (var sign = new SignWindow())
+            using (var sign = SignWindow())
             {
                 sign.Click("_AdjustButton_Click");
-                sign.Select(4);
+                sign.Select(RoadsoftLayerType.Sign, 4);
                 bool refused = false;
                 sign.Answer(f => f.Text == "Unable to Delete", f => { refused = true; f.DialogResult = DialogResult.OK; });
                 ClickLink(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignForm"), "_SignSmartPropertyGrid"), -2);

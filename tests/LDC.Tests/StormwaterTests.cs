@@ -398,5 +398,131 @@ namespace LDC.Tests
             Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID WHERE f.ModuleID = @Module AND f.FeatureID = 3 AND s.OriginalFileName = 'grate.jpg'", "@Module", Module("Drainage Structure").ID)));
             Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT IsUpdated FROM [Stormwater01.DrainageStructure] WHERE ID = 3")));
         }
+
+        /// <summary>Answers the Default Values dialog: the row set to the value, then the button (Save or Cancel) pressed.</summary>
+        static Func<Form, bool> DefaultValues(string row, object value, string button) => form =>
+        {
+            if (!(form is DALRINOR.Common.WinForms.EntityMirroring.DefaultValuesDockContent))
+                return false;
+            TestWindows.Edit(TestWindows.Field<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_Grid"), row, value);
+            TestWindows.Descendants(form).OfType<Button>().Single(b => b.Text == button).PerformClick();
+            return true;
+        };
+
+        /// <summary>Job 4: a default saved from the drainage structure window's Defaults button is applied there to a structure after the program is reopened.</summary>
+        [Fact]
+        public void ADefaultSavedInTheDrainageStructureWindowIsAppliedToAStructureAfterReopening()
+        {
+            var db = TestDatabase.Sample();
+            using (var program = new ModuleWindow(TestProgram.Open(db, Providers)))
+            {
+                var window = program.Main.InstancePluginForm(Module("Drainage Structure"));
+                program.Answer(DefaultValues("Group Name", "Elm St", "Save"));
+                TestWindows.Property<Button>(window, "DefaultsButton").PerformClick();
+                TestWindows.Property<ToolStripMenuItem>(window, "EditDefaultsMenuItem").PerformClick();
+                program.NoErrors();
+            }
+            using (var program = new ModuleWindow(TestProgram.Open(db, Providers)))
+            {
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)program.Main.InstancePluginForm(Module("Drainage Structure"));
+                Select(program.Manager, "TTK_Storm_DrainageStructure", 2);
+                program.Answer(DialogResult.Yes);
+                TestWindows.Property<ToolStripMenuItem>(window, "ApplyDefaultsMenuItem").PerformClick();
+                Assert.Equal("Elm St", window.DataManager.CurrentEntity.GroupName);
+                TestWindows.Click(window, "SaveButton_Click");
+                program.NoErrors();
+            }
+            Assert.Equal("Elm St", Scalar(new SQLiteConnectionInfo(db.Database), "SELECT GroupName FROM [Stormwater01.DrainageStructure] WHERE ID = 2"));
+        }
+
+        /// <summary>
+        /// Cancel in the Default Values dialog undoes the edit; an asset takes only the defaults set for its own type (blank ones, or
+        /// those of another type, leave it unchanged), a hosted lookup's among them.
+        /// </summary>
+        [Fact]
+        public void DefaultsCancelledAreUndoneAndAnAssetTakesOnlyTheValuesSetInItsOwnTypesDefaults()
+        {
+            var db = TestDatabase.Sample();
+            DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO [Stormwater01.DrainagePipe_Materials] (ID, Name, Abbreviation, Description) VALUES (5, @Name, @Name, @Name)", "@Name", "Concrete");
+            using (var program = new ModuleWindow(TestProgram.Open(db, Providers)))
+            {
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)program.Main.InstancePluginForm(Module("Drainage Structure"));
+                Select(program.Manager, "TTK_Storm_DrainageStructure", 2);
+                var structure = window.DataManager.CurrentEntity;
+                var pipeDefaults = (DrainagePipe)new DrainagePipe().Defaults;
+                pipeDefaults.GroupName = "Outfall 4";
+                pipeDefaults.Material = new DALRINOR.Entity.Storage.EntityHostedLookupValue<DrainagePipe, DrainagePipe.MaterialRedirect> { ID = 5 };
+                pipeDefaults.Save();
+                structure.ApplyDefaultsToModel();
+                Assert.False(structure.IsDirty);
+
+                var edit = TestWindows.Property<ToolStripMenuItem>(window, "EditDefaultsMenuItem");
+                program.Answer(DefaultValues("Group Name", "Elm St", "Save"));
+                edit.PerformClick();
+                DrainageStructure cancelled = null;
+                program.Answer(form => DefaultValues("Group Name", "Pine St", "Cancel")(form) && (cancelled = TestWindows.Field<DrainageStructure>(form, "_Defaultable")) != null);
+                edit.PerformClick();
+                Assert.Equal("Elm St", cancelled.GroupName);
+                structure.ApplyDefaultsToModel();
+                Assert.Equal(("Elm St", "CB-102", 4.5), (structure.GroupName, structure.ExternalUniqueID, structure.StructureDepth));
+                program.NoErrors();
+            }
+            TestProgram.Open(db, Providers);
+            var pipe = new DrainagePipe();
+            pipe.ApplyDefaultsToModel();
+            Assert.Equal(("Outfall 4", 5), (pipe.GroupName, pipe.Material.ID));
+        }
+
+        /// <summary>Previous and next step along the road to the neighbouring structures by mile point; the one stepped to is edited and saved.</summary>
+        [Fact]
+        public void PreviousAndNextStepAlongTheRoadToTheNeighbouringStructures()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db, Providers);
+            using (var main = TestProgram.MainWindow(manager))
+            {
+                main.Show();
+                var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                manager.ActiveLayer = manager.MapLayers["TTK_Storm_DrainageStructure"];
+                Select(manager, "TTK_Storm_DrainageStructure", 1);
+                Button next = TestWindows.Property<Button>(window, "NextButton"), previous = TestWindows.Property<Button>(window, "PrevButton");
+                Assert.Equal(("MP: 0.600", true, false), (next.Text, next.Enabled, previous.Enabled));
+                Press(window, "NextButton");
+                Assert.Equal((2, "MP: 1.300", "MP: 0.200"), (window.DataManager.CurrentEntity.ID, next.Text, previous.Text));
+                Press(window, "NextButton");
+                Assert.Equal((3, false), (window.DataManager.CurrentEntity.ID, next.Enabled));
+                Press(window, "PrevButton");
+                window.DataManager.CurrentEntity.GroupName = "Oak St north";
+                Click(window, "SaveButton_Click");
+                main.Close();
+            }
+            Assert.Equal("Oak St north", Scalar(new SQLiteConnectionInfo(db.Database), "SELECT GroupName FROM [Stormwater01.DrainageStructure] WHERE ID = 2"));
+        }
+
+        /// <summary>A structure that came from the office, deleted in the window, stays as a row flagged deleted for the office, without its shape, and is no longer stepped to.</summary>
+        [Fact]
+        public void AStructureFromTheOfficeDeletedInTheWindowIsKeptFlaggedDeletedForTheOffice()
+        {
+            var db = TestDatabase.Sample();
+            foreach (var id in new[] { 3, 2 })
+            {
+                var manager = TestProgram.Open(new SQLiteConnectionInfo(db.Database), Providers);
+                using (var main = TestProgram.MainWindow(manager))
+                {
+                    main.Show();
+                    var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
+                    manager.ActiveLayer = manager.MapLayers["TTK_Storm_DrainageStructure"];
+                    Select(manager, "TTK_Storm_DrainageStructure", id);
+                    if (id == 3)
+                        Click(window, "_AssetContent_DeleteLocationRequested");
+                    else
+                        Assert.False(TestWindows.Property<Button>(window, "NextButton").Enabled);
+                    main.Close();
+                }
+            }
+            var reopened = new SQLiteConnectionInfo(db.Database);
+            Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT IsDeleted FROM [Stormwater01.DrainageStructure] WHERE ID = 3")));
+            Assert.Equal(0L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM TTK_Storm_DrainageStructure_FEA WHERE ID = 3")));
+        }
     }
 }

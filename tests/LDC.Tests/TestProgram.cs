@@ -30,10 +30,6 @@ namespace LDC.Tests
 
         public static LDCManager Open(SQLiteConnectionInfo db, Action<PluginManager> loadPlugins)
         {
-            // A started program has loaded no lookup yet; the marking lookups keep the database they were first built on.
-            foreach (var field in typeof(VELVATEC.Roadsoft.PavementMark.OM.Lookups).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-                if (!field.IsInitOnly && !field.IsLiteral)
-                    field.SetValue(null, null);
             var manager = new LDCManager();
             Call(FormatterServices.GetUninitializedObject(typeof(StartupContext)), "InitializeEntityMirror");
             manager.Initialize();

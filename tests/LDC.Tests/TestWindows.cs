@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -151,11 +152,13 @@ namespace LDC.Tests
         public readonly List<string> Errors = new List<string>();
         public readonly List<string> Shown = new List<string>();
         readonly Queue<Func<Form, bool>> _Answers = new Queue<Func<Form, bool>>();
+        readonly HashSet<Form> _AnsweredOnTheirLoop = new HashSet<Form>();
         readonly Timer _Timer = new Timer { Interval = 100 };
         static readonly TimeSpan Patience = TimeSpan.FromSeconds(20);
-        bool _Answering;
+        bool _Answering, _Closing;
         Form _Waiting;
         DateTime _WaitingSince;
+        Action _RestoreSettings;
 
         public ModuleWindow(params IPluginManager[] plugins) : this(TestProgram.Open(TestDatabase.Sample()), plugins) { }
 
@@ -195,6 +198,35 @@ namespace LDC.Tests
         /// <summary>Queues an answer: it gets the newest dialog and returns whether it took it.</summary>
         public void Answer(Func<Form, bool> answer) => _Answers.Enqueue(answer);
 
+        /// <summary>
+        /// Queues an answer to the dialog <paramref name="match"/> takes, run by that dialog's own message loop once the timer's
+        /// tick is over (so that the dialogs it opens are answered too); that dialog gets no other answer. What it throws is recorded.
+        /// </summary>
+        public void Answer(Func<Form, bool> match, Action<Form> answer) => Answer(f =>
+        {
+            if (!match(f))
+                return false;
+            _AnsweredOnTheirLoop.Add(f);
+            f.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    answer(f);
+                }
+                catch (Exception ex)
+                {
+                    Errors.Add("answer to " + f.Text + ": " + ex);
+                    f.DialogResult = DialogResult.Cancel;
+                }
+            }));
+            return true;
+        });
+
+        /// <summary>Answers the next dialog of the named (module-internal) form type on its own message loop.</summary>
+        public void Answer(string formType, Action<Form> answer) => Answer(f => f.GetType().Name == formType, answer);
+
+        public void Answer<T>(Action<T> answer) where T : Form => Answer(f => f is T, f => answer((T)f));
+
         public void Answer(DialogResult result) => Answer(f => { f.DialogResult = result; return true; });
 
         public void AnswerOk(string title) => Answer(f => f.Text == title && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
@@ -225,7 +257,7 @@ namespace LDC.Tests
             try
             {
                 string title = form.Text;
-                if (_Answers.Count > 0 && _Answers.Peek()(form))
+                if (_Answers.Count > 0 && !_AnsweredOnTheirLoop.Contains(form) && _Answers.Peek()(form))
                 {
                     _Answers.Dequeue();
                     Shown.Add(title);
@@ -237,7 +269,7 @@ namespace LDC.Tests
                     _Waiting = form;
                     _WaitingSince = DateTime.UtcNow;
                 }
-                if (DateTime.UtcNow - _WaitingSince < Patience)
+                if (!_Closing && DateTime.UtcNow - _WaitingSince < Patience)
                     return;
                 Errors.Add("dialog: " + title + " " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
                 form.DialogResult = DialogResult.Cancel;
@@ -250,6 +282,28 @@ namespace LDC.Tests
 
         public void NoErrors() => Assert.True(Errors.Count == 0, string.Join("\n", Errors));
 
+        /// <summary>The user's settings file, as it is now, is put back when the window is disposed.</summary>
+        public ModuleWindow KeepingSettings()
+        {
+            string path = LDCManager.SettingsPath, kept = File.Exists(path) ? File.ReadAllText(path) : null;
+            _RestoreSettings = () =>
+            {
+                if (kept == null)
+                    File.Delete(path);
+                else
+                    File.WriteAllText(path, kept);
+            };
+            return this;
+        }
+
+        /// <summary>Closes the program (it writes its settings as it closes) and reads its settings file as the next start does.</summary>
+        public LDCSettings SettingsAfterClosing()
+        {
+            CloseMain();
+            Manager.Dispose();
+            return LDCSettings.Load(LDCManager.SettingsPath);
+        }
+
         public override void Write(string message) { }
 
         public override void WriteLine(string message) { }
@@ -260,13 +314,83 @@ namespace LDC.Tests
                 Errors.Add(message);
         }
 
+        /// <summary>Closes the main window while the timer still cancels (and records) the dialogs its closing windows open.</summary>
+        void CloseMain()
+        {
+            _Closing = true;
+            if (!Main.IsDisposed)
+            {
+                Main.Close();
+                Main.Dispose();
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
+            CloseMain();
             _Timer.Dispose();
-            Main.Close();
-            Main.Dispose();
             Trace.Listeners.Remove(this);
+            _RestoreSettings?.Invoke();
             base.Dispose(disposing);
         }
+    }
+
+    /// <summary>
+    /// Answers the modal dialogs (message boxes, error dialogs) that open while it lives: presses the first button named in the
+    /// answers, else the dialog's first button; keeps each dialog's title and message.
+    /// </summary>
+    sealed class Dialogs : IDisposable
+    {
+        readonly Timer _Timer = new Timer { Interval = 100 };
+        readonly string[] _Answers = new string[0];
+        public readonly List<string> Seen = new List<string>();
+        public IEnumerable<string> Titles => Seen.Select(d => d.Substring(0, d.IndexOf(" | ")));
+
+        readonly Func<Form, bool?> _Handle;
+
+        public Dialogs(params string[] answers)
+        {
+            _Answers = answers;
+            _Timer.Tick += (s, e) => Answer();
+            _Timer.Start();
+        }
+
+        /// <summary>Hands the newest dialog to <paramref name="handle"/>, which answers it, at each tick while it is open.</summary>
+        public Dialogs(Action<Form> handle) : this(f => { handle(f); return true; }) { }
+
+        /// <summary>
+        /// Hands each dialog to <paramref name="handle"/> first: true when it dealt with it, null to leave it to another
+        /// Dialogs (one answering the dialogs opened inside its handling), false to answer it as an unexpected dialog.
+        /// </summary>
+        public Dialogs(Func<Form, bool?> handle)
+        {
+            _Handle = handle;
+            _Timer.Tick += (s, e) => Answer();
+            _Timer.Start();
+        }
+
+        /// <summary>What a dialog says: a message box's message, else the text of its labels.</summary>
+        public static string Message(Form form) => form.GetType().GetField("msgbox_text", TestWindows.Any)?.GetValue(form) as string
+            ?? string.Join(" ", TestWindows.Descendants(form).OfType<Label>().Select(l => l.Text));
+
+        void Answer()
+        {
+            var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (form != null)
+            {
+                bool? handled = _Handle?.Invoke(form);
+                if (handled != false && _Handle != null)
+                    return;
+                Seen.Add(form.Text + " | " + Message(form));
+                var buttons = TestWindows.Descendants(form).OfType<Button>().ToList();
+                var button = buttons.FirstOrDefault(b => _Answers.Contains(b.Text.Replace("&", string.Empty))) ?? buttons.FirstOrDefault();
+                if (button != null)
+                    button.PerformClick();
+                else
+                    form.Close();
+            }
+        }
+
+        public void Dispose() => _Timer.Dispose();
     }
 }

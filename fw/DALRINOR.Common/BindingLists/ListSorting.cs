@@ -111,7 +111,8 @@ namespace DALRINOR.Common.PCL.BindingLists
             _SortProperty = prop;
             _SortDirection = direction;
             _IsSorted = true;
-            OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
+            if (RaiseListChangedEvents)
+                OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         protected override void RemoveSortCore()

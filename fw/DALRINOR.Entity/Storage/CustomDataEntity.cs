@@ -58,8 +58,9 @@ namespace DALRINOR.Entity.Storage
         [Browsable(false)]
         public DBContext DBContext { get; }
 
+        /// <summary>The set the entity is saved through; a set that keeps entities elsewhere (<see cref="DefaultsDBSet{T}"/>) binds those it gives out.</summary>
         [Browsable(false)]
-        public IDBSet DBSet { get; }
+        public IDBSet DBSet { get; internal set; }
 
         [Browsable(false)]
         [Column("ID", SqlDbType.Int)]

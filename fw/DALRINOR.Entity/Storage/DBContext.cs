@@ -181,6 +181,8 @@ namespace DALRINOR.Entity.Storage
                 {
                     DALUtils.Inline.ExecuteNonQuery(connectionProvider, customFields.CreateSqlScript);
                 }
+                if (initializer.DefaultsInitializer != null)
+                    PrepareOwnTable(initializer.DefaultsInitializer, connectionProvider, addMissingColumns);
             }
             catch (Exception ex)
             {

@@ -160,7 +160,7 @@ namespace DALRINOR.Entity.Storage
                 {
                     var id = row[kvp.Value.Name];
                     var value = id == DBNull.Value ? null : EntityKeyedLookupHelper.Read(ConnectionProvider, LanguageService,
-                        EntityKeyedLookupHelper.TableFor(Initializer.Table, kvp.Key), kvp.Key.PropertyType, Convert.ToInt32(id, CultureInfo.InvariantCulture));
+                        EntityKeyedLookupHelper.TableFor(Initializer.LookupHostTable, kvp.Key), kvp.Key.PropertyType, Convert.ToInt32(id, CultureInfo.InvariantCulture));
                     if (value != null)
                         kvp.Key.SetValue(entity, value);
                 }
@@ -591,6 +591,31 @@ namespace DALRINOR.Entity.Storage
 
         public DBSet(IDBConnectionProvider connectionProvider, ISQLLanguageService languageService) : base(connectionProvider, languageService)
         {
+        }
+    }
+
+    /// <summary>
+    /// The user's defaults for the entities of <typeparamref name="T"/>: one row of the type's companion defaults table
+    /// (see <see cref="EntityDBInitializer.DefaultsInitializer"/>), given out as a <typeparamref name="T"/> that saves and undoes through this set.
+    /// </summary>
+    public sealed class DefaultsDBSet<T> : DBSetInternal<T> where T : CustomDataEntity, new()
+    {
+        public DefaultsDBSet(IDBConnectionProvider connectionProvider) : base(connectionProvider, connectionProvider?.LanguageService)
+        {
+        }
+
+        public override IEntityDBInitializer EntityInitializer => EntityDBInitializer.For(typeof(T), LanguageService).DefaultsInitializer;
+
+        /// <summary>The stored defaults, or blank ones (a new <typeparamref name="T"/>) before any were saved.</summary>
+        public T Defaults
+        {
+            get
+            {
+                var defaults = Retrieve().FirstOrDefault() ?? new T();
+                defaults.DBSet = this;
+                defaults.DatabaseStateInitialized();
+                return defaults;
+            }
         }
     }
 }

@@ -9,6 +9,7 @@ using System.Reflection;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.DB.PCL.Export;
+using DALRINOR.Common.WinForms.EntityMirroring;
 
 namespace DALRINOR.Entity.Storage
 {
@@ -60,6 +61,8 @@ namespace DALRINOR.Entity.Storage
         private Dictionary<string, ForeignKeyDefinition> _FoundForeignKeys;
         private bool _CustomFieldsSearched;
         private IEntityDBInitializer _CustomFieldsInitializer;
+        private EntityDBInitializer _DefaultsInitializer;
+        private TableAttribute _LookupHostTable;
 
         protected EntityDBInitializer(Type type, TableAttribute table, ISQLLanguageService languageService)
         {
@@ -159,6 +162,29 @@ namespace DALRINOR.Entity.Storage
         }
 
         public IEntityDBInitializer SettingsInitializer { get; protected set; }
+
+        /// <summary>
+        /// The companion [schema].[Table_Defaults] table of an entity type whose user defaults are kept (<see cref="IDefaultableType"/>):
+        /// the type's own columns, without custom fields; its hosted lookups are those of the type's table. Null for other types.
+        /// </summary>
+        internal EntityDBInitializer DefaultsInitializer
+        {
+            get
+            {
+                if (_DefaultsInitializer == null && _LookupHostTable == null && typeof(IDefaultableType).GetTypeInfo().IsAssignableFrom(Type.GetTypeInfo()))
+                {
+                    _DefaultsInitializer = new EntityDBInitializer(Type, new TableAttribute(Table.Name + "_Defaults", Table.Schema), LanguageService)
+                    {
+                        _LookupHostTable = Table,
+                        _CustomFieldsSearched = true
+                    };
+                }
+                return _DefaultsInitializer;
+            }
+        }
+
+        /// <summary>The table whose hosted lookups the entity's lookup columns refer to.</summary>
+        internal TableAttribute LookupHostTable => _LookupHostTable ?? Table;
 
         private readonly HashSet<string> _DataCollectDatabases = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 

@@ -97,5 +97,8 @@ namespace VELVATEC.Roadsoft.Shared.EnhancedLookup
             }
             set { _Current = value; }
         }
+
+        /// <summary>The open database's connection, or null while none is open.</summary>
+        internal static IDBConnectionProvider OpenDatabase => _Current?.ConnectionProvider;
     }
 }

@@ -1,9 +1,12 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 
 namespace DALRINOR.Common.DB.PCL
 {
@@ -11,15 +14,20 @@ namespace DALRINOR.Common.DB.PCL
     /// The rows of a query, loaded when the lookup is built and again on <see cref="Refresh"/>. Each row becomes a
     /// <typeparamref name="T"/> through the public constructor with the most parameters (at most one per column) whose
     /// parameters, in column order, can take the columns' values; values are converted to the parameter types and
-    /// NULL gives the type's default.
+    /// NULL gives the type's default. A lookup shows the open database (<see cref="LookupDataLayer.Current"/>): read after
+    /// another one has opened, it first reloads from that one.
     /// </summary>
     public class Lookup<T> : BindingList<T> where T : LookupValue
     {
         private readonly string _Sql;
-        private readonly IDBConnectionProvider _ConnectionProvider;
+        private IDBConnectionProvider _ConnectionProvider;
+        private string _Database;
+        private bool _Following;
 
         public Lookup(string sql, IDBConnectionProvider connectionProvider)
+            : base(new Rows())
         {
+            ((Rows)Items).Lookup = this;
             _Sql = sql;
             _ConnectionProvider = connectionProvider;
             Refresh();
@@ -47,9 +55,10 @@ namespace DALRINOR.Common.DB.PCL
             return values;
         }
 
-        /// <summary>Replaces the values by the query's current rows, raising a single reset notification.</summary>
+        /// <summary>Replaces the values by the query's current rows in the open database, raising a single reset notification.</summary>
         public virtual void Refresh()
         {
+            MoveToOpenDatabase();
             IDBConnectionProvider connectionProvider = ConnectionProvider;
             if (connectionProvider == null)
             {
@@ -57,6 +66,7 @@ namespace DALRINOR.Common.DB.PCL
             }
             using (DataTable table = DALUtils.Inline.GetDataTable(connectionProvider, _Sql))
             {
+                _Database = connectionProvider.Database;
                 ConstructorInfo constructor = FindConstructor(table.Columns);
                 ParameterInfo[] parameters = constructor.GetParameters();
                 bool raise = RaiseListChangedEvents;
@@ -80,6 +90,96 @@ namespace DALRINOR.Common.DB.PCL
                 }
             }
             ResetBindings();
+        }
+
+        /// <summary>
+        /// The open database when the rows were loaded from another one, else null; a lookup built on a connection then
+        /// moves onto the open database's.
+        /// </summary>
+        private IDBConnectionProvider MoveToOpenDatabase()
+        {
+            IDBConnectionProvider open = LookupDataLayer.OpenDatabase;
+            if (_Database == null || open == null || string.Equals(_Database, open.Database, StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
+            }
+            if (_ConnectionProvider != null)
+            {
+                _ConnectionProvider = open;
+            }
+            return open;
+        }
+
+        /// <summary>
+        /// Rows loaded from another database than the open one are reloaded from the open one through the lookup's own
+        /// Refresh (a subclass may hide the base one). A reload that fails (the open database lacks the table) is tried
+        /// again at the next read.
+        /// </summary>
+        private void FollowOpenDatabase()
+        {
+            IDBConnectionProvider open = _Following ? null : MoveToOpenDatabase();
+            if (open == null)
+            {
+                return;
+            }
+            _Following = true;
+            try
+            {
+                ((dynamic)this).Refresh();
+                _Database = open.Database;
+            }
+            catch
+            {
+                _Database = string.Empty;
+                throw;
+            }
+            finally
+            {
+                _Following = false;
+            }
+        }
+
+        /// <summary>The lookup's rows: each read first lets the lookup follow the open database.</summary>
+        private sealed class Rows : IList<T>
+        {
+            private readonly List<T> _Rows = new List<T>();
+
+            public Lookup<T> Lookup { private get; set; }
+
+            private List<T> Current
+            {
+                get
+                {
+                    Lookup?.FollowOpenDatabase();
+                    return _Rows;
+                }
+            }
+
+            public T this[int index] { get => Current[index]; set => _Rows[index] = value; }
+
+            public int Count => Current.Count;
+
+            public bool IsReadOnly => false;
+
+            public void Add(T item) => _Rows.Add(item);
+
+            public void Insert(int index, T item) => _Rows.Insert(index, item);
+
+            public bool Remove(T item) => _Rows.Remove(item);
+
+            public void RemoveAt(int index) => _Rows.RemoveAt(index);
+
+            public void Clear() => _Rows.Clear();
+
+            public bool Contains(T item) => Current.Contains(item);
+
+            public int IndexOf(T item) => Current.IndexOf(item);
+
+            public void CopyTo(T[] array, int arrayIndex) => Current.CopyTo(array, arrayIndex);
+
+            public IEnumerator<T> GetEnumerator() => Current.GetEnumerator();
+
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }
 
         private static ConstructorInfo FindConstructor(DataColumnCollection columns)

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.SQLite;
+using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using DALRINOR.Roadsoft.Sidewalk.Sqlite.PCL;
 using VELVATEC.Roadsoft.LDC.Core;
+using VELVATEC.Roadsoft.Shared.Forms;
 using SidewalkDAL = DALRINOR.Roadsoft.Sidewalk.OM.PCL.DAL;
 
 namespace DALRINOR.LDC.Sidewalk
@@ -29,6 +32,10 @@ namespace DALRINOR.LDC.Sidewalk
             DBContextManager.InitializeEntityDBInitializer(EntityDBInitializer.For(typeof(WorkOrder), om.LanguageService), om.ConnectionProvider, om, nameof(SidewalkDBContext));
             om.InitializeLDCCrudMechanics();
             LDCCrudMechanicHelper.InitializeLDCCrudMechanics(new IDBSet[] { om.WorkOrderDBSet });
+
+            var lookupManagers = EnhancedLookupTableEditForm.LookupManagerDictionary ?? new Dictionary<string, ILookupManager>();
+            lookupManagers[RoadsoftModuleType.Sidewalk.Name] = Lookups.Instance;
+            EnhancedLookupTableEditForm.LookupManagerDictionary = lookupManagers;
 
             Settings = new VELVATEC.Roadsoft.LDC.Core.EntityMirrorSettings();
             DataManager = new DataManager(ldcManager);

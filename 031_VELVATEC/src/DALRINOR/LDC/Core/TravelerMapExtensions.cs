@@ -275,69 +275,69 @@ namespace DALRINOR.LDC.Core
                         Name = module["Name"].ToString(),
                         UserIcon = module["UserIcon"] is DBNull ? null : (byte[])module["UserIcon"]
                     };
-                    // Only layers not already registered are added and styled, so reinitializing
-                    // on a new connection leaves existing entries untouched.
+                    // Only layer types not already registered are added, so reinitializing on a new
+                    // connection leaves existing entries untouched; the new database's map layer is styled.
                     if (!RoadsoftLayerType.Modules.Contains(layerType))
                     {
                         changedLayers = true;
                         RoadsoftLayerType.Modules.Add(layerType);
                         RoadsoftModuleType.Modules.Add(moduleType);
-                        // The map layer is looked up by its shape table name; when the map has no
-                        // such layer, only the type registration happens.
-                        var mapLayer = (LDCSqlMapLayer)LDCManager.Current.MapLayers[layerType.TatukLayerName];
+                    }
+                    // The map layer is looked up by its shape table name; when the map has no
+                    // such layer, nothing is styled.
+                    var mapLayer = (LDCSqlMapLayer)LDCManager.Current.MapLayers[layerType.TatukLayerName];
 
-                        if (mapLayer != null)
+                    if (mapLayer != null)
+                    {
+                        var metaData = DALUtils.Inline.GetDataRow(LDCManager.Current.ConnectionInfo,
+                            $@"SELECT [DescriptiveName],
+                                           [ShapeTable],
+                                           [ShapeType],
+                                           [Color],
+                                           [Pattern],
+                                           [Style],
+                                           [Width],
+                                           [OutlineColor],
+                                           [OutlinePattern],
+                                           [OutlineStyle],
+                                           [OutlineWidth],
+                                           [Transparency]
+                                      FROM [dbo.zlkMAP_LayerDefaults] WHERE ID = {layerType.ID}");
+
+                        // Stored styling columns are 64-bit integers and are narrowed to int
+                        // for the map's colour, enum and size properties. Polygons take only
+                        // fill colour and outline colour and width.
+                        if ((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Point)
                         {
-                            var metaData = DALUtils.Inline.GetDataRow(LDCManager.Current.ConnectionInfo,
-                                $@"SELECT [DescriptiveName],
-                                               [ShapeTable],
-                                               [ShapeType],
-                                               [Color],
-                                               [Pattern],
-                                               [Style],
-                                               [Width],
-                                               [OutlineColor],
-                                               [OutlinePattern],
-                                               [OutlineStyle],
-                                               [OutlineWidth],
-                                               [Transparency]
-                                          FROM [dbo.zlkMAP_LayerDefaults] WHERE ID = {layerType.ID}");
+                            mapLayer.VectorParameters.Point.ColorOle = System.Convert.ToInt32(metaData["Color"]);
+                            mapLayer.VectorParameters.Point.Pattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["Pattern"]);
+                            mapLayer.VectorParameters.Point.Style = (VELVATEC.Tatuk.PointStyle)System.Convert.ToInt32(metaData["Style"]);
+                            mapLayer.VectorParameters.Point.Size = System.Convert.ToInt32(metaData["Width"]);
+                            mapLayer.VectorParameters.Point.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
+                            mapLayer.VectorParameters.Point.OutlinePattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["OutlinePattern"]);
+                            mapLayer.VectorParameters.Point.OutlineStyle = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["OutlineStyle"]);
+                            mapLayer.VectorParameters.Point.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
 
-                            // Stored styling columns are 64-bit integers and are narrowed to int
-                            // for the map's colour, enum and size properties. Polygons take only
-                            // fill colour and outline colour and width.
-                            if ((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Point)
-                            {
-                                mapLayer.VectorParameters.Point.ColorOle = System.Convert.ToInt32(metaData["Color"]);
-                                mapLayer.VectorParameters.Point.Pattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["Pattern"]);
-                                mapLayer.VectorParameters.Point.Style = (VELVATEC.Tatuk.PointStyle)System.Convert.ToInt32(metaData["Style"]);
-                                mapLayer.VectorParameters.Point.Size = System.Convert.ToInt32(metaData["Width"]);
-                                mapLayer.VectorParameters.Point.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
-                                mapLayer.VectorParameters.Point.OutlinePattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["OutlinePattern"]);
-                                mapLayer.VectorParameters.Point.OutlineStyle = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["OutlineStyle"]);
-                                mapLayer.VectorParameters.Point.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
-
-                            }
-                            else if((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Line)
-                            {
-                                mapLayer.VectorParameters.Line.ColorOle = System.Convert.ToInt32(metaData["Color"]);
-                                mapLayer.VectorParameters.Line.Pattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["Pattern"]);
-                                mapLayer.VectorParameters.Line.Style = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["Style"]);
-                                mapLayer.VectorParameters.Line.Width = System.Convert.ToInt32(metaData["Width"]);
-                                mapLayer.VectorParameters.Line.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
-                                mapLayer.VectorParameters.Line.OutlinePattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["OutlinePattern"]);
-                                mapLayer.VectorParameters.Line.OutlineStyle = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["OutlineStyle"]);
-                                mapLayer.VectorParameters.Line.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
-                            }
-                            else if ((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Polygon)
-                            {
-                                mapLayer.VectorParameters.Polygon.ColorOle = System.Convert.ToInt32(metaData["Color"]);
-                                mapLayer.VectorParameters.Polygon.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
-                                mapLayer.VectorParameters.Polygon.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
-
-                            }
-                            mapLayer.DisplayName = layerType.Description;
                         }
+                        else if((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Line)
+                        {
+                            mapLayer.VectorParameters.Line.ColorOle = System.Convert.ToInt32(metaData["Color"]);
+                            mapLayer.VectorParameters.Line.Pattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["Pattern"]);
+                            mapLayer.VectorParameters.Line.Style = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["Style"]);
+                            mapLayer.VectorParameters.Line.Width = System.Convert.ToInt32(metaData["Width"]);
+                            mapLayer.VectorParameters.Line.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
+                            mapLayer.VectorParameters.Line.OutlinePattern = (VELVATEC.Tatuk.Pattern)System.Convert.ToInt32(metaData["OutlinePattern"]);
+                            mapLayer.VectorParameters.Line.OutlineStyle = (VELVATEC.Tatuk.LineStyle)System.Convert.ToInt32(metaData["OutlineStyle"]);
+                            mapLayer.VectorParameters.Line.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
+                        }
+                        else if ((mapLayer.VectorTypes) == VELVATEC.Tatuk.VectorType.Polygon)
+                        {
+                            mapLayer.VectorParameters.Polygon.ColorOle = System.Convert.ToInt32(metaData["Color"]);
+                            mapLayer.VectorParameters.Polygon.OutlineWidth = System.Convert.ToInt32(metaData["OutlineWidth"]);
+                            mapLayer.VectorParameters.Polygon.OutlineColorOle = System.Convert.ToInt32(metaData["OutlineColor"]);
+
+                        }
+                        mapLayer.DisplayName = layerType.Description;
                     }
                 }
             }

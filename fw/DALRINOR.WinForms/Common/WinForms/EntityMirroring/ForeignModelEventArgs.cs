@@ -55,15 +55,4 @@ namespace DALRINOR.Common.WinForms.EntityMirroring
 
 		public EditorType Editor { get; }
 	}
-
-	/// <summary>
-	/// A model with user-defined default values: <see cref="Defaults"/> holds them for editing, and
-	/// <see cref="ApplyDefaultsToModel"/> copies them into the model.
-	/// </summary>
-	public interface IDefaultableType
-	{
-		object Defaults { get; }
-
-		void ApplyDefaultsToModel();
-	}
 }

@@ -34,6 +34,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         public int CulvertWorkOrdersUpdated { get; set; }
 
         [DataMember]
+        public int CulvertWorkOrdersAdded { get; set; }
+
+        [DataMember]
         public int CulvertsAdded { get; set; }
 
         [DataMember]

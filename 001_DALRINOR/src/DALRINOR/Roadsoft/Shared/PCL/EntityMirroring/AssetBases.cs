@@ -6,6 +6,7 @@ using System.Data;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
+using DALRINOR.Common.WinForms.EntityMirroring;
 using DALRINOR.Entity.Storage;
 
 namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
@@ -15,7 +16,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
     /// their AssetID and travel with it when the layer is exported. IsNew marks an asset made in
     /// the field, IsAdjusted one whose place was changed there.
     /// </summary>
-    public abstract class RoadsoftAssetBase<T, TProject, TWorkOrder, TInspection> : MirrorableShapeBaseModel<T>, IShape
+    public abstract class RoadsoftAssetBase<T, TProject, TWorkOrder, TInspection> : MirrorableShapeBaseModel<T>, IShape, IDefaultableType
         where T : RoadsoftAssetBase<T, TProject, TWorkOrder, TInspection>, new()
         where TWorkOrder : class, new()
         where TInspection : class, new()
@@ -77,6 +78,34 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         {
             get => _WorkOrders;
             set => _WorkOrders = value ?? new ObservableCollection<TWorkOrder>();
+        }
+
+        /// <summary>
+        /// The defaults of the asset type, kept in the defaults table beside the asset's table: a <typeparamref name="T"/> that saves there.
+        /// </summary>
+        [Browsable(false)]
+        public object Defaults => new DefaultsDBSet<T>(DBSet.ConnectionProvider).Defaults;
+
+        /// <summary>
+        /// Copies onto the asset each default the user set: the stored fields shown for editing (not the key, shape, reference
+        /// or change flags) whose default is neither empty nor the value a new asset starts with, which is a default left unset.
+        /// </summary>
+        public void ApplyDefaultsToModel()
+        {
+            using (var defaults = (T)Defaults)
+            using (var blank = new T())
+            {
+                var stored = defaults.DBSet.EntityInitializer;
+                var fields = stored.ColumnAttributes.Keys
+                    .Concat(stored.RelationshipResolvers.OfType<RelationshipResolver>().Where(r => r.HostColumn != null).Select(r => r.InputData.PropertyInfo))
+                    .Where(p => p.SetMethod?.IsPublic == true && p.GetCustomAttribute<BrowsableAttribute>(true)?.Browsable != false);
+                foreach (var field in fields)
+                {
+                    var value = field.GetValue(defaults);
+                    if (value != null && !"".Equals(value) && !Equals(value, field.GetValue(blank)))
+                        field.SetValue(this, value);
+                }
+            }
         }
     }
 
