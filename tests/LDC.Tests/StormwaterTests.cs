@@ -312,8 +312,9 @@ namespace LDC.Tests
         }
 
         /// <summary>
-        /// Job 6: a database last prepared by an earlier release (2020.2), so lacking the columns the 2020.3 step adds, is
-        /// brought up to the program's release by the providers the program makes when it opens the database.
+        /// Job 6: a database last prepared by an earlier release (2019.9), so lacking the columns the 2020.3 step adds and
+        /// the road filter fields of the 2019.10 step, is brought up to the program's release by the providers the program
+        /// makes when it opens the database.
         /// </summary>
         [Fact]
         public void OpeningADatabaseOfAnEarlierReleaseRunsTheStormwaterUpgradeSteps()
@@ -322,7 +323,7 @@ namespace LDC.Tests
             TestProgram.Open(db, Providers);
             var older = new SQLiteConnectionInfo(db.Database);
             DALUtils.Inline.ExecuteNonQuery(older, "UPDATE [EntityMirror.ModuleVersion] SET Version = @Version WHERE Provider = @Provider",
-                "@Version", "2020.2", "@Provider", typeof(EntityMirrorDrainageStructureProvider).FullName);
+                "@Version", "2019.9", "@Provider", typeof(EntityMirrorDrainageStructureProvider).FullName);
             foreach (var column in new[] { "GroupName", "StructureDepth", "StructureDepthUnitID", "SumpCapacity", "SumpCapacityUnitID" })
                 DALUtils.Inline.ExecuteNonQuery(older, "DROP INDEX IF EXISTS IX_Stormwater01_DrainageStructure_" + column + "; ALTER TABLE [Stormwater01.DrainageStructure] DROP COLUMN " + column);
             DALUtils.Inline.ExecuteNonQuery(older, "ALTER TABLE [Stormwater01.DrainageStructurePipe] DROP COLUMN IsDrainagePipeDefined");
@@ -334,6 +335,7 @@ namespace LDC.Tests
             Assert.Equal(5L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM pragma_table_info('Stormwater01.DrainageStructure') WHERE name IN ('GroupName', 'StructureDepth', 'StructureDepthUnitID', 'SumpCapacity', 'SumpCapacityUnitID')")));
             Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM pragma_table_info('Stormwater01.DrainageStructurePipe') WHERE name = 'IsDrainagePipeDefined'")));
             Assert.Equal(1L, Convert.ToInt64(Scalar(reopened, "SELECT COUNT(*) FROM [EntityMirror.FilterField] WHERE FieldName = 'GroupName' AND LayerTypeID = @Layer", "@Layer", Module("Drainage Structure").LayerID)));
+            Assert.Equal("[Network.Road]", Scalar(reopened, "SELECT SourceTable FROM [EntityMirror.FilterField] WHERE FieldName = 'Road_Name' AND Relationship = 'Corridor' AND LayerTypeID = @Layer", "@Layer", Module("Drainage Structure").LayerID));
         }
 
         [Fact]

@@ -209,7 +209,7 @@ namespace DALRINOR.Entity.Storage
                 var existing = ColumnNames(connectionProvider, initializer.LanguageService, initializer.Table);
                 foreach (var property in initializer.ColumnAttributes.Where(kvp => !existing.Contains(kvp.Value.Name)).Select(kvp => kvp.Key)
                              .Concat(initializer.RelationshipResolvers.Cast<RelationshipResolver>()
-                                 .Where(r => r.HostColumn != null && !existing.Contains(r.HostColumn.Name)).Select(r => r.InputData.PropertyInfo)))
+                                 .Where(r => r.AddsHostColumn && !existing.Contains(r.HostColumn.Name)).Select(r => r.InputData.PropertyInfo)))
                 {
                     DALUtils.Inline.ExecuteNonQuery(connectionProvider, initializer.CreateAlterTableToAddColumnSQL(property));
                 }

@@ -92,7 +92,7 @@ namespace DALRINOR.Entity.Storage
                 .Where(kvp => !excludedAttributes.Any(a => kvp.Key.GetCustomAttributes(a, true).Any()))
                 .Select(kvp => "[" + kvp.Value.Name + "]")
                 .Concat(HostRelationships(Initializer)
-                    .Where(r => !excludedAttributes.Any(a => r.InputData.PropertyInfo.GetCustomAttributes(a, true).Any()))
+                    .Where(r => r.AddsHostColumn && !excludedAttributes.Any(a => r.InputData.PropertyInfo.GetCustomAttributes(a, true).Any()))
                     .Select(r => "[" + r.HostColumn.Name + "]"));
             return "SELECT " + string.Join(", ", columns) + " FROM " + Initializer.TableKey;
         }
@@ -478,7 +478,7 @@ namespace DALRINOR.Entity.Storage
             var includeKey = !initializer.KeyIsIdentity || explicitID > 0;
             foreach (var kvp in initializer.ColumnAttributes.Where(kvp => includeKey || kvp.Key != initializer.KeyPair.Key))
                 AddParameter(names, parameters, kvp.Value.Name, ValueConverter.ToDatabase(kvp.Key.GetValue(entity)));
-            foreach (var resolver in HostRelationships(initializer))
+            foreach (var resolver in HostRelationships(initializer).Where(r => r.AddsHostColumn))
                 AddParameter(names, parameters, resolver.HostColumn.Name, ForeignKeyOf(resolver, entity));
             if (initializer.TracksDataCollectChanges(ConnectionProvider))
             {
@@ -506,7 +506,7 @@ namespace DALRINOR.Entity.Storage
             var parameters = new List<object>();
             foreach (var kvp in initializer.ColumnAttributes.Where(kvp => kvp.Key != initializer.KeyPair.Key))
                 AddParameter(names, parameters, kvp.Value.Name, ValueConverter.ToDatabase(kvp.Key.GetValue(entity)));
-            foreach (var resolver in HostRelationships(initializer))
+            foreach (var resolver in HostRelationships(initializer).Where(r => r.AddsHostColumn))
                 AddParameter(names, parameters, resolver.HostColumn.Name, ForeignKeyOf(resolver, entity));
             if (initializer.TracksDataCollectChanges(ConnectionProvider))
                 AddParameter(names, parameters, "IsUpdated", true);

@@ -213,7 +213,7 @@ namespace DALRINOR.Entity.Storage
                         ? KeyColumnDefinition()
                         : LanguageService.CreateColumnDefinition(kvp.Value, DefaultValue(kvp.Key)));
                 }
-                foreach (RelationshipResolver resolver in RelationshipResolvers.Where(r => ((RelationshipResolver)r).HostColumn != null))
+                foreach (RelationshipResolver resolver in RelationshipResolvers.Where(r => ((RelationshipResolver)r).AddsHostColumn))
                 {
                     columns.Add(LanguageService.CreateColumnDefinition(resolver.HostColumn, null));
                 }

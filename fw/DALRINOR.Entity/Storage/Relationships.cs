@@ -98,6 +98,12 @@ namespace DALRINOR.Entity.Storage
         public ColumnAttribute HostColumn => !KeyIsInForeignTable && !IsCollection ? RelData.RelationshipColumns.First() : null;
 
         /// <summary>
+        /// Whether the host column is one the relationship adds to the host's table: false when the host declares a
+        /// column of that name itself (the key is then stored once, in that column).
+        /// </summary>
+        public bool AddsHostColumn => HostColumn != null && !InputData.HostInitializer.ColumnAttributes.Values.Any(c => c.Name == HostColumn.Name);
+
+        /// <summary>
         /// The foreign column holding the host ID, when the foreign rows point back at the host.
         /// </summary>
         public ColumnAttribute LeafColumn => KeyIsInForeignTable ? RelData.RelationshipColumns.First() : null;

@@ -24,7 +24,7 @@ namespace DALRINOR.Entity.Storage
             var columns = initializer.ColumnAttributes.Values.Select(c => c.Name).ToList();
             if (includeRelationships)
             {
-                columns.AddRange(initializer.RelationshipResolvers.Cast<RelationshipResolver>().Where(r => r.HostColumn != null).Select(r => r.HostColumn.Name));
+                columns.AddRange(initializer.RelationshipResolvers.Cast<RelationshipResolver>().Where(r => r.AddsHostColumn).Select(r => r.HostColumn.Name));
             }
             foreach (var column in columns.Where(c => !columnsAndTables.ContainsKey(c)))
             {

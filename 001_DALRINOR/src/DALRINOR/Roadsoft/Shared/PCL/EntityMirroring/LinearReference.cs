@@ -100,6 +100,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         public bool IsGPSLocated { get; set; }
 
         /// <summary>
+        /// The route the point is on: its key is CorridorID (the PR number), a column of the reference itself.
+        /// </summary>
+        [Browsable(false)]
+        [Foreign("CorridorRelationship", "Corridor", CreateForeignKey = false)]
+        public Road Corridor { get; set; }
+
+        /// <summary>
         /// The roads at the ends of the segment the point is on.
         /// </summary>
         [Browsable(false)]

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
 
-namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
+namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 {
     /// <summary>
     /// A route of the road network: its PR number (ID) and name.
