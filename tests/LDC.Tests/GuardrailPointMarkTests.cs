@@ -375,16 +375,10 @@ namespace LDC.Tests
             {
                 w.Select(RoadsoftLayerType.PointPavementMarking, 2);
                 var maintenance = PointMarkForm(w, "MaintenanceForm");
-                w.Answer<EnhancedLookupTableEditForm>(table =>
+                w.AnswerLookupAdd<DALRINOR.Common.DB.PCL.EnhancedLookupValue>(value =>
                 {
-                    Field<Button>(table, "_AddButton").PerformClick();
-                    table.Close();
-                });
-                w.Answer<EnhancedLookupValueEditForm>(value =>
-                {
-                    value.LookupValue.Description = "Re-stripe";
-                    value.LookupValue.Abbreviation = "RS";
-                    Field<Button>(value, "_SaveButton").PerformClick();
+                    value.Description = "Re-stripe";
+                    value.Abbreviation = "RS";
                 });
                 w.Click("_EditWorkTypesToolStripMenuItem_Click", maintenance);
                 w.Answer("ActivityForm", f =>

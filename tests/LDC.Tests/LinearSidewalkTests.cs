@@ -182,26 +182,13 @@ namespace LDC.Tests
                 w.Layer(RoadsoftLayerType.LinearPavementMarking).SelectShape(1, true);
                 Application.DoEvents();
                 var form = w.Get<LinearMarkDataCollectForm>("_LinearMarkDataCollectForm");
-                w.Answer(f =>
+                w.AnswerLookupAdd<LinearMarkDefaultLookupValue>(value =>
                 {
-                    if (!(f is EnhancedLookupTableEditForm))
-                        return false;
-                    f.BeginInvoke(new Action(() => w.Click("_AddButton_Click", f)));
-                    return true;
-                });
-                w.Answer(f =>
-                {
-                    if (!(f is EnhancedLookupValueEditForm editor))
-                        return false;
-                    var value = (LinearMarkDefaultLookupValue)editor.LookupValue;
                     value.Name = value.Abbreviation = value.Description = "Thermo lane line";
                     value.MarkType = VELVATEC.Roadsoft.PavementMark.OM.Lookups.LinearMarkTypeLookup.GetByID(4);
                     value.Material = VELVATEC.Roadsoft.PavementMark.OM.Lookups.MaterialLookup.GetByID(2);
                     value.Width = 6;
-                    w.Click("_SaveButton_Click", editor);
-                    return true;
                 });
-                w.Answer(f => f is EnhancedLookupTableEditForm && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
                 w.Click("EditMarkTypeDefaultsToolStripMenuItem_Click", form);
 
                 var saved = new SQLiteConnectionInfo(w.Db.Database);
@@ -566,23 +553,7 @@ namespace LDC.Tests
                 w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(2, true);
                 Application.DoEvents();
                 var obstructions = w.Get<ObstructionForm>("_ObstructionForm");
-                w.Answer(f =>
-                {
-                    if (!(f is EnhancedLookupTableEditForm))
-                        return false;
-                    f.BeginInvoke(new Action(() => w.Click("_AddButton_Click", f)));
-                    return true;
-                });
-                w.Answer(f =>
-                {
-                    if (!(f is EnhancedLookupValueEditForm editor))
-                        return false;
-                    var value = (ObstructionLookupValue)editor.LookupValue;
-                    value.Name = value.Abbreviation = value.Description = "Tree root";
-                    f.BeginInvoke(new Action(() => w.Click("_SaveButton_Click", editor)));
-                    return true;
-                });
-                w.Answer(f => f is EnhancedLookupTableEditForm && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
+                w.AnswerLookupAdd<ObstructionLookupValue>(value => value.Name = value.Abbreviation = value.Description = "Tree root");
                 Field<Button>(obstructions, "_EditListButton").PerformClick();
 
                 var values = Field<ComboBox>(obstructions, "_Values");

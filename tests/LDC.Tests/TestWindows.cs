@@ -227,6 +227,24 @@ namespace LDC.Tests
 
         public void Answer<T>(Action<T> answer) where T : Form => Answer(f => f is T, f => answer((T)f));
 
+        /// <summary>
+        /// Answers the lookup editor the next step opens: Add, the new value filled by <paramref name="fill"/> and saved, then
+        /// the editor closed with OK.
+        /// </summary>
+        public void AnswerLookupAdd<TValue>(Action<TValue> fill) where TValue : DALRINOR.Common.DB.PCL.EnhancedLookupValue
+        {
+            Answer<VELVATEC.Roadsoft.Shared.Forms.EnhancedLookupTableEditForm>(table =>
+            {
+                Click("_AddButton_Click", table);
+                table.DialogResult = DialogResult.OK;
+            });
+            Answer<VELVATEC.Roadsoft.Shared.Forms.EnhancedLookupValueEditForm>(editor =>
+            {
+                fill((TValue)editor.LookupValue);
+                Click("_SaveButton_Click", editor);
+            });
+        }
+
         public void Answer(DialogResult result) => Answer(f => { f.DialogResult = result; return true; });
 
         public void AnswerOk(string title) => Answer(f => f.Text == title && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
