@@ -422,6 +422,9 @@ namespace VELVATEC.Tatuk
 					_VectorParameters = new VectorLayerParameters(this);
 				else
 					_VectorParameters.BindToMapLayer(this);
+				// A layer without a label field shows the label field list's "no labels" entry, as Apply stores it.
+				if (string.IsNullOrEmpty(vector.Params.Labels.Field))
+					vector.Params.Labels.Field = LabelField.EMPTY.FieldName;
 				_DefaultLabelFieldName = vector.Params.Labels.Field;
 				if (_LegendManager != null)
 					_LegendManager.BindToMapLayer(this);

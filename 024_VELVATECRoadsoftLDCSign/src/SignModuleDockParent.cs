@@ -2274,7 +2274,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
             this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
             this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle());
-            this.tableLayoutPanel2.Controls.Add(this._ReorderSignsButton, 0, 0);
+            this.tableLayoutPanel2.Controls.Add(this._ReorderSignsButton, 1, 0);
             this.tableLayoutPanel2.Controls.Add(this._SaveButton, 4, 0);
             this.tableLayoutPanel2.Controls.Add(this._DefaultsButton, 0, 0);
             this.tableLayoutPanel2.Controls.Add(this._AddButton, 3, 0);

@@ -154,7 +154,8 @@ namespace VELVATEC.PavementMark.Shared.Linear
         }
 
         /// <summary>
-        /// Drops the cached segments and marks and reloads the current segment's data from the database.
+        /// Drops the cached segments and marks and reloads the current segment's data from the database; the reloaded
+        /// segment and its mark list are selected anew, so the views take them.
         /// </summary>
         public void Clear()
         {
@@ -162,11 +163,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             SegmentListDictionary.Clear();
             MarkListDictionary.Clear();
             _PRs = null;
-            if (_CurrentSegment != null)
-            {
-                _CurrentSegment = Segment.RetrieveByID(_CurrentSegment.ID);
-            }
-            LoadCurrentSegmentData();
+            CurrentSegment = _CurrentSegment == null ? null : Segment.RetrieveByID(_CurrentSegment.ID);
         }
 
         public bool CurrentSegmentIsSplit()

@@ -46,6 +46,7 @@ namespace VELVATEC.Roadsoft.LDC
             _PluginManager = pluginManager;
 
             _MapContent.Controls.Add(_LDCManager.MainMapViewer);
+            _LDCManager.PropertyChanged += LDCManager_PropertyChanged;
 
             _DefaultsCulvertMenuItem.Tag = RaiseDefaultFormEventArgs.ArgTarget.Culvert;
             _DefaultsDrivewayMenuItem.Tag = RaiseDefaultFormEventArgs.ArgTarget.Driveway;
@@ -218,6 +219,7 @@ namespace VELVATEC.Roadsoft.LDC
             if (disposing)
             {
                 _LayersListView.MapLayersManager = null;
+                _LDCManager.PropertyChanged -= LDCManager_PropertyChanged;
                 _LDCManager.MainMapViewer.Parent?.Controls.Remove(_LDCManager.MainMapViewer);
                 components?.Dispose();
             }
@@ -326,7 +328,12 @@ namespace VELVATEC.Roadsoft.LDC
 
         private void _FindRoadMenuItem_Click(object sender, EventArgs e)
         {
-            ShowDockable(() => new FindRoadForm(_LDCManager), DockState.DockLeft);
+            int designed = 0;
+            ShowDockable(() => { var form = new FindRoadForm(_LDCManager); designed = form.ClientSize.Width; return form; }, DockState.DockLeft);
+            // A new form gets the width it was laid out for: the left dock is widened by what it lacks (a portion above 1 is in pixels).
+            var find = designed > 0 ? _ToolWindows[typeof(FindRoadForm)] : null;
+            if (find?.DockState == DockState.DockLeft && find.ClientSize.Width < designed)
+                _DockPanel.DockLeftPortion = _DockPanel.DockWindows[DockState.DockLeft].Width + designed - find.ClientSize.Width;
         }
 
         private void _AddLayerMenuItem_Click(object sender, EventArgs e)
@@ -512,6 +519,13 @@ namespace VELVATEC.Roadsoft.LDC
         {
             _LDCManager.IsGPSRunning = !_LDCManager.IsGPSRunning;
             _GPSButton.Checked = _LDCManager.IsGPSRunning;
+        }
+
+        /// <summary>The GPS button shows whether the GPS runs, also when another window (the GPS emulator) starts or stops it.</summary>
+        private void LDCManager_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(LDCManager.IsGPSRunning))
+                _GPSButton.Checked = _LDCManager.IsGPSRunning;
         }
 
         private void _LockSelectionButton_Click(object sender, EventArgs e)

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 
@@ -23,7 +24,10 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
         [Column("PRNo", SqlDbType.Int)]
         private int PRNumber { get; set; }
 
-        public PR PRNo => (PR)PRNumber;
+        private PR _PR;
+
+        /// <summary>The route with its name, read once.</summary>
+        public PR PRNo => _PR ?? (_PR = SharedDAL.OM.PR.RetrivePRs(new[] { PRNumber }).FirstOrDefault() ?? (PR)PRNumber);
 
         [Column("BMP", SqlDbType.Decimal)]
         public decimal BMP { get; set; }

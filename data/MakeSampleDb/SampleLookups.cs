@@ -67,7 +67,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
             foreach (var (code, description) in new[] { (10, "Concrete"), (20, "Asphalt"), (30, "Undefined"), (40, "Gravel"), (50, "Earth") })
                 db.Insert("zlkDW_SurfaceType", "Code", code, "Description", description, "Abbreviation", description);
 
-            foreach (var table in new[] { "Beam", "Post", "Block", "End", "Purpose", "Activity", "WorkType", "Generic1", "Generic2", "Generic3", "Generic4" })
+            foreach (var table in new[] { "Type", "Beam", "Post", "Block", "End", "Purpose", "Activity", "WorkType", "Generic1", "Generic2", "Generic3", "Generic4" })
                 db.Insert("zlkGRAIL_" + table, "Code", 0, "Description", "Undefined");
             Codes(db, "zlkGRAIL_Generic1", "County", "State");
             Codes(db, "zlkGRAIL_Type", "W-beam", "Thrie-beam", "Cable", "Box beam");

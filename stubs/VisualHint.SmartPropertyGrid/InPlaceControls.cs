@@ -54,9 +54,21 @@ namespace VisualHint.SmartPropertyGrid
 
         internal event EventHandler ValueEdited;
 
+        /// <summary>While the editor's drop-down or dialog is open; the grid keeps the editor open until the choice is stored.</summary>
+        internal bool Editing { get; private set; }
+
         private void EditWithEditor()
         {
-            var edited = _Value.Editor.EditValue(this, this, _Value.GetValue());
+            Editing = true;
+            object edited;
+            try
+            {
+                edited = _Value.Editor.EditValue(this, this, _Value.GetValue());
+            }
+            finally
+            {
+                Editing = false;
+            }
             TextBox.Text = _Value.ToDisplayString(edited);
             if (!Equals(edited, _Value.GetValue()))
                 ValueEdited?.Invoke(this, EventArgs.Empty);

@@ -182,10 +182,10 @@ namespace VisualHint.SmartPropertyGrid
             _Editor.Bounds = bounds;
         }
 
-        /// <summary>Closes the editor; with commit its value is stored first.</summary>
+        /// <summary>Closes the editor; with commit its value is stored first. An editor whose drop-down or dialog is open stays.</summary>
         private void HideEditor(bool commit)
         {
-            if (_Editor == null || _Committing)
+            if (_Editor == null || _Committing || (_Editor as PropInPlaceUITypeEditor)?.Editing == true)
                 return;
             var editor = _Editor;
             var row = _EditedRow;

@@ -139,6 +139,28 @@ namespace LDC.Tests
             Assert.Contains("Culvert Data/Work Orders Added:=1", rows);
         }
 
+        /// <summary>The JPEG with an EXIF block (APP1) holding only the GPS position, as a camera writes it.</summary>
+        static byte[] WithGps(byte[] jpeg, double latitude, double longitude)
+        {
+            var tiff = new MemoryStream();
+            var w = new BinaryWriter(tiff);
+            void Entry(ushort tag, ushort type, uint count, uint value) { w.Write(tag); w.Write(type); w.Write(count); w.Write(value); }
+            w.Write(new byte[] { 0x49, 0x49, 42, 0, 8, 0, 0, 0, 1, 0 });
+            Entry(0x8825, 4, 1, 26);
+            w.Write(0u);
+            w.Write((ushort)4);
+            Entry(1, 2, 2, latitude < 0 ? 'S' : 'N');
+            Entry(2, 5, 3, 80);
+            Entry(3, 2, 2, longitude < 0 ? 'W' : 'E');
+            Entry(4, 5, 3, 104);
+            w.Write(0u);
+            foreach (double angle in new[] { Math.Abs(latitude), Math.Abs(longitude) })
+                foreach (uint part in new[] { (uint)angle, 1u, (uint)(angle * 60 % 60), 1u, (uint)Math.Round(angle * 3600 % 60 * 1000), 1000u })
+                    w.Write(part);
+            byte[] exif = System.Text.Encoding.ASCII.GetBytes("Exif\0\0").Concat(tiff.ToArray()).ToArray();
+            return jpeg.Take(2).Concat(new byte[] { 0xFF, 0xE1, (byte)((exif.Length + 2) >> 8), (byte)(exif.Length + 2) }).Concat(exif).Concat(jpeg.Skip(2)).ToArray();
+        }
+
         /// <summary>Category/label=value of each row of a property grid.</summary>
         static IEnumerable<string> GridRows(VisualHint.SmartPropertyGrid.PropertyGrid grid)
         {
@@ -291,6 +313,7 @@ namespace LDC.Tests
             File.WriteAllText(report, "cracked base");
             using (var image = new System.Drawing.Bitmap(40, 30))
                 image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+            File.WriteAllBytes(photo, WithGps(File.ReadAllBytes(photo), 42.65, -84.52));
             using (var dialogs = new Dialogs("Yes"))
             using (var main = TestProgram.MainWindow(manager, new VELVATEC.Roadsoft.LDC.Sign.SignPluginManager()))
             {
@@ -306,6 +329,8 @@ namespace LDC.Tests
                 typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { report, photo } });
                 data.UpdateFeature();
                 Assert.Equal(new[] { "inspection report.txt", "post.jpg" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
+                var position = DALUtils.Inline.GetDataTable(new DALRINOR.Entity.Storage.SQLite.SQLiteConnectionInfo(db.Database), "SELECT Latitude, Longitude FROM PS_PhotoStore").Rows[0];
+                Assert.Equal(new[] { 42.65, -84.52 }, new[] { (double)position["Latitude"], (double)position["Longitude"] }.Select(d => Math.Round(d, 5)));
 
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;

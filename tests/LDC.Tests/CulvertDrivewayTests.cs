@@ -76,6 +76,20 @@ namespace LDC.Tests
             return true;
         };
 
+        /// <summary>A choice picked from a row's drop-down list as the user picks it: the row's editor opened, its button pressed, the item clicked.</summary>
+        static void Pick(ModuleWindow w, PropertyGrid grid, string label, string item)
+        {
+            w.Answer(f => f.Controls.OfType<ListBox>().Any(), f =>
+            {
+                var list = f.Controls.OfType<ListBox>().Single();
+                list.SelectedIndex = list.FindStringExact(item);
+                Call(list, "OnClick", EventArgs.Empty);
+            });
+            grid.SelectAndFocusProperty(Row(grid, label));
+            Field<Button>(Field<Control>(grid, "_Editor"), "Button").PerformClick();
+            Application.DoEvents();
+        }
+
         [Fact]
         public void SelectingACulvertOnTheMapLoadsIt()
         {
@@ -185,17 +199,14 @@ namespace LDC.Tests
             using (var driveways = Driveways())
             {
                 bool parcelShown = driveways.Manager.Settings.DrivewayFields.ParcelNumber;
-                driveways.Answer(form =>
+                driveways.Answer(form => form.Text == "Driveway Defaults", form =>
                 {
-                    if (form.Text != "Driveway Defaults")
-                        return false;
                     var grid = Field<PropertyGrid>(form, "_SmartPropertyGrid");
                     Edit(grid, "Permit No.", "P-DEFAULT");
-                    Edit(grid, "Drive Type", VELVATEC.Roadsoft.Driveway.OM.Lookups.DriveTypeLookup.GetByID(2));
+                    Pick(driveways, grid, "Drive Type", "Commercial");
                     Field<CheckBox>(form, "_UseDefaultsCheckBox").Checked = true;
                     Toggle(Field<PropertyGrid>(Field<object>(form, "_FieldSettingsForm"), "_SmartPropertyGrid"), "Parcel Number");
                     form.DialogResult = DialogResult.OK;
-                    return true;
                 });
                 Field<ToolStripMenuItem>(driveways.Main, "_DefaultsDrivewayMenuItem").PerformClick();
                 Application.DoEvents();
@@ -224,12 +235,14 @@ namespace LDC.Tests
                 DefineCustomField(VELVATEC.Roadsoft.Driveway.OM.DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields, "Inspector");
                 driveways.Select(RoadsoftLayerType.Driveway, 2);
                 Edit(Field<PropertyGrid>(driveways.Get<object>("_DrivewayForm"), "_SmartPropertyGrid"), "Name", "Smith farm lane");
+                Pick(driveways, Field<PropertyGrid>(driveways.Get<object>("_DrivewayForm"), "_SmartPropertyGrid"), "Drive Type", "Field entrance");
                 Edit(Field<PropertyGrid>(driveways.Get<object>("_CustomFieldsForm"), "_SmartPropertyGrid"), "Inspector", "J. Doe");
                 driveways.Click("SaveButton_Click");
 
                 Assert.Empty(driveways.Errors);
                 var reopened = new SQLiteConnectionInfo(driveways.Db.Database);
                 Assert.Equal("Smith farm lane", Scalar(reopened, "SELECT sDesc FROM Driveway WHERE ID = 2"));
+                Assert.Equal(3, Count(reopened, "SELECT DriveType FROM Driveway WHERE ID = 2"));
                 Assert.Equal(1, Count(reopened, "SELECT IsUpdated FROM Driveway WHERE ID = 2"));
                 Assert.Equal("J. Doe", Scalar(reopened, "SELECT Inspector FROM [dbo.DrivewayCustomFields] WHERE ID = 2"));
             }
@@ -431,6 +444,7 @@ namespace LDC.Tests
                 Assert.Empty(culverts.Errors);
                 var reopened = new SQLiteConnectionInfo(culverts.Db.Database);
                 Assert.Equal("IMG-0042", Scalar(reopened, "SELECT OutletPhotoRef FROM [dbo.CulvertCustomFields] WHERE ID = 3"));
+                Assert.Equal(36, Scalar(reopened, "SELECT Guid FROM [dbo.CulvertCustomFields] WHERE ID = 3")?.ToString().Length);
             }
         }
 

@@ -26,6 +26,15 @@ namespace LDC.Tests
             Assert.True(CommonDBUtils.TableExists(db, "Culvert"));
             Assert.True(CommonDBUtils.TableExists(db, "zlkCULV_Shape"));
             Assert.False(CommonDBUtils.TableExists(db, "SIGN_Support"));
+            VELVATEC.Roadsoft.Shared.LDCUtils.PopulateRoadsoftSpecsTable(db, null, true, "office", "RS", "pw", "crew", "pw");
+            Assert.Equal("office", DALUtils.Inline.GetScalar(db, "SELECT Server FROM DBRoadsoftSpecs"));
+        }
+
+        [Fact]
+        public void GetDataSetReadsTheNumberOfResultTablesItIsGiven()
+        {
+            using (var set = DALUtils.Inline.GetDataSet(TestDatabase.Create(), "SELECT 1 AS A; SELECT 2 AS B; SELECT 3 AS C", 2))
+                Assert.Equal(new[] { "A", "B" }, set.Tables.Cast<System.Data.DataTable>().Select(t => t.Columns[0].ColumnName));
         }
 
         [Fact]

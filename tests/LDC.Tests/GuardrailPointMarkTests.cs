@@ -108,10 +108,12 @@ namespace LDC.Tests
                     f.DialogResult = DialogResult.OK;
                 });
                 LocateGuardrail(w, "_AddButton_Click", 3, 0.2, 0.5);
+                GuardrailData(w).CurrentGuardrail.Description = "New rail";
+                w.Click("_SaveButton_Click");
 
                 w.NoErrors();
                 Assert.Equal(4, GuardrailData(w).CurrentGuardrail?.ID);
-                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM Grail WHERE ID = 4 AND FWSegID = 3 AND RefPRNo = 1002 AND GrailLine = @Line AND IsNew = 1 "
+                Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM Grail WHERE ID = 4 AND FWSegID = 3 AND RefPRNo = 1002 AND GrailLine = @Line AND IsNew = 1 AND sDesc = 'New rail' "
                     + "AND ABS(RefEndMP - 0.2) < 0.01 AND ABS(DepEndMP - 0.5) < 0.01 AND ABS(CalcLength - 0.3) < 0.01", "@Line", clicked));
                 var rail = Shape(w.Db, "TTK_Grail", "ID=4");
                 Assert.InRange(rail.Distance(picked, 0), 0, 1);
@@ -276,6 +278,21 @@ namespace LDC.Tests
                 w.NoErrors();
                 Assert.Equal(2, PointMarkData(w).CurrentPointMark.ID);
                 Assert.Equal("Straight arrow", PointMarkData(w).CurrentPointMark.Description);
+            }
+        }
+
+        [Fact]
+        public void PointMarkWindowFollowsLockAndResetModuleLayout()
+        {
+            using (var w = PointMarks())
+            {
+                var form = (WeifenLuo.WinFormsUI.Docking.DockContent)PointMarkForm(w, "MaintenanceForm");
+                Field<ToolStripMenuItem>(w.Main, "_LockLayoutMenuItem").PerformClick();
+                Assert.All(w.Get<WeifenLuo.WinFormsUI.Docking.DockPanel>("_DockPanel").Panes, pane => Assert.False(pane.AllowDockDragAndDrop));
+                form.DockState = WeifenLuo.WinFormsUI.Docking.DockState.Float;
+                Field<ToolStripMenuItem>(w.Main, "_ResetLayoutMenuItem").PerformClick();
+                Assert.Equal(WeifenLuo.WinFormsUI.Docking.DockState.Document, form.DockState);
+                w.NoErrors();
             }
         }
 

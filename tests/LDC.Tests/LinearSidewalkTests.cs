@@ -502,11 +502,23 @@ namespace LDC.Tests
                 Assert.Null(Row(form, "Delete Sidewalk...", "_Grid"));
                 Assert.Null(layer.GetShape(2));
                 Assert.Equal(0, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA WHERE ID = 4"));
-                Assert.Equal(0, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE ID = 4 AND IFNULL(IsDeleted, 0) = 0"));
+                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE ID = 4 AND IsDeleted = 1"));
                 layer.SelectShape(1, true);
                 Application.DoEvents();
                 Assert.Equal(3, data.CurrentSidewalk.ID);
                 Assert.False(Field<Button>(w.Get<NextPrevControl>("_RightSidewalkControl"), "_NextSidewalkButton").Enabled);
+
+                Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_Grid"), "Width", 6.0);
+                w.Click("_SaveButton_Click");
+                string target = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(w.Db.Database), "exports");
+                System.IO.Directory.CreateDirectory(target);
+                w.Answer("ExportForm", f => { Field<ComboBox>(f, "_PathComboBox").Text = target; Click(f, "_ExportButton_Click"); });
+                w.AnswerOk("Export Created");
+                Field<ToolStripMenuItem>(w.Main, "_ExportMenuItem").PerformClick();
+                using (var zip = System.IO.Compression.ZipFile.OpenRead(System.IO.Directory.GetFiles(target).Single()))
+                using (var script = new System.IO.StreamReader(zip.GetEntry("LDCtoRS.sql").Open()))
+                    Assert.Equal(new[] { "3", "4" }, script.ReadToEnd().Split('\n').Where(l => l.StartsWith("INSERT INTO [#LDC_dbo.Sidewalk] "))
+                        .Select(l => l.Split(new[] { "VALUES (" }, StringSplitOptions.None)[1].Split(',')[0]));
                 w.NoErrors();
             }
         }
@@ -523,6 +535,8 @@ namespace LDC.Tests
                 Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(w.Get<SidewalkForm>("_SidewalkForm"), "_Grid"), "Width", 6.0);
                 Assert.True(w.Get<Button>("_SaveButton").Enabled);
                 w.Click("_SaveButton_Click");
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.Equal(1, Count(saved, "SELECT IsUpdated FROM [dbo.Sidewalk] WHERE ID = 4"));
 
                 var obstructions = w.Get<ObstructionForm>("_ObstructionForm");
                 var values = Field<ComboBox>(obstructions, "_Values");
@@ -535,9 +549,8 @@ namespace LDC.Tests
                 list.SelectedItem = list.Items.Cast<object>().Single(o => o.ToString() == "Utility pole");
                 Field<Button>(obstructions, "_RemoveButton").PerformClick();
 
-                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.True(list.Height >= 3 * list.ItemHeight, "list " + list.Height + " px");
                 Assert.Equal(6, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 4")));
-                Assert.Equal(1, Count(saved, "SELECT IsUpdated FROM [dbo.Sidewalk] WHERE ID = 4"));
                 Assert.Equal("Heaved slab", Scalar(saved, "SELECT GROUP_CONCAT(z.Description) FROM [dbo.Sidewalk_Obstruction] o " +
                     "JOIN [dbo.zlkSidewalk_Obstruction] z ON z.Code = o.ObstructionID WHERE o.SidewalkID = 4 AND IFNULL(o.IsDeleted, 0) = 0"));
                 Assert.Equal(new[] { "Heaved slab" }, list.Items.Cast<object>().Select(o => o.ToString()));
@@ -638,6 +651,7 @@ namespace LDC.Tests
 
                 var right = w.Get<NextPrevControl>("_RightSidewalkControl");
                 var left = w.Get<NextPrevControl>("_LeftSidewalkControl");
+                Assert.EndsWith("on PR - Oak St", Field<Button>(right, "_SelectedSidewalkButton").Text);
                 Assert.False(Field<Button>(right, "_PreviousSidewalkButton").Enabled);
                 Assert.False(Field<Button>(left, "_PreviousSidewalkButton").Enabled);
                 w.Click("_NextSidewalkButton_Click", right);
@@ -746,6 +760,8 @@ namespace LDC.Tests
         {
             using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))
             {
+                w.Layer(RoadsoftLayerType.LinearPavementMarking).SelectShape(1, true);
+                Application.DoEvents();
                 using (var editor = new MarkTypeEditorForm(w.Layer(RoadsoftLayerType.LinearPavementMarking), w.Manager.CurrentUserPermissions.Pavement))
                 {
                     editor.Show();
@@ -774,9 +790,15 @@ namespace LDC.Tests
                     w.Click("_SaveAllButton_Click", editor);
                 }
 
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM LMARK_LinearType WHERE Description = 'Bike lane line' AND UserDefined = 1 AND IsDouble = 0"));
+                var form = w.Get<LinearMarkDataCollectForm>("_LinearMarkDataCollectForm");
+                form.Controls.Find("_AddNewFlowLayoutPanel", true).Single().Controls.OfType<Button>()
+                    .Single(b => (b.Tag as LinearMarkType)?.Description == "Bike lane line").PerformClick();
+                Assert.Equal(4, Field<FlowLayoutPanel>(form, "_CurrentMarksFlowLayoutPanel").Controls.Count);
+                w.Click("InvertOrderPerspectiveButton_Click", form);
+                Assert.Equal(Scalar(saved, "SELECT ID FROM LMARK_LinearType WHERE Description = 'Bike lane line'") + ",3,1,3", Marks(saved, 1));
                 w.NoErrors();
-                Assert.Equal(1, Count(new SQLiteConnectionInfo(w.Db.Database),
-                    "SELECT COUNT(*) FROM LMARK_LinearType WHERE Description = 'Bike lane line' AND UserDefined = 1 AND IsDouble = 0"));
             }
         }
     }

@@ -33,12 +33,17 @@ namespace LDC.Tests
         /// <summary>Clicks annotation <paramref name="id"/> on the main map with the select tool.</summary>
         static MapAnnotation SelectAnnotation(PluginDockContent window, LDCManager manager, long id)
         {
-            var at = manager.MainMapViewer.MapToScreen(AnnotationShape(manager, id).Centroid());
+            ClickMap(manager, AnnotationShape(manager, id).Centroid());
+            return Field<MapAnnotationDataManager>(window, "_MapAnnotationDataManager").CurrentMapAnnotation;
+        }
+
+        static void ClickMap(LDCManager manager, TGIS_Point point)
+        {
+            var at = manager.MainMapViewer.MapToScreen(point);
             foreach (string press in new[] { "OnMouseDown", "OnMouseUp" })
                 typeof(TatukGIS.NDK.WinForms.TGIS_ViewerWnd).GetMethod(press, Any).Invoke(manager.MainMapViewer,
                     new object[] { new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0) });
             Application.DoEvents();
-            return Field<MapAnnotationDataManager>(window, "_MapAnnotationDataManager").CurrentMapAnnotation;
         }
 
         /// <summary>Runs a test that writes the user's settings file, then puts the file back as it was for the other tests.</summary>
@@ -214,6 +219,7 @@ namespace LDC.Tests
             using (var w = new ModuleWindow(TestProgram.Open(db)))
             {
                 var emulator = DriveGps(w.Main, w.Manager, Convert.ToDouble(note["Latitude"]), Convert.ToDouble(note["Longitude"]));
+                Assert.True(Field<ToolStripButton>(w.Main, "_GPSButton").Checked);
                 var control = Field<DALRINOR.GPS.Controls.EmulationControl>(emulator, "_EmulationControl");
                 var gps = w.Manager.GPSHelper;
                 double start = gps.Position.Latitude;
@@ -270,7 +276,7 @@ namespace LDC.Tests
         }
 
         [Fact]
-        public void ExternalLayerAddedAndHiddenLayersAreBackAfterReopening()
+        public void ExternalLayerAddedAndHiddenLayersAreBackAfterReopeningAndARemovedLayerIsNot()
         {
             KeepingSettings(() =>
             {
@@ -292,13 +298,20 @@ namespace LDC.Tests
                     w.NoErrors();
                 }
 
-                using (var reopened = TestProgram.Open(new SQLiteConnectionInfo(db.Database)))
+                using (var reopened = new ModuleWindow(TestProgram.Open(new SQLiteConnectionInfo(db.Database))))
                 {
-                    var trails = reopened.MapLayers.Single(l => l.DisplayName == "trails");
+                    var trails = reopened.Manager.MapLayers.Single(l => l.DisplayName == "trails");
                     Assert.True(trails.Visible);
                     Assert.Equal("Creek trail", ((TGIS_LayerVector)trails.TGISLayer).GetShape(1).GetField("Name"));
-                    Assert.False(reopened.MapLayers["TTK_Culvert"].Visible);
+                    Assert.False(reopened.Manager.MapLayers["TTK_Culvert"].Visible);
+                    var list = Field<VELVATEC.Tatuk.Controls.MapLayersListView>(reopened.Main, "_LayersListView");
+                    Field<ListView>(list, "_LayersListView").Items.Cast<ListViewItem>().Single(i => i.Tag == trails).Selected = true;
+                    Click(list, "_RemoveLayerToolStripMenuItem_Click");
+                    Assert.Null(trails.TGISLayer.Viewer);
+                    reopened.SettingsAfterClosing();
                 }
+                using (var again = TestProgram.Open(new SQLiteConnectionInfo(db.Database)))
+                    Assert.DoesNotContain(again.MapLayers, l => l.DisplayName == "trails");
             });
         }
 
@@ -332,6 +345,45 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void LayerPropertiesOpenForEachLayerAndTheirStyleAndLabelAreKeptAfterReopening()
+        {
+            using (var w = new ModuleWindow().KeepingSettings())
+            {
+                var list = Field<VELVATEC.Tatuk.Controls.MapLayersListView>(w.Main, "_LayersListView");
+                VELVATEC.Tatuk.LayerPropertiesUI properties = null;
+                foreach (ListViewItem item in Field<ListView>(list, "_LayersListView").Items)
+                {
+                    item.Selected = true;
+                    Click(list, "_LayerPropertiesToolStripMenuItem_Click");
+                    var form = Application.OpenForms.OfType<VELVATEC.Tatuk.LayerPropertiesForm>().FirstOrDefault(f => f.MapLayer == item.Tag);
+                    Assert.True(form != null, item.Text + ": " + string.Join("\n", w.Errors));
+                    if (item.Text == "FWSeg")
+                        properties = Field<VELVATEC.Tatuk.LayerPropertiesUI>(form, "_LayerPropertiesControl");
+                    else
+                        form.Close();
+                }
+                Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<Control>(properties, "_RenderingUI"), "_PropertiesGrid"), "Width", 5);
+                Click(properties, "_RenderApplyButton_Click");
+                Field<ComboBox>(Field<Control>(properties, "_LabelsUI"), "_LabelFieldCombobox").SelectedValue = "Name";
+                Click(properties, "_LabelApplyButton_Click");
+                w.Answer(f => f is VELVATEC.Tatuk.LegendBuilderForm && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel);
+                Click(properties, "_LegendBuilderButton_Click");
+                Assert.Single(w.Shown);
+                w.NoErrors();
+                Assert.Equal(new object[] { -5, "Name" }, FWSegStyle(w.Manager));
+                w.SettingsAfterClosing();
+                using (var reopened = TestProgram.Open(w.Db))
+                    Assert.Equal(new object[] { -5, "Name" }, FWSegStyle(reopened));
+            }
+
+            object[] FWSegStyle(LDCManager manager)
+            {
+                var fwSeg = ((TGIS_LayerVector)manager.MapLayers["TTK_FWSeg"].TGISLayer).Params;
+                return new object[] { fwSeg.Line.Width, fwSeg.Labels.Field };
+            }
+        }
+
+        [Fact]
         public void FoundRoadIsZoomedTo()
         {
             using (var w = new ModuleWindow())
@@ -339,6 +391,7 @@ namespace LDC.Tests
                 Click(w.Main, "_FindRoadMenuItem_Click");
                 var find = (FindRoadForm)Field<Dictionary<Type, WeifenLuo.WinFormsUI.Docking.DockContent>>(w.Main, "_ToolWindows")[typeof(FindRoadForm)];
                 Field<ComboBox>(find, "_SearchOptionComboBox").SelectedIndex = (int)FindRoadForm.RoadNameSearchOption.StartsWith;
+                Assert.True(Field<TextBox>(find, "_SearchTextBox").Width >= 100);
                 Field<TextBox>(find, "_SearchTextBox").Text = "Riv";
                 Field<Button>(find, "_SearchButton").PerformClick();
                 var grid = Field<DataGridView>(find, "_ResultsGrid");
@@ -352,6 +405,20 @@ namespace LDC.Tests
                 var zoomed = w.Manager.MainMapViewer.VisibleExtent;
                 Assert.True(zoomed.XMax - zoomed.XMin < full.XMax - full.XMin);
                 Assert.True(zoomed.XMin <= road.XMin && zoomed.XMax >= road.XMax && zoomed.YMin <= road.YMin && zoomed.YMax >= road.YMax);
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
+        public void LockedSelectionStaysWhenTheMapIsClicked()
+        {
+            using (var w = new ModuleWindow(new MapAnnotationPluginManager()))
+            {
+                SelectAnnotation(w.Window, w.Manager, 1);
+                Click(w.Main, "_LockSelectionButton_Click");
+                var road = (TGIS_ShapeArc)((TGIS_LayerVector)w.Manager.MapLayers["TTK_FWSeg"].TGISLayer).FindFirst(w.Manager.MainMapViewer.Extent, "FWSegID=1");
+                ClickMap(w.Manager, road.GetPointOnLine(road.Length() / 2, 0));
+                Assert.True(AnnotationShape(w.Manager, 1).IsSelected);
                 w.NoErrors();
             }
         }

@@ -95,7 +95,9 @@ namespace LDC.Tests
                 sign.NoErrors();
 
                 var reopened = new SQLiteConnectionInfo(sign.Db.Database);
-                Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM SIGN_Support WHERE ID = @ID AND IsNew = 1 AND IsAdjusted = 1 AND user_y <> @X", "@ID", added.ID, "@X", firstX));
+                var gps = sign.Manager.GPSHelper.Position;
+                Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM SIGN_Support WHERE ID = @ID AND IsNew = 1 AND IsAdjusted = 1 AND user_y <> @X AND ABS(user_x - @Lat) < 0.0005 AND ABS(user_y - @Lon) < 0.0005",
+                    "@ID", added.ID, "@X", firstX, "@Lat", gps.Latitude, "@Lon", gps.Longitude));
                 Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM TTK_Sign_FEA WHERE ID = @ID", "@ID", added.ID));
                 Assert.Equal(added.ID, Data(sign).CurrentSupport.ID);
             }
@@ -485,6 +487,8 @@ namespace LDC.Tests
             using (var sign = SignWindow())
             {
                 sign.Select(RoadsoftLayerType.Sign, 3);
+                var reorder = Field<Button>(sign.Window, "_ReorderSignsButton");
+                Assert.True(reorder.Width > 0 && !reorder.Bounds.IntersectsWith(Field<Button>(sign.Window, "_DefaultsButton").Bounds));
                 sign.Answer("ReorderSignsForm", f =>
                 {
                     var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(f, "_SignListSmartPropertyGrid");
@@ -492,7 +496,8 @@ namespace LDC.Tests
                         new VisualHint.SmartPropertyGrid.PropertyUpDownEventArgs(grid.FindProperty(3), VisualHint.SmartPropertyGrid.PropertyUpDownEventArgs.UpDownButtons.Up, ""));
                     f.Close();
                 });
-                sign.Click("_ReorderSignsButton_Click");
+                reorder.PerformClick();
+                Application.DoEvents();
                 sign.NoErrors();
 
                 var reopened = new SQLiteConnectionInfo(sign.Db.Database);
@@ -511,10 +516,12 @@ namespace LDC.Tests
                 Application.DoEvents();
                 Call(onTheMove, "_ConfirmSpecsButton_Click", null, EventArgs.Empty);
                 sign.Select(RoadsoftLayerType.Sign, 3);
+                Call(onTheMove, "_ToggleSideOfStreetButton_Click", null, EventArgs.Empty);
                 Call(onTheMove, "_SubmitRatingsButton_Click", null, EventArgs.Empty);
                 sign.NoErrors();
 
                 var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_Support WHERE ID = 3 AND IsAdjusted = 1 AND ABS(user_x - 42.63995) < 0.001 AND ABS(user_y + 84.55017) < 0.001"));
                 long id = Count(reopened, "SELECT LastInspID FROM SIGN_Support WHERE ID = 3");
                 Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_Inspection WHERE ID = @ID AND SupportID = 3", "@ID", id));
                 Assert.Equal(2L, Count(reopened, "SELECT COUNT(*) FROM SIGN_SignCond WHERE InspectID = @ID", "@ID", id));

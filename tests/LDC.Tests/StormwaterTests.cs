@@ -125,6 +125,8 @@ namespace LDC.Tests
                     var window = main.InstancePluginForm(Module(name));
                     Application.DoEvents();
                     Assert.True(window.Visible, name);
+                    var content = TestWindows.Property<AssetContent>(window, "AssetContent");
+                    Assert.Equal(content.ClientSize, content.SmartPropertyGrid.Size + new System.Drawing.Size(0, TestWindows.Property<Control>(content, "ButtonsPanel").Height));
                 }
                 main.Close();
             }
@@ -294,17 +296,17 @@ namespace LDC.Tests
                 var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
                 Application.DoEvents();
                 var layer = (TatukGIS.NDK.TGIS_LayerVector)manager.MapLayers["TTK_Storm_DrainageStructure"].TGISLayer;
-                Func<int, System.Drawing.Color> colour = id => ((TatukGIS.NDK.TGIS_ParamsSectionVector)typeof(TatukGIS.NDK.TGIS_LayerVector).GetMethod("ParamsFor", Any)
-                    .Invoke(layer, new object[] { layer.GetShape(Convert.ToInt32(Scalar(db, "SELECT UID FROM TTK_Storm_DrainageStructure_FEA WHERE ID = @ID", "@ID", id))) })).Marker.Color;
-                Assert.Equal(System.Drawing.Color.Red, colour(2));
+                Func<int, TatukGIS.NDK.TGIS_ParamsMarker> marker = id => ((TatukGIS.NDK.TGIS_ParamsSectionVector)typeof(TatukGIS.NDK.TGIS_LayerVector).GetMethod("ParamsFor", Any)
+                    .Invoke(layer, new object[] { layer.GetShape(Convert.ToInt32(Scalar(db, "SELECT UID FROM TTK_Storm_DrainageStructure_FEA WHERE ID = @ID", "@ID", id))) })).Marker;
+                Assert.Equal((System.Drawing.Color.Red, TatukGIS.NDK.TGIS_BrushStyle.Solid), (marker(2).Color, marker(2).Pattern));
                 Answering(DialogResult.Cancel, () => Select(manager, "TTK_Storm_DrainageStructure", 2));
                 Assert.Equal(2, window.DataManager.CurrentEntity.ID);
                 var helpers = (System.Collections.IDictionary)Field<object>(window, "_ModelListHelper");
                 var inspections = helpers.Values.Cast<ModelListInitializationHelper>().Select(h => h.Content).Single(c => c.GetType().GetGenericArguments().Contains(typeof(DrainageStructureInspection)));
                 Answering(DialogResult.OK, () => Click(inspections, "AddButton_Click"));
                 Click(window, "SaveButton_Click");
-                Assert.Equal(System.Drawing.Color.LimeGreen, colour(2));
-                Assert.Equal(System.Drawing.Color.Red, colour(1));
+                Assert.Equal((System.Drawing.Color.LimeGreen, TatukGIS.NDK.TGIS_BrushStyle.Solid), (marker(2).Color, marker(2).Pattern));
+                Assert.Equal(System.Drawing.Color.Red, marker(1).Color);
                 main.Close();
             }
             Assert.Equal(1L, Convert.ToInt64(Scalar(new SQLiteConnectionInfo(db.Database), "SELECT COUNT(*) FROM [Stormwater01.DrainageStructureInspection] WHERE AssetID = 2")));
@@ -353,12 +355,14 @@ namespace LDC.Tests
                 GpsAt(manager, 1002, 0.5);
                 AnsweringLine(0m, () => Press(window, "AddButton"));
                 first = window.DataManager.CurrentEntity.ID;
+                DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO [Network.LineSingleLinkReference] (BMP, EMP, AssetID, LayerTypeID, CorridorID, OffsetPosition, IsDeleted) VALUES (9, 9.1, @ID, 2000, 1002, 0, 0)", "@ID", first);
                 AnsweringLine(0m, () => Press(window, "AddButton"));
                 second = window.DataManager.CurrentEntity.ID;
                 Assert.NotEqual(first, second);
                 AnsweringLine(0.05m, () => Press(window, "AdjustButton"));
                 window.DataManager.CurrentEntity.GroupName = "Outfall 4";
                 Click(window, "SaveButton_Click");
+                Assert.False(TestWindows.Property<Button>(window, "NextButton").Enabled);
                 Press(window, "PrevButton");
                 Assert.Equal(first, window.DataManager.CurrentEntity.ID);
                 Click(window, "_AssetContent_DeleteLocationRequested");
@@ -475,11 +479,13 @@ namespace LDC.Tests
             Assert.Equal(("Outfall 4", 5), (pipe.GroupName, pipe.Material.ID));
         }
 
-        /// <summary>Previous and next step along the road to the neighbouring structures by mile point; the one stepped to is edited and saved.</summary>
+        /// <summary>Previous and next step along the road to the neighbouring structures by mile point, passing a custom point with a structure's ID; the one stepped to is edited and saved.</summary>
         [Fact]
         public void PreviousAndNextStepAlongTheRoadToTheNeighbouringStructures()
         {
             var db = TestDatabase.Sample();
+            DALUtils.Inline.ExecuteNonQuery(db, "INSERT INTO [Network.PointReference] (MeasurePoint, AssetID, LayerTypeID, CorridorID, IsDeleted) VALUES (@MP, 1, @Layer, 1002, 0)",
+                "@MP", 0.763, "@Layer", 1000);
             var manager = TestProgram.Open(db, Providers);
             using (var main = TestProgram.MainWindow(manager))
             {

@@ -269,7 +269,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
             /// Layer 38 of module 23, the stormwater layer; its legacy name is that layer's.
             /// </summary>
             private static LayerDefaultLookupValue Default => new LayerDefaultLookupValue(38, "Drainage Structure", "Drainage Structure", "TTK_Storm_DrainageStructure", "Stormwater",
-                TGISShapeType.ShapePoint, 0x0000FF, 1, 1, 12, 0x000000, 0, 0, 1, 100, "AssetType", 0, false, false, 1, DefaultViewMember.Pipe) { ModuleID = 23 };
+                TGISShapeType.ShapePoint, 0x0000FF, 0, 1, 12, 0x000000, 0, 0, 1, 100, "AssetType", 0, false, false, 1, DefaultViewMember.Pipe) { ModuleID = 23 };
         }
     }
 }

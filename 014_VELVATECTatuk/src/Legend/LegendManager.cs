@@ -418,6 +418,20 @@ namespace DALRINOR.Common.Utils
 			OnLegendItemsModified();
 		}
 
+		/// <summary>The point, line, polygon and label settings of <paramref name="parameters"/> as text, written as a legend file writes an item's.</summary>
+		public static string SaveParameters(VectorLayerParameters parameters)
+		{
+			return new XElement("Parameters", FEATURE_NAMES.Select(name => FeatureElement(name, FeatureOf(parameters, name)))).ToString();
+		}
+
+		/// <summary>Gives <paramref name="parameters"/> the settings <see cref="SaveParameters"/> wrote.</summary>
+		public static void LoadParameters(string text, VectorLayerParameters parameters)
+		{
+			XElement root = XElement.Parse(text);
+			foreach (string name in FEATURE_NAMES)
+				ReadFeature(root.Element(name), FeatureOf(parameters, name));
+		}
+
 		/// <summary>Deletes the legend's saved file and empties the legend.</summary>
 		public void Delete()
 		{
@@ -426,7 +440,7 @@ namespace DALRINOR.Common.Utils
 			ClearLegend();
 		}
 
-		static FeatureParameters FeatureOf(VectorLayerLegendParameters item, string featureName)
+		static FeatureParameters FeatureOf(VectorLayerParameters item, string featureName)
 		{
 			switch (featureName)
 			{

@@ -17,7 +17,7 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>The database format the scripts create; the LDC opens databases of exactly this version.</summary>
         public const string LDCDatabaseVersion = "2026.3";
 
-        private static readonly string[] FrameworkTableNames = { "zlkExportTables", "DBRoadsoftSpecs", "DBVersion" };
+        private static readonly string[] FrameworkTableNames = { "zlkExportTables", "DBVersion" };
 
         /// <summary>
         /// Creates an empty LDC database <paramref name="fileName"/>.ldcdb in <paramref name="folder"/> (the RS-to-LDC

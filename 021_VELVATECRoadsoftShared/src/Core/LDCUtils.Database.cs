@@ -18,10 +18,13 @@ namespace VELVATEC.Roadsoft.Shared
         private static readonly Regex CreatedObject = new Regex(@"CREATE\s+(?:UNIQUE\s+)?(TABLE|VIEW|INDEX)\s+(?:IF\s+NOT\s+EXISTS\s+)?(\[[^\]]+\]|[^\s(]+)", RegexOptions.IgnoreCase);
         private static readonly Regex SourceTable = new Regex(@"\b(?:FROM|JOIN)\s+(\[[^\]]+\]|[A-Za-z_][\w.]*)", RegexOptions.IgnoreCase);
 
-        /// <summary>Creates the tables that belong to no module (file and photo stores, change requests, layer defaults ...).</summary>
+        /// <summary>
+        /// Creates the tables that belong to no module (file and photo stores, change requests, layer defaults ...);
+        /// DBRoadsoftSpecs is left to PopulateRoadsoftSpecsTable, which creates it with its row.
+        /// </summary>
         public static void CreateCommonTables(SQLiteConnectionInfo liteConnectionInfo)
         {
-            foreach (var table in LDCTableDefinitions.ModuleTableList.Where(t => t.Module == RoadsoftModuleType.Unspecified))
+            foreach (var table in LDCTableDefinitions.ModuleTableList.Where(t => t.Module == RoadsoftModuleType.Unspecified && t.TableName != "DBRoadsoftSpecs"))
                 CreateDBTable(liteConnectionInfo, table.CreateScript, table.TableName);
         }
 

@@ -141,7 +141,8 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>
         /// Copies the office file store's documents and photos that are linked to features (FS_FileStore, FS_Features)
         /// into the field database, and each file as &lt;hash&gt;.FSF into the LDCFiles folder beside the database
-        /// <paramref name="storagePathWithFilename"/> (its path without extension), where the LDC reads them.
+        /// <paramref name="storagePathWithFilename"/> (its path without extension), where the LDC reads them. The rows take
+        /// Status 0, which the LDC reads as "from the office" (1 is added in the LDC, 2 deleted there).
         /// </summary>
         public static void PopulateDocAssetStoreTable(SQLiteConnectionInfo liteConnectionInfo, SqlDBConnectionInfo rsConnectionInfo, string storagePathWithFilename)
         {
@@ -151,8 +152,8 @@ namespace VELVATEC.Roadsoft.Shared
 
             const string linked = "EXISTS (SELECT 1 FROM dbo.FS_Features f WHERE f.FSID = fs.ID)";
             using (DataTable store = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo,
-                "SELECT fs.ID, fs.Hash, fs.OriginalFilename, fs.AddedDate, fs.AddedByRSUSer, fs.AddedByUser, fs.Comment, fs.Status FROM dbo.FS_FileStore fs WHERE " + linked))
-            using (DataTable features = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo, "SELECT FSID, ModuleID, FeatureID, Status FROM dbo.FS_Features"))
+                "SELECT fs.ID, fs.Hash, fs.OriginalFilename, fs.AddedDate, fs.AddedByRSUSer, fs.AddedByUser, fs.Comment, 0 AS Status FROM dbo.FS_FileStore fs WHERE " + linked))
+            using (DataTable features = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(rsConnectionInfo, "SELECT FSID, ModuleID, FeatureID, 0 AS Status FROM dbo.FS_Features"))
             {
                 foreach (DataRow row in store.Rows)
                 {

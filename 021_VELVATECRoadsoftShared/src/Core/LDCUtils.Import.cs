@@ -63,11 +63,25 @@ Has every member of the rating team attended the training?";
 
         private static void ImportDrivewayData(SqlTransaction trans)
         {
+            ImportZLK.PopulateDrivewayZLK(trans, "#LDC_");
+            Inline.ExecuteNonQuery(trans, @"ALTER TABLE #LDC_Driveway ADD FoundMatch BIT NULL DEFAULT 0, OldID INT NULL DEFAULT 0, NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_TTK_Driveway_FEA ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;");
             Procs.ExecuteNonQuery(trans, "dbo.LDC_DrivewayImport", 300);
         }
 
         private static void ImportGuardrailData(SqlTransaction trans)
         {
+            // The user-defined (Generic) lists are merged only when the labels match, as for roads.
+            bool userFieldsMatch = SharedUtils.TempTableExists(trans, "#LDC_GRAIL_GenericRef") && (int)Inline.GetScalar(trans, @"SELECT COUNT(*) FROM #LDC_GRAIL_GenericRef tmp
+                INNER JOIN GRAIL_GenericRef gen ON tmp.LblGen1=gen.LblGen1 AND tmp.LblGen2=gen.LblGen2 AND tmp.LblGen3=gen.LblGen3 AND tmp.LblGen4=gen.LblGen4") > 0;
+            ImportZLK.PopulateGuardrailZLK(trans, "#LDC_", userFieldsMatch, "dbo", true);
+            Inline.ExecuteNonQuery(trans, @"ALTER TABLE #LDC_Grail ADD FoundMatch BIT NULL DEFAULT 0, OldID INT NULL DEFAULT 0, NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_GRAIL_Material ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_GRAIL_Inspection ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_GRAIL_Maintenance ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_GRAIL_WorkOrder ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_GRAIL_WOGrail ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
+ALTER TABLE #LDC_TTK_Grail_FEA ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;");
             Procs.ExecuteNonQuery(trans, "dbo.LDC_GuardrailImport", 300);
         }
 

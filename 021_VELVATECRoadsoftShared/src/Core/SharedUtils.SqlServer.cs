@@ -20,11 +20,11 @@ namespace VELVATEC.Roadsoft.Shared
                 return table.AsEnumerable().Select(r => System.Convert.ToInt32(r["ID"])).ToList();
         }
 
-        /// <summary>IDs of the road segments that have no shape in the road segment layer.</summary>
+        /// <summary>Framework segment IDs (FWSegID) of the road segments that have no shape in the road segment layer.</summary>
         public static List<int> GetListOfSegmentShapesToRebuild(SqlTransaction transaction)
         {
-            using (var table = DALUtils.Inline.GetDataTable(transaction, MissingShapesQuery("dbo.ROAD_Segment", "TTK_RptSeg_FEA")))
-                return table.AsEnumerable().Select(r => System.Convert.ToInt32(r["ID"])).ToList();
+            using (var table = DALUtils.Inline.GetDataTable(transaction, "SELECT DISTINCT d.FWSegID FROM dbo.ROAD_Segment d WHERE NOT EXISTS (SELECT 1 FROM RSUser.TTK_RptSeg_FEA s WHERE s.ID = d.ID)"))
+                return table.AsEnumerable().Select(r => System.Convert.ToInt32(r["FWSegID"])).ToList();
         }
 
         private static string MissingShapesQuery(string dataTable, string shapeTable)

@@ -841,7 +841,8 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             Controls.Add(SmartPropertyGrid);
             Controls.Add(ButtonsPanel);
             Dock = DockStyle.Fill;
-            AutoSize = true;
+            // Mono lays out an auto-sized form's controls only when the form grows, so the docked grid kept its first size.
+            AutoSize = false;
 
             HideOnClose = false;
             CloseButton = false;

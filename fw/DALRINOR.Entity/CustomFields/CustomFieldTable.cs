@@ -205,7 +205,7 @@ namespace DALRINOR.Entity.Storage
         internal void SaveInstance(CustomFieldTableInstance instance, int id, string guid)
         {
             instance.ID = id;
-            if (guid != null)
+            if (!string.IsNullOrEmpty(guid))
                 instance.Guid = guid;
             var columns = instance.CustomColumns.Where(c => c.IsActive).ToList();
             var parameters = new List<object> { "@ID", id, "@Guid", (object)instance.Guid ?? string.Empty };

@@ -151,9 +151,11 @@ namespace TatukGIS.NDK
             return same(line1.A, line2.A) || same(line1.A, line2.B) || same(line1.B, line2.A) || same(line1.B, line2.B);
         }
 
-        public static double GisStrToLatitude(string text) => ParseAngle(text, 'S');
+        /// <summary>The latitude in radians, as the kernel gives it.</summary>
+        public static double GisStrToLatitude(string text) => ParseAngle(text, 'S') * Math.PI / 180;
 
-        public static double GisStrToLongitude(string text) => ParseAngle(text, 'W');
+        /// <summary>The longitude in radians, as the kernel gives it.</summary>
+        public static double GisStrToLongitude(string text) => ParseAngle(text, 'W') * Math.PI / 180;
 
         /// <summary>Decimal degrees from "42.5", "42 30 00 N", "42°30'00\"N" or "-83:15:30"; the negative hemisphere letter negates.</summary>
         private static double ParseAngle(string text, char negative)

@@ -1,5 +1,6 @@
 // Stand-in for the TatukGIS DK.NET WinForms viewer: a control that draws the visible vector layers plainly with GDI+,
-// converts screen and map coordinates, zooms, pans, selects by click and prints.
+// converts screen and map coordinates, zooms, pans and prints. In Select mode a click selects nothing by itself: the
+// program's MouseUp handlers select, as with the kernel.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -358,30 +359,8 @@ namespace TatukGIS.NDK.WinForms
                         Zoom = _Zoom * 2;
                     }
                 }
-                else if (Mode == TGIS_ViewerMode.Select)
-                {
-                    SelectAt(e.Location, (ModifierKeys & Keys.Control) != 0);
-                }
             }
             base.OnMouseUp(e);
-        }
-
-        /// <summary>Selects the nearest shape within 5 pixels on the topmost vector layer that has one.</summary>
-        private void SelectAt(Point location, bool add)
-        {
-            var ptg = ScreenToMap(location);
-            foreach (var layer in Items.Reverse().OfType<TGIS_LayerVector>())
-            {
-                var shape = layer.Locate(ptg, 5 / _Zoom);
-                if (shape == null) continue;
-                if (!add)
-                {
-                    foreach (var other in Items.OfType<TGIS_LayerVector>().SelectMany(l => l.LiveShapes).Where(s => s.IsSelected && s != shape)) other.IsSelected = false;
-                }
-                shape.IsSelected = !shape.IsSelected || !add;
-                Invalidate();
-                return;
-            }
         }
 
         #endregion

@@ -112,8 +112,9 @@ namespace DALRINOR.Common.DB.PCL
             #endregion
 
             #region GetDataSet / GetDataReader
-            public DataSet GetDataSet(IDBConnectionProvider provider, string sql, int commandTimeoutSeconds, params object[] nameValuePairs) => OnProvider(provider, false, sql, commandTimeoutSeconds, nameValuePairs, Set);
-            public DataSet GetDataSet(IDBConnectionProvider provider, bool inTransaction, string sql, int commandTimeoutSeconds, params object[] nameValuePairs) => OnProvider(provider, inTransaction, sql, commandTimeoutSeconds, nameValuePairs, Set);
+            /// <summary>Reads <paramref name="tableCount"/> result tables, in the order the SQL returns them.</summary>
+            public DataSet GetDataSet(IDBConnectionProvider provider, string sql, int tableCount, params object[] nameValuePairs) => OnProvider(provider, false, sql, null, nameValuePairs, c => Set(c, tableCount));
+            public DataSet GetDataSet(IDBConnectionProvider provider, bool inTransaction, string sql, int tableCount, params object[] nameValuePairs) => OnProvider(provider, inTransaction, sql, null, nameValuePairs, c => Set(c, tableCount));
 
             /// <summary>
             /// Opens a reader on the caller's connection (opened here if closed); the caller disposes the reader and
@@ -210,11 +211,14 @@ namespace DALRINOR.Common.DB.PCL
                 return table;
             }
 
-            private static DataSet Set(DbCommand command)
+            private static DataSet Set(DbCommand command, int tableCount)
             {
                 var set = new DataSet();
+                var tables = new DataTable[tableCount];
+                for (var i = 0; i < tableCount; i++)
+                    tables[i] = set.Tables.Add();
                 using (var adapter = CreateAdapter(command))
-                    adapter.Fill(set);
+                    adapter.Fill(0, 0, tables);
                 return set;
             }
 

@@ -10,6 +10,16 @@ namespace DALRINOR.Common.WinForms
 	/// </summary>
 	public class DALRINORBaseForm : Form
 	{
+		/// <summary>The resolution of the form's screen (Mono's WinForms has no Control.DeviceDpi).</summary>
+		public new int DeviceDpi
+		{
+			get
+			{
+				using (var graphics = CreateGraphics())
+					return (int)graphics.DpiX;
+			}
+		}
+
 		protected override void OnLoad(EventArgs e)
 		{
 			this.SetDockPanelGlobalTheme();

@@ -31,7 +31,7 @@ namespace DALRINOR.LDC.Sidewalk
             new DBContextManager(om, om.LanguageService);
             DBContextManager.InitializeEntityDBInitializer(EntityDBInitializer.For(typeof(WorkOrder), om.LanguageService), om.ConnectionProvider, om, nameof(SidewalkDBContext));
             om.InitializeLDCCrudMechanics();
-            LDCCrudMechanicHelper.InitializeLDCCrudMechanics(new IDBSet[] { om.WorkOrderDBSet });
+            LDCCrudMechanicHelper.InitializeLDCCrudMechanics(new IDBSet[] { om.WorkOrderDBSet, om.Sidewalk });
 
             var lookupManagers = EnhancedLookupTableEditForm.LookupManagerDictionary ?? new Dictionary<string, ILookupManager>();
             lookupManagers[RoadsoftModuleType.Sidewalk.Name] = Lookups.Instance;

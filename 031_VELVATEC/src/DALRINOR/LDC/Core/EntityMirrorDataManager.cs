@@ -841,7 +841,7 @@ namespace DALRINOR.LDC.Core
             var sqlNewFlankingTmpl = $@"
                SELECT {layerTableName}.uid, {pointRefTable}.{mpColNm} 
                   FROM {pointRefTable} 
-                  INNER JOIN {layerTableName} ON {pointRefTable}.{assetColNm}= {layerTableName}.ID 
+                  INNER JOIN {layerTableName} ON {pointRefTable}.{assetColNm}= {layerTableName}.ID AND {pointRefTable}.LayerTypeID = @LayerTypeID 
                   WHERE {pointRefTable}.IsDeleted = 0 
                      AND {pointRefTable}.{corrColNm} = @PRNo 
                      {{0}} 
@@ -862,7 +862,7 @@ namespace DALRINOR.LDC.Core
 
             // The arguments are name/value pairs. @ID keeps the current asset out of its own
             // neighbour list.
-            object[] args = { "@PRNo", currEntity.PointReference.CorridorID, "@MP", currEntity.PointReference.MeasurePoint, "@ID", CurrentEntity.ID };
+            object[] args = { "@PRNo", currEntity.PointReference.CorridorID, "@MP", currEntity.PointReference.MeasurePoint, "@ID", CurrentEntity.ID, "@LayerTypeID", _ShapeDBSet.RoadsoftLayerType.ID };
 
             using (DataTable flankTable = DALUtils.Inline.GetDataTable(LDCManager.ConnectionInfo, sqlNewFlankingPrev, args))
             {
@@ -937,7 +937,7 @@ namespace DALRINOR.LDC.Core
             var sqlNewFlankingTmpl = $@"
                SELECT {layerTableName}.uid, {lineRefTable}.{bmpColNm}, {lineRefTable}.{empColNm} 
                   FROM {lineRefTable} 
-                  INNER JOIN {layerTableName} ON {lineRefTable}.{assetColNm}= {layerTableName}.ID 
+                  INNER JOIN {layerTableName} ON {lineRefTable}.{assetColNm}= {layerTableName}.ID AND {lineRefTable}.LayerTypeID = @LayerTypeID 
                   WHERE {lineRefTable}.IsDeleted = 0 
                      AND {lineRefTable}.{corrColNm} = @PRNo 
                      {{0}} 
@@ -962,7 +962,7 @@ namespace DALRINOR.LDC.Core
                 currEntity.LineReference.CorridorID,
                 currEntity.LineReference.SegmentName);
 
-            object[] args = { "@PRNo", currEntity.LineReference.CorridorID, "@BMP", currEntity.LineReference.BMP, "@EMP", currEntity.LineReference.EMP, "@ID", CurrentEntity.ID, "@Offset", currEntity.LineReference.OffsetPosition };
+            object[] args = { "@PRNo", currEntity.LineReference.CorridorID, "@BMP", currEntity.LineReference.BMP, "@EMP", currEntity.LineReference.EMP, "@ID", CurrentEntity.ID, "@Offset", currEntity.LineReference.OffsetPosition, "@LayerTypeID", _ShapeDBSet.RoadsoftLayerType.ID };
 
             using (DataTable flankTable = DALUtils.Inline.GetDataTable(LDCManager.ConnectionInfo, sqlNewFlankingPrev, args))
             {

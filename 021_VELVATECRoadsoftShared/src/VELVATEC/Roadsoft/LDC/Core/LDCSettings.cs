@@ -31,6 +31,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
         [DataMember] private Dictionary<string, string> _ExternalLayers;
         [DataMember] private Dictionary<string, bool> _LayerVisibility;
         [DataMember] private Dictionary<string, string> _MapLegends;
+        [DataMember] private Dictionary<string, string> _LayerStyles;
         [DataMember] private string _SignLegend;
         [DataMember] private bool _RetroLegend;
         [DataMember] private bool? _DockLockState;
@@ -188,6 +189,9 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
         /// <summary>Legend files chosen for map layers: layer name to legend file path.</summary>
         public Dictionary<string, string> MapLegends => _MapLegends ?? (_MapLegends = new Dictionary<string, string>());
+
+        /// <summary>Point, line, polygon and label settings set on map layers: layer name to the settings as text.</summary>
+        public Dictionary<string, string> LayerStyles => _LayerStyles ?? (_LayerStyles = new Dictionary<string, string>());
 
         /// <summary>Name of the renderer the sign layer is drawn with.</summary>
         public string SignLegend

@@ -15,7 +15,7 @@ namespace DALRINOR.LDC.Sidewalk.Forms
     {
         private readonly SidewalkApp _App;
         private readonly ListBox _List = new ListBox { Dock = DockStyle.Fill, DisplayMember = "DisplayValue" };
-        private readonly ComboBox _Values = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 200, DisplayMember = "Description" };
+        private readonly ComboBox _Values = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top, DisplayMember = "Description" };
         private readonly Button _AddButton = new Button { Text = "Add", AutoSize = true };
         private readonly Button _RemoveButton = new Button { Text = "Remove", AutoSize = true };
         private readonly Button _EditListButton = new Button { Text = "Edit List...", AutoSize = true };
@@ -25,9 +25,10 @@ namespace DALRINOR.LDC.Sidewalk.Forms
             _App = app;
             Text = TabText = "Obstructions";
             CloseButtonVisible = false;
-            var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true, Controls = { _Values, _AddButton, _RemoveButton, _EditListButton } };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false, Controls = { _AddButton, _RemoveButton, _EditListButton } };
             Controls.Add(_List);
             Controls.Add(buttons);
+            Controls.Add(_Values);
             _AddButton.Click += (sender, args) => AddObstruction();
             _RemoveButton.Click += (sender, args) => RemoveObstruction();
             _EditListButton.Click += (sender, args) =>

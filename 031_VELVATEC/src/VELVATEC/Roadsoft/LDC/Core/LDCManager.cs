@@ -39,6 +39,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
         private bool _IsGPSRunning;
         private bool _IsSelectionLocked;
         private bool _LayersOnViewer;
+        /// <summary>The layers in MapLayers, so that HandleLayerRemoved knows which one left.</summary>
+        private readonly System.Collections.Generic.List<MapLayer> _ListedLayers = new System.Collections.Generic.List<MapLayer>();
         private int _CurrentSegmentUID;
 
         public LDCManager() : base(new LDCMapLayerTypeComparer())
@@ -279,6 +281,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
         private void CloseDatabase()
         {
             DisposeGPSHelper();
+            _LayersOnViewer = false;
 
             foreach (var layer in MapLayers.ToList())
             {
@@ -293,7 +296,6 @@ namespace VELVATEC.Roadsoft.LDC.Core
             GPSScratchMapLayer = null;
             SmartSelectMapLayer = null;
             _GPSSnapMapLayer = null;
-            _LayersOnViewer = false;
             ActiveLayer = null;
 
             _ConnectionInfo = null;
@@ -347,7 +349,7 @@ namespace VELVATEC.Roadsoft.LDC.Core
         /// <summary>
         /// One LDCSqlMapLayer per TTK_ layer of the database and per layer [dbo.zlkMAP_LayerDefaults] registers (the
         /// entity-mirror modules' tables keep their own names), and the user's external file layers, put on the main map
-        /// with the saved visibility and legends; then the hidden and scratch layers the GPS and modules work on.
+        /// with the saved visibility, legends and styles; then the hidden and scratch layers the GPS and modules work on.
         /// </summary>
         private void LoadMapLayers(IDBConnectionProvider connection)
         {
@@ -445,6 +447,13 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 }
             }
             layer.LegendManager.Saved += (sender, e) => Settings.MapLegends[layer.Name] = e.FilePath;
+
+            var style = layer.VectorParameters;
+            if (Settings.LayerStyles.TryGetValue(layer.Name, out string kept))
+                DALRINOR.Common.Utils.LegendManager.LoadParameters(kept, style);
+            PropertyChangedEventHandler keep = (sender, e) => Settings.LayerStyles[layer.Name] = DALRINOR.Common.Utils.LegendManager.SaveParameters(style);
+            foreach (var feature in new FeatureParameters[] { style.Point, style.Line, style.Polygon, style.Labels })
+                feature.PropertyChanged += keep;
         }
 
         /// <summary>Keeps a layer's visibility in the settings, so the map looks the same next time.</summary>
@@ -478,8 +487,28 @@ namespace VELVATEC.Roadsoft.LDC.Core
         protected override void HandleLayerAdded(MapLayer mapLayer)
         {
             base.HandleLayerAdded(mapLayer);
+            _ListedLayers.Add(mapLayer);
             if (_LayersOnViewer && !mapLayer.IsOnViewer)
                 mapLayer.AddLayerToViewer(MainMapViewer);
+        }
+
+        /// <summary>
+        /// A layer taken out of the list while the database is open leaves the main map, and a file layer is no longer restored
+        /// from the settings.
+        /// </summary>
+        protected override void HandleLayerRemoved(int removedItemIndex)
+        {
+            base.HandleLayerRemoved(removedItemIndex);
+            foreach (var layer in _ListedLayers.Except(MapLayers).ToList())
+            {
+                _ListedLayers.Remove(layer);
+                if (!_LayersOnViewer)
+                    continue;
+                layer.RemoveLayerFromMap();
+                foreach (var external in Settings.ExternalLayers.Where(e => (layer as FileMapLayer)?.Filename == Path.GetFullPath(e.Value)).ToList())
+                    Settings.ExternalLayers.Remove(external.Key);
+                SaveSettings();
+            }
         }
 
         #endregion

@@ -68,6 +68,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
             _SaveButton.Click += SaveButton_Click;
             ldcManager.RaiseDefaultsForm += LDCManager_RaiseDefaultsForm;
             ldcManager.ControlKeyPressed += LDCManager_ControlKeyPressed;
+            ResetDelegate = ResetDockPanelState;
+            LockDelegate = SetLockPanelState;
         }
 
         /// <summary>The module's forms, docked in this order; the first is activated.</summary>
@@ -184,6 +186,20 @@ namespace VELVATEC.Roadsoft.LDC.Core
         protected void ShowCurrentAsset()
         {
             _SelectedLabel.Text = CurrentAssetText() ?? _NoSelection;
+        }
+
+        /// <summary>The window keeps no saved layout: its forms go back to the documents they open as.</summary>
+        private void ResetDockPanelState()
+        {
+            foreach (DockContent form in Forms)
+                form.Show(_DockPanel, DockState.Document);
+            Forms.First().Activate();
+        }
+
+        private void SetLockPanelState()
+        {
+            foreach (DockPane pane in _DockPanel.Panes)
+                pane.AllowDockDragAndDrop = LDCManager.Settings.DockLockState;
         }
 
         private void PluginMapLayer_SelectionChanged(object sender, EventArgs e)
