@@ -74,7 +74,9 @@ namespace VELVATEC.Roadsoft.LDC
                 window = _PluginManager.InstancePluginMainForm(moduleType);
                 window.FormClosed += (sender, e) => _ModuleWindows.Remove(moduleType);
                 _ModuleWindows[moduleType] = window;
+                int designed = window.ClientSize.Width;
                 window.Show(_DockPanel, DockState.DockRight);
+                WidenDock(window, designed);
             }
             else
             {
@@ -330,11 +332,27 @@ namespace VELVATEC.Roadsoft.LDC
         {
             int designed = 0;
             ShowDockable(() => { var form = new FindRoadForm(_LDCManager); designed = form.ClientSize.Width; return form; }, DockState.DockLeft);
-            // A new form gets the width it was laid out for: the left dock is widened by what it lacks (a portion above 1 is in pixels).
-            var find = designed > 0 ? _ToolWindows[typeof(FindRoadForm)] : null;
-            if (find?.DockState == DockState.DockLeft && find.ClientSize.Width < designed)
-                _DockPanel.DockLeftPortion = _DockPanel.DockWindows[DockState.DockLeft].Width + designed - find.ClientSize.Width;
+            if (designed > 0)
+                WidenDock(_ToolWindows[typeof(FindRoadForm)], designed);
         }
+
+        /// <summary>
+        /// A window newly docked on the left or right gets the width it was laid out for (its client width before it was shown),
+        /// and more where a table in it needs more for its columns (the Linear Marks form's buttons): its dock is widened by what
+        /// it lacks (a portion above 1 is in pixels).
+        /// </summary>
+        private void WidenDock(DockContent window, int designed)
+        {
+            int lack = Math.Max(designed - window.ClientSize.Width, TableLack(window));
+            if (lack > 0 && window.DockState == DockState.DockLeft)
+                _DockPanel.DockLeftPortion = _DockPanel.DockWindows[DockState.DockLeft].Width + lack;
+            else if (lack > 0 && window.DockState == DockState.DockRight)
+                _DockPanel.DockRightPortion = _DockPanel.DockWindows[DockState.DockRight].Width + lack;
+        }
+
+        /// <summary>How much the visible tables in <paramref name="control"/> lack for their columns (0 when they fit).</summary>
+        private static int TableLack(Control control) => control.Controls.Cast<Control>().Select(c => Math.Max(TableLack(c),
+            c is TableLayoutPanel table && table.Visible ? table.GetColumnWidths().Sum() - table.Width : 0)).DefaultIfEmpty(0).Max();
 
         private void _AddLayerMenuItem_Click(object sender, EventArgs e)
         {

@@ -347,13 +347,53 @@ namespace LDC.Tests
                 grid.Rows[1].Selected = true;
                 Call(docs, "ToolStripMenuItemDelete_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Change File Name? | ", "Delete Document | " }, dialogs.Seen.Select(d => d.Substring(0, d.IndexOf(" | ") + 3)));
+                dialogs.Dispose();
+                Assert.Equal(1L, Count(db, "SELECT COUNT(*) FROM FS_FileStore WHERE OriginalFileName = 'base report.txt'"));
+
+                string[] details = null;
+                void Details(Action<VisualHint.SmartPropertyGrid.PropertyGrid> act)
+                {
+                    bool done = false;
+                    // The list is reloaded when Details closes; a reload asked for while thumbnails load leaves it empty.
+                    PumpUntil(() => !Field<System.ComponentModel.BackgroundWorker>(docs, "backgroundWorker").IsBusy && grid.Rows.Count == 1);
+                    grid.Rows[0].Selected = true;
+                    using (var shown = new Dialogs(form =>
+                    {
+                        if (!(form is VELVATEC.LDC.Core.DocAssetInfoForm))
+                            return false;
+                        var info = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(form, "_InfoGrid");
+                        if (!done && info.LastProperty.Property?.DisplayName == "Comment")
+                        {
+                            done = true;
+                            act(info);
+                            form.Close();
+                        }
+                        return true;
+                    }))
+                    {
+                        Click(docs, "ToolStripMenuItemDetails_Click");
+                        Assert.True(shown.Seen.Count == 0, string.Join("\n", shown.Seen));
+                    }
+                }
+                Details(info =>
+                {
+                    foreach (var (label, text) in new[] { ("Comment", "kerb side"), ("Filename", "kerb report.txt") })
+                    {
+                        Call(info, "ShowEditor", Row(info, label).Property);
+                        Field<Control>(info, "_Editor").Text = text;
+                        Call(info, "HideEditor", true);
+                    }
+                    PumpUntil(() => Count(db, "SELECT COUNT(*) FROM FS_FileStore WHERE Comment = 'kerb side'") == 1, "the details were not saved");
+                });
+                Details(info => details = new[] { "Filename", "Comment" }.Select(label => Row(info, label).Property.Value.DisplayString).ToArray());
+                Assert.Equal(new[] { "kerb report.txt", "kerb side" }, details);
                 main.Close();
             }
 
             var reopened = new DALRINOR.Entity.Storage.SQLite.SQLiteConnectionInfo(db.Database);
-            var stored = DALUtils.Inline.GetDataTable(reopened, "SELECT s.ID, s.OriginalFileName, s.Hash FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID " +
+            var stored = DALUtils.Inline.GetDataTable(reopened, "SELECT s.ID, s.OriginalFileName, s.Comment, s.Hash FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID " +
                 "WHERE f.ModuleID = @Module AND f.FeatureID = 1 AND f.Status <> 2", "@Module", DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign.ID).Rows.Cast<System.Data.DataRow>().Single();
-            Assert.Equal("base report.txt", stored["OriginalFileName"]);
+            Assert.Equal(new object[] { "kerb report.txt", "kerb side" }, new[] { stored["OriginalFileName"], stored["Comment"] });
             string storedFile = Path.Combine(manager.FileStoreDirectory, stored["Hash"] + ".FSF");
             Assert.Equal(new[] { storedFile }, Directory.GetFiles(manager.FileStoreDirectory));
             Assert.Equal("cracked base", File.ReadAllText(storedFile));

@@ -46,6 +46,19 @@ namespace LDC.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Opens Layer Properties for <paramref name="layer"/> from the Layers list; null when it does not open.</summary>
+        static VELVATEC.Tatuk.LayerPropertiesUI LayerProperties(MainForm main, VELVATEC.Tatuk.MapLayer layer)
+        {
+            var list = Field<VELVATEC.Tatuk.Controls.MapLayersListView>(main, "_LayersListView");
+            Field<ListView>(list, "_LayersListView").Items.Cast<ListViewItem>().Single(i => i.Tag == layer).Selected = true;
+            Click(list, "_LayerPropertiesToolStripMenuItem_Click");
+            var form = Application.OpenForms.OfType<VELVATEC.Tatuk.LayerPropertiesForm>().FirstOrDefault(f => f.MapLayer == layer);
+            return form == null ? null : Field<VELVATEC.Tatuk.LayerPropertiesUI>(form, "_LayerPropertiesControl");
+        }
+
+        static VisualHint.SmartPropertyGrid.PropertyGrid RenderGrid(VELVATEC.Tatuk.LayerPropertiesUI properties) =>
+            Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<Control>(properties, "_RenderingUI"), "_PropertiesGrid");
+
         /// <summary>Runs a test that writes the user's settings file, then puts the file back as it was for the other tests.</summary>
         static void KeepingSettings(Action test)
         {
@@ -294,6 +307,9 @@ namespace LDC.Tests
                         return true;
                     });
                     Click(w.Main, "_AddLayerMenuItem_Click");
+                    var added = LayerProperties(w.Main, w.Manager.MapLayers.Single(l => l.DisplayName == "trails"));
+                    Edit(RenderGrid(added), "Width", 7);
+                    Click(added, "_RenderApplyButton_Click");
                     w.Manager.MapLayers["TTK_Culvert"].Visible = false;
                     w.NoErrors();
                 }
@@ -303,6 +319,7 @@ namespace LDC.Tests
                     var trails = reopened.Manager.MapLayers.Single(l => l.DisplayName == "trails");
                     Assert.True(trails.Visible);
                     Assert.Equal("Creek trail", ((TGIS_LayerVector)trails.TGISLayer).GetShape(1).GetField("Name"));
+                    Assert.Equal(-7, ((TGIS_LayerVector)trails.TGISLayer).Params.Line.Width);
                     Assert.False(reopened.Manager.MapLayers["TTK_Culvert"].Visible);
                     var list = Field<VELVATEC.Tatuk.Controls.MapLayersListView>(reopened.Main, "_LayersListView");
                     Field<ListView>(list, "_LayersListView").Items.Cast<ListViewItem>().Single(i => i.Tag == trails).Selected = true;
@@ -362,24 +379,35 @@ namespace LDC.Tests
                     else
                         form.Close();
                 }
-                Edit(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<Control>(properties, "_RenderingUI"), "_PropertiesGrid"), "Width", 5);
+                Edit(RenderGrid(properties), "Width", 5);
                 Click(properties, "_RenderApplyButton_Click");
+                var culvert = LayerProperties(w.Main, w.Manager.MapLayers["TTK_Culvert"]);
+                Edit(RenderGrid(culvert), "Color", System.Drawing.Color.Red);
+                Click(culvert, "_RenderApplyButton_Click");
                 Field<ComboBox>(Field<Control>(properties, "_LabelsUI"), "_LabelFieldCombobox").SelectedValue = "Name";
                 Click(properties, "_LabelApplyButton_Click");
                 w.Answer(f => f is VELVATEC.Tatuk.LegendBuilderForm && (f.DialogResult = DialogResult.Cancel) == DialogResult.Cancel);
                 Click(properties, "_LegendBuilderButton_Click");
                 Assert.Single(w.Shown);
                 w.NoErrors();
-                Assert.Equal(new object[] { -5, "Name" }, FWSegStyle(w.Manager));
+                var kept = new object[] { -5, "Name", System.Drawing.Color.Red, CulvertMarker(w.Manager).Size };
+                Assert.Equal(kept, Style(w.Manager));
                 w.SettingsAfterClosing();
-                using (var reopened = TestProgram.Open(w.Db))
-                    Assert.Equal(new object[] { -5, "Name" }, FWSegStyle(reopened));
+                using (var reopened = new ModuleWindow(TestProgram.Open(w.Db)))
+                {
+                    Assert.Equal(kept, Style(reopened.Manager));
+                    foreach (string layer in new[] { "TTK_FWSeg", "TTK_Culvert" })
+                        Assert.True(LayerProperties(reopened.Main, reopened.Manager.MapLayers[layer]) != null, layer + ": " + string.Join("\n", reopened.Errors));
+                    reopened.NoErrors();
+                }
             }
 
-            object[] FWSegStyle(LDCManager manager)
+            TGIS_ParamsMarker CulvertMarker(LDCManager manager) => ((TGIS_LayerVector)manager.MapLayers["TTK_Culvert"].TGISLayer).Params.Marker;
+
+            object[] Style(LDCManager manager)
             {
                 var fwSeg = ((TGIS_LayerVector)manager.MapLayers["TTK_FWSeg"].TGISLayer).Params;
-                return new object[] { fwSeg.Line.Width, fwSeg.Labels.Field };
+                return new object[] { fwSeg.Line.Width, fwSeg.Labels.Field, CulvertMarker(manager).Color, CulvertMarker(manager).Size };
             }
         }
 

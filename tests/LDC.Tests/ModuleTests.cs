@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL;
 using Xunit;
@@ -6,7 +7,7 @@ using CulvertModel = VELVATEC.Roadsoft.Culvert.OM.PCL.Culvert;
 
 namespace LDC.Tests
 {
-    /// <summary>The modules' jobs on the sample database, through the data layers their windows set up when they open.</summary>
+    /// <summary>The modules' jobs on the sample database, through the data layers their windows set up when they open; the room their windows get in the main window.</summary>
     public class ModuleTests
     {
         static long Scalar(IDBConnectionProvider db, string sql, params object[] args) =>
@@ -77,6 +78,31 @@ namespace LDC.Tests
 
             Assert.Equal("End terminal bent", new VELVATEC.Roadsoft.Guardrail.OM.Guardrail(1).Memo);
             Assert.Equal(1, Scalar(db, "SELECT IsUpdated FROM Grail WHERE ID = @ID", "@ID", 1));
+        }
+
+        /// <summary>The buttons of the form lie inside the main window with a width.</summary>
+        static void InsideMain(ModuleWindow w, Control form, params string[] buttons)
+        {
+            var main = w.Main.RectangleToScreen(w.Main.ClientRectangle);
+            foreach (var name in buttons)
+            {
+                var button = TestWindows.Field<Button>(form, name);
+                var bounds = button.RectangleToScreen(button.ClientRectangle);
+                Assert.True(bounds.Width > 0 && main.Contains(bounds), name + " " + bounds + " outside " + main);
+            }
+        }
+
+        [Fact]
+        public void SignAndLinearMarkWindowsAreDockedWideEnoughForTheirButtons()
+        {
+            using (var w = new ModuleWindow(new VELVATEC.Roadsoft.LDC.Sign.SignPluginManager(), new VELVATEC.LDC.PavementMark.Linear.LinearPavementMarkPluginManager()))
+            {
+                InsideMain(w, w.Window, "_DefaultsButton", "_ReorderSignsButton", "_SaveButton");
+                var linear = w.Main.InstancePluginForm(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.LinearPavementMarking);
+                Application.DoEvents();
+                InsideMain(w, TestWindows.Property<Form>(linear, "LinearMarkDataCollectForm"), "_SaveButton");
+                w.NoErrors();
+            }
         }
     }
 }

@@ -380,11 +380,15 @@ namespace LDC.Tests
             using (var sign = SignWindow())
             {
                 sign.Manager.Settings.SignLegend = "Status";
+                // The retro pane is slid out first, as its tab does: its button is enabled by the sign selected once it is loaded.
+                var retro = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_RetroForm");
+                retro.DockPanel.ActiveAutoHideContent = retro;
+                Application.DoEvents();
                 sign.Select(RoadsoftLayerType.Sign, 3);
                 Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
                 Application.DoEvents();
                 int signID = Data(sign).CurrentSign.ID;
-                var retro = Field<object>(sign.Window, "_RetroForm");
+                Assert.True(Field<Button>(retro, "_AddRetroMeasurementButton").Enabled);
                 AnswerGrid(sign, "RetroAssessmentForm", (-2, (short)20), (-3, (short)30), (-4, "RM-922"));
                 Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
                 AnswerGrid(sign, "RetroAssessmentForm", (-2, (short)250));

@@ -418,10 +418,11 @@ namespace DALRINOR.Common.Utils
 			OnLegendItemsModified();
 		}
 
-		/// <summary>The point, line, polygon and label settings of <paramref name="parameters"/> as text, written as a legend file writes an item's.</summary>
+		/// <summary>The point, line, polygon and label settings of <paramref name="parameters"/> as text, written as a legend file writes an item's
+		/// but from the layer's own parameters, whose sizes keep their sign (below zero pixels, above twips).</summary>
 		public static string SaveParameters(VectorLayerParameters parameters)
 		{
-			return new XElement("Parameters", FEATURE_NAMES.Select(name => FeatureElement(name, FeatureOf(parameters, name)))).ToString();
+			return new XElement("Parameters", FEATURE_NAMES.Select(name => FeatureElement(name, (TGIS_ParamsFeature)FeatureOf(parameters, name)))).ToString();
 		}
 
 		/// <summary>Gives <paramref name="parameters"/> the settings <see cref="SaveParameters"/> wrote.</summary>
@@ -429,7 +430,7 @@ namespace DALRINOR.Common.Utils
 		{
 			XElement root = XElement.Parse(text);
 			foreach (string name in FEATURE_NAMES)
-				ReadFeature(root.Element(name), FeatureOf(parameters, name));
+				ReadFeature(root.Element(name), (TGIS_ParamsFeature)FeatureOf(parameters, name));
 		}
 
 		/// <summary>Deletes the legend's saved file and empties the legend.</summary>
@@ -462,7 +463,7 @@ namespace DALRINOR.Common.Utils
 		}
 
 		/// <summary>The feature's settings that convert to and from text (colours, sizes, styles, fonts ...).</summary>
-		static IEnumerable<PropertyInfo> StoredProperties(FeatureParameters feature)
+		static IEnumerable<PropertyInfo> StoredProperties(object feature)
 		{
 			return feature.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
 				.Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && !p.Name.EndsWith("Ole", StringComparison.Ordinal))
@@ -474,7 +475,7 @@ namespace DALRINOR.Common.Utils
 				});
 		}
 
-		static XElement FeatureElement(string name, FeatureParameters feature)
+		static XElement FeatureElement(string name, object feature)
 		{
 			var element = new XElement(name);
 			foreach (var property in StoredProperties(feature))
@@ -487,7 +488,7 @@ namespace DALRINOR.Common.Utils
 			return element;
 		}
 
-		static void ReadFeature(XElement element, FeatureParameters feature)
+		static void ReadFeature(XElement element, object feature)
 		{
 			if (element == null)
 				return;

@@ -152,6 +152,7 @@ namespace VELVATEC.LDC.Core
             this._InfoGrid.Size = new System.Drawing.Size(406, 282);
             this._InfoGrid.TabIndex = 23;
             this._InfoGrid.HyperLinkPropertyClicked += new VisualHint.SmartPropertyGrid.PropertyGrid.HyperLinkPropertyClickedEventHandler(this._InfoGrid_HyperLinkPropertyClicked);
+            this._InfoGrid.PropertyChanged += new VisualHint.SmartPropertyGrid.PropertyGrid.PropertyChangedEventHandler(this._InfoGrid_PropertyChanged);
             // 
             // _SearchTextBox
             // 

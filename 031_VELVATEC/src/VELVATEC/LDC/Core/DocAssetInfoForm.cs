@@ -314,6 +314,8 @@ namespace VELVATEC.LDC.Core
                 backgroundWorker.CancelAsync();
             }
             backgroundWorker.Dispose();
+            // Disposing the grid clears its selection, which must not select a row again.
+            _ValuesGrid.SelectionChanged -= _ValuesGrid_SelectionChanged;
 
             // Files still loading are aborted so no load continues after the form is gone.
             foreach (FileStoreFile f in _Files)

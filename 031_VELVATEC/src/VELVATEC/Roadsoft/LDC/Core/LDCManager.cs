@@ -450,7 +450,11 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
             var style = layer.VectorParameters;
             if (Settings.LayerStyles.TryGetValue(layer.Name, out string kept))
+            {
                 DALRINOR.Common.Utils.LegendManager.LoadParameters(kept, style);
+                // As the Labels tab's Apply leaves it, which Layer Properties binds the label field list to.
+                layer.LabelManager.UserLabelFieldName = string.Equals(style.Labels.Field, "label", StringComparison.OrdinalIgnoreCase) ? string.Empty : style.Labels.Field;
+            }
             PropertyChangedEventHandler keep = (sender, e) => Settings.LayerStyles[layer.Name] = DALRINOR.Common.Utils.LegendManager.SaveParameters(style);
             foreach (var feature in new FeatureParameters[] { style.Point, style.Line, style.Polygon, style.Labels })
                 feature.PropertyChanged += keep;
@@ -483,13 +487,15 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 layer.ClearSelections(true);
         }
 
-        /// <summary>A layer added once the map is up goes onto the main map too.</summary>
+        /// <summary>A layer added once the map is up goes onto the main map too, and keeps its style as the loaded layers do.</summary>
         protected override void HandleLayerAdded(MapLayer mapLayer)
         {
             base.HandleLayerAdded(mapLayer);
             _ListedLayers.Add(mapLayer);
             if (_LayersOnViewer && !mapLayer.IsOnViewer)
                 mapLayer.AddLayerToViewer(MainMapViewer);
+            if (_LayersOnViewer)
+                ApplySavedLayerSettings(mapLayer);
         }
 
         /// <summary>
