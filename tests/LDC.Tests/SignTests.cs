@@ -22,6 +22,15 @@ namespace LDC.Tests
 
         static SignDataManager Data(ModuleWindow sign) => sign.Get<SignDataManager>("_SignDataManager");
 
+        /// <summary>Slides the retro pane out, as its tab does: it loads then and follows the signs selected after.</summary>
+        static WeifenLuo.WinFormsUI.Docking.DockContent RetroPane(ModuleWindow sign)
+        {
+            var retro = sign.Get<WeifenLuo.WinFormsUI.Docking.DockContent>("_RetroForm");
+            retro.DockPanel.ActiveAutoHideContent = retro;
+            Application.DoEvents();
+            return retro;
+        }
+
         /// <summary>The sign library dialog is answered by picking the given code and pressing Select.</summary>
         static void AnswerLibrary(ModuleWindow sign, string code) => sign.Answer(nameof(SignLibraryForm), f =>
         {
@@ -353,9 +362,9 @@ namespace LDC.Tests
         {
             using (var sign = SignWindow())
             {
+                var retro = RetroPane(sign);
                 sign.Select(RoadsoftLayerType.Sign, 3);
                 int signID = Data(sign).CurrentSign.ID;
-                var retro = Field<object>(sign.Window, "_RetroForm");
                 var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(retro, "_SmartPropertyGrid");
                 ClickLink(grid, -1);
                 sign.Answer("RetroBlanketGroupListForm", f =>
@@ -380,10 +389,7 @@ namespace LDC.Tests
             using (var sign = SignWindow())
             {
                 sign.Manager.Settings.SignLegend = "Status";
-                // The retro pane is slid out first, as its tab does: its button is enabled by the sign selected once it is loaded.
-                var retro = Field<WeifenLuo.WinFormsUI.Docking.DockContent>(sign.Window, "_RetroForm");
-                retro.DockPanel.ActiveAutoHideContent = retro;
-                Application.DoEvents();
+                var retro = RetroPane(sign);
                 sign.Select(RoadsoftLayerType.Sign, 3);
                 Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
                 Application.DoEvents();
@@ -410,7 +416,7 @@ namespace LDC.Tests
             using (var sign = SignWindow())
             {
                 DALUtils.Inline.ExecuteNonQuery(sign.Db, "UPDATE SIGN SET BackgrdRetroType = 0 WHERE SupportID = 4");
-                var retro = Field<object>(sign.Window, "_RetroForm");
+                var retro = RetroPane(sign);
                 var seen = new List<string>();
                 sign.Select(RoadsoftLayerType.Sign, 4);
                 sign.Answer(f => f.Text == "Background ASTM type required", f => { seen.Add(f.Text); f.DialogResult = DialogResult.OK; });
@@ -456,9 +462,10 @@ namespace LDC.Tests
         {
             using (var sign = SignWindow())
             {
+                var retro = RetroPane(sign);
                 sign.Select(RoadsoftLayerType.Sign, 3);
                 int signID = Data(sign).CurrentSign.ID;
-                var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_RetroForm"), "_SmartPropertyGrid");
+                var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(retro, "_SmartPropertyGrid");
                 ClickLink(grid, -1);
                 sign.Answer("RetroControlGroupListForm", f => PickRow(f, "_GroupDataGridView", g => ((RetroControlGroup)g).ID == 1));
                 ClickButton(grid, -6);
