@@ -366,18 +366,16 @@ namespace LDC.Tests
         {
             using (var w = new ModuleWindow().KeepingSettings())
             {
-                var list = Field<VELVATEC.Tatuk.Controls.MapLayersListView>(w.Main, "_LayersListView");
                 VELVATEC.Tatuk.LayerPropertiesUI properties = null;
-                foreach (ListViewItem item in Field<ListView>(list, "_LayersListView").Items)
+                var list = Field<ListView>(Field<VELVATEC.Tatuk.Controls.MapLayersListView>(w.Main, "_LayersListView"), "_LayersListView");
+                foreach (var layer in list.Items.Cast<ListViewItem>().Select(i => (VELVATEC.Tatuk.MapLayer)i.Tag).ToList())
                 {
-                    item.Selected = true;
-                    Click(list, "_LayerPropertiesToolStripMenuItem_Click");
-                    var form = Application.OpenForms.OfType<VELVATEC.Tatuk.LayerPropertiesForm>().FirstOrDefault(f => f.MapLayer == item.Tag);
-                    Assert.True(form != null, item.Text + ": " + string.Join("\n", w.Errors));
-                    if (item.Text == "FWSeg")
-                        properties = Field<VELVATEC.Tatuk.LayerPropertiesUI>(form, "_LayerPropertiesControl");
+                    var opened = LayerProperties(w.Main, layer);
+                    Assert.True(opened != null, layer.Name + ": " + string.Join("\n", w.Errors));
+                    if (layer.Name == "TTK_FWSeg")
+                        properties = opened;
                     else
-                        form.Close();
+                        opened.FindForm().Close();
                 }
                 Edit(RenderGrid(properties), "Width", 5);
                 Click(properties, "_RenderApplyButton_Click");
