@@ -331,19 +331,24 @@ namespace VELVATEC.Roadsoft.LDC
         private void _FindRoadMenuItem_Click(object sender, EventArgs e)
         {
             int designed = 0;
+            double portion = _DockPanel.DockLeftPortion;
             ShowDockable(() => { var form = new FindRoadForm(_LDCManager); designed = form.ClientSize.Width; return form; }, DockState.DockLeft);
             if (designed > 0)
+            {
                 WidenDock(_ToolWindows[typeof(FindRoadForm)], designed);
+                _ToolWindows[typeof(FindRoadForm)].FormClosed += (s, args) => _DockPanel.DockLeftPortion = portion;
+            }
         }
 
         /// <summary>
         /// A window newly docked on the left or right gets the width it was laid out for (its client width before it was shown),
         /// and more where a table in it needs more for its columns (the Linear Marks form's buttons): its dock is widened by what
-        /// it lacks (a portion above 1 is in pixels).
+        /// it lacks (a portion above 1 is in pixels), but never so far that the map is left narrower than a fifth of the dock panel.
         /// </summary>
         private void WidenDock(DockContent window, int designed)
         {
-            int lack = Math.Max(designed - window.ClientSize.Width, TableLack(window));
+            int lack = Math.Min(Math.Max(designed - window.ClientSize.Width, TableLack(window)),
+                _MapContent.Width - _DockPanel.Width / 5);
             if (lack > 0 && window.DockState == DockState.DockLeft)
                 _DockPanel.DockLeftPortion = _DockPanel.DockWindows[DockState.DockLeft].Width + lack;
             else if (lack > 0 && window.DockState == DockState.DockRight)

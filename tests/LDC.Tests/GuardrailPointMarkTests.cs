@@ -281,17 +281,30 @@ namespace LDC.Tests
             }
         }
 
+        /// <summary>Settings > Lock Module Layout leaves no pane of the window's <paramref name="panel"/> movable; a second click unlocks it again, as the settings file had it.</summary>
+        internal static void LockModuleLayout(MainForm main, WeifenLuo.WinFormsUI.Docking.DockPanel panel)
+        {
+            var lockLayout = Field<ToolStripMenuItem>(main, "_LockLayoutMenuItem");
+            lockLayout.PerformClick();
+            Assert.All(panel.Panes, pane => Assert.False(pane.AllowDockDragAndDrop));
+            lockLayout.PerformClick();
+        }
+
+        /// <summary>Settings > Reset Module Layout puts <paramref name="form"/>, floated, back <paramref name="placed"/>.</summary>
+        internal static void ResetModuleLayout(MainForm main, WeifenLuo.WinFormsUI.Docking.DockContent form, WeifenLuo.WinFormsUI.Docking.DockState placed)
+        {
+            form.DockState = WeifenLuo.WinFormsUI.Docking.DockState.Float;
+            Field<ToolStripMenuItem>(main, "_ResetLayoutMenuItem").PerformClick();
+            Assert.Equal(placed, form.DockState);
+        }
+
         [Fact]
         public void PointMarkWindowFollowsLockAndResetModuleLayout()
         {
             using (var w = PointMarks())
             {
-                var form = (WeifenLuo.WinFormsUI.Docking.DockContent)PointMarkForm(w, "MaintenanceForm");
-                Field<ToolStripMenuItem>(w.Main, "_LockLayoutMenuItem").PerformClick();
-                Assert.All(w.Get<WeifenLuo.WinFormsUI.Docking.DockPanel>("_DockPanel").Panes, pane => Assert.False(pane.AllowDockDragAndDrop));
-                form.DockState = WeifenLuo.WinFormsUI.Docking.DockState.Float;
-                Field<ToolStripMenuItem>(w.Main, "_ResetLayoutMenuItem").PerformClick();
-                Assert.Equal(WeifenLuo.WinFormsUI.Docking.DockState.Document, form.DockState);
+                LockModuleLayout(w.Main, w.Get<WeifenLuo.WinFormsUI.Docking.DockPanel>("_DockPanel"));
+                ResetModuleLayout(w.Main, (WeifenLuo.WinFormsUI.Docking.DockContent)PointMarkForm(w, "MaintenanceForm"), WeifenLuo.WinFormsUI.Docking.DockState.Document);
                 w.NoErrors();
             }
         }
@@ -375,13 +388,24 @@ namespace LDC.Tests
                 PointMarkData(w).CurrentPointMark.Memo = "Worn at the edges";
                 Edit(GridOf(PointMarkForm(w, "CustomFieldsForm")), "Crew", "North crew");
                 w.Click("SaveButton_Click");
-                AddPhoto(w, (DocsForm)PointMarkForm(w, "DocsForm"), "faded bar.jpg");
+                var docs = (DocsForm)PointMarkForm(w, "DocsForm");
+                AddPhoto(w, docs, "faded bar.jpg");
+                string note = Path.Combine(Path.GetDirectoryName(w.Db.Database), "crew note.txt");
+                File.WriteAllText(note, "Repaint in spring");
+                typeof(DocsForm).GetMethod("AddItems", Any, null, new[] { typeof(string[]) }, null).Invoke(docs, new object[] { new[] { note } });
+                // Another mark and then this one again: the list shows both stored files, once its thumbnails are loaded.
+                var thumbnails = Field<System.ComponentModel.BackgroundWorker>(docs, "backgroundWorker");
+                PumpUntil(() => !thumbnails.IsBusy);
+                w.Select(RoadsoftLayerType.PointPavementMarking, 2);
+                PumpUntil(() => !thumbnails.IsBusy);
+                w.Select(RoadsoftLayerType.PointPavementMarking, 1);
+                Assert.Equal(new[] { "faded bar.jpg", "crew note.txt" }, Field<DataGridView>(docs, "dataGrid").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value));
 
                 w.NoErrors();
                 Assert.Equal("Worn at the edges", Scalar(w.Db, "SELECT Memo FROM PMARK_Point WHERE ID = 1"));
                 Assert.Equal(1, Count(w.Db, "SELECT IsUpdated FROM PMARK_Point WHERE ID = 1"));
                 Assert.Equal("North crew", Scalar(w.Db, "SELECT Crew FROM [dbo.PMARK_PointCustomFields] WHERE ID = 1"));
-                Assert.Equal(1, Documents(w, RoadsoftModuleType.PointPavementMarking, 1));
+                Assert.Equal(2, Documents(w, RoadsoftModuleType.PointPavementMarking, 1));
             }
         }
 

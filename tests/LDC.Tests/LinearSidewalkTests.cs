@@ -610,6 +610,7 @@ namespace LDC.Tests
                 Assert.Equal(7, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 3")));
                 Assert.Equal("Curb & Walk Co.", Scalar(saved, "SELECT Contractor FROM [dbo.Sidewalk] WHERE ID = 3"));
                 Assert.Equal(5, Convert.ToDouble(Scalar(saved, "SELECT Width FROM [dbo.Sidewalk] WHERE ID = 4")));
+                GuardrailPointMarkTests.LockModuleLayout(w.Main, ((SidewalkModuleDockParent)w.Window).ContentDockPanel);
                 w.NoErrors();
             }
         }

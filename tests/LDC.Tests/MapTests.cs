@@ -342,16 +342,22 @@ namespace LDC.Tests
                 var w = new ModuleWindow(TestProgram.Open(db));
                 using (w)
                 {
-                    var legend = w.Manager.MapLayers["TTK_Culvert"].LegendManager;
-                    legend.AddQuery(new VELVATEC.Tatuk.LegendQuery(
-                        new VELVATEC.Tatuk.LegendField(DALRINOR.MapComponent.LegendFieldType.Attribute, "UserCvrtNo"), new VELVATEC.Tatuk.LegendValue("C-1")));
+                    var properties = LayerProperties(w.Main, w.Manager.MapLayers["TTK_Culvert"]);
+                    w.Answer<VELVATEC.Tatuk.LegendBuilderForm>(builder =>
+                    {
+                        Field<VELVATEC.Tatuk.LegendManagerUI>(builder, "_LegendItems").AddItemsToLegend(new VELVATEC.Tatuk.LegendQuery(
+                            new VELVATEC.Tatuk.LegendField(DALRINOR.MapComponent.LegendFieldType.Attribute, "UserCvrtNo"), new VELVATEC.Tatuk.LegendValue("C-1")));
+                        Click(builder, "_ApplyButton_Click");
+                    });
+                    Click(properties, "_LegendBuilderButton_Click");
                     w.Answer(dialog =>
                     {
                         Descendants(dialog).OfType<ComboBox>().First(c => c.Text.Length == 0).Text = file;
                         Descendants(dialog).OfType<Button>().First(c => c.Text == "Save").PerformClick();
                         return true;
                     });
-                    legend.Save();
+                    Click(Field<Control>(properties, "_LegendUI"), "_LegendSaveButton_Click");
+                    Click(properties, "_LegendApplyButton_Click");
                     w.NoErrors();
                 }
                 w.Manager.Dispose();

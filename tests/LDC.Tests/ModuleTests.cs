@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL;
+using VELVATEC.Roadsoft.LDC;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 using CulvertModel = VELVATEC.Roadsoft.Culvert.OM.PCL.Culvert;
 
@@ -101,6 +104,17 @@ namespace LDC.Tests
                 var linear = w.Main.InstancePluginForm(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.LinearPavementMarking);
                 Application.DoEvents();
                 InsideMain(w, TestWindows.Property<Form>(linear, "LinearMarkDataCollectForm"), "_SaveButton");
+
+                // Find Road beside them leaves the map a fifth of the dock panel, and closing it gives the Layers pane its width back.
+                var dock = TestWindows.Field<DockPanel>(w.Main, "_DockPanel");
+                int layers = dock.DockWindows[DockState.DockLeft].Width;
+                TestWindows.Click(w.Main, "_FindRoadMenuItem_Click");
+                Application.DoEvents();
+                var map = TestWindows.Field<Form>(w.Main, "_MapContent");
+                Assert.True(map.Width >= dock.Width / 5, "map " + map.Width + " of " + dock.Width);
+                TestWindows.Field<Dictionary<Type, DockContent>>(w.Main, "_ToolWindows")[typeof(FindRoadForm)].Close();
+                Application.DoEvents();
+                Assert.Equal(layers, dock.DockWindows[DockState.DockLeft].Width);
                 w.NoErrors();
             }
         }

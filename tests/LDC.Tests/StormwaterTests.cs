@@ -143,6 +143,8 @@ namespace LDC.Tests
                 var window = (EntityMirrorPluginDockContent<DrainageStructure>)main.InstancePluginForm(Module("Drainage Structure"));
                 Application.DoEvents();
                 Assert.Equal(DockState.DockBottomAutoHide, window.DocumentAttachments.DockState);
+                GuardrailPointMarkTests.LockModuleLayout(main, Field<DockPanel>(window, "_DockPanel"));
+                GuardrailPointMarkTests.ResetModuleLayout(main, window.DocumentAttachments, DockState.DockBottomAutoHide);
                 window.DocumentAttachments.DockState = DockState.DockRight;
                 using (var stream = new System.IO.MemoryStream())
                 {

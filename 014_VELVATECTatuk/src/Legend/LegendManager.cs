@@ -310,6 +310,9 @@ namespace DALRINOR.Common.Utils
 				Add(item);
 			if (labels != null)
 				SetLabels(labels);
+			// A legend taken over with its file is that saved legend now: its listeners hear of it as of a save.
+			if (_FilePath != null)
+				Saved?.Invoke(this, new LegendEventArgs(Name, _FilePath));
 			OnLegendItemsModified();
 		}
 

@@ -45,9 +45,11 @@ namespace TatukGIS.NDK
         private readonly List<TGIS_CSUnits> _Units = new List<TGIS_CSUnits>
         {
             Meter,
-            new TGIS_CSUnits(9003, "Foot_US", 1200.0 / 3937.0, "us foot", "us feet", "feet", "foot", "ft"),
+            new TGIS_CSUnits(9003, "US_Survey_Foot", 1200.0 / 3937.0, "Foot_US", "us foot", "us feet", "feet", "foot", "ft"),
+            new TGIS_CSUnits(9035, "US_Survey_Mile", 6336000.0 / 3937.0, "Mile_US", "us mile", "us miles"),
             new TGIS_CSUnits(9036, "Kilometer", 1000, "kilometre", "kilometers", "km"),
             new TGIS_CSUnits(9093, "Mile", 1609.344, "miles", "statute mile", "mi"),
+            new TGIS_CSUnits(9096, "Yard", 0.9144, "yards", "yd"),
             Degree,
         };
 

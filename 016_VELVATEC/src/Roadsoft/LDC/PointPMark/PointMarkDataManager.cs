@@ -127,8 +127,6 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
 
     private void OnPointMarkSelectionChanged()
     {
-      if (CurrentDataChanged != null)
-        CurrentDataChanged(this, System.EventArgs.Empty);
       if (PointMarkSelectionChanged != null)
         PointMarkSelectionChanged(this, System.EventArgs.Empty);
     }

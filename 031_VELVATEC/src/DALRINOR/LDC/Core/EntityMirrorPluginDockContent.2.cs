@@ -120,8 +120,8 @@ namespace DALRINOR.LDC.Core
             Load += EntityMirrorPluginDockContent_Load;
             _MapLayer.SelectionChanged += MapLayer_SelectionChanged;
             
-            // Both delegates point at methods that do nothing, so reset and lock requests from the
-            // host have no effect on this editor.
+            // Reset puts the panels back in the default layout (also for the next start); lock
+            // sets whether the panes can be dragged from the DockLockState setting.
             ResetDelegate = ResetDockPanelState;
             LockDelegate  = SetLockPanelState;
         }
@@ -644,10 +644,16 @@ namespace DALRINOR.LDC.Core
 
         private void ResetDockPanelState()
         {
+            _Settings.DockPanelStateXML = string.Empty;
+            ApplyDefaultDockPanelState();
         }
 
         private void SetLockPanelState()
         {
+            foreach(var pane in _DockPanel.Panes)
+            {
+                pane.AllowDockDragAndDrop = LDCManager.Settings.DockLockState;
+            }
         }
 
         private void ShowTools()

@@ -441,6 +441,7 @@ namespace DALRINOR.LDC.Sidewalk.Forms
         {
             foreach ( var dockPane in ContentDockPanel.Panes )
             {
+                dockPane.AllowDockDragAndDrop = _App.LDCManager.Settings.DockLockState;
             }
         }
 
