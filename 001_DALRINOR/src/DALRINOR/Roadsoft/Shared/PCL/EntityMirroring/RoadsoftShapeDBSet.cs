@@ -1010,9 +1010,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             }
             if (entityPointReferenceProperty != null)
             {
-                // The backing field is passed, not the property, so the layer type is whatever the
-                // lazy getter last stored. It is null if the property was never read.
-                var pointReference = SharedDAL.OM.Network.PointReference.Retrieve(network, _RoadsoftLayerType, entity);
+                // The property is passed, so the lazy getter resolves the layer type on first use.
+                var pointReference = SharedDAL.OM.Network.PointReference.Retrieve(network, RoadsoftLayerType, entity);
                 if (pointReference != null)
                 {
                     entityPointReferenceProperty.SetValue(entity, pointReference);
@@ -1022,7 +1021,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             var entityPolygonReferenceProperty = EntityInitializer.Type.GetRuntimeProperties().FirstOrDefault(pr => pr.PropertyType == typeof(PolygonReference));
             if (entityPolygonReferenceProperty != null)
             {
-                var polygonReference = SharedDAL.OM.Network.PolygonReference.Retrieve(network, _RoadsoftLayerType, entity);
+                var polygonReference = SharedDAL.OM.Network.PolygonReference.Retrieve(network, RoadsoftLayerType, entity);
                 if (polygonReference != null)
                 {
                     entityPolygonReferenceProperty.SetValue(entity, polygonReference);
@@ -1032,7 +1031,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             var entityLineReferenceProperty = EntityInitializer.Type.GetRuntimeProperties().FirstOrDefault(pr => pr.PropertyType == typeof(LineSingleLinkReference));
             if (entityLineReferenceProperty != null)
             {
-                var lineSingleLinkReference = SharedDAL.OM.Network.LineSingleLinkReference.Retrieve(network, _RoadsoftLayerType, entity);
+                var lineSingleLinkReference = SharedDAL.OM.Network.LineSingleLinkReference.Retrieve(network, RoadsoftLayerType, entity);
                 if (lineSingleLinkReference != null)
                 {
                     entityLineReferenceProperty.SetValue(entity, lineSingleLinkReference);
