@@ -472,6 +472,19 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                    res.RelData.JunctionTable.IsDefaultJunctionTable == false)
                {
                   JoinJunctionTableData(shapeDBSet, res, select, fromJoins, where, detailFields);
+                  // Record the lookup joins made for the junction table so later joins to the same
+                  // lookup table get the next alias suffix.
+                  var junctionEDI = res.RelData.JunctionTable.EntityDescriptor as EntityDBInitializer;
+                  foreach (IRelationshipResolver jRes in junctionEDI.RelationshipResolvers.Where(r => r.ForeignInitializer.Type.IsLookupValue()))
+                  {
+                     var jKey = jRes.ForeignInitializer as EntityDBInitializer;
+                     if (!joinLog.TryGetValue(jKey, out List<IRelationshipResolver> jList))
+                     {
+                        jList = new List<IRelationshipResolver>();
+                        joinLog.Add(jKey, jList);
+                     }
+                     jList.Add(jRes);
+                  }
                }
             }
          }
