@@ -128,6 +128,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
             set
             {
                 this._DiameterUnit = value;
+                OnPropertyChanged("DiameterUnit");
             }
         }
 
@@ -228,7 +229,14 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01
         public ObservableCollection<DrainageStructurePipe> StructurePipeInformation
         {
             get { return this._StructurePipeInformation; }
-            set { this._StructurePipeInformation = value; }
+            set
+            {
+                if (this._StructurePipeInformation != null)
+                    this._StructurePipeInformation.CollectionChanged -= StructurePipeInformation_CollectionChanged;
+                this._StructurePipeInformation = value;
+                if (this._StructurePipeInformation != null)
+                    this._StructurePipeInformation.CollectionChanged += StructurePipeInformation_CollectionChanged;
+            }
         }
 
         [EntityMirroring.ReportDefault(false)]
