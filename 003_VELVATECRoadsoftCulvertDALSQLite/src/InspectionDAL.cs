@@ -68,17 +68,18 @@ namespace VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL
         public bool CheckDuplicateInspectionDate(Inspection inspection)
         {
             // EXISTS yields 0 or 1, which is converted to bool below.
-            string queryString = "SELECT EXISTS (SELECT 1 from CULV_Inspection WHERE CulvertID=@CulvertID AND ID!=@ID AND InspectionDate=@InspDate)";
+            string queryString = "SELECT EXISTS (SELECT 1 from CULV_Inspection WHERE CulvertID=@CulvertID AND ID!=@ID AND InspectionDate>=@InspDate AND InspectionDate<@NextDate)";
 
             Trace.WriteLine(String.Format("Executing: {0}, @CulvertID: {1}, @ID: {2}, @InspDate: {3}",
                 queryString, inspection.CulvertID, inspection.ID, inspection.InspectionDate.Date), this.GetType().Name);
 
-            // Only the date part of InspectionDate is passed, with the time set to midnight. Save
-            // writes the full InspectionDate value.
+            // Save writes the full InspectionDate value, so any stored time from midnight of that
+            // day up to the next midnight counts as the same day.
             return DALUtils.Inline.GetScalar(ConnectionProvider, queryString,
                     "@CulvertID", inspection.CulvertID,
                     "@ID", inspection.ID,
-                    "@InspDate", inspection.InspectionDate.Date).ToValueOrDefault<bool>();
+                    "@InspDate", inspection.InspectionDate.Date,
+                    "@NextDate", inspection.InspectionDate.Date.AddDays(1)).ToValueOrDefault<bool>();
         }
 
 

@@ -22,7 +22,8 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
             // Matching on GrailID as well as ID means a mismatched pair deletes nothing. In that
             // case no error is raised.
             DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, true,
-                                                    "DELETE FROM GRAIL_Inspection WHERE ID = @ID AND GrailID = @GrailID",
+                                                    @"DELETE FROM GRAIL_Inspection WHERE ID = @ID AND GrailID = @GrailID;
+            UPDATE GRAIL SET IsUpdated=1 WHERE Grail.ID = @GrailID;",
                 "@ID", inspection.ID, "@GrailID", inspection.GuardrailID);
         }
 
