@@ -136,7 +136,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		}
 
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			return unchecked((_AADT * 397) ^ _AADTYear);
 		}
 
 		public override string ToString() {
