@@ -233,7 +233,15 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		}
 
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			unchecked {
+				int hash = 17;
+				hash = hash * 31 + this.SegmentID;
+				hash = hash * 31 + this.ID;
+				hash = hash * 31 + this.Count;
+				hash = hash * 31 + this.Date.GetHashCode();
+				hash = hash * 31 + this.Actual.GetHashCode();
+				return hash;
+			}
 		}
 
 		public override string ToString() {
