@@ -167,12 +167,12 @@ namespace VELVATEC.Roadsoft.Road.OM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _ID.GetHashCode();
         }
 
         public override string ToString()
         {
-            return string.Format(this._Description);
+            return this._Description ?? string.Empty;
 
         }
 
