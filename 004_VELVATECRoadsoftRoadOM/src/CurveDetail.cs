@@ -66,6 +66,7 @@ namespace  VELVATEC.Roadsoft.Road.OM
             // Handlers are attached after filling, so the initial rows are not written back into
             // the lists.
             dataTable.RowChanged += Table_RowChanged;
+            dataTable.RowDeleted += Table_RowChanged;
             dataTable.Disposed += Table_Disposed;
 
             return dataTable;
@@ -74,17 +75,24 @@ namespace  VELVATEC.Roadsoft.Road.OM
         void Table_Disposed(object sender, EventArgs e) {
             ((DataTable)sender).Disposed -= Table_Disposed;
             ((DataTable)sender).RowChanged -= Table_RowChanged;
+            ((DataTable)sender).RowDeleted -= Table_RowChanged;
         }
 
         void Table_RowChanged(object sender, DataRowChangeEventArgs e) {
-            DataRow dataRow = e.Row;
-            // The row's position maps to the list index. A row added past the end of the lists has
-            // no matching element, and assigning to it throws.
-            int i = dataRow.Table.Rows.IndexOf(dataRow);
+            DataTable table = (DataTable)sender;
+            // The lists are refilled from the rows still in the table, so added and deleted rows
+            // keep the three lists the same length.
+            Rating.Clear();
+            Years.Clear();
+            MaintCost.Clear();
 
-            Rating[i] = Convert.ToByte(dataRow["Rating"]);
-            Years[i] = Convert.ToByte(dataRow["Years"]);
-            MaintCost[i] = Convert.ToDecimal(dataRow["MaintCost"]);
+            foreach (DataRow dataRow in table.Rows) {
+                if (dataRow.RowState == DataRowState.Deleted || dataRow.RowState == DataRowState.Detached)
+                    continue;
+                Rating.Add(Convert.ToByte(dataRow["Rating"]));
+                Years.Add(Convert.ToByte(dataRow["Years"]));
+                MaintCost.Add(Convert.ToDecimal(dataRow["MaintCost"]));
+            }
         }
 
         private void Load(Curve curve) {
