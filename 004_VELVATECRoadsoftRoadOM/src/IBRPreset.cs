@@ -202,7 +202,7 @@ namespace VELVATEC.Roadsoft.Road.OM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked(_Date.GetHashCode() * 31 + _StructureRating.GetHashCode());
         }
 
         public override string ToString()
