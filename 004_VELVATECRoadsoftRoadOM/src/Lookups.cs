@@ -33,11 +33,10 @@ namespace VELVATEC.Roadsoft.Road.OM
             // "CountyLookup" becomes "_CountyLookup". A name with no matching private static field
             // leaves info null, and the next line then throws NullReferenceException.
             FieldInfo info = typeof(Lookups).GetField("_" + property, BindingFlags.Static | BindingFlags.NonPublic);
-            // The replacement is built through a parameterless constructor with no arguments. It
-            // gets no table name or ordering clause, and nothing the getter sets after
-            // construction, such as IsEditable. Because the field is then non-null, the getter
-            // returns this object and never builds its own.
-            object objInit = info.FieldType.GetConstructor(new Type[] { }).Invoke(new object[] { });
+            // The field is cleared, so the next read of the property builds the lookup through its
+            // getter, with its table name, ordering clause and anything the getter sets after
+            // construction, such as IsEditable.
+            object objInit = null;
             info.SetValue(null, objInit);
         }
 
@@ -577,6 +576,9 @@ namespace VELVATEC.Roadsoft.Road.OM
             if (_CityTownshipLookup != null)
                 _CityTownshipLookup.Refresh();
 
+            if (_CityTownshipOwnershipLookup != null)
+                _CityTownshipOwnershipLookup.Refresh();
+
             if (_CountyLookup != null)
                 _CountyLookup.Refresh();
 
@@ -609,6 +611,9 @@ namespace VELVATEC.Roadsoft.Road.OM
 
             if (_LegalSystemLookup != null)
                 _LegalSystemLookup.Refresh();
+
+            if (_NFCLookup != null)
+                _NFCLookup.Refresh();
 
             if (_NHSLookup != null)
                 _NHSLookup.Refresh();
@@ -665,6 +670,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             _BaseSpecificationLookup = null;
             _BaseTreatmentLookup = null;
             _CityTownshipLookup = null;
+            _CityTownshipOwnershipLookup = null;
             // Resetting the county and city/township lookups drops their loaded rows as well, so
             // the next read loads them from the database again.
             _CountyLookup = null;
@@ -678,6 +684,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             _IRRClassLookup = null;
             _IRRCodeLookup = null;
             _LegalSystemLookup = null;
+            _NFCLookup = null;
             _NHSLookup = null;
             _RatingPurposeLookup = null;
             _RestrictionTypeLookup = null;
