@@ -180,7 +180,8 @@ namespace VELVATEC.Roadsoft.Road.OM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Memo equality ignores case, so only the type ID feeds the hash.
+            return (this.RestrictionType == null) ? 0 : this.RestrictionType.ID.GetHashCode();
         }
 
         public override string ToString()
