@@ -405,7 +405,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
     }
 
     public override int GetHashCode() {
-      return base.GetHashCode();
+      return ID.GetHashCode();
     }
     #endregion
 
@@ -520,7 +520,14 @@ namespace VELVATEC.Roadsoft.Road.OM {
       }
 
       public override int GetHashCode() {
-        return base.GetHashCode();
+        unchecked {
+          int hash = 17;
+          hash = hash * 31 + _PRNO.GetHashCode();
+          hash = hash * 31 + _BMP.GetHashCode();
+          hash = hash * 31 + _EMP.GetHashCode();
+          hash = hash * 31 + _UID.GetHashCode();
+          return hash;
+        }
       }
       #endregion
       #endregion
