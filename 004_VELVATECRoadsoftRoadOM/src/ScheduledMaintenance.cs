@@ -213,7 +213,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
       return other != null && GetType() == other.GetType() &&
         ScheduledDate == other.ScheduledDate &&
         SurfaceSubType.ID == other.SurfaceSubType.ID &&
-        Treatment.ID == other.Treatment.ID;
+        (Treatment == null ? other.Treatment == null : other.Treatment != null && Treatment.ID == other.Treatment.ID);
     }
 
     public static bool operator ==(ScheduledMaintenance lhs, ScheduledMaintenance rhs) {
@@ -241,7 +241,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 
     #region ToString
     public override string ToString() {
-      return String.Format("{0}: {1} on {2}", _ScheduledDate.ToShortDateString(), Treatment.Name, _SurfaceType.Description);
+      return String.Format("{0}: {1} on {2}", _ScheduledDate.ToShortDateString(), Treatment == null ? String.Empty : Treatment.Name, _SurfaceType.Description);
     }
     #endregion
 
