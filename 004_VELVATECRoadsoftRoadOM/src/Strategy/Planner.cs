@@ -650,10 +650,9 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                         // This is the stored list itself, not a copy. It is only read here.
                         segments = _ProjectSegments[proj.ProjectID];
                     }
-                    // A fresh history table is made for each project, and it is filled only once,
-                    // from the first segment that matches. Every later matching segment of the
-                    // same project then receives the same RSL, rating, curves, shift and model
-                    // year that UpdateBaseCurves returned for that first segment.
+                    // A history table is made for each project and refilled with one row for
+                    // every matching segment, so each segment receives the RSL, rating, curves,
+                    // shift and model year that UpdateBaseCurves returns for it.
                     using (DataTable blankHist = BlankHistoryTable())
                     {
                         //storing this out here in order to apply treatments to project
@@ -668,6 +667,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                                                                                     && seg.Emp <= projSeg.Emp))
                             {
                                 //get segments base curve & default curve --use treatment reset
+                                blankHist.Rows.Clear();
                                 if (blankHist.Rows.Count == 0)
                                 {
                                     var newRow = blankHist.NewRow();
@@ -682,7 +682,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                                     blankHist.Rows.Add(newRow);
                                     histSegs = DAL.OMDAL.Strategy.Planner.UpdateBaseCurves(blankHist);
                                 }
-                                // Always row 0 of the result from the first matching segment. A
+                                // Row 0 of the result for the current segment. A
                                 // project with no matching segment never reaches this line, so the
                                 // empty histSegs is never indexed.
                                 var histSeg = histSegs.Rows[0];
