@@ -934,12 +934,12 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                 var treatment = SubTypes.Where(st => st.ID == bkt.SubTypeID).Single();
                 int minIndex;
                 // When the minimum trigger is the subtype's lowest rating, the range is widened
-                // down to the last row rated 1. That reaches the empty rows added below the
+                // down to the last row at that lowest rating. That reaches the empty rows added below the
                 // populated range, so roads that aged past the map still qualify. FindLastIndex
-                // gives -1 when no row is rated 1, and state[-1] then throws.
+                // gives -1 when no row has that rating, and state[-1] then throws.
                 if (RslRating(bkt.SubTypeID, bkt.MinTrigRsl) == treatment.MinRating)
                 {// This is a special case when the minTrigg means the lowest rating of the subtype
-                    var lstmin = state.FindLastIndex(vr => vr.SubTypeID == bkt.SubTypeID && vr.Rating == 1);
+                    var lstmin = state.FindLastIndex(vr => vr.SubTypeID == bkt.SubTypeID && vr.Rating == treatment.MinRating);
                     bkt.MinTrigRsl = state[lstmin].Rsl;
                     minIndex = lstmin;
                 }
@@ -1742,7 +1742,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _StrategyID.GetHashCode();
         }
 
 
