@@ -521,7 +521,7 @@ namespace VELVATEC.Roadsoft.Road.OM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.ID.GetHashCode();
         }
 
         public override string ToString()
