@@ -937,15 +937,13 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                         // IsUpdated marks the culvert as changed by this entry.
                         DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE Culvert SET IsUpdated=1 WHERE Culvert.ID = @CulvertID",
                     "@CulvertID", _Culvert.ID);
+
+                        transaction.Commit();
                     }
                     catch (Exception exc)
                     {
                         transaction.Rollback();
                         throw new CulvertOMException("Failed inserting Culvert Maintenance into the database.", exc);
-                    }
-                    finally
-                    {
-                        transaction.Commit();
                     }
 
                     conn.Close();
@@ -1027,15 +1025,13 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 
                         DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE Culvert SET IsUpdated=1 WHERE Culvert.ID = @CulvertID",
                             "@CulvertID", _Culvert.ID);
+
+                        transaction.Commit();
                     }
                     catch (Exception exc)
                     {
                         transaction.Rollback();
                         throw new CulvertOMException("Error saving rating. Culvert Rating not saved.", exc);
-                    }
-                    finally
-                    {
-                        transaction.Commit();
                     }
 
                     conn.Close();
@@ -1146,16 +1142,14 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 
                         DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE Culvert SET IsUpdated=1 WHERE Culvert.ID = @CulvertID",
                             "@CulvertID", _Culvert.ID);
+
+                        transaction.Commit();
                     }
                     catch (Exception exc)
                     {
                         id = 0;
                         transaction.Rollback();
                         throw new CulvertOMException("Error saving work order.", exc);
-                    }
-                    finally
-                    {
-                        transaction.Commit();
                     }
 
                     conn.Close();
