@@ -219,8 +219,9 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 		{
 			try
 			{
-			// This handler does not check which row's button was pressed. Every "button" feel row
-			// runs this flow, including Milepoint.
+			// Only the scheduled maintenance rows run this flow. Other "button" feel rows, such as
+			// Milepoint, skip it.
+			if (e.PropertyEnum.Property.Id == (int)PropertyIDs.EditScheduledMaintenance)
 			using (ActivityForm verificationForm = new ActivityForm(ActivityFormLoad.VerificationInspection, _CulvertDataManager.CurrentCulvert))
 				if (verificationForm.ShowDialog(this) == DialogResult.Yes)
 				{
