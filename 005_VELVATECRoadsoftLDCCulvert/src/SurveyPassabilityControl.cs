@@ -122,6 +122,8 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                     // Every other up/down row steps by 0.1 per click. Any result below zero snaps
                     // to -1, the lower bound the validators allow. Example: 0.0 Down gives -0.1,
                     // which becomes -1.
+                    if (double.Parse(e.Value) == -1)
+                        e.Value = "0";
                     e.Value = (double.Parse(e.Value) + (e.ButtonPressed == PropertyUpDownEventArgs.UpDownButtons.Up ? .1 : -.1)).ToString();
                     if (double.Parse(e.Value) < 0)
                         e.Value = "-1";
