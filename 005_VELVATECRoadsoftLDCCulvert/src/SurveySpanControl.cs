@@ -194,6 +194,8 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                 // Each click steps the value by 0.1 foot. A result below zero becomes -1, the
                 // lowest value the validators accept; stepping down from 0 gives -0.1, which is
                 // stored as -1.
+                if (double.Parse(e.Value) == -1)
+                    e.Value = "0";
                 e.Value = (double.Parse(e.Value) + (e.ButtonPressed == PropertyUpDownEventArgs.UpDownButtons.Up
                     ? 0.1 : -0.1)).ToString();
 
@@ -354,6 +356,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
             }
             else
             {
+                _MaxSpan = null;
                 cat = _SmartPropertyGrid.AppendRootCategory(0, "No Spans Defined");
 
                 _SmartPropertyGrid.AppendHyperLinkProperty(cat, survey.ID, "Add Span...", "").Property.Tag = "Add";
