@@ -37,12 +37,11 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
             Maintenance maintenance = GetMaintenanceItem(maintenanceID, locationID);
 			// Excluding locationID keeps the support that already has the record from getting a
 			// duplicate. The memo joins work order number, description and authorizer with
-			// carriage returns; a null in any of those columns makes the whole memo null under
-			// SQLite concatenation.
+			// carriage returns; a missing description or authorizer is treated as empty text.
 			DAL.ExecuteNonQuery( ConnectionProvider,
 							   "INSERT INTO SIGN_Maint (SupportID, SignID, WorkType, WorkReason, WorkAuthorization, WorkDate, sCrew, Memo) " +
                                 "SELECT swss.SupportID, swss.SignID, swss.WorkType, @MaintenanceReason, @MaintenanceAuthorization, @SignCompletionDate, swo.AssignedTo, " +
-                                        "'Work Order: ' || swo.UserWorkOrderID|| CHAR(13) ||'Description: '||swo.ShortDesc || CHAR(13) || 'Authorized By: ' || swo.WorkAuthBy" +
+                                        "'Work Order: ' || swo.UserWorkOrderID|| CHAR(13) ||'Description: '||IFNULL(swo.ShortDesc, '') || CHAR(13) || 'Authorized By: ' || IFNULL(swo.WorkAuthBy, '')" +
                                    " FROM SIGN_WorkOrder AS swo" +
                                        " INNER JOIN SIGN_WOSuppSign AS swss ON swss.WOItemID = swo.ID" +
                                    " WHERE swo.ID=@ClosedWorkOrderID AND swss.SupportID<>@SupportID; ",
