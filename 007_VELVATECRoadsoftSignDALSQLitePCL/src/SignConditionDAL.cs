@@ -90,8 +90,9 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
             @"UPDATE SIGN_SignCond
                SET [SignCond] = @SignCond ,
                   [SignPriority] = @SignPriority
-               WHERE [InspectID] = @InspectID AND [SignID] = @SignID",
+               WHERE [InspectID] = @InspectID AND [SupportID] = @SupportID AND [SignID] = @SignID",
                "@InspectID", signCondition.InspectionID,
+               "@SupportID", signCondition.SupportID,
                "@SignID", signCondition.SignID,
                "@SignCond", signCondition.Condition,
                "@SignPriority", signCondition.Priority);
