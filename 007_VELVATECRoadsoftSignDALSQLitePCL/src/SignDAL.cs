@@ -84,6 +84,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
             dt.Columns.Add("LastInspID", typeof(Int32));
             using (var cmd = transaction.Connection.CreateCommand())
             {
+                cmd.Transaction = transaction;
                 cmd.CommandType = CommandType.Text;
                 // The left joins keep the sign when it has no inspection: then InspecDate is null
                 // and ID comes back as 0. Otherwise only inspections on the latest inspection date
