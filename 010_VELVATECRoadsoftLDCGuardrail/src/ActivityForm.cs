@@ -229,6 +229,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                         if (Maint_EditCheck("Edit"))
                         {
                             _Maintenance.EndEdit();
+                            this.DialogResult = DialogResult.OK;
                             this.Close();
                         }
                         break;
