@@ -161,7 +161,9 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                         {
                             bool condition;
                             short val = 0;
-                            if (!bool.TryParse(e.PropertyEnum.Property.Value.DisplayString, out condition))
+                            string shown = e.PropertyEnum.Property.Value.DisplayString;
+                            condition = shown == "Yes";
+                            if (condition || shown == "No" || bool.TryParse(shown, out condition))
                             {
                                 var reflectors = _SmartPropertyGrid.FindProperty((int)MatchingFields.ReflectorCount);
                                 if (!condition)
