@@ -365,7 +365,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                                 // A set counts as filled when any one field is set: a description,
                                 // a size, a quantity above zero or a material with an ID above
                                 // zero. A set with every field empty is left out of the list.
-                                if (!graildmDef.BeamDescription.IsNullOrEmpty() || graildmDef.BeamQuantity > 0 || !graildmDef.BeamSize.IsNullOrEmpty() || graildmDef.BeamType.ID > 0)
+                                if (!graildmDef.BeamDescription.IsNullOrEmpty() || graildmDef.BeamQuantity > 0 || !graildmDef.BeamSize.IsNullOrEmpty() || (graildmDef.BeamType != null && graildmDef.BeamType.ID > 0))
                                 {
                                     graildmValidObjects.Add(graildmDef);
                                 }
@@ -434,7 +434,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                                 GuardrailDefaults_Post graildmDef = _GuardrailDefaultPost[i];
                                 // Any field that is set makes the set count as filled. This
                                 // mirrors the beam case.
-                                if (!graildmDef.PostDescription.IsNullOrEmpty() || graildmDef.PostQuantity > 0 || !graildmDef.PostSize.IsNullOrEmpty() || graildmDef.PostType.ID > 0)
+                                if (!graildmDef.PostDescription.IsNullOrEmpty() || graildmDef.PostQuantity > 0 || !graildmDef.PostSize.IsNullOrEmpty() || (graildmDef.PostType != null && graildmDef.PostType.ID > 0))
                                 {
                                     graildmValidObjects.Add(graildmDef);
                                 }
@@ -490,7 +490,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                                 GuardrailDefaults_Block graildmDef = _GuardrailDefaultBlock[i];
                                 // Any field that is set makes the set count as filled. This
                                 // mirrors the beam case.
-                                if (!graildmDef.BlockDescription.IsNullOrEmpty() || graildmDef.BlockQuantity > 0 || !graildmDef.BlockSize.IsNullOrEmpty() || graildmDef.BlockType.ID > 0)
+                                if (!graildmDef.BlockDescription.IsNullOrEmpty() || graildmDef.BlockQuantity > 0 || !graildmDef.BlockSize.IsNullOrEmpty() || (graildmDef.BlockType != null && graildmDef.BlockType.ID > 0))
                                 {
                                     graildmValidObjects.Add(graildmDef);
                                 }
