@@ -26,7 +26,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
     private void OnGuardrailUpdated(VELVATEC.Roadsoft.Guardrail.OM.Guardrail Guardrail)
     {
       UpdateGuardrailEventArgs e = new UpdateGuardrailEventArgs(Guardrail);
-      if (e != null) GuardrailUpdatedEvent(e);
+      if (GuardrailUpdatedEvent != null) GuardrailUpdatedEvent(e);
     }
 
     public event EventHandler DeleteRequest;
@@ -277,7 +277,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
               // validator.
               short dummy = 0;
 
-              if (!bool.TryParse(e.PropertyEnum.Property.Value.DisplayString, out hasReflectorsBool))
+              if (bool.TryParse(e.PropertyEnum.Property.Value.GetValue().ToString(), out hasReflectorsBool))
               {
                 PropertyEnumerator pEnum = _SmartPropertyGrid.FindProperty((int)MatchingFields.ReflectorCount);
 
