@@ -2219,9 +2219,8 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                 }
 
                 // Neighbours are guardrails on the same PR that are not deleted and are not the
-                // current one, ordered by reference milepoint. Ties are broken by ID. Because both
-                // queries use <= and >=, a guardrail at the same milepoint can appear as both
-                // previous and next.
+                // current one, ordered by reference milepoint. Ties are broken by ID, so guardrails
+                // at the same milepoint are stepped through in ID order.
                 const string QUERY_TEMPLATE = @"
                SELECT ttk.uid, g.refendmp
                   FROM grail AS g INNER JOIN ttk_grail_fea AS ttk ON g.ID = ttk.ID 
@@ -2232,8 +2231,8 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                   {1}
             ";
 
-                string queryPrevious = string.Format(QUERY_TEMPLATE, "AND g.RefEndMP <= @MP", "ORDER BY g.refendmp DESC, g.id DESC");
-                string queryNext = string.Format(QUERY_TEMPLATE, "AND g.RefEndMP >= @MP", "ORDER BY g.refendmp, g.id");
+                string queryPrevious = string.Format(QUERY_TEMPLATE, "AND (g.RefEndMP < @MP OR (g.RefEndMP = @MP AND g.ID < @ID))", "ORDER BY g.refendmp DESC, g.id DESC");
+                string queryNext = string.Format(QUERY_TEMPLATE, "AND (g.RefEndMP > @MP OR (g.RefEndMP = @MP AND g.ID > @ID))", "ORDER BY g.refendmp, g.id");
 
                 object[] arguments = { "@PRNo", _GuardrailDataManager.CurrentGuardrail.PR.PRNo, "@MP", _GuardrailDataManager.CurrentGuardrail.Milepoint, "@ID", _GuardrailDataManager.CurrentGuardrail.ID };
                 using (DataTable table = DALUtils.Inline.GetDataTable(LDCManager.ConnectionInfo, queryPrevious, arguments))
@@ -2361,6 +2360,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                 try
                 {
                     //Have to unreference any static events before closing.
+                    LDCManager.RaiseDefaultsForm -= new RaiseDefaultFormEventHandler(RaiseDefaultsFormEvent);
                     if (_GuardrailDataManager != null)
                     {
                         // Assigning through the property runs its setter, which unhooks this
