@@ -282,9 +282,9 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
             else
                 pe.SetPropertyReadOnly();
 
-            // The Completion Date row is still created for orders that are not Assigned but hidden
+            // The Completion Date row is still created for orders that are not Complete but hidden
             // for them, so every category keeps the same property sequence.
-            if (workOrder.Status != StatusWorkOrder.Assigned)
+            if (workOrder.Status != StatusWorkOrder.Complete)
             {
                _SmartPropertyGrid.ShowProperty(pe, false);
             }
