@@ -477,11 +477,15 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
             // call is kept.
             if (!_inedit)
             {
+                _MaintData.WorkDate = _WorkDate;
+                _MaintData.Crew = _Crew;
+                _MaintData.WorkType = _WorkType;
+                _MaintData.Memo = _Memo;
                 // MaintenanceData is a struct, so this assignment copies its fields rather than
                 // sharing them.
                 _UndoData = _MaintData;
                 _inedit = true;
-                _IsDirty = false;
+                _IsDirty = _IsUpdated;
             }
         }
 
@@ -494,6 +498,11 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
             if (_inedit)
             {
                 _MaintData = _UndoData;
+                WorkDate = _MaintData.WorkDate;
+                Crew = _MaintData.Crew;
+                WorkType = _MaintData.WorkType;
+                Memo = _MaintData.Memo;
+                IsDirty = _IsDirty;
                 _inedit = false;
             }
         }
