@@ -842,6 +842,7 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
 
         public PointMark()
         {
+            _NonDirtyingPropertyChangedList.Add("IsDirty");
         }
 
         public object DefaultModel(int assetID)
