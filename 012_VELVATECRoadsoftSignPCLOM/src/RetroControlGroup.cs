@@ -11,7 +11,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// with a single copy and CancelEdit can restore them the same way. ID is kept outside the
     /// struct, so an undo never changes it.
     /// </summary>
-    public class RetroControlGroup : INotifyPropertyChanged
+    public class RetroControlGroup : INotifyPropertyChanged, IEditableObject
     {
         /// <summary>
         /// Holds every editable field. As a struct, assigning it copies all fields, and strings are
@@ -200,7 +200,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _ID.GetHashCode();
         }
 
         public override string ToString()
