@@ -10,7 +10,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// <summary>
     /// One set of field reflectivity readings, belonging to the record identified by RetroID.
     /// </summary>
-    public class RetroMeasurement : INotifyPropertyChanged
+    public class RetroMeasurement : INotifyPropertyChanged, IEditableObject
     {
         private int _ID;
         /// <summary>
@@ -62,7 +62,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                         retroID = (int)dr["RetroID"];
 
                     // Each direct cast throws InvalidCastException on DBNull or on a stored type
-                    // other than the one cast to. That includes Instrument and Memo.
+                    // other than the one cast to. Instrument and Memo are read with as, so DBNull gives null.
                     var retroMeasurementID = (int)dr["ID"];
                     var date = (DateTime)dr["Date"];
                     // Despite the local names, these two values feed the aux1Reading and
@@ -76,8 +76,8 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     var isFailed = (bool)dr["IsFailed"];
                     var backgroundReading = (short)dr["BackgroundReading"];
                     var legendReading = (short)dr["LegendReading"];
-                    var instrument = (string)dr["Instrument"];
-                    var memo = (string)dr["Memo"];
+                    var instrument = dr["Instrument"] as string;
+                    var memo = dr["Memo"] as string;
 
                     // Defaults to false when the table has no IsNew column.
                     var isNew = false;
