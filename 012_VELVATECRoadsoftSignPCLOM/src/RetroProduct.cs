@@ -10,7 +10,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// A sheeting product that is also a lookup entry. The base receives the ID and a
     /// "manufacturer,series" text built once in the constructor.
     /// </summary>
-    public class RetroProduct : LookupValue, INotifyPropertyChanged
+    public class RetroProduct : LookupValue, INotifyPropertyChanged, IEditableObject
     {
         /// <summary>
         /// Filled on the first read of RetroProducts and never reset in this class. Products saved
@@ -59,8 +59,8 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     var brandName = (string)dr["BrandName"];
                     var seriesNumber = (string)dr["SeriesNumber"];
                     var warranty = (short)dr["Warranty"];
-                    var currentLotNumer = (string)dr["CurrentLotNumber"];
-                    var memo = (string)dr["Memo"];
+                    var currentLotNumer = dr["CurrentLotNumber"].ToString();
+                    var memo = dr["Memo"] as string;
 
                     retroProduct = new RetroProduct(retroProductID, type, manufacturer, brandName, seriesNumber, warranty, currentLotNumer, memo);
                 }
@@ -83,10 +83,10 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     var type = Lookups.RetroTypeLookup.GetByID(retroType);
                     var manufacturer = (string)dr["Manufacturer"];
                     var brandName = (string)dr["BrandName"];
-                    var seriesNumber = (string)dr["SeriesNumber"];
+                    var seriesNumber = dr["SeriesNumber"] as string;
                     var warranty = (short)dr["Warranty"];
-                    var currentLotNumer = (string)dr["CurrentLotNumber"];
-                    var memo = (string)dr["Memo"];
+                    var currentLotNumer = dr["CurrentLotNumber"].ToString();
+                    var memo = dr["Memo"] as string;
 
                     retroProducts.Add(new RetroProduct(retroProductID, type, manufacturer, brandName, seriesNumber, warranty, currentLotNumer, memo));
                 }
