@@ -98,7 +98,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 {
                     // Integer division truncates. White 59 over red 20 gives 2, which fails, while
                     // 60 over 20 gives 3, which passes.
-                    if ((auxiliaryRating2 / auxiliaryRating >= RetroMinData.RedWhiteRatio) &&
+                    if (auxiliaryRating > 0 && (auxiliaryRating2 / auxiliaryRating >= RetroMinData.RedWhiteRatio) &&
                         RetroUtils.PassedRetroTest(backgroundMin, legendMin, backgroundRating,
                                        legendRating, backgroundColor, legendColor,
                                        auxiliaryMin, auxiliaryRating, auxiliaryColor))
@@ -120,7 +120,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 else if (backgroundColor == (Int16)RetroMeasurementEntity.ColorType.Red &&
                          auxiliaryColor2 == (Int16)RetroMeasurementEntity.ColorType.White)
                 {
-                    if ((auxiliaryRating2 / backgroundRating >= RetroMinData.RedWhiteRatio) &&
+                    if (backgroundRating > 0 && (auxiliaryRating2 / backgroundRating >= RetroMinData.RedWhiteRatio) &&
                         RetroUtils.PassedRetroTest(backgroundMin, legendMin, backgroundRating,
                                        legendRating, backgroundColor, legendColor,
                                        auxiliaryMin, auxiliaryRating, auxiliaryColor))
@@ -214,7 +214,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 {
                     // White reading divided by red reading, truncated. For example, 45 / 15 = 3
                     // passes.
-                    if((auxiliaryRating / backgroundRating >= RetroMinData.RedWhiteRatio) &&
+                    if(backgroundRating > 0 && (auxiliaryRating / backgroundRating >= RetroMinData.RedWhiteRatio) &&
                         RetroUtils.PassedRetroTest(backgroundMin, legendMin, backgroundRating, 
                                                               legendRating, backgroundColor, legendColor))
                     {
@@ -299,7 +299,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     // Red background with a white legend: the legend must be at least three times
                     // the background in integer division. For example, 30 / 10 passes and 29 / 10
                     // fails.
-                    if (legendRating / backgroundRating >= RetroMinData.RedWhiteRatio)
+                    if (backgroundRating > 0 && legendRating / backgroundRating >= RetroMinData.RedWhiteRatio)
                     {
                         passed = true;
                     }
@@ -503,8 +503,8 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 
             #endregion tables
 
-            // Shared scan index, reset to 0 before each second lookup. A scan that reaches 10 is
-            // treated as "not found" and leaves the output at -1.
+            // Shared scan index, reset to 0 before each second lookup. A scan that reaches 10
+            // without a match is treated as "not found" and leaves the output at -1.
             byte i = 0;
 
             // -1 is the "no minimum" marker. Callers compare against it, so it must stay outside
@@ -520,16 +520,16 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     if (backgroundcolor == (Int16)RetroMeasurementEntity.ColorType.Red)
                     {
                         while (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] == ATSM_background)
                             BackgroundMin = MinReflectRedLettersYellowBackgroundsNoContrast[i, 2];
                         i = 0; while (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] == ATSM_letter)
                             LegendMin = MinReflectRedLettersYellowBackgroundsNoContrast[i, 1];
                     }
                     else if (backgroundcolor == (Int16)RetroMeasurementEntity.ColorType.Green)
                     {
                         while (WhiteLettersRedBackgrounds[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (WhiteLettersRedBackgrounds[i, 0] == ATSM_background)
                         {
                             // Overhead signs read a different column than roadside signs.
                             // ValidateRetroMeasurements always passes false here.
@@ -541,7 +541,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                                 BackgroundMin = WhiteLettersRedBackgrounds[i, 4];
                         }
                         i = 0; while (WhiteLettersRedBackgrounds[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (WhiteLettersRedBackgrounds[i, 0] == ATSM_letter)
                         {
                             if (overhead)
                                 //range BC, a so OM find don't throw, don't select just copy whole line
@@ -554,7 +554,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     else if (backgroundcolor == (Int16)RetroMeasurementEntity.ColorType.Blue)
                     {
                         while (MinReflectWhiteLettersRedBackgroundsNoContrast[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (MinReflectWhiteLettersRedBackgroundsNoContrast[i, 0] == ATSM_background)
                         {
                             if (overhead)
                                 //range CD,R99
@@ -564,7 +564,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                                 BackgroundMin = MinReflectWhiteLettersRedBackgroundsNoContrast[i, 4];
                         }
                         i = 0; while (MinReflectWhiteLettersRedBackgroundsNoContrast[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (MinReflectWhiteLettersRedBackgroundsNoContrast[i, 0] == ATSM_letter)
                         {
                             if (overhead)
                                 //range BF,a so OM find don't throw, don't select just copy whole line
@@ -577,7 +577,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     else if (backgroundcolor == 8)
                     {
                         while (RedLettersWhiteBackgrounds[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (RedLettersWhiteBackgrounds[i, 0] == ATSM_background)
                         {
                             if (overhead)
                                 //range DR,R97
@@ -587,7 +587,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                                 BackgroundMin = RedLettersWhiteBackgrounds[i, 4];
                         }
                         i = 0; while (RedLettersWhiteBackgrounds[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (RedLettersWhiteBackgrounds[i, 0] == ATSM_letter)
                         {
                             if (overhead)
                                 //range BI,a so OM find don't throw, don't select just copy whole line
@@ -602,7 +602,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                         while (NightBackgrounds[i, 0] != ATSM_letter && i < 10) i++;
 
                         // Only the legend gets a minimum here. The background stays at -1.
-                        if (i < 10)
+                        if (NightBackgrounds[i, 0] == ATSM_letter)
 						{
 							LegendMin = NightBackgrounds[i, 1];
 						}
@@ -619,7 +619,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                         if (bold)
                         {
                             while (BlackLettersWhiteBackgrounds[i, 0] != ATSM_background && i < 10) i++;
-                            if (i < 10)
+                            if (BlackLettersWhiteBackgrounds[i, 0] == ATSM_background)
                             {
                                 if (backgroundcolor == (int)RetroMeasurementEntity.ColorType.Yellow)
                                     BackgroundMin = BlackLettersWhiteBackgrounds[i, 1];
@@ -630,7 +630,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                         else
                         {
                             while (BlackLettersWhiteBackgrounds[i, 0] != ATSM_background && i < 10) i++;
-                            if (i < 10)
+                            if (BlackLettersWhiteBackgrounds[i, 0] == ATSM_background)
                             {
                                 if (backgroundcolor == (int)RetroMeasurementEntity.ColorType.Yellow) // diamond yellow
                                     BackgroundMin = BlackLettersWhiteBackgrounds[i, 3];
@@ -642,7 +642,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     else if (backgroundcolor == (int)RetroMeasurementEntity.ColorType.White)
                     {
                         while (NightBackgrounds[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (NightBackgrounds[i, 0] == ATSM_background)
                             BackgroundMin = NightBackgrounds[i, 1];
                     }
                     break;
@@ -650,10 +650,10 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     if (backgroundcolor == (int)RetroMeasurementEntity.ColorType.White)
                     {
                         while (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] == ATSM_background)
                             BackgroundMin = MinReflectRedLettersYellowBackgroundsNoContrast[i, 1];
                         i = 0; while (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (MinReflectRedLettersYellowBackgroundsNoContrast[i, 0] == ATSM_letter)
                             LegendMin = MinReflectRedLettersYellowBackgroundsNoContrast[i, 2];
                     }
                     break;
@@ -661,7 +661,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     if (backgroundcolor == (int)RetroMeasurementEntity.ColorType.White)
                     {
                         while (WhiteLettersRedBackgrounds[i, 0] != ATSM_background && i < 10) i++;
-                        if (i < 10)
+                        if (WhiteLettersRedBackgrounds[i, 0] == ATSM_background)
                         {
                             if (overhead)
                                 //range DJ,R93
@@ -671,7 +671,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                                 BackgroundMin = WhiteLettersRedBackgrounds[i, 3];
                         }
                         i = 0; while (WhiteLettersRedBackgrounds[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (WhiteLettersRedBackgrounds[i, 0] == ATSM_letter)
                         {
                             if (overhead)
                                 //range BD,a so OM find don't throw, don't select just copy whole line
@@ -688,7 +688,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     if (backgroundcolor == (int)RetroMeasurementEntity.ColorType.Black)
                     {
                         while (BlackLettersWhiteBackgrounds[i, 0] != ATSM_letter && i < 10) i++;
-                        if (i < 10)
+                        if (BlackLettersWhiteBackgrounds[i, 0] == ATSM_letter)
                         {
                             if (bold)
                                 LegendMin = BlackLettersWhiteBackgrounds[i, 1];
