@@ -108,9 +108,6 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             _NonDirtyingPropertyChangedList.Add("DisplayFieldCustomizationCommand");
             _NonDirtyingPropertyChangedList.Add(nameof(HasCustomFields));
             _NonDirtyingPropertyChangedList.Add(nameof(AllowCustomization));
-
-            //NOTE: This is the safest way to get DirtyStateCoordinator to watch the changes of the custom fields definition
-            ((DBSetInternal<SignCustomFieldsAddOn>)SignCustomFieldsApp.DBContext.SignCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
         }
 
         #endregion CTOR
@@ -169,11 +166,30 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 
         #region EVENTS
 
-        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        private EventHandler<CustomFieldsDefinitionChangingEventArgs> _CustomFieldsDefinitionChanging;
+
+        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = _CustomFieldsDefinitionChanging == null;
+                _CustomFieldsDefinitionChanging += value;
+                //NOTE: This is the safest way to get DirtyStateCoordinator to watch the changes of the custom fields definition
+                if (wasEmpty && _CustomFieldsDefinitionChanging != null)
+                    ((DBSetInternal<SignCustomFieldsAddOn>)SignCustomFieldsApp.DBContext.SignCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool hadHandlers = _CustomFieldsDefinitionChanging != null;
+                _CustomFieldsDefinitionChanging -= value;
+                if (hadHandlers && _CustomFieldsDefinitionChanging == null)
+                    ((DBSetInternal<SignCustomFieldsAddOn>)SignCustomFieldsApp.DBContext.SignCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
 
         protected virtual void OnCustomFieldsDefinitionChanging(CustomFieldsDefinitionChangingEventArgs e)
         {
-            CustomFieldsDefinitionChanging?.Invoke(this, e);
+            _CustomFieldsDefinitionChanging?.Invoke(this, e);
         }
 
         protected virtual void OnIsDirtyChanged()
