@@ -123,7 +123,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 		public Visibility DayVisibility
 		{
 			// Day and night visibility live on this object rather than in _SignData, and Load
-			// resets them only when a row is found.
+			// resets them whether or not a row is found.
 			get { return _DayVisibility; }
 			set { if (_DayVisibility != value) { _DayVisibility = value; OnPropertyChanged("DayVisibility"); } }
 		}
@@ -294,10 +294,19 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 				}
 				else //no default values
 				{
-					// This branch never resets DirFaces, Height, Width, PayCode, the units,
-					// UseDefaults or the visibility values. On a reload with no row they keep
-					// whatever an earlier Load or setter left.
+					// This branch resets every value, so a reload with no row keeps nothing
+					// from an earlier Load or setter.
 					_SignData.UserInvNo = "";
+					_SignData.DirFaces = default(DirectionFaces);
+					_SignData.Height = 0;
+					_SignData.Width = 0;
+					_SignData.PayCode = default(SignPayCode);
+					_SignData.WidthUnit = default(Unit);
+					_SignData.HeightUnit = default(Unit);
+					_UseDefaults = false;
+					_SignData.RetroReflectivity = Visibility.Undefined;
+					_DayVisibility = Visibility.Undefined;
+					_NightVisibility = Visibility.Undefined;
 					_SignData.TCONumber = "";
 					_SignData.BottomHeight = "";
 					_SignData.Description = "";
