@@ -558,7 +558,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
          return lhs.Equals(rhs);
       }
       public static bool operator !=(SignLibraryItem lhs, SignLibraryItem rhs) { return !(lhs == rhs); }
-      public override int GetHashCode() { return base.GetHashCode(); }
+      public override int GetHashCode() { return _CurrentData._MUTCDCode == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(_CurrentData._MUTCDCode); }
       #endregion Equals and GetHashCode
       public override string ToString()
       {
