@@ -238,7 +238,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             if (_SignRetroData.UseMeasurement != value)
             {
                _SignRetroData.UseMeasurement = value;
-               OnPropertyChanged("UseMeasured");
+               OnPropertyChanged("UseMeasurement");
             }
          }
       }
