@@ -23,7 +23,25 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// CustomFieldsDefinitionChanging event, raised when the DBSet.CustomFieldHelper.CustomFieldsDefinitionChanging event fires.
         /// </summary>
-        public event EventHandler<DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        public event EventHandler<DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging += value;
+                if (wasEmpty && customFieldsDefinitionChanging != null)
+                    SupportCustomFieldsApp.DBContext.SupportCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool hadHandlers = customFieldsDefinitionChanging != null;
+                customFieldsDefinitionChanging -= value;
+                if (hadHandlers && customFieldsDefinitionChanging == null)
+                    SupportCustomFieldsApp.DBContext.SupportCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
+
+        private EventHandler<DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
 
         /// <summary>
         /// IsDirtyChanged event, raised when the IsDirty property changes value.
@@ -41,9 +59,8 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             HasCustomFields = true;
             AllowCustomization = true;
 
-            // Subscribes on the shared static helper and never unsubscribes, so every instance
-            // stays reachable from that helper for as long as the context lives.
-            SupportCustomFieldsApp.DBContext.SupportCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            // The shared static helper is subscribed only while this instance's
+            // CustomFieldsDefinitionChanging event has handlers.
         }
 
         /// <summary>
@@ -115,7 +132,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// </summary>
         protected virtual void OnCustomFieldsDefinitionChanging(DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs e)
         {
-            CustomFieldsDefinitionChanging?.Invoke(this, e);
+            customFieldsDefinitionChanging?.Invoke(this, e);
         }
 
         #region IAssociatedModel<SupportCustomFieldsAddOn>
