@@ -66,8 +66,8 @@ namespace VELVATEC.Roadsoft.LDC.Road
             // Every template request collapses to -1, and Save treats -1 as "assign a new ID".
             c.ID = (curveID < 0) ? (short)(-1) : curveID;
             c.Description = dr["Description"].ToString();
-            c.CriticalDistressPoint = (short)dr["cDP"];
-            c.CurveModel = (byte)dr["CurveModel"];
+            c.CriticalDistressPoint = Convert.ToInt16(dr["cDP"]);
+            c.CurveModel = Convert.ToByte(dr["CurveModel"]);
             c.RatingScale = Convert.ToInt16(dr["NumPoints"]);
 
             // CurveDetail is built after RatingScale and cDP are set because it takes the curve
@@ -96,7 +96,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
             if (curve.ID == -1)
             {
                 // get the next best ID assuming none have been deleted
-                curve.ID = (short)((DAL)Inline).GetScalar(ConnectionProvider, "SELECT MAX(ID + 1) FROM MS_Curve WHERE ID != 30");
+                curve.ID = Convert.ToInt16(((DAL)Inline).GetScalar(ConnectionProvider, "SELECT MAX(ID + 1) FROM MS_Curve WHERE ID != 30"));
             }
             // The model parameters are read from ModelCurvePopt for the current CurveModel: index
             // 0 is Alpha, 1 is DSL, 2 is cDPPrime.
@@ -129,6 +129,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
 			                  DELETE FROM MS_CurveDetail WHERE[CurveID] = @id
                         END 
 	                     ELSE 
+                        BEGIN
       	                  INSERT INTO [dbo].[MS_Curve]
 			                     ([ID]
 			                     ,[Description]
