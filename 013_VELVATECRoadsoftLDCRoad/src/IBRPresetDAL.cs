@@ -29,7 +29,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
         public int Save(IBRPreset ibr)
         {
             return (int)DALUtils.GetScalar(ConnectionProvider,
-               (ibr.ID == 0 ?
+               "DECLARE @NewID int; " + (ibr.ID == 0 ?
                @"Insert Into dbo.ROAD_IBR_Presets (SegmentID, StructureRating, EditedBy)
       				VALUES (@SegmentID, @StructureRating, @EditedBy)
 		      	   SET @NewID=SCOPE_IDENTITY();" :
@@ -38,7 +38,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
 					      StructureRating=@StructureRating,
 					      EditedBy = @EditedBy
 			         WHERE ID=@ID;
-			         SET @NewID=@ID;") + " GO Select @NewID",
+			         SET @NewID=@ID;") + " Select @NewID",
                CommandType.Text,
                "@ID", ibr.ID,
                "@SegmentID", ibr.SegmentID,
