@@ -194,7 +194,9 @@ namespace VELVATEC.Tatuk.Controls
 							// Setting Checked to a value it already has raises no CheckedChanged.
 							// The handler is called directly so the current button and the viewer
 							// mode are still applied.
-							if (!b.Checked)
+							if (!b.CheckOnClick)
+								this.ToggleButton_Click(b, EventArgs.Empty);
+							else if (!b.Checked)
 								b.Checked = true;
 							else
 								this.ToggleButton_CheckedChanged(b, EventArgs.Empty);
