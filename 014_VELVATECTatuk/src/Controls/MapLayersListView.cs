@@ -165,7 +165,8 @@ namespace VELVATEC.Tatuk.Controls
         }
         private void MapLayersListView_Load(object sender, EventArgs e)
         {
-            PopulateGroups();
+            if (_Groups == null)
+                PopulateGroups();
         }
         private void _LayersListView_DragDrop(object sender, DragEventArgs e)
         {
@@ -179,7 +180,7 @@ namespace VELVATEC.Tatuk.Controls
                     // Still want to be able to drop into the last spot
                     int itemIndex = _LayersListView.Items.Count - 1;
                     var item = _LayersListView.Items[itemIndex];
-                    if (e.Y >= item.Position.X + item.Bounds.Height)
+                    if (localPoint.Y >= item.Position.Y + item.Bounds.Height)
                     {
                         lvi = item;
                     }
@@ -231,7 +232,7 @@ namespace VELVATEC.Tatuk.Controls
         {
             // The highlight follows the manager's active layer, matched by display text ignoring
             // case, not the ListView's own Selected state.
-            bool IsSelectedItem = e.Item.Text.EqualsIgnoreCase(_MapLayersManager.ActiveLayer.DisplayName);
+            bool IsSelectedItem = _MapLayersManager.ActiveLayer != null && e.Item.Text.EqualsIgnoreCase(_MapLayersManager.ActiveLayer.DisplayName);
 
             e.DrawBackground();
 
@@ -566,6 +567,8 @@ namespace VELVATEC.Tatuk.Controls
             // VectorTypes is a flag set; only the exact values registered in PopulateGroups have
             // their own group, and any other combination, e.g. Point | Line, goes to the Unknown
             // group.
+            if (_Groups == null)
+                PopulateGroups();
             if (!_Groups.ContainsKey(groupsKey))
                 groupsKey = VectorType.Unknown;
 
@@ -672,8 +675,8 @@ namespace VELVATEC.Tatuk.Controls
         }
 
         /// <summary>
-        /// Groups are built only here, on Load; AddListViewItem and ProcessLayerChanged look them
-        /// up in _Groups.
+        /// Groups are built only here, on Load or on the first item added before Load;
+        /// AddListViewItem and ProcessLayerChanged look them up in _Groups.
         /// </summary>
         private void PopulateGroups()
         {
