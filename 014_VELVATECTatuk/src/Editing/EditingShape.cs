@@ -42,7 +42,7 @@ namespace VELVATEC.Tatuk.Editing
 
         public Guid EditingID
         {
-            get { return ((Guid)Shape.GetField(EditingLayer.GUIDCOLUMN)); }
+            get { return Guid.Parse(Shape.GetField(EditingLayer.GUIDCOLUMN).ToSafeString()); }
         }
 
 
