@@ -757,6 +757,11 @@ namespace VELVATEC.Tatuk
                 return Params == null; // params equal to null?
             } // if
             // ----------
+            // Wrapped objects of different concrete types are never equal.
+            if ( !Params.GetType().Equals(tgisParameters.GetType()) )
+            {
+                return false;
+            } // if
             PropertyInfo[] featureParametersProperties = GetCachedPublicInstanceProperties(Params.GetType());
             TGIS_ParamsFeature thisParams = Params;
             bool equal = true;
@@ -897,7 +902,9 @@ namespace VELVATEC.Tatuk
                     PropertyInfo property = type.GetProperty(entry.Name);
                     if ( property != null && property.CanWrite )
                     {
-                        property.SetValue(instance, entry.Value, null);
+                        // The wrapper reports the outline width as positive, while the wrapped object stores it as zero or negative.
+                        object value = entry.Name == "OutlineWidth" ? (object)(Math.Abs((int)entry.Value) * -1) : entry.Value;
+                        property.SetValue(instance, value, null);
                     } // if
                 } // while
             }
