@@ -930,8 +930,8 @@ namespace VELVATEC.Tatuk
 
         public override int GetHashCode()
         {
-            // Hashes the RelativeFilePath object, not the case-folded path that Equals compares.
-            return _RelativeFileLocation.GetHashCode();
+            // Hashes the absolute path ignoring case, matching what Equals compares.
+            return StringComparer.OrdinalIgnoreCase.GetHashCode(_RelativeFileLocation.AbsolutePath ?? string.Empty);
         }
 
         public override string ToString()
