@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 using TatukGIS.NDK;
 
@@ -62,8 +63,8 @@ namespace VELVATEC.Tatuk
                 TGIS_Point ptGG = viewer.CS.ToWGS(ptPT);
 
                 result += String.Format("&markers=color:blue%7Csize=tiny%7C{0},{1}",
-                                        (ptGG.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"),
-                                        (ptGG.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"));
+                                        (ptGG.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture),
+                                        (ptGG.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture));
             }
 
             return result;
@@ -90,9 +91,9 @@ namespace VELVATEC.Tatuk
                     TGIS_Point ptPT1 = shp.GetPoint(pNdx, 0);
 
                     TGIS_Point ptGG1 = viewer.CS.ToWGS(ptPT1);
-                    result += String.Format("{0},{1}",
-                                            (ptGG1.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"),
-                                            (ptGG1.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"));
+                    result += String.Format((pNdx > 0 ? "|" : "") + "{0},{1}",
+                                            (ptGG1.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture),
+                                            (ptGG1.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture));
 
                     // Indexes 0 and size-1 are written outside this loop. A one-point part is
                     // therefore written twice, as both its first and last point.
@@ -102,15 +103,15 @@ namespace VELVATEC.Tatuk
 
                         TGIS_Point ptGG = viewer.CS.ToWGS(ptPT1);
                         result += String.Format("|{0},{1}",
-                                                (ptGG.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"),
-                                                (ptGG.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"));
+                                                (ptGG.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture),
+                                                (ptGG.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture));
                     }
 
                     ptPT1 = shp.GetPoint(pNdx, shp.GetPartSize(pNdx) - 1);
                     ptGG1 = viewer.CS.ToWGS(ptPT1);
                     result += String.Format("|{0},{1}",
-                                            (ptGG1.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"),
-                                            (ptGG1.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000"));
+                                            (ptGG1.Y * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture),
+                                            (ptGG1.X * TatukUtils.RADIANS_TO_DEGREES).ToString("000.000000", CultureInfo.InvariantCulture));
                 }
             }
 
