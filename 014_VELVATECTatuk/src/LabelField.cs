@@ -100,12 +100,12 @@ namespace VELVATEC.Tatuk
         public bool Equals(LabelField other)
         {
             // The exact runtime type must match, so a subclass instance never equals a base
-            // instance. Both names are compared case-insensitively through the stored fields, not
-            // the FriendlyName getter.
+            // instance. Both names are compared case-insensitively, the friendly names through the
+            // FriendlyName getter on both instances.
             return (object)other != null &&
                    GetType() == other.GetType() &&
                    this._FieldName.EqualsIgnoreCase(other._FieldName) &&
-                   this._FriendlyName.EqualsIgnoreCase(other._FriendlyName);
+                   this.FriendlyName.EqualsIgnoreCase(other.FriendlyName);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode ();
+            return _FieldName == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(_FieldName);
         }
 
         /// <summary>
