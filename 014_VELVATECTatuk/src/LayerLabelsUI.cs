@@ -236,9 +236,6 @@ namespace VELVATEC.Tatuk
 
         private void upDownBinding_Format(object sender, ConvertEventArgs e)
         {
-            if (_SuppressRenderEvents)
-                return;
-
             if (e.DesiredType != typeof(decimal))
                 return;
             // The spinner shows the magnitude of the stored width: a stored -3 shows 3, and a
@@ -407,7 +404,7 @@ namespace VELVATEC.Tatuk
                 _LabelAlignmentCombobox.DisplayMember = "Key";
                 _LabelAlignmentCombobox.ValueMember = "Value";
                 _LabelAlignmentCombobox.DataBindings.Add("SelectedValue", _PreviewLayer.VectorParameters.Labels, "Alignment", false, DataSourceUpdateMode.OnPropertyChanged);
-                _LabelFieldCombobox.SelectedItem.ToString();
+                _LabelFieldCombobox.SelectedItem?.ToString();
 
                 // Handle the label position values.
                 // Use the 'flow' checkbox if that flag is set in LabelPosition, and
