@@ -323,9 +323,9 @@ namespace VELVATEC.Tatuk
                 shp.AddPoint(TGIS_Utils.GisPoint(0.0, 0.0));
 
                 shp.Unlock();
-                // The shape is copied after Unlock so the stored reference holds the finished
-                // geometry; only this copy is marked selected later.
-                this._PreviewShape = shp.CreateCopy();
+                // The shape is stored after Unlock so the stored reference holds the finished
+                // geometry; this shape is marked selected later.
+                this._PreviewShape = shp;
             }
             else if (this._isPolyLayer)
             {
@@ -343,7 +343,7 @@ namespace VELVATEC.Tatuk
                 shp.AddPoint(TGIS_Utils.GisPoint(-XYBufferDegrees, XYBufferDegrees)); // pt3
                 shp.Unlock();
 
-                this._PreviewShape = shp.CreateCopy();
+                this._PreviewShape = shp;
             }
             else if (this._isLineLayer)
             {
@@ -357,7 +357,7 @@ namespace VELVATEC.Tatuk
                 shp.AddPoint(TGIS_Utils.GisPoint(180, 180));
                 shp.Unlock();
 
-                this._PreviewShape = shp.CreateCopy();
+                this._PreviewShape = shp;
             }
         }
 
