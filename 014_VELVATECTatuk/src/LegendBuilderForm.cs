@@ -425,6 +425,12 @@ namespace VELVATEC.Tatuk
                 }
             }
 
+            var otherValue = _OtherUniqueValueTextBox.Text.Trim();
+            if (!string.IsNullOrEmpty(otherValue))
+            {
+                queryList.Add(new LegendQuery(legendField, new LegendValue(otherValue)));
+            }
+
             _LegendItems.AddItemsToLegend(queryList.ToArray());
             _OtherUniqueValueTextBox.Text = string.Empty;
 
@@ -496,7 +502,7 @@ namespace VELVATEC.Tatuk
             // The span is truncated to an integer before it is divided. Example: from 10 to 95
             // with 4 ranges gives 85 / 4 = 21. The ranges are 10–31, 32–53, 54–75 and 76–95, and
             // the last one is clamped to the maximum.
-            int offset = (int)(lastValue - firstValue) / numberOfColors;
+            int offset = Math.Max(1, (int)(lastValue - firstValue) / numberOfColors);
             double first = firstValue;
             double last = firstValue;
 
@@ -518,7 +524,7 @@ namespace VELVATEC.Tatuk
                 first = last + 1;
                 // Stops early once the maximum is reached, so fewer ranges than requested can be
                 // produced.
-                if (last == lastValue)
+                if (last == lastValue || first > lastValue)
                     break;
             }
 
