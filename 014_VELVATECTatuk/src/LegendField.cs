@@ -195,7 +195,14 @@ namespace VELVATEC.Tatuk
         [DebuggerStepThrough]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + EqualityComparer<LegendFieldType>.Default.GetHashCode(this.Type);
+                hash = hash * 31 + (this.Name == null ? 0 : this.Name.GetHashCode());
+                hash = hash * 31 + (this.FriendlyName == null ? 0 : this.FriendlyName.GetHashCode());
+                return hash;
+            }
         }
 
         [DebuggerStepThrough]
