@@ -788,6 +788,14 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public void InitializeLegendManager(LegendManager legendManager, TGIS_ParamsSectionVector defaultParameters)
         {
+            // The selected item is dropped while the old layer-type flags still apply, and the
+            // preview copy is released with the preview layer it was built on.
+            this.CurrentVllp = null;
+            if (this._VlpCopy != null)
+            {
+                this._VlpCopy.Dispose();
+                this._VlpCopy = null;
+            }
             this._isPolyLayer = (legendManager.LayerVectorType == VectorType.Polygon);
             this._isPointLayer = (legendManager.LayerVectorType == VectorType.Point);
             this._isLineLayer = (legendManager.LayerVectorType == VectorType.Line);
