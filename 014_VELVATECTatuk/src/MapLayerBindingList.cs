@@ -67,6 +67,8 @@ namespace VELVATEC.Tatuk
 
          // Layers are added in reverse because the viewer stacks each new layer on top, which
          // leaves list item 0 topmost.
+         Exception addError = null;
+
          using ( new HushHelper( viewer ) )
          {
             try
@@ -99,7 +101,7 @@ namespace VELVATEC.Tatuk
             }
             catch ( Exception ex )
             {
-               throw new VELVATECTatukException( "Exception occured adding layer(s) to viewer.", ex );
+               addError = ex;
             }
          }
 
@@ -108,6 +110,11 @@ namespace VELVATEC.Tatuk
          if ( ! HushHelper.IsKeyHushed( viewer ) )
          {
             viewer.Unlock();
+         }
+
+         if ( addError != null )
+         {
+            throw new VELVATECTatukException( "Exception occured adding layer(s) to viewer.", addError );
          }
       }
 
@@ -166,7 +173,7 @@ namespace VELVATEC.Tatuk
 
                if ( this.OrderByType )
                {
-                  base.ApplySortCore( null, ListSortDirection.Ascending );
+                  ApplySortCore( null, ListSortDirection.Ascending );
                }
             }
          }
@@ -207,7 +214,7 @@ namespace VELVATEC.Tatuk
                // as it is.
                if ( _OrderByType == true )
                {
-                  base.ApplySortCore( null, ListSortDirection.Ascending );
+                  ApplySortCore( null, ListSortDirection.Ascending );
                }
             }
          }
@@ -403,9 +410,9 @@ namespace VELVATEC.Tatuk
                      break; // Equal
                   }
 
-                  // Only exact -1 or 1 results are tested, so the comparer must return those
-                  // values rather than any negative or positive number.
-                  if ( compareToRslt == -1 )
+                  // Any negative result means less than, so the comparer may return any
+                  // negative or positive number.
+                  if ( compareToRslt < 0 )
                   {
                      break; // Less Than
                   }
@@ -424,7 +431,7 @@ namespace VELVATEC.Tatuk
                      break; // Equal
                   }
 
-                  if ( compareToRslt == 1 )
+                  if ( compareToRslt > 0 )
                   {
                      break; // Greater Than
                   }
@@ -474,7 +481,7 @@ namespace VELVATEC.Tatuk
             base.RemoveAt( fromIndex );
             base.Insert( toIndex, item );
 
-            base.OnListChanged( new ListChangedEventArgs( ListChangedType.ItemMoved,
+            OnListChanged( new ListChangedEventArgs( ListChangedType.ItemMoved,
                                                           toIndex,
                                                           fromIndex ) );
          }
