@@ -98,10 +98,11 @@ namespace VELVATEC.Tatuk
                         case VectorType.Point:
                         case VectorType.Line:
                         case VectorType.Polygon:
-                            return -1;
+                        case VectorType.Point | VectorType.Line | VectorType.Polygon:
+                            return 1;
                         case VectorType.NotSet:
                         case VectorType.Unknown:
-                            return 1;
+                            return -1;
                         default:
                             return 0;
                     }
