@@ -57,6 +57,16 @@ namespace VELVATEC.Tatuk
 			{
 				_ScratchLayer.SetCSByWKT(prjOrEPSG);
 			}
+
+			var cs = _ScratchLayer.CS;
+			if (cs is TatukGIS.NDK.TGIS_CSProjectedCoordinateSystem)
+			{
+				Units = (cs as TatukGIS.NDK.TGIS_CSProjectedCoordinateSystem).Units;
+			}
+			else if (cs is TatukGIS.NDK.TGIS_CSGeographicCoordinateSystem)
+			{
+				Units = (cs as TatukGIS.NDK.TGIS_CSGeographicCoordinateSystem).Units;
+			}
 		}
 
 		public int EPSG
