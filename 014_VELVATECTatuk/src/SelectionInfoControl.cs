@@ -264,7 +264,7 @@ namespace VELVATEC.Tatuk
                     OnPropertyChanged("LimitSelectionTo");
                     if (this._CurrentMapLayer != null)
                     {
-                        this._CurrentMapLayer.SelectionInfoLimit = this._LimitSelectionTo;
+                        this._CurrentMapLayer.SelectionInfoLimit = this._LimitSelection ? this._LimitSelectionTo : MapLayer.ALL_SELECTION_INFO_RECORDS;
                     }
                 }
             }
@@ -553,7 +553,7 @@ namespace VELVATEC.Tatuk
                         {
                             foreach (DataColumn col in _CurrentInfoDataTable.Columns)
                             {
-                                sbGridData.Append(row[col.ColumnName].ToString()).Append(", ");
+                                sbGridData.Append(CsvField(row[col.ColumnName].ToString())).Append(", ");
                             }
                             //remove the last ", "
                             sbGridData.Remove(sbGridData.Length - 2, 2);
@@ -576,6 +576,12 @@ namespace VELVATEC.Tatuk
             {
                 ex.DisplayException(this.ParentForm);
             }
+        }
+
+        private static string CsvField(string value)
+        {
+            if (value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
         private void _RecordLimitTextbox_Validating(object sender, CancelEventArgs e)
