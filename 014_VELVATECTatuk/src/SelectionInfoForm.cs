@@ -43,12 +43,16 @@ namespace VELVATEC.Tatuk
                 // are only refreshed on a real change.
                 if (_CurrentMapLayer != value)
                 {
+                    if (_CurrentMapLayer != null)
+                        _CurrentMapLayer.Disposed -= _CurrentMapLayer_Disposed;
+
                     _CurrentMapLayer = value;
 
                     // On null the title keeps the last layer's name; only the inner control is
                     // cleared.
                     if (_CurrentMapLayer != null)
                     {
+                        _CurrentMapLayer.Disposed += _CurrentMapLayer_Disposed;
                         this.Text = "Selection Information : " + _CurrentMapLayer.DisplayName;
                     }
 
