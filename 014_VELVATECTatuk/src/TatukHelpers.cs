@@ -211,7 +211,7 @@ namespace VELVATEC.Tatuk {
         public static bool operator !=(Coordinate2D lhs, Coordinate2D rhs) { return !(lhs == rhs); }
 
         [DebuggerStepThrough]
-        public override int GetHashCode() { return base.GetHashCode(); }
+        public override int GetHashCode() { return unchecked((X.GetHashCode() * 397) ^ Y.GetHashCode()); }
         #endregion
 
         #region To String
