@@ -236,7 +236,7 @@ namespace VELVATEC.Tatuk
 		[System.Diagnostics.DebuggerStepThrough]
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return unchecked(_A.GetHashCode() * 397 ^ _B.GetHashCode());
 		}
 
 		[System.Diagnostics.DebuggerStepThrough]
