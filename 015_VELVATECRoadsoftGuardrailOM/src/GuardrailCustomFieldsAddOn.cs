@@ -69,10 +69,7 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
             HasCustomFields = true;
             AllowCustomization = true;
 
-            // Each instance subscribes to the shared helper and never unsubscribes, so the helper
-            // keeps every created instance reachable.
-            GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging +=
-                CustomFieldHelper_CustomFieldsDefinitionChanging;
+            // The shared helper is subscribed only while this instance has listeners of its own.
         }
 
         [ColumnAttribute("RefPRNo", System.Data.SqlDbType.VarChar, 36)]
@@ -107,11 +104,31 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
             OnCustomFieldsDefinitionChanging(e);
         }
 
-        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        private EventHandler<CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
+
+        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging += value;
+                if (wasEmpty && customFieldsDefinitionChanging != null)
+                    GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging +=
+                        CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging -= value;
+                if (!wasEmpty && customFieldsDefinitionChanging == null)
+                    GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging -=
+                        CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
 
         protected virtual void OnCustomFieldsDefinitionChanging(CustomFieldsDefinitionChangingEventArgs e)
         {
-            CustomFieldsDefinitionChanging?.Invoke(this, e);
+            customFieldsDefinitionChanging?.Invoke(this, e);
         }
 
         protected virtual void OnIsDirtyChanged()
