@@ -331,8 +331,10 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         return WorkTypeLookup.ToArray();
       if (type == typeof(WorkReasonLookupValue))
         return WorkReasonLookup.ToArray();
+      if (type == typeof(GuardrailTypeLookupValue))
+        return GuardrailTypeLookup.ToArray();
 
-      // Any type not listed above, including GuardrailTypeLookupValue, throws here.
+      // Any type not listed above throws here.
       throw new NotImplementedException();
     }
 
