@@ -373,14 +373,17 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
           {
             try
             {
-              // Only location columns and flags change; UserReference, UserRefUnit, IsNew and
-              // IsDeleted keep their stored values.
+              // Only location and reference columns and flags change; IsNew and IsDeleted keep
+              // their stored values.
+              decimal reference = (decimal)Shared.SharedUtils.Convert.Miles.ToFeet(Math.Abs((rp.Milepoint - nearestRefmp)));
               DALUtils.Inline.ExecuteNonQuery(tran, @"UPDATE PMARK_Point 
                           SET PRNo=@PRNO, 
                               PtID=@PtID, 
                               FWSegID=@FWSegID, 
                               MP=@MP, 
                               RefMiles=@RefMiles, 
+                              UserReference=@RefFeet,
+                              UserRefUnit=2,
                               Latitude=@Latitude,
                               Longitude=@Longitude,
                               GPS=1,
@@ -392,6 +395,7 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
                           "@FWSegID", rp.FWSegID,
                           "@MP", rp.Milepoint,
                           "@RefMiles", rp.Milepoint - nearestRefmp,
+                          "@RefFeet", reference,
                           "@Longitude", longitude,
                           "@Latitude", latitude);
 
@@ -473,15 +477,13 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
           try
           {
             DALUtils.Inline.ExecuteNonQuery(tran, "UPDATE PMARK_Point SET IsUpdated=1 WHERE ID=@ID", "@ID", _CurrentPointMark.ID);
+
+            tran.Commit();
           }
           catch (Exception ex)
           {
             tran.Rollback();
             throw new PointMarkOMException("Error saving Point Mark Update.", ex);
-          }
-          finally
-          {
-            tran.Commit();
           }
           cn.Close();
         }
