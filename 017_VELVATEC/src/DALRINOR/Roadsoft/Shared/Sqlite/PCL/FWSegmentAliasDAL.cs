@@ -24,20 +24,25 @@ namespace DALRINOR.Roadsoft.Shared.Sqlite.PCL
         WHERE FWSegMst.FWSegID=@ID";
 
         // FWSegmentAlias Cache
-        private static readonly Dictionary<int, FWSegmentAlias> _SegmentAliasCache = new Dictionary<int, FWSegmentAlias>();
+        private readonly Dictionary<int, FWSegmentAlias> _SegmentAliasCache = new Dictionary<int, FWSegmentAlias>();
 
         #region IFWSegmentAliasDAL Members
 
         public FWSegmentAlias Retrive(int fwSegID)
         {
             FWSegmentAlias alias;
-            // Cached per segment ID in a static dictionary shared by all instances, and never
-            // cleared here.
+            // Cached per segment ID in a dictionary owned by this instance and its database,
+            // and never cleared here.
             if (!_SegmentAliasCache.TryGetValue(fwSegID, out alias))
             {
                 // Only the first name is used when a route has several rows; with no match,
-                // Rows[0] throws.
-                DataRow row = DAL.Inline.GetDataTable(ConnectionProvider, RETRIEVE_BY_ID, "@ID", fwSegID).Rows[0];
+                // no alias is returned.
+                DataTable table = DAL.Inline.GetDataTable(ConnectionProvider, RETRIEVE_BY_ID, "@ID", fwSegID);
+                if (table.Rows.Count == 0)
+                {
+                    return null;
+                }
+                DataRow row = table.Rows[0];
                 alias = new FWSegmentAlias
                 {
                     Name = row["Name"].ToString()
