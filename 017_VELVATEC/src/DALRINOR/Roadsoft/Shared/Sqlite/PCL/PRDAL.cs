@@ -76,8 +76,11 @@ namespace DALRINOR.Roadsoft.Shared.Sqlite.PCL
             {
                 query.Append(pr).Append(", ");
             }
-            // This removes the trailing ", ". If prs is empty, it removes the "(" and the final
-            // space of the template, so the SQL is invalid.
+            if (query.Length == GET_PRS.Length + 1)
+            {
+                return new List<PR>();
+            }
+            // This removes the trailing ", ".
             query.Remove(query.Length - 2, 2).Append(")");
 
             var table = Inline.GetDataTable(ConnectionProvider, true, query.ToString());
