@@ -231,8 +231,9 @@ namespace VELVATEC.LDC.PavementMark.Linear
 
             // The custom-field row is removed with the mark; no SetIsDeleted is recorded for the
             // mark itself.
-            DAL.Inline.ExecuteNonQuery(ConnectionProvider, true, "DELETE FROM [dbo.LMARK_LinearCustomFields] WHERE ID=@ID ",
-                "@ID", mark.ID);
+            if (CoreUtils.SQLiteTableExists(ConnectionProvider, "dbo.LMARK_LinearCustomFields"))
+                DAL.Inline.ExecuteNonQuery(ConnectionProvider, true, "DELETE FROM [dbo.LMARK_LinearCustomFields] WHERE ID=@ID ",
+                    "@ID", mark.ID);
             SetSegmentIsUpdated(mark.SegmentID);
         }
 
