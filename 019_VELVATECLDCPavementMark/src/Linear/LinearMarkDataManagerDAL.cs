@@ -18,10 +18,10 @@ namespace VELVATEC.LDC.PavementMark.Linear
     /// Makes a new shape for a segment by copying the bounds, shape type and geometry of the row
     /// with the highest UID in TTK_PMarkL_GEO. The new UID is one past the highest UID in
     /// TTK_PMarkL_FEA, kept in a temp table so all three statements use the same value. If the
-    /// feature table is empty, MAX is NULL and so is the new UID.
+    /// feature table is empty, the new UID is 1.
     /// </summary>
     private const string _CREATE_SHAPE = @"CREATE TEMP TABLE _Variables(Name TEXT PRIMARY KEY, intVal INTEGER);
-            INSERT INTO _Variables (Name, intVal) VALUES('uid', (SELECT MAX(UID) FROM TTK_PMarkL_FEA)+1);
+            INSERT INTO _Variables (Name, intVal) VALUES('uid', COALESCE((SELECT MAX(UID) FROM TTK_PMarkL_FEA), 0)+1);
             INSERT INTO TTK_PMarkL_FEA (UID, ORIG_ID, ID) VALUES((SELECT intVal FROM _Variables WHERE Name='uid' Limit 1), @SegmentID, @SegmentID);
             INSERT INTO TTK_PMarkL_GEO (UID, XMIN, XMAX, YMIN, YMAX, SHAPETYPE, GEOMETRY) 
                VALUES(  
@@ -36,7 +36,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
             SELECT intVal AS [ID] FROM _Variables WHERE Name='uid' Limit 1 ";
 
     private const string _CREATE_SHAPE_FROM_FRAMEWORK_SHAPE = @"CREATE TEMP TABLE _Variables(Name TEXT PRIMARY KEY, intVal INTEGER);
-            INSERT INTO _Variables (Name, intVal) VALUES('uid', (SELECT MAX(UID) FROM TTK_PMarkL_FEA)+1);
+            INSERT INTO _Variables (Name, intVal) VALUES('uid', COALESCE((SELECT MAX(UID) FROM TTK_PMarkL_FEA), 0)+1);
             INSERT INTO TTK_PMarkL_FEA (UID, ORIG_ID, ID) VALUES((SELECT intVal FROM _Variables WHERE Name='uid' Limit 1), @SegmentID, @SegmentID);
             INSERT INTO TTK_PMarkL_GEO (UID, XMIN, XMAX, YMIN, YMAX, SHAPETYPE, GEOMETRY) 
                VALUES(  
