@@ -636,7 +636,10 @@ namespace VELVATEC.LDC.PavementMark.Linear
 
         private void SetSelectedSegment()
         {
-            SetCurrentSegmentTextAndColor();
+            if (_LinearMarkDataManager.CurrentSegment != null)
+            {
+                SetCurrentSegmentTextAndColor();
+            }
             SetFlankingSegments();
         }
         private void ToggleSegmentLock()
@@ -1030,6 +1033,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
                 if (components != null) components.Dispose();
                 try
                 {
+                    LDCManager.RaiseDefaultsForm -= RaiseDefaultsFormEvent;
                     if (_LinearMarkDataManager != null) LinearMarkDataManager = null;
                 }
                 catch (Exception Ex)
