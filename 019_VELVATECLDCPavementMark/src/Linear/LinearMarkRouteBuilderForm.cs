@@ -408,7 +408,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
 			// When the check passes, it changes state before the caller adds the shape. The end
 			// marker that the new segment touched is moved to the new segment, and _LastPRNo takes
 			// the new segment's PRNo. When the check fails, the state is left unchanged.
-			if (firstPointsOnCurrentRoute == 0 && lastPointsOnCurrentRoute == 1)
+			if (firstPointsOnCurrentRoute == 0 && lastPointsOnCurrentRoute == 1 && (firstPointOnCurrentRoute || lastPointOnCurrentRoute))
 			{
 				//set to end UID that doesn't have a connection, so we only check that one, hence the ints for booleans
 				if (firstPointOnCurrentRoute) _EndShapeUID1 = shape.Uid;
@@ -416,7 +416,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
 				_LastPRNo = System.Convert.ToInt32(shape.GetField("PRNo"));
 				return true;
 			}
-			else if (firstPointsOnCurrentRoute == 1 && lastPointsOnCurrentRoute == 0)
+			else if (firstPointsOnCurrentRoute == 1 && lastPointsOnCurrentRoute == 0 && (firstPointOnCurrentRoute || lastPointOnCurrentRoute))
 			{
 				//set to end UID that doesn't have a connection, so we only check that one, hence the ints for booleans
 				if (firstPointOnCurrentRoute) _EndShapeUID1 = shape.Uid;
