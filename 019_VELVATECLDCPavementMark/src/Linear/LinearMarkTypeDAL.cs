@@ -82,15 +82,12 @@ namespace VELVATEC.LDC.PavementMark.Linear
       SafetyPriorityLookupValue safetyPriority = Lookups.SafetyPriorityLookup.GetByID(int.Parse(row["SafetyPriority"].ToString()));
       bool userDefined = SharedUtils.ParseBool(row["UserDefined"].ToString());
       Image image;
-      // A NULL image falls back to the built-in default picture. An empty byte array is not NULL,
-      // so it reaches Image.FromStream instead.
-      if (row["Image"].GetType() != typeof(System.DBNull))
+      // A NULL or empty image falls back to the built-in default picture.
+      if (row["Image"].GetType() != typeof(System.DBNull) && ((byte[])row["Image"]).Length > 0)
       {
-        using (MemoryStream stream = new MemoryStream((byte[])row["Image"]))
-        {
-          // The image is built from a stream that is disposed when the using block ends.
-          image = Image.FromStream(stream);
-        }
+        MemoryStream stream = new MemoryStream((byte[])row["Image"]);
+        // The stream stays open for the image's lifetime, as GDI+ requires.
+        image = Image.FromStream(stream);
       }
       else
       {
@@ -170,10 +167,14 @@ namespace VELVATEC.LDC.PavementMark.Linear
     public void Save(LinearMarkType type)
     {
       System.IO.MemoryStream ms = new System.IO.MemoryStream();
-      // Unlike Create, there is no null check, so Image must be set. RawFormat keeps the encoding
+      // As in Create, a missing image is stored as an empty byte array. RawFormat keeps the encoding
       // the image was loaded with.
-      type.Image.Save(ms, type.Image.RawFormat);
-      byte[] image = ms.ToArray();
+      byte[] image = new byte[0];
+      if (type.Image != null)
+      {
+        type.Image.Save(ms, type.Image.RawFormat);
+        image = ms.ToArray();
+      }
       DALUtils.Inline.ExecuteNonQuery(
         ConnectionProvider,
         _UPDATE,
