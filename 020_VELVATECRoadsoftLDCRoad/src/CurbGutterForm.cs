@@ -99,7 +99,8 @@ namespace VELVATEC.Roadsoft.LDC.Road
 			_RoadDataManager.CurrentSegment.CurbGutters.Right.YearBuilt = _RoadDataManager.PreviousCurbGutters.Right.YearBuilt;
 			_RoadDataManager.CurrentSegment.CurbGutters.Right.YearBuiltString = _RoadDataManager.PreviousCurbGutters.Right.YearBuiltString;
 			// The grid is bound to the segment's objects, so it is rebuilt to show the new values.
-			// Unlike the copy hyperlinks, this path does not call OnUnsavedChangeIndicated.
+			// Like the copy hyperlinks, this path calls OnUnsavedChangeIndicated.
+			_RoadDataManager.OnUnsavedChangeIndicated();
 			PopulateData();
 		}
 
