@@ -34,7 +34,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
                         typeof(RatingHistoryForm).Name);
                 }
             }
-			
+			base.Dispose(disposing);
 		}
 
 		#region Windows Form Designer generated code
