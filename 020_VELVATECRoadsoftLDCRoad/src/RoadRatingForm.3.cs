@@ -241,6 +241,9 @@ namespace VELVATEC.Roadsoft.LDC.Road
         _RoadDataManager.LDCManager.IsSelectionLocked = true;
       }
 
+      try
+      {
+
       // Captured before UpdateData runs, because that call may change the rating status. The
       // in-progress test later must reflect the state at the start of the save.
       bool inProgress = _RoadDataManager.CurrentSegment.LDCRating.Status == LDCRatingStatus.InProgress;
@@ -341,10 +344,14 @@ namespace VELVATEC.Roadsoft.LDC.Road
       // Listeners are notified only after the database writes and label updates are done.
       OnSave();
       
+      }
+      finally
+      {
       // Released last so the selection cannot change while the save is in progress.
       if (!locked)
       {
         _RoadDataManager.LDCManager.IsSelectionLocked = false;
+      }
       }
     }
 
