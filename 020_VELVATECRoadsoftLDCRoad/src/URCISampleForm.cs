@@ -166,10 +166,10 @@ namespace VELVATEC.Roadsoft.LDC.Road
                 //handle severity change
                 case "Severity":
                     // The deduct value is computed with the new severity passed in explicitly,
-                    // before it is stored on sampleData. It is based on the density already stored
-                    // for that distress.
+                    // before it is stored on sampleData. It is based on the sample area and the
+                    // quantity already stored for that distress.
                     URCI_Severity severity = (URCI_Severity)e.PropertyEnum.Property.Value.GetValue();
-                    sampleData.DeductValue = URCIUtils.GetDeductValue(sampleData.DistressType, severity, (double)sampleData.Density);
+                    sampleData.DeductValue = URCIUtils.GetDeductValue(sampleData.DistressType, severity, _URCISampleDataManager.CurrentURCISample.Area, (double)sampleData.Quantity);
                     sampleData.Severity = severity;
 
                     break;
