@@ -787,7 +787,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
                     catch (System.Exception saveEx) {
                         // The database row for a new sample is deleted again if the shape cannot
                         // be saved, so the table does not keep a sample with no shape. For an
-                        // adjustment the exception is not rethrown.
+                        // adjustment the exception is rethrown without deleting the row.
                         if (_IsAdjustingSample == false) {
                             URCISample tempSample = new URCISample(newSampleID);
                             if (tempSample != null) {
@@ -796,6 +796,7 @@ namespace VELVATEC.Roadsoft.LDC.Road
                             newShapeID = 0;
                             throw new RoadOMException("Error saving new URCI Sample. URCI Sample not saved.", saveEx);
                         }
+                        throw new RoadOMException("Error saving adjusted URCI Sample shape.", saveEx);
                     }
                 }
                 #endregion
@@ -1041,10 +1042,10 @@ namespace VELVATEC.Roadsoft.LDC.Road
                   {1}
             ";
                 // Neighbours are matched on BMP along the same PR, excluding the sample itself.
-                // Ties at the same BMP are ordered by ID, so a sample sharing the BMP can appear
-                // in either direction.
-                string SQLa = string.Format(SQL, "AND g.bmp <= @MP", "ORDER BY g.bmp DESC, g.id DESC");
-                string SQLb = string.Format(SQL, "AND g.bmp >= @MP", "ORDER BY g.bmp, g.id");
+                // Ties at the same BMP are broken by ID, so a sample sharing the BMP appears
+                // in one direction only.
+                string SQLa = string.Format(SQL, "AND (g.bmp < @MP OR (g.bmp = @MP AND g.id < @ID))", "ORDER BY g.bmp DESC, g.id DESC");
+                string SQLb = string.Format(SQL, "AND (g.bmp > @MP OR (g.bmp = @MP AND g.id > @ID))", "ORDER BY g.bmp, g.id");
 
                 object[] parms = new object[]{
                     "@PRNo", _URCISampleDataManager.CurrentURCISample.PR.PRNo,
