@@ -37,11 +37,11 @@ namespace VELVATEC.Roadsoft.Shared {
 					using(var cn = new SQLiteConnection(copyTo.ConnectionProvider.ADONETConnectionString)) {
 						cn.Open();
 
-						// The transaction is disposed here without an explicit commit in this
-						// method, so whether rows persist depends on what InsertDataToDatabase
-						// does with it.
+						// The transaction is committed here once InsertDataToDatabase has
+						// inserted the rows.
 						using(var tran = cn.BeginTransaction()) {
 							LDCUtils.InsertDataToDatabase(source, ldcTarget.EntityInitializer.TableKey, tran, false, true);
+							tran.Commit();
 						}
 					}
 				}
