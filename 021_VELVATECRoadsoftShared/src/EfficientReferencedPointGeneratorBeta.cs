@@ -152,7 +152,7 @@ namespace VELVATEC.Roadsoft.Shared
                 // The box is the point's extent widened on every side by the first increment, 200
                 // m.
                 TGIS_Extent searchExtent = new TGIS_Extent(pointShp.Extent.XMin - SnapSearchIncrements[0], pointShp.Extent.YMin - SnapSearchIncrements[0], pointShp.Extent.XMax + SnapSearchIncrements[0], pointShp.Extent.YMax + SnapSearchIncrements[0]);
-                foreach (TGIS_Shape shape in roadTGISLayer.Loop(searchExtent))
+                foreach (TGIS_Shape shape in roadTGISLayer.Loop(searchExtent, query))
                 {
                     // Every shape found is cast to an arc; any other shape type on the road layer
                     // throws InvalidCastException.
