@@ -24,7 +24,7 @@ namespace VELVATEC.Roadsoft.Shared
         {
             //Get all point refs where they are not in the FEA table
             string query = "SELECT s.AssetID as ID, COALESCE(s.Latitude, 0) as Lat, COALESCE(s.Longitude, 0) as Lon " +
-                "FROM Network.PointReference s LEFT JOIN RSUser.[" + "TTK_" + (shapeTable ?? string.Empty).Replace("]", "]]") + "_FEA] fea ON s.ID = fea.ID " +
+                "FROM Network.PointReference s LEFT JOIN RSUser.[" + "TTK_" + (shapeTable ?? string.Empty).Replace("]", "]]") + "_FEA] fea ON s.AssetID = fea.ID " +
                 string.Format("WHERE fea.ID Is Null AND s.LayerTypeID = {0} ", layerTypeID);
 
             // Shapes are made only when at least one point reference of this layer type has no row
