@@ -283,7 +283,7 @@ namespace VELVATEC.Roadsoft.Shared
                   {
                      _FWChange.ContactInfo.Save();
                      _FWChange.IsSubmitted = true;
-                     _FWChange.SubmissionDate = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Utc);
+                     _FWChange.SubmissionDate = DateTime.UtcNow;
                      _FWChange.Save();
                      PopulateSmartPropertyGrid();
                      MessageBox.Show(this, "Data submitted to the cloud.", "Submission Successful", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -303,6 +303,7 @@ namespace VELVATEC.Roadsoft.Shared
                   // deleted row.
                   RemoveLayer(_FWChange.ImageName, true);
                   _FWChange.Delete();
+                  _FWChange = null;
                   PopulateForm();
                   break;
 
