@@ -299,7 +299,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 
 		public override Int32 GetHashCode()
 		{
-			return base.GetHashCode();
+			return this._FSID.GetHashCode();
 		}
 
 		protected virtual void Load(DataRow row, Boolean delayLoadFile)
