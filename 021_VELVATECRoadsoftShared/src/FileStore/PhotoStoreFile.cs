@@ -114,7 +114,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 		public Image ToImage()
 		{
 			Image img = null;
-			using (var ms = new MemoryStream(this.File))
+			// The stream stays open for the lifetime of the image, as Image.FromStream requires.
+			var ms = new MemoryStream(this.File);
 			{
 				ms.Seek(0, SeekOrigin.Begin);
 				img = Image.FromStream(ms);
@@ -130,7 +131,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 		public Image ToThumbnailImage()
 		{
 			Image img = null;
-			using (var ms = new MemoryStream(this.Thumbnail))
+			// The stream stays open for the lifetime of the image, as Image.FromStream requires.
+			var ms = new MemoryStream(this.Thumbnail);
 			{
 				ms.Seek(0, SeekOrigin.Begin);
 				img = Image.FromStream(ms);
