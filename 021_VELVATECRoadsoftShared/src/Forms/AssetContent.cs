@@ -816,6 +816,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             }
 
             BindingContextChanged -= AssetContent_BindingContextChanged;
+            DALRINOR.SmartPropertyGrid.SmartPropertyGridExtensions.HyperLinkClicked -= SmartPropertyGridExtensions_HyperLinkClicked;
         }
 
         public void HideButtons()
