@@ -232,7 +232,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                             ModulePermissions permissions)
         {
             selectedContainer.ToArray();
-            return await Task.Run(() =>
+            return await Task.FromResult(((Func<DialogResult>) (() =>
             {
                 var dialogResult = DialogResult.Abort;
                 using (var form = new EnhancedLookupTableEditForm(module, selectedContainer, permissions))
@@ -240,7 +240,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                     dialogResult = form.ShowDialog();
                 }
                 return dialogResult;
-            });
+            }))());
         }
 
         public static void EditLookup(string module, IEnhancedLookup<EnhancedLookupValue> selectedContainer,
@@ -723,10 +723,10 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             //is thrown when trying to access the non-existing row.
             if (_Permission == ModulePermissions.ReadWrite)
             {
-                // With ReadWrite, Edit and Delete are set again here from whether any rows exist,
-                // which replaces the AllowEdit result above for those two buttons.
-                _DeleteButton.Enabled = dataSource.Any();
-                _EditButton.Enabled = dataSource.Any();
+                // With ReadWrite, Edit and Delete are also disabled when no rows exist; the
+                // AllowEdit result above still applies.
+                _DeleteButton.Enabled = _DeleteButton.Enabled && dataSource.Any();
+                _EditButton.Enabled = _EditButton.Enabled && dataSource.Any();
             }
 
             // With one value left Delete is disabled, so the last visible value of a lookup cannot
@@ -950,9 +950,8 @@ namespace VELVATEC.Roadsoft.Shared.Forms
         }
 
         /// <summary>
-        /// Sets all three buttons from the permission alone. Because constructors and the module
-        /// combo call this after the values table is filled, it replaces the row-count states set
-        /// in PopulateValuesTable.
+        /// Sets all three buttons from the permission, then refills the values table so the
+        /// AllowEdit and row-count states set in PopulateValuesTable are applied on top.
         /// </summary>
         private void SetPermissions()
         {
@@ -972,6 +971,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             _DeleteButton.Enabled = _Permission == ModulePermissions.ReadWrite;
             _AddButton.Enabled = _Permission == ModulePermissions.ReadWrite;
             _EditButton.Enabled = _Permission == ModulePermissions.ReadWrite;
+            PopulateValuesTable();
         }
 
         #endregion
