@@ -54,6 +54,10 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
             // so deeper paths are cut to two levels.
             string[] chain = OwningColumn.DataPropertyName.Split('.');
             object projection = rowObject.GetType().GetProperty(chain[0]).GetValue(rowObject); //get the item from the collection I represent
+            if (projection == null)
+            {
+                return string.Empty;
+            }
 
             PropertyInfo pi = projection.GetType().GetRuntimeProperty(chain[1]);
             object rtn = pi.GetValue(projection);
