@@ -56,6 +56,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
         protected ModelListContent(IRelationshipResolver pi, IRoadsoftModuleSettings settings) : base(settings)
         {
             _PropertyInfo = pi;
+            _ModelCollection.CollectionChanged += ModelCollection_CollectionChanged;
 
             Name = "Model";
             PropertyList = typeof(T).BuildModelForView(false);
@@ -70,6 +71,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
             // This is a static event shared by every grid, so the handler filters on its own grid
             // before acting.
             SmartPropertyGridExtensions.HyperLinkClicked += SmartPropertyGridExtensions_HyperLinkClicked;
+            Disposed += (s, args) => SmartPropertyGridExtensions.HyperLinkClicked -= SmartPropertyGridExtensions_HyperLinkClicked;
         }
         protected string GridSettingKey => BuildGridSettingsKey(typeof(T), typeof(ModelListContentBase));
         public override IEnumerable<object> Models
@@ -298,7 +300,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
                 }
                 else
                 {
-                    AddButton.Enabled = true;
+                    AddButton.Enabled = Permissions == ModulePermissions.ReadWrite;
                 }
             }
             catch (Exception ex)
