@@ -25,7 +25,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
 			var props = new List<PropertyInfo>();
 			foreach (var propertyInfo in shapeAssetType.GetProperties().Where(prop => prop.CanRead))
 			{
-				Type type = propertyInfo.DeclaringType;
+				Type type = propertyInfo.PropertyType;
 				if (type.IsGenericTypeDefinition)
 				{
 					type = type.GenericTypeArguments[0];
