@@ -311,12 +311,13 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             // leaves the list unchanged.
             _ShapesOnPR.Remove((ILinearPoint)shape.CurrentShape);
 
-            // The drawn point is deleted from the layer only once the list becomes empty. If no
-            // drawn point matches, DrawnPoint is null and the Delete call throws.
-            if (_ShapesOnPR.Count == 0)
+            // The drawn point is deleted from the layer. A shape with no drawn point, such as one
+            // created after the PR was drawn, leaves the layer unchanged.
+            var DrawnPoint = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent, "ID = " + shape.CurrentShape.ID.ToString());
+            if (DrawnPoint != null)
             {
-                var DrawnPoint = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent, "ID = " + shape.CurrentShape.ID.ToString());
                 _PointTraveler.PointLayer.Delete(DrawnPoint.Uid);
+                _PointTraveler.Map.Update();
             }
         }
 
