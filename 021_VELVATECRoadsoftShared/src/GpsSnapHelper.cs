@@ -482,7 +482,8 @@ namespace VELVATEC.Roadsoft.Shared {
 			}
 			// A missed snap still sets CurrentReferencedPoint to Empty, but
 			// PreviousReferencedPoint keeps the last real location.
-			if ( snappedReferencedPoint != ReferencedPoint.Empty ) {
+			if ( snappedReferencedPoint != ReferencedPoint.Empty
+					&& previousReferencedPoint != ReferencedPoint.Empty ) {
 				this.PreviousReferencedPoint = previousReferencedPoint;
 			}
 		}
