@@ -164,7 +164,7 @@ namespace VELVATEC.Roadsoft.Shared
                               INNER JOIN RSUser.TTK_FWSeg_FEA shp ON g.FWSegID=shp.ID 
                            WHERE ((g.RefPRNo=g.DepPRNo AND g.RefEndMP>g.DepEndMP AND g.DepEndMP>=fw.Bmp AND g.DepEndMP<fw.Emp) 
                               OR (g.RefPRNo=g.DepPRNo AND g.RefEndMP<g.DepEndMP AND g.DepEndMP>fw.Bmp AND g.DepEndMP<=fw.Emp) 
-                              OR (g.RefPRNo<>g.DepPRNo AND g.DepEndMP>fw.Bmp AND g.DepEndMP<=fw.Emp)) AND tShp.ID IS NULL
+                              OR (g.RefPRNo<>g.DepPRNo AND fw.PRNo=g.DepPRNo AND g.DepEndMP>fw.Bmp AND g.DepEndMP<=fw.Emp)) AND tShp.ID IS NULL
                            ORDER BY g.ID";
 
             using (DataTable dtGrails = DALUtils.Inline.GetDataTable(connectionInfo, sqlGrails))
