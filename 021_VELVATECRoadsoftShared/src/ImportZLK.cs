@@ -86,6 +86,7 @@ namespace VELVATEC.Roadsoft.Shared
         {
             int newID = 0; int recID = 0;
             string sql=""; string table = ""; string fieldID = ""; string fieldDescription = ""; string findField = "";
+            bool hasDriveway = TempTableExists(trans, tablePrefix + "DRIVEWAY");
 
             //populate CULVERT shape
             table = "zlkCULV_Shape";
@@ -158,11 +159,15 @@ namespace VELVATEC.Roadsoft.Shared
                         int.TryParse(row[fieldID].ToString(), out code);
                         Update_DescriptionDifferent_CodeSame(trans, tablePrefix, table, fieldID, recID, code);
                         Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "CULVERT", findField, recID, code);
+                        if (hasDriveway)
+                            Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "DRIVEWAY", "CulvType", recID, code);
                         recID = recID + 1;
                     }
                 }
             }
             Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "CULVERT", findField, table, fieldID, fieldDescription);
+            if (hasDriveway)
+                Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "DRIVEWAY", "CulvType", table, fieldID, fieldDescription);
             Delete_DescriptionSame(trans, tablePrefix, table, fieldDescription);
             DAL.Inline.ExecuteNonQuery(trans, "INSERT INTO " + table + " SELECT * FROM " + tablePrefix + table);
 
@@ -194,6 +199,11 @@ namespace VELVATEC.Roadsoft.Shared
                         Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "CULVERT", "ExitStruct", recID, code);
                         Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "CULV_Defaults", "EntrStruct", recID, code);
                         Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "CULV_Defaults", "ExitStruct", recID, code);
+                        if (hasDriveway)
+                        {
+                            Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "DRIVEWAY", "CulvEntr", recID, code);
+                            Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "DRIVEWAY", "CulvExit", recID, code);
+                        }
                         recID = recID + 1;
                     }
                 }
@@ -204,6 +214,11 @@ namespace VELVATEC.Roadsoft.Shared
             Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "CULVERT", "ExitStruct", table, fieldID, fieldDescription);
             Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "CULV_Defaults", "EntrStruct", table, fieldID, fieldDescription);
             Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "CULV_Defaults", "ExitStruct", table, fieldID, fieldDescription);
+            if (hasDriveway)
+            {
+                Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "DRIVEWAY", "CulvEntr", table, fieldID, fieldDescription);
+                Update_DescriptionSame_CodeDifferent(trans, tablePrefix, "DRIVEWAY", "CulvExit", table, fieldID, fieldDescription);
+            }
             Delete_DescriptionSame(trans, tablePrefix, table, fieldDescription);
             DAL.Inline.ExecuteNonQuery(trans, "INSERT INTO " + table + " SELECT * FROM " + tablePrefix + table);
 
@@ -404,8 +419,8 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>
         /// Merges the lookup lists used by driveway records, in the same renumber, remap, delete
         /// and append order as the culvert lists. zlkCULV_Type and zlkCULV_EndStructure are shared
-        /// with culverts. If culverts were merged first in the same transaction, the main tables
-        /// already hold those entries, and only the DRIVEWAY columns get remapped against them.
+        /// with culverts. If culverts were merged first in the same transaction, the culvert merge
+        /// has already remapped the DRIVEWAY columns and left nothing of those lists to merge here.
         /// </summary>
         public static void PopulateDrivewayZLK(SqlTransaction trans, string tablePrefix)
         {
