@@ -435,7 +435,7 @@ namespace VELVATEC.Roadsoft.Shared
             zlk = "SIGN_RetroControlGroup";
             zlkPrimaryKey = "ID";
             zlkDesc = "Description";
-            field = "BlanketGroupID";
+            field = "ControlGroupID";
             strSql = "SELECT A.* FROM " + tablePrefix + zlk + " A WHERE exists (select B." + zlkPrimaryKey + " from " + zlk + " B where A." + zlkPrimaryKey + "=B." + zlkPrimaryKey + " and A." + zlkDesc + "<>B." + zlkDesc + ") " +
                      "                 AND A." + zlkDesc + " not in(select C." + zlkDesc + " from " + zlk + " C) ";
 
@@ -452,7 +452,7 @@ namespace VELVATEC.Roadsoft.Shared
                         int oldid;
                         int.TryParse(row[zlkPrimaryKey].ToString(), out oldid);
                         Update_DescriptionDifferent_CodeSame(trans, tablePrefix, zlk, zlkPrimaryKey, minNewId, oldid, "", false);           //// Retro Control Group
-                        Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "SIGN_Retro", field, minNewId, oldid, "", false);        //// BlanketGroupID
+                        Update_DescriptionDifferent_CodeSame(trans, tablePrefix, "SIGN_Retro", field, minNewId, oldid, "", false);        //// ControlGroupID
                         minNewId = minNewId + 1;
                     }
 
