@@ -211,13 +211,14 @@ namespace VELVATEC.Roadsoft.Shared
                 }
                 
                 step = "Updating subtypes, treatments and curves.";
-                // These columns are added after the conditional SELECT INTO copies. If a source
-                // table was absent, the ALTER targets a table that may not exist and the batch
-                // fails, reported with this step's message.
-                sql = @"ALTER TABLE #LDC_ROAD_zlk_SurfaceSubType ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;
-				 ALTER TABLE #LDC_ROAD_zlk_Treatment ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0; 
-				 ALTER TABLE #LDC_MS_Curve ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0 ";
-                DAL.Inline.ExecuteNonQuery(trans, sql);
+                // These columns are added after the conditional SELECT INTO copies, and only to
+                // the tables that those copies created.
+                if (SharedUtils.TempTableExists(trans, "#LDC_ROAD_zlk_SurfaceSubType"))
+                    DAL.Inline.ExecuteNonQuery(trans, "ALTER TABLE #LDC_ROAD_zlk_SurfaceSubType ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0");
+                if (SharedUtils.TempTableExists(trans, "#LDC_ROAD_zlk_Treatment"))
+                    DAL.Inline.ExecuteNonQuery(trans, "ALTER TABLE #LDC_ROAD_zlk_Treatment ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0");
+                if (SharedUtils.TempTableExists(trans, "#LDC_MS_Curve"))
+                    DAL.Inline.ExecuteNonQuery(trans, "ALTER TABLE #LDC_MS_Curve ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0");
 
                 step = "Updating Rating Date ...";
                 // Truncates RatingDate to a date so the equality tests against
