@@ -625,9 +625,10 @@ namespace VELVATEC.Roadsoft.Shared
             }
             catch (Exception ex)
             {
-                // Errors here are shown to the user rather than rethrown, and the method still
-                // returns true. Callers cannot tell this export failed.
+                // Errors here are shown to the user rather than rethrown, and the method
+                // returns false so callers can tell this export failed.
                 CommonUtils.DisplayException(ex);
+                return false;
             }
             return true;
         }
