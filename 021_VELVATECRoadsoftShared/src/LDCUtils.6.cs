@@ -244,6 +244,7 @@ namespace VELVATEC.Roadsoft.Shared
             catch (Exception ex)
             {
                 CommonUtils.DisplayException(ex);
+                return false;
             }
 
             return true;
