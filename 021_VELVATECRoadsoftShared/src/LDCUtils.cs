@@ -67,7 +67,8 @@ namespace VELVATEC.Roadsoft.Shared
          foreach (var incCol in impCFDT.Rows.Cast<System.Data.DataRow>().Select(col => ParseCustomFieldDef(col)))
          {
             if (!oldCustomFields
-                  .Where(oldCol => incCol.Table == oldCol.Table && incCol.Schema == oldCol.Schema) 
+                  .Where(oldCol => incCol.Table == oldCol.Table && incCol.Schema == oldCol.Schema
+                     && incCol.Name == oldCol.Name) 
                   .Any())
             {
                currentCulvertCustomFieldsDB.CustomFieldHelper
