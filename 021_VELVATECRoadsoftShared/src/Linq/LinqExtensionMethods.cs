@@ -319,7 +319,7 @@ namespace VELVATEC.Roadsoft.Shared.Linq
 							kvp.Value.Visible = kvp.Key.Visible;
 							// Display indices start at 1 so that index 0 stays with the selection
 							// checkbox column.
-							kvp.Value.DisplayIndex = startpos;
+							kvp.Value.DisplayIndex = Math.Min(startpos, dgv.Columns.Count - 1);
 							startpos++;
 						}
 			}
@@ -402,7 +402,7 @@ namespace VELVATEC.Roadsoft.Shared.Linq
 				{
 					// This runs in the dictionary's enumeration order, which follows the insertion
 					// order by Index used in BuildColumnConfiguration.
-					table.Columns[kvp.Value.ColumnName].SetOrdinal(startpos);
+					table.Columns[kvp.Value.ColumnName].SetOrdinal(Math.Min(startpos, table.Columns.Count - 1));
 					startpos++;
 				}
 			}
