@@ -225,6 +225,7 @@ namespace VELVATEC.Roadsoft.Shared
                         _MapAnnotationLayerVector.Delete(_MapAnnotation.UID);
                         _MapAnnotationLayerVector.SaveAll();
                         _MapAnnotation.Delete();
+                        _MapAnnotation = null;
                         _Viewer.Update();
                         PopulateForm();
                         break;
