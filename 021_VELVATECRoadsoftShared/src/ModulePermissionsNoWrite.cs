@@ -5,7 +5,7 @@ namespace VELVATEC.Roadsoft.Shared
 	/// <summary>
 	/// Display names come from the Description attributes below.
 	/// </summary>
-	[TypeConverter(typeof(DALRINOR.Common.PCL.EnumDescriptionTypeConverter<ModulePermissions>))]
+	[TypeConverter(typeof(DALRINOR.Common.PCL.EnumDescriptionTypeConverter<ModulePermissionsNoWrite>))]
 	public enum ModulePermissionsNoWrite
 	{
 		[Description("No access")]
