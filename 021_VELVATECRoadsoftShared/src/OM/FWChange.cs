@@ -188,7 +188,7 @@ namespace VELVATEC.Roadsoft.Shared.OM
 			get { return _ContactInfo; }
 			set
 			{
-				if (_ContactInfo != value)
+				if (!ReferenceEquals(_ContactInfo, value))
 				{
 					_ContactInfo = value;
 					OnPropertyChanged("ContactInfo");
@@ -410,7 +410,7 @@ namespace VELVATEC.Roadsoft.Shared.OM
 			 CreatedDate,
 			  FrameworkVersion,
 			   Image, ImageName,
-			   DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Utc),
+			   DateTime.UtcNow,
 			   SubmissionDescription, Title,
 			   ContactInfo.FirstName,
 			    ContactInfo.LastName, ContactInfo.Email, ContactInfo.Employer,
