@@ -435,6 +435,9 @@ namespace VELVATEC.Roadsoft.Shared
 			if (this.DesignMode)
 				return;
 
+			if (PhotoPointLayer == null)
+				return;
+
 			Extent bounds = Extent.Create(_Viewer.ScreenToMapRect(this.ViewerRubberband.LastRectangle));
 
 			//if the bounds are empty, buffer it
