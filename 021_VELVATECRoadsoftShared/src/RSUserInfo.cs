@@ -704,7 +704,7 @@ namespace VELVATEC.Roadsoft.Shared
 
         public override bool ValidateCredentials()
         {
-            if (ValidateCredentials(_ConnectionInfo) == CredentialsValidation.Expired)
+            if (ValidateCredentials(_ConnectionInfo) is CredentialsValidation.Expired or CredentialsValidation.Invalid)
                 return false;
 
             return true;
