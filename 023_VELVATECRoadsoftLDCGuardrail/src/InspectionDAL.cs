@@ -233,9 +233,9 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                 bool replAtten = (bool)row["ReplaceAttenuator"];
                 string anchor = row["Anchor"].ToString();
                 string trafCtrl = row["TrafficControl"].ToString();
-                // Throws if AccidentDate is NULL in the database, since DBNull cannot be unboxed
-                // to DateTime.
-                DateTime accidentDate = (DateTime)row["AccidentDate"];
+                // A NULL AccidentDate in the database becomes default(DateTime), since DBNull
+                // cannot be unboxed to DateTime.
+                DateTime accidentDate = row.IsNull("AccidentDate") ? default(DateTime) : (DateTime)row["AccidentDate"];
                 string policeNum = row["PoliceRptNum"].ToString();
                 string memo = row["Memo"].ToString();
                 int inspID = (int)row["ID"];
