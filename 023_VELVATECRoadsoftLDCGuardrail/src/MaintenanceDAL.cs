@@ -21,7 +21,8 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
         {
             // Deletes nothing if ID and GrailID do not belong to the same row.
             DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, true,
-                                                    "DELETE FROM GRAIL_Maintenance WHERE ID = @ID AND GrailID = @GrailID",
+                                                    @"DELETE FROM GRAIL_Maintenance WHERE ID = @ID AND GrailID = @GrailID;
+            UPDATE GRAIL SET IsUpdated=1 WHERE Grail.ID = @GrailID;",
                 "@ID", maintenance.ID, "@GrailID", maintenance.GuardrailID);
         }
 
