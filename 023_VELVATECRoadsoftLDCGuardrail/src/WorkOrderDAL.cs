@@ -235,9 +235,10 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                 var grailID = int.Parse(dr["GrailID"].ToString());
                 var userWorkOrderID = dr["UserWorkOrderID"].ToString();
                 var dateEntered = (DateTime) dr["EnteredDate"];
-                // A NULL ComplDate cannot be cast to DateTime and throws, so every row loaded here
-                // must have a completion date.
-                var dateCompleted = (DateTime) dr["ComplDate"];
+                // A NULL ComplDate (an order not yet completed) is read as DateTime.MinValue.
+                var dateCompleted = dr["ComplDate"] == DBNull.Value
+                    ? DateTime.MinValue
+                    : (DateTime) dr["ComplDate"];
                 var status = (short) dr["Status"];
                 var priority = (short) dr["woPriority"];
                 var descriptionShort = dr["ShortDesc"].ToString();
