@@ -199,12 +199,15 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 //rewind
                 memoryStream.Seek(0, SeekOrigin.Begin);
                 //restore image from memory stream
-                Image resizedImage = Image.FromStream(memoryStream) as Image;
+                Image resizedImage;
+                using (Image streamImage = Image.FromStream(memoryStream))
+                {
+                    resizedImage = new Bitmap(streamImage);
+                }
                 //release original sign image
                 image.Dispose();
-                // The stream is disposed when this block exits, while a GDI+ image loaded with
-                // Image.FromStream normally needs its stream kept open for later drawing or
-                // saving.
+                // The stream is disposed when this block exits; the returned bitmap is a copy
+                // that does not depend on it for later drawing or saving.
                 return resizedImage;
             }
         }
