@@ -533,7 +533,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 }
             }
 
-            if (_Retro.AuxColor1 != LegendColor.NONE && _Retro.AuxColor1 != LegendColor.CLEAR)
+            var _Aux1Color = _RetroMeasurement != null ? _RetroMeasurement.AuxColor1 : _Retro.AuxColor1;
+            if (_Aux1Color != LegendColor.NONE && _Aux1Color != LegendColor.CLEAR)
             {
                 _Aux1Reading = (short)_SmartPropertyGrid.FindProperty((int)MeasurementFields.Aux1Reading).Property.Value.GetValue();
                 if (_Aux1Reading < 1)
@@ -544,7 +545,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 }
             }
 
-            if (_Retro.AuxColor2 != LegendColor.NONE && _Retro.AuxColor2 != LegendColor.CLEAR)
+            var _Aux2Color = _RetroMeasurement != null ? _RetroMeasurement.AuxColor2 : _Retro.AuxColor2;
+            if (_Aux2Color != LegendColor.NONE && _Aux2Color != LegendColor.CLEAR)
             {
                 _Aux2Reading = (short)_SmartPropertyGrid.FindProperty((int)MeasurementFields.Aux2Reading).Property.Value.GetValue();
                 if (_Aux2Reading < 1)
