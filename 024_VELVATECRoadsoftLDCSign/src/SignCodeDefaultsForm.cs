@@ -27,6 +27,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         internal SignCodeDefault _SignCodeDefault;        //sign code default being edited
         private String _CurrentNewSignDefault;
         private String _StartDefaultText = "Current New Sign Default: ";
+        private bool _HasUnsavedEdits;
 
         private enum PropertyIDs
         {
@@ -90,6 +91,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 // property values at build time.
                 _SignCodeDefault.Load(item);
                 PopulateSignGrid();
+                _HasUnsavedEdits = false;
             }
             catch (Exception ex)
             {
@@ -102,6 +104,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
             try
             {
                 _SignCodeDefault.Save();
+                _HasUnsavedEdits = false;
                 // The label is read again from the database after saving, because saving may
                 // change which code is flagged as the default for new signs.
                 _CurrentNewSignDefault = this.GetNewSignDefaultMUTCDcode();
@@ -117,10 +120,11 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         {
             try
             {
-                // This runs on Activated, not Click, so every time the docked window regains focus
-                // the selected code is reloaded and its grid rebuilt. Edits that were not saved
-                // are dropped when the user switches away and back.
-                this.Reload();
+                // This runs on Activated, not Click, so when the docked window regains focus
+                // the selected code is reloaded and its grid rebuilt, unless the grid holds
+                // edits that were not saved yet.
+                if (!_HasUnsavedEdits)
+                    this.Reload();
             }
             catch (Exception ex)
             {
@@ -177,6 +181,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 // Any property change on the edited default, including values set by the product
                 // dialogs, turns Save on. Nothing in this form turns it back off after a save.
                 _SaveButton.Enabled = true;
+                _HasUnsavedEdits = true;
             }
             catch (Exception ex)
             {
