@@ -270,7 +270,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                             MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                         {
                             SignLibraryItem.DeleteMUTCD(
-                                (string)_SignDataGridView.Rows[_SignDataGridView.CurrentRow.Index].Cells[1].Value);
+                                SelectedSign.MUTCDCode);
                             try
                             {
                                 // The grid is rebuilt after the delete so the removed sign drops
@@ -371,7 +371,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 
                 // A first row is selected up front; a matching row found by the loop takes over
                 // the selection.
-                _SignDataGridView.Rows[0].Selected = true;
+                if (_SignDataGridView.Rows.Count > 0)
+                    _SignDataGridView.Rows[0].Selected = true;
                 var bFound = false;
                 foreach (DataGridViewRow row in _SignDataGridView.Rows)
                 {
