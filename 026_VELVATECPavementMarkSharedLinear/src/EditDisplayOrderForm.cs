@@ -30,6 +30,10 @@ namespace VELVATEC.PavementMark.Shared.Linear
         /// put the order back. Duplicate IDs in the input would throw on Add.
         /// </summary>
         private readonly Dictionary<int, int> _OriginalValues = new Dictionary<int, int>();
+        /// <summary>
+        /// Maps each mark to the Visible value it had when the form opened, so that Cancel can put it back.
+        /// </summary>
+        private readonly Dictionary<IOrderable, bool> _OriginalVisibility = new Dictionary<IOrderable, bool>();
         private Button _CurrentDropLocationButton;
         private Button _CurrentlyDraggedButton;
 
@@ -120,6 +124,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                 // This records the priority before any drag, which is why it has to happen here,
                 // during building, and not later.
                 _OriginalValues.Add(orderable.ID, orderable.DisplayPriority);
+                _OriginalVisibility[orderable] = orderable.Visible;
             }
         }
 
@@ -321,13 +326,17 @@ namespace VELVATEC.PavementMark.Shared.Linear
         {
             try
             {
-                // Only the priorities are restored here. Visibility changes were made directly on
-                // the objects, and Cancel does not undo them.
+                // The priorities and the visibility are both restored here, since changes were
+                // made directly on the objects.
                 foreach (var order in _ButtonMap.Values)
                 {
                     // An ID that was never recorded gets 0 from TryGetValue.
                     _OriginalValues.TryGetValue(order.ID, out int originalOrder);
                     order.DisplayPriority = originalOrder;
+                    if (_OriginalVisibility.TryGetValue(order, out bool originalVisible))
+                    {
+                        order.Visible = originalVisible;
+                    }
                 }
                 this.Close();
             }
