@@ -150,13 +150,13 @@ namespace VELVATEC.PavementMark.Shared.Linear
                     (from lookup in SharedLookups.StatusLookup select lookup.Name).ToArray()));
             // Status is shown but cannot be edited here.
             appendProperty.Property.Value.ReadOnly = true;
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.Status);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.Priority);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.Priority,
                     propDesc, currentProject, propName, null, new PropertyValueDisplayedAsAttribute(true, 
                     (from lookup in SharedLookups.PriorityLookup select lookup.Name).ToArray()));
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.Priority);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.MaterialString);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.Material, propDesc,
@@ -177,24 +177,24 @@ namespace VELVATEC.PavementMark.Shared.Linear
 
             // Dates are checked with the small-date-only validator before they are accepted.
             appendProperty.Property.Value.Validator = new PropertyValidatorSmallDateOnly();
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.EnteredDate);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.EstimatedCompletionDate);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.EstimatedCompletionDate,
                 propDesc, currentProject, propName);
             appendProperty.Property.Value.Validator = new PropertyValidatorSmallDateOnly();
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.EstimatedCompletionDate);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.EstimatedCost);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.EstimatedCost,
                     propDesc, currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.EstimatedCost);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.EstimatedMaterial);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.EstimatedMaterial,
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.EstimatedMaterial);
 
 
             // The unit is added as a second value on the estimated-material row, not as a row of
@@ -212,7 +212,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.EstimatedVolumeMaterial,
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.EstimatedVolumeMaterial);
 
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.VolumeUnit);
@@ -228,13 +228,13 @@ namespace VELVATEC.PavementMark.Shared.Linear
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.ActualCost,
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.ActualCost);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.ActualMaterial);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.ActualMaterial,
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.ActualMaterial);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.LengthMaterialUnit);
             appendProperty.Property.AddValue("unit", currentProject, propName);
@@ -246,7 +246,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int) Field.ActualVolumeMaterial,
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.ActualVolumeMaterial);
 
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.VolumeUnit);
@@ -261,20 +261,20 @@ namespace VELVATEC.PavementMark.Shared.Linear
                 propDesc,
                 currentProject, propName);
             appendProperty.Property.Value.Validator = new PropertyValidatorSmallDateOnly();
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.CompletionDate);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.ProjectReason);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.ProjectReason,
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.ProjectReason);
 
             SharedUtils.SmartPropertyGridInformation(out propDesc, out propName, () => currentProject.ShortDesc);
             appendProperty = this._SmartPropertyGrid.AppendProperty(projectCategory, (int)Field.ShortDesc,
                 
                 propDesc,
                 currentProject, propName);
-            this._PropDictionary.Add(propName, Field.ProjectNumber);
+            this._PropDictionary.Add(propName, Field.ShortDesc);
         }
 
         /// <summary>
