@@ -24,6 +24,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             // which is null on a new form.
             Deactivate += (sender, args) =>
             {
+                if (DialogResult != DialogResult.None) return;
                 DialogResult = DialogResult.Cancel;
                 Close();
             };
