@@ -207,7 +207,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
 
             _CurrentMarksFlowLayoutPanel.DragDrop += (sender, args) => {
                 _CurrentMarksFlowLayoutPanel.Controls.SetChildIndex(_CurrentlyDraggedLinearMarkButton, _CurrentMarksFlowLayoutPanel.Controls.GetChildIndex(_CurrentLinearMarkDropLocationButton));
-                _NeedsSaving = true;
+                NeedsSaving = true;
             };
             _CurrentMarksFlowLayoutPanel.DragEnter += (sender, e) => {
                 if (e.Data.GetDataPresent(typeof(Button))) {
@@ -763,8 +763,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                                     Save();
                                 });
 
-                                Task task = new(() => { thread(); });
-                                task.Start();
+                                thread();
                             }
                             catch (Exception e)
                             {
@@ -952,9 +951,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
                                 }
                             });
 
-                        Task task = new(() => { thread(); });
-
-                        task.Start();
+                        thread();
                         }
                         catch (Exception e) {
                             CommonUtils.DisplayException(e);
@@ -1531,7 +1528,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
         private void MeasuredLength_ValueChanged(object s, EventArgs e)
         {
             try {
-                _NeedsSaving = true;
+                NeedsSaving = true;
                 _LMDataManager.LinearMarkDataUpdated();
             }
             catch (Exception ex)
