@@ -94,9 +94,12 @@ namespace VELVATEC.PavementMark.Shared.Linear {
                     _PRNoDataGridView.DataSource = _LMDataManager.CurrentPRList;
                 else
                     _PRNoDataGridView.DataSource = _LMDataManager.PRList;
-                // CurrentSegmentList is bound here regardless of HistoryViewer;
-                // LMDataManager_CurrentPRChanged chooses between the two lists later.
-                _SegmentDataGridView.DataSource = _LMDataManager.CurrentSegmentList;
+                // As in LMDataManager_CurrentPRChanged, framework segments are shown in history
+                // viewer mode instead of the current segment list.
+                if (!_LMDataManager.HistoryViewer)
+                    _SegmentDataGridView.DataSource = _LMDataManager.CurrentSegmentList;
+                else
+                    _SegmentDataGridView.DataSource = _LMDataManager.CurrentFrameworkSegmentList;
                 _PRNoDataGridView.SelectionChanged += PRNoDataGridView_SelectionChanged;
                 _SegmentDataGridView.SelectionChanged += SegmentDataGridView_SelectionChanged;
                 _SegmentDataGridView.DataError += SegmentDataGridView_DataError;
@@ -437,10 +440,14 @@ namespace VELVATEC.PavementMark.Shared.Linear {
         }
 
         /// <summary>
-        /// Only the designer container is disposed here. The handlers attached in Load are not
-        /// detached in this method.
+        /// The designer container is disposed here, and the handlers attached to the data manager
+        /// in Load are detached.
         /// </summary>
         protected override void Dispose(bool disposing) {
+            if (disposing && (_LMDataManager != null)) {
+                _LMDataManager.SegmentSelectionChanged -= LMDataManager_SegmentSelectionChanged;
+                _LMDataManager.PRNoSelectionChanged -= LMDataManager_CurrentPRChanged;
+            }
             if (disposing && (components != null)) {
                 components.Dispose();
             }
