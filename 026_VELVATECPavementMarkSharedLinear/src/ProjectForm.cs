@@ -152,16 +152,17 @@ namespace VELVATEC.PavementMark.Shared.Linear
                 // Status ID 2 is the one this form treats as completed; it is also the value the
                 // Complete link assigns.
                 string projSubCatString = project.Status.ID == 2 ? "Completed: " + project.CompletionDate.ToShortDateString() : "Uncompleted";
-                // Every row id is a negative Field value multiplied by the project ID. For
+                // Every data row id is a negative Field value multiplied by the project ID. For
                 // example, project 7's subcategory id is -21 * 7 = -147, and its edit link is -22
-                // * 7 = -154.
+                // - 26 * 7 = -204.
                 PropertyEnumerator projectEnum = _SmartPropertyGrid.AppendSubCategory(catEnum, -21 * project.ID, projSubCatString);
                 PopulateSmartPropertyGrid(project, projectEnum);
             }
         }
         /// <summary>
         /// Appends one project's read-only rows under catEnum, followed by the link rows when the
-        /// product is not Pathways. Each id is built as (int)Field * project.ID.
+        /// product is not Pathways. Each data row id is built as (int)Field * project.ID; link row
+        /// ids are built as (int)Field minus the Field count times project.ID, so they never repeat.
         /// </summary>
         private void PopulateSmartPropertyGrid(Project project, PropertyEnumerator catEnum)
         {
@@ -282,7 +283,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             // For Pathways no link rows are created, so clicks on this grid have no effect there.
             if (_LMDataManager.SoftwareProduct != LinearMarkDataManagerBase.SoftwareProductEnum.Pathways)
             {
-                int editLink = (int)Field.EditLink * currentProject.ID;
+                int editLink = (int)Field.EditLink - Enum.GetValues(typeof(Field)).Length * currentProject.ID;
                 _ProjectsByEditLink.Add(editLink, project);
                 prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, editLink, "Edit...", "Edit project");
                 // Without write permission the link stays visible but is read-only and grey. The
@@ -293,7 +294,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                     prop.Property.DisabledForeColor = Color.Gray;
                 }
 
-                int selectOnMap = (int)Field.SelectSegmentsOnMap * currentProject.ID;
+                int selectOnMap = (int)Field.SelectSegmentsOnMap - Enum.GetValues(typeof(Field)).Length * currentProject.ID;
                 _ProjectsBySelectLink.Add(selectOnMap, project);
                 prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, selectOnMap, "Set As Map Selection", "Select all segments the project is applied to on the map.");
                 
@@ -301,7 +302,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                 // completed.
                 if (currentProject.Status.ID != 2)
                 {
-                    int markComplete = (int)Field.CompleteProjectLink * currentProject.ID;
+                    int markComplete = (int)Field.CompleteProjectLink - Enum.GetValues(typeof(Field)).Length * currentProject.ID;
                     _ProjectsByCompleteLink.Add(markComplete, project);
                     prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, markComplete, "Complete Project", "Complete the project, all work that was scheduled as part of this project is complete.");
                     if (_Permissions != ModulePermissions.ReadWrite)
@@ -310,7 +311,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
                         prop.Property.DisabledForeColor = Color.Gray;
                     }
 
-                    int deleteLink = (int)Field.DeleteLink * currentProject.ID;
+                    int deleteLink = (int)Field.DeleteLink - Enum.GetValues(typeof(Field)).Length * currentProject.ID;
                     _ProjectsByDeleteLink.Add(deleteLink, project);
                     prop = _SmartPropertyGrid.AppendHyperLinkProperty(catEnum, deleteLink, "Delete...", "Delete project");
                     if (_Permissions != ModulePermissions.ReadWrite)
