@@ -133,6 +133,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 			_DisplayPriority = displayPriority;
 			_SafetyPriority = safetyPriority;
 			_Image = image;
+			_DoubleLine = doubleLine;
 			// The line count is kept as Count.Double or Count.Single, so a stored flag of true
 			// gives a LineQuantity whose numeric value is 2.
 			_LineQuantity = doubleLine ? Count.Double : Count.Single;
