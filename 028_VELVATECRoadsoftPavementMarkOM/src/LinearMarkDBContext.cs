@@ -88,12 +88,35 @@ namespace VELVATEC.Roadsoft.PavementMark.OM
 		{
 			HasCustomFields = true;
 			AllowCustomization = true;
-			((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+			((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += new DefinitionChangingForwarder(this).Handle;
 		}
 
 		private void CustomFieldHelper_CustomFieldsDefinitionChanging(object sender, CustomFieldsDefinitionChangingEventArgs e)
 		{
 			OnCustomFieldsDefinitionChanging(e);
+		}
+
+		/// <summary>
+		/// Forwards the shared helper's event through a weak reference, so the helper does not keep
+		/// the entity alive; once the entity is collected, the forwarder detaches itself.
+		/// </summary>
+		private sealed class DefinitionChangingForwarder
+		{
+			private readonly WeakReference<LinearMarkCustomFieldsAddOn> target;
+
+			public DefinitionChangingForwarder(LinearMarkCustomFieldsAddOn target)
+			{
+				this.target = new WeakReference<LinearMarkCustomFieldsAddOn>(target);
+			}
+
+			public void Handle(object sender, CustomFieldsDefinitionChangingEventArgs e)
+			{
+				LinearMarkCustomFieldsAddOn addOn;
+				if (target.TryGetTarget(out addOn))
+					addOn.CustomFieldHelper_CustomFieldsDefinitionChanging(sender, e);
+				else
+					((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging -= Handle;
+			}
 		}
 
 		public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
