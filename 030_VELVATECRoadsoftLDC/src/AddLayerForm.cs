@@ -93,7 +93,19 @@ namespace VELVATEC.Roadsoft.LDC
                     }
 
                     // Stores the trimmed path, the same one passed to Load.
-                    this._LDCM.Settings.ExternalLayers.Add(TempFileLayer.DisplayName, this._LayerDirectoryChooser.Path.Trim());
+                    try
+                    {
+                        this._LDCM.Settings.ExternalLayers.Add(TempFileLayer.DisplayName, this._LayerDirectoryChooser.Path.Trim());
+                    }
+                    catch
+                    {
+                        // Only this new layer is taken off again. The list ignores a second layer for
+                        // the same file, and Remove would then take the one already on the map.
+                        int index = this._LDCM.MapLayers.IndexOf(TempFileLayer);
+                        if (index >= 0 && ReferenceEquals(this._LDCM.MapLayers[index], TempFileLayer))
+                            this._LDCM.MapLayers.RemoveAt(index);
+                        throw;
+                    }
 
                     this._LDCM.MapLayers[this._LDCM.MapLayers.IndexOf(TempFileLayer)].Visible = true;
 
