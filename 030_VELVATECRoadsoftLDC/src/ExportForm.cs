@@ -128,40 +128,48 @@ namespace VELVATEC.Roadsoft.LDC
         /// </summary>
         private async void Export()
         {
-            if (_ExportCloudRadio.Checked)
+            try
             {
-
-                if (!ValidateExportToCloud()) return;
-                
-                var exportingTask = LDCUtils.ExportDataToCloud(_LDCManager, this);                
-                await exportingTask;                                                 
-
-                // The task has already been awaited, so reading Result here does not block the UI
-                // thread.
-                if (exportingTask.Result)
+                if (_ExportCloudRadio.Checked)
                 {
-                    MessageBox.Show(this, "Export successfully uploaded to the cloud", "Export Successful",
-                                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    this.Close();
+
+                    if (!ValidateExportToCloud()) return;
+                
+                    var exportingTask = LDCUtils.ExportDataToCloud(_LDCManager, this);                
+                    await exportingTask;                                                 
+
+                    // The task has already been awaited, so reading Result here does not block the UI
+                    // thread.
+                    if (exportingTask.Result)
+                    {
+                        MessageBox.Show(this, "Export successfully uploaded to the cloud", "Export Successful",
+                                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        this.Close();
+                    }
+                }
+                else
+                {
+
+                    if (!ValidateExportToPath()) return;
+
+                    // The wait cursor shows while the folder export runs synchronously on the UI
+                    // thread.
+                    Application.UseWaitCursor = true;
+                    bool exported = LDCUtils.ExportData(_FinalPath, _LDCManager);
+                    Application.UseWaitCursor = false;
+                    if (exported)
+                    {
+                        // Only folders that exported successfully join the recent list.
+                        _LDCManager.Settings.AddRecentExportPath(_FinalPath);
+                        MessageBox.Show(this, "Export created in: " + _FinalPath, "Export Created", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        this.Close();
+                    }
                 }
             }
-            else
+            catch (Exception ex)
             {
-
-                if (!ValidateExportToPath()) return;
-
-                // The wait cursor shows while the folder export runs synchronously on the UI
-                // thread.
-                Application.UseWaitCursor = true;
-                bool exported = LDCUtils.ExportData(_FinalPath, _LDCManager);
                 Application.UseWaitCursor = false;
-                if (exported)
-                {
-                    // Only folders that exported successfully join the recent list.
-                    _LDCManager.Settings.AddRecentExportPath(_FinalPath);
-                    MessageBox.Show(this, "Export created in: " + _FinalPath, "Export Created", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    this.Close();
-                }
+                CommonUtils.DisplayException(ex, this);
             }
         }
 
