@@ -89,9 +89,11 @@ namespace VELVATEC.Roadsoft.LDC
 				_BaudRateComboBox.Text = _LDCM.Settings.GPS.Baud.ToString();
 				_PortComboBox.DataSource = _ComPortsList;
 				PopulateComPortCombo();
-				// Selects the stored port if listed; IndexOf returns -1, leaving nothing selected,
-				// when it is not.
-				_PortComboBox.SelectedIndex = _PortComboBox.Items.IndexOf(_LDCM.Settings.GPS.COM);
+				// Selects the stored port if listed; when it is not, the selection made by
+				// PopulateComPortCombo stays.
+				var storedPortIndex = _PortComboBox.Items.IndexOf(_LDCM.Settings.GPS.COM);
+				if (storedPortIndex >= 0)
+					_PortComboBox.SelectedIndex = storedPortIndex;
 
 				/* 'Timeout' */
 				var comTimeoutBinding = new Binding("Text", _LDCM.Settings.GPS, "COMTimeoutSeconds") { FormattingEnabled = true };
@@ -650,6 +652,8 @@ namespace VELVATEC.Roadsoft.LDC
 					components.Dispose();
 				try
 				{
+					if (_GPS != null)
+						_GPS.Stop();
 					// Setting null unhooks every GPS handler so events from the port cannot reach
 					// disposed controls.
 					GPSHelper = null;
