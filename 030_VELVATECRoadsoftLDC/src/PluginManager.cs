@@ -108,11 +108,18 @@ namespace VELVATEC.Roadsoft.LDC
             var assembliesNames = new List<AssemblyName>();
 
             // Every DLL in the folder is treated as a candidate. A file that
-            // AssemblyName.GetAssemblyName cannot read as a managed assembly throws and ends the
-            // whole scan.
+            // AssemblyName.GetAssemblyName cannot read as a managed assembly is skipped.
             foreach (string file in Directory.GetFiles(pluginAppDomain.BaseDirectory, "*.dll"))
             {
-                var name = AssemblyName.GetAssemblyName(file);
+                AssemblyName name;
+                try
+                {
+                    name = AssemblyName.GetAssemblyName(file);
+                }
+                catch (BadImageFormatException)
+                {
+                    continue;
+                }
 
                 if (pluginAppDomain.Load(name) != null)
                 {
@@ -359,7 +366,7 @@ namespace VELVATEC.Roadsoft.LDC
 
             // More than one manager for a module still works: the debugger break is only a signal,
             // and the first manager in the list supplies the window.
-            if (_PluginManagers[module].Count > 1)
+            if (_PluginManagers[module].Count > 1 && Debugger.IsAttached)
             {
                 Debugger.Break();
             }
