@@ -85,7 +85,16 @@ namespace VELVATEC.Roadsoft.LDC
          // EndInvoke in the callback ends the async call and rethrows anything the delegate threw.
          launchWithAwait.BeginInvoke(ar =>
             {
-               launchWithAwait.EndInvoke(ar);
+               try
+               {
+                  launchWithAwait.EndInvoke(ar);
+               }
+               catch (Exception anyex)
+               {
+                  Trace.WriteLine(
+                     "Swallowed exception (" + anyex.GetType().Name + ") viewing image: " + anyex.ToHumanReadableString()
+                     , typeof(SplashForm).Name);
+               }
             }, null);
       }
 
@@ -381,7 +390,7 @@ namespace VELVATEC.Roadsoft.LDC
          ApplicationStartup = 0,
          Details = 1,
          HideClose = 2,
-         Topmost = 3,
+         Topmost = 4,
       }
    }
 }
