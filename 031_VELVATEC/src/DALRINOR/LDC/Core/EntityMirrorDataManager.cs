@@ -232,7 +232,16 @@ namespace DALRINOR.LDC.Core
 
             var ent = new T();
 
-            foreach (var mapLineAddEditData in mapLineData)
+            // Without a corridor match the asset is placed by its GPS coordinates only.
+            if (mapLineData == null)
+            {
+                _ShapeDBSet.Create(ent);
+                gpsShape = LDCManager.MapLayers[_ShapeDBSet.RoadsoftLayerType.TatukLayerName].TGISLayer.AddShape(gpsShape);
+                gpsShape.SetField("ID", ent.ID);
+                LDCManager.MapLayers[_ShapeDBSet.RoadsoftLayerType.TatukLayerName].TGISLayer.SaveAll();
+            }
+
+            foreach (var mapLineAddEditData in mapLineData ?? Enumerable.Empty<MapLineAddEditForm.MapLineAddEditData>())
             {
                 try
                 {
@@ -849,11 +858,11 @@ namespace DALRINOR.LDC.Core
                   {{1}}
             ";
 
-            // Previous means a measure point at or below the current one, nearest first. Next
-            // means at or above, nearest first. Among equal measure points, the asset ID breaks
-            // the tie so the pick is stable between runs.
-            var sqlNewFlankingPrev = string.Format(sqlNewFlankingTmpl,  $" AND {pointRefTable}.{mpColNm} <= @MP ",  $" ORDER BY {pointRefTable}.{mpColNm} DESC, {pointRefTable}.{assetColNm} DESC ");
-            var sqlNewFlankingNext = string.Format(sqlNewFlankingTmpl,  $" AND {pointRefTable}.{mpColNm} >= @MP ",  $" ORDER BY {pointRefTable}.{mpColNm}, {pointRefTable}.{assetColNm}");
+            // Previous means a measure point below the current one, or equal with a smaller asset
+            // ID, nearest first. Next means above, or equal with a larger asset ID, nearest first.
+            // Among equal measure points, the asset ID breaks the tie so the pick is stable between runs.
+            var sqlNewFlankingPrev = string.Format(sqlNewFlankingTmpl,  $" AND ({pointRefTable}.{mpColNm} < @MP OR ({pointRefTable}.{mpColNm} = @MP AND {pointRefTable}.{assetColNm} < @ID)) ",  $" ORDER BY {pointRefTable}.{mpColNm} DESC, {pointRefTable}.{assetColNm} DESC ");
+            var sqlNewFlankingNext = string.Format(sqlNewFlankingTmpl,  $" AND ({pointRefTable}.{mpColNm} > @MP OR ({pointRefTable}.{mpColNm} = @MP AND {pointRefTable}.{assetColNm} > @ID)) ",  $" ORDER BY {pointRefTable}.{mpColNm}, {pointRefTable}.{assetColNm}");
 
             var currEntity = CurrentEntity as IPoint;
 
