@@ -322,11 +322,12 @@ namespace DALRINOR.LDC.Core
                                        : _ResourceManager.GetObject(_DBSet.ShapeLayer.ImageSource);
                     if(iconData != null)
                     {
-                        // The stream is disposed as soon as the image is decoded, which assumes
-                        // Image.FromStream does not need the stream again after this point.
+                        // The decoded image is copied into a new bitmap, so the stream can be
+                        // disposed once the copy has been made.
                         using(var stream = new MemoryStream((byte[]) iconData))
+                        using(var image = Image.FromStream(stream))
                         {
-                            _ModuleBitmap = (Bitmap) Image.FromStream(stream);
+                            _ModuleBitmap = new Bitmap(image);
                         }
                     }
                 }
