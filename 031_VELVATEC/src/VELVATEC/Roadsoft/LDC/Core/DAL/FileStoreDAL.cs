@@ -149,18 +149,20 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
                         {
                             Inline.ExecuteNonQuery(trans, "UPDATE FS_Features SET Status = 0 WHERE FSID = @FSID AND ModuleID = @ModuleID AND FeatureID = @FeatureID", new object[] { "@FSID", newFSID, "@ModuleID", paramaters[1], "@FeatureID", paramaters[3] });
                         }
+
+                        trans.Commit();
                     }
                     catch (Exception ex)
                     {
-                        // The error is only shown to the user. Execution continues into finally,
-                        // which still commits and queries.
+                        // The error is shown to the user, the work is rolled back and the
+                        // exception is passed on to the caller.
                         CommonUtils.DisplayException(ex);
+                        trans.Rollback();
+                        throw;
                     }
                     finally
                     {
-                        // The commit runs even after an exception, so any statements that had
-                        // already succeeded are kept.
-                        trans.Commit();
+                        // The commit is made at the end of the try, so only complete work is kept.
 
                         //Uses the new unique ID to select thte newly added photo to return in the table format
                         paramaters = new object[] { "@ModuleID", paramaters[1], "@FeatureID", paramaters[3], "@ID", newFSID, "@GUID", null, "@Date", null, "@StartDate", null, "@EndDate", null, "@Hash", paramaters[11] };
@@ -176,7 +178,7 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
         }
 
         /// <summary>
-        /// This re-adds the same file path under the new module and feature. AddFile's hash lookup
+        /// This re-adds the stored content under the new module and feature. AddFile's hash lookup
         /// links it to the existing store row, so no new row is made.
         /// </summary>
         public DataTable CopyFile(IFileStoreFile file, RoadsoftModuleType NewModule, int NewFeatureID)
@@ -185,8 +187,20 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
             DataTable dt = null;
 
             //create new file, however filestore will have only one entry since file is same
-            using (var ft = AddFile(NewModule, NewFeatureID, file.OriginalFilename, file.Comment, ((LDCPhotoStoreManager)file.Manager).LDCManager.Settings.WorkCrew))
-                dt = ft;
+            string tempDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(tempDir);
+            string tempFile = Path.Combine(tempDir, Path.GetFileName(file.OriginalFilename));
+            try
+            {
+                File.WriteAllBytes(tempFile, LoadFile(file));
+                using (var ft = AddFile(NewModule, NewFeatureID, tempFile, file.Comment, ((LDCPhotoStoreManager)file.Manager).LDCManager.Settings.WorkCrew))
+                    dt = ft;
+            }
+            finally
+            {
+                try { Directory.Delete(tempDir, true); }
+                catch (IOException) { }
+            }
 
             // The returned table was already disposed by the using block.
             return dt;
@@ -369,10 +383,9 @@ namespace VELVATEC.Roadsoft.LDC.Core.DAL
                 sb.Append(".FSF");
 
             //load the image
-            Image photo = Image.FromFile(sb.ToSafeString());
+            using (Image source = Image.FromFile(sb.ToSafeString()))
             // The thumbnail is fixed at 32 by 32 pixels whatever the source aspect ratio.
-            photo = photo.GetThumbnailImage(32, 32, null, IntPtr.Zero);
-
+            using (Image photo = source.GetThumbnailImage(32, 32, null, IntPtr.Zero))
             using (MemoryStream ms = new MemoryStream())
             {
                 //save to a memory stream
