@@ -350,12 +350,12 @@ namespace VELVATEC.Roadsoft.LDC.Core
         {
             LoadedObject = null;
 
-            // The lookup falls back to the photo wrapper's hash; File must be an IPhotoStoreFile
-            // here or psf is null and this throws.
+            // The lookup falls back to the photo wrapper's hash; a file that is not an
+            // IPhotoStoreFile and is not in the view returns Failed.
             if (_fsf_to_row.ContainsKey(File.Hash) == false)
             {
                 IPhotoStoreFile psf = File as IPhotoStoreFile;
-                if (_fsf_to_row.ContainsKey(psf.Hash) == false)
+                if (psf == null || _fsf_to_row.ContainsKey(psf.Hash) == false)
                     return FileStoreViewModelResult.Failed;
             }
             var fi = new FileInfo(File.OriginalFilename);
