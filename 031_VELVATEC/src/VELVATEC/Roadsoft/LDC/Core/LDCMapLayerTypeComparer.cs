@@ -49,6 +49,12 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
                         }
                     }
+                    else if (y.Name.Equals(_FWSegLayerName, StringComparison.OrdinalIgnoreCase) ||
+                             y.Name.Equals(_RoadLayerName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        // Other tied polygon layers sort before road and framework segment layers.
+                        if (!x.Equals(y)) return -1;
+                    }
                 }
             }
 
