@@ -139,9 +139,9 @@ namespace VELVATEC.Roadsoft.LDC.Core
         /// </summary>
         protected virtual void LoadFileFromHD()
         {
-            // Reads the file named by Hash alone, with no extension added. The bytes are assigned
+            // Reads the file named by Hash with the .FSF extension, as the setter writes it. The bytes are assigned
             // through File, so the setter above runs and writes them back out.
-            File = System.IO.File.ReadAllBytes(Path.Combine(((LDCPhotoStoreManager)this.Manager).LDCManager.FileStoreDirectory, Hash));
+            File = System.IO.File.ReadAllBytes(Path.ChangeExtension(Path.Combine(((LDCPhotoStoreManager)this.Manager).LDCManager.FileStoreDirectory, Hash), ".FSF"));
         }
         /// <summary>
         /// PhotoStoreFile.LoadThumbnailFromDB
@@ -175,10 +175,13 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
                     // A NULL thumbnail comes back as DBNull, and casting it to byte[] throws
                     // InvalidCastException.
-                    byte[] th = (byte[])row["Thumbnail"];
+                    if (row != null && !(row["Thumbnail"] is DBNull))
+                    {
+                        byte[] th = (byte[])row["Thumbnail"];
                         // Goes through the property setter, so HasThumbnail is expected to be true
                         // afterwards.
                         Thumbnail = th;
+                    }
                 }
                 conn.Close();
             }
