@@ -30,9 +30,10 @@ namespace VELVATEC.Roadsoft.LDC.Driveway
                 true,
                 "DELETE FROM Driveway WHERE ID=@DrivewayID AND IsNew=1 ", new object[] { "@DrivewayID", drivewayID });
 
-            DALUtils.Inline.ExecuteNonQuery(this.ConnectionProvider,
-                true,
-                "DELETE FROM [dbo.DrivewayCustomFields] WHERE ID=@DrivewayID ", new object[] { "@DrivewayID", drivewayID });
+            if (CommonDBUtils.TableExists(this.ConnectionProvider, "dbo.DrivewayCustomFields"))
+                DALUtils.Inline.ExecuteNonQuery(this.ConnectionProvider,
+                    true,
+                    "DELETE FROM [dbo.DrivewayCustomFields] WHERE ID=@DrivewayID ", new object[] { "@DrivewayID", drivewayID });
 
             DALUtils.Inline.ExecuteNonQuery(this.ConnectionProvider,
                 true,

@@ -37,9 +37,10 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                 @"DELETE FROM GRAIL_GenericFields WHERE GrailID = @GuardrailID",
                 "@GuardrailID", guardrailID);
 
-            DAL.Inline.ExecuteNonQuery(ConnectionProvider, true,
-                @"DELETE FROM [dbo.GrailCustomFields] WHERE ID=@GuardrailID ",
-                    "@GuardrailID", guardrailID);
+            if (VELVATEC.Common.DB.CommonDBUtils.TableExists(ConnectionProvider, "dbo.GrailCustomFields"))
+                DAL.Inline.ExecuteNonQuery(ConnectionProvider, true,
+                    @"DELETE FROM [dbo.GrailCustomFields] WHERE ID=@GuardrailID ",
+                        "@GuardrailID", guardrailID);
 
             // Work orders must be deleted before GRAIL_WOGrail, because the subquery finds them
             // through those link rows.

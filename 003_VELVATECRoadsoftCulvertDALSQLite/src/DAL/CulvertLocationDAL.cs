@@ -26,7 +26,8 @@ namespace VELVATEC.Roadsoft.Culvert.DAL.SQLite.PCL.DAL
         {
             Inline.ExecuteNonQuery(ConnectionProvider, true, @"DELETE FROM Culvert WHERE ID=@CulvertID AND IsNew=1 ", "@CulvertID", culvertID);
             Inline.ExecuteNonQuery(ConnectionProvider, true, @"UPDATE Culvert SET IsDeleted=1 WHERE ID=@CulvertID AND IsNew=0 ", "@CulvertID", culvertID);
-            Inline.ExecuteNonQuery(ConnectionProvider, true, @"DELETE FROM [dbo.CulvertCustomFields] WHERE ID=@CulvertID ", "@CulvertID", culvertID);
+            if (VELVATEC.Common.DB.CommonDBUtils.TableExists(ConnectionProvider, "dbo.CulvertCustomFields"))
+                Inline.ExecuteNonQuery(ConnectionProvider, true, @"DELETE FROM [dbo.CulvertCustomFields] WHERE ID=@CulvertID ", "@CulvertID", culvertID);
             // Feature rows for this culvert in module 3 follow the same rule: rows with Status 1
             // are deleted, and rows with Status 0 are set to Status 2.
             Inline.ExecuteNonQuery(ConnectionProvider, true, @"DELETE FROM FS_Features WHERE FeatureID=@FeatureID AND ModuleID = 3 AND Status = 1", "@FeatureID", culvertID);

@@ -21,7 +21,8 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
             // flagged IsDeleted. Each statement matches only one of the two cases, so together
             // they handle both kinds of marking.
             DALUtils.Inline.ExecuteNonQuery(base.ConnectionProvider, true, "DELETE FROM PMARK_Point WHERE ID=@PMarkID AND IsNew=1 ", "@PMarkID", pointMarkID);
-            DALUtils.Inline.ExecuteNonQuery(base.ConnectionProvider, true, "DELETE FROM [dbo.PMARK_PointCustomFields] WHERE ID=@PMarkID ", "@PMarkID", pointMarkID);
+            if (VELVATEC.Common.DB.CommonDBUtils.TableExists(base.ConnectionProvider, "dbo.PMARK_PointCustomFields"))
+                DALUtils.Inline.ExecuteNonQuery(base.ConnectionProvider, true, "DELETE FROM [dbo.PMARK_PointCustomFields] WHERE ID=@PMarkID ", "@PMarkID", pointMarkID);
             DALUtils.Inline.ExecuteNonQuery(base.ConnectionProvider, true, "UPDATE PMARK_Point SET IsDeleted=1 WHERE ID=@PMarkID AND IsNew=0 ", "@PMarkID", pointMarkID);
         }
 
