@@ -75,15 +75,14 @@ namespace VELVATEC.Roadsoft.Road.OM
         #endregion
 
         /// <summary>
-        /// Requires RoadCustomFieldsApp.Initialize to have run. Each instance relays the shared helper's
-        /// definition changes as its own CustomFieldsDefinitionChanging.
+        /// Requires RoadCustomFieldsApp.Initialize to have run. While it has listeners, each instance relays
+        /// the shared helper's definition changes as its own CustomFieldsDefinitionChanging.
         /// </summary>
         public RoadCustomFieldsAddOn()
             : base(RoadCustomFieldsApp.DBContext, RoadCustomFieldsApp.DBContext.RoadCustomFields)
         {
             HasCustomFields = true;
             AllowCustomization = true;
-            RoadCustomFieldsApp.DBContext.RoadCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
         }
 
         private void CustomFieldHelper_CustomFieldsDefinitionChanging(object sender, CustomFieldsDefinitionChangingEventArgs e)
@@ -91,11 +90,29 @@ namespace VELVATEC.Roadsoft.Road.OM
             OnCustomFieldsDefinitionChanging(e);
         }
 
-        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        private EventHandler<CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
+
+        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging += value;
+                if (wasEmpty && customFieldsDefinitionChanging != null)
+                    RoadCustomFieldsApp.DBContext.RoadCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging -= value;
+                if (!wasEmpty && customFieldsDefinitionChanging == null)
+                    RoadCustomFieldsApp.DBContext.RoadCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
 
         protected virtual void OnCustomFieldsDefinitionChanging(CustomFieldsDefinitionChangingEventArgs e)
         {
-            CustomFieldsDefinitionChanging?.Invoke(this, e);
+            customFieldsDefinitionChanging?.Invoke(this, e);
         }
 
         [Browsable(false)]

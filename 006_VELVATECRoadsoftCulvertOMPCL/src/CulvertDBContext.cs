@@ -80,8 +80,8 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 
         /// <summary>
         /// Every instance reads the static context, so CulvertCustomFieldsApp.Initialize must run
-        /// before the first one is built or this throws on a null DBContext. Each instance also
-        /// subscribes to the shared helper's definition-changing event and never unsubscribes.
+        /// before the first one is built or this throws on a null DBContext. Each instance is
+        /// subscribed to the shared helper's definition-changing event only while it has listeners.
         /// </summary>
         public CulvertCustomFieldsAddOn()
             :
@@ -89,7 +89,6 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
             HasCustomFields = true;
             AllowCustomization = true;
-            ((DBSetInternal<CulvertCustomFieldsAddOn>)CulvertCustomFieldsApp.DBContext.CulvertCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
             // Changes to these properties raise PropertyChanged without marking the record dirty,
             // so setting identity or customization flags after a load does not prompt a save.
             _NonDirtyingPropertyChangedList.Add("Guid");
@@ -127,11 +126,29 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             }
         }
 
-        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        private EventHandler<CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
+
+        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging += value;
+                if (wasEmpty && customFieldsDefinitionChanging != null)
+                    ((DBSetInternal<CulvertCustomFieldsAddOn>)CulvertCustomFieldsApp.DBContext.CulvertCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging -= value;
+                if (!wasEmpty && customFieldsDefinitionChanging == null)
+                    ((DBSetInternal<CulvertCustomFieldsAddOn>)CulvertCustomFieldsApp.DBContext.CulvertCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
 
         protected virtual void OnCustomFieldsDefinitionChanging(CustomFieldsDefinitionChangingEventArgs e)
         {
-            EventHandler<CustomFieldsDefinitionChangingEventArgs> handler = this.CustomFieldsDefinitionChanging;
+            EventHandler<CustomFieldsDefinitionChangingEventArgs> handler = this.customFieldsDefinitionChanging;
             if (handler != null)
                 handler(this, e);
         }

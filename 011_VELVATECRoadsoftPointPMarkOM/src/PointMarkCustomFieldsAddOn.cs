@@ -20,19 +20,36 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
 
         public event EventHandler IsDirtyChanged;
 
-        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        private EventHandler<CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
+
+        public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging += value;
+                if (wasEmpty && customFieldsDefinitionChanging != null)
+                    ((DBSetInternal<PointMarkCustomFieldsAddOn>)PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging -= value;
+                if (!wasEmpty && customFieldsDefinitionChanging == null)
+                    ((DBSetInternal<PointMarkCustomFieldsAddOn>)PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
 
 
         /// <summary>
         /// PointMarkCustomFieldsApp.Initialize must run before the first instance is built, since
-        /// the base call and the handler hookup both read the static DBContext.
+        /// the base call and the handler hookup on the first listener both read the static DBContext.
         /// </summary>
         public PointMarkCustomFieldsAddOn()
             : base(PointMarkCustomFieldsApp.DBContext, PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields)
         {
             HasCustomFields = true;
             AllowCustomization = true;
-            ((DBSetInternal<PointMarkCustomFieldsAddOn>)PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
         }
 
 
@@ -146,7 +163,7 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
 
         protected virtual void OnCustomFieldsDefinitionChanging(CustomFieldsDefinitionChangingEventArgs e)
         {
-            CustomFieldsDefinitionChanging?.Invoke(this, e);
+            customFieldsDefinitionChanging?.Invoke(this, e);
         }
 
 

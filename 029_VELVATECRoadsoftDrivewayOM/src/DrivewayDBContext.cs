@@ -80,17 +80,14 @@ namespace VELVATEC.Roadsoft.Driveway.OM
 
         #region constructors
         /// <summary>
-        /// Every instance hooks the helper of the shared context, so one definition change reaches
-        /// all live add-ons through their own CustomFieldsDefinitionChanging.
+        /// An instance hooks the helper of the shared context while it has listeners, so one definition
+        /// change reaches those add-ons through their own CustomFieldsDefinitionChanging.
         /// </summary>
         public DrivewayCustomFieldsAddOn()
             : base(DrivewayCustomFieldsApp.DBContext, DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields)
         {
             HasCustomFields = true;
             AllowCustomization = true;
-
-            // IMPORTANT: subscribe to custom field def changes so we can add them as dynamic properties
-            DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
         }
 
         #region EventHandling
@@ -99,7 +96,26 @@ namespace VELVATEC.Roadsoft.Driveway.OM
             OnCustomFieldsDefinitionChanging(e);
         }
 
-        public event EventHandler<DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
+        private EventHandler<DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
+
+        public event EventHandler<DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
+        {
+            add
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging += value;
+                // IMPORTANT: subscribe to custom field def changes so we can add them as dynamic properties
+                if (wasEmpty && customFieldsDefinitionChanging != null)
+                    DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+            remove
+            {
+                bool wasEmpty = customFieldsDefinitionChanging == null;
+                customFieldsDefinitionChanging -= value;
+                if (!wasEmpty && customFieldsDefinitionChanging == null)
+                    DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields.CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
+            }
+        }
 
         /// <summary>
         /// This is raised before any changes to the custom field definion take effect (new props added or removed, etc...).
@@ -108,9 +124,9 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         /// </summary>
         virtual protected void OnCustomFieldsDefinitionChanging(DALRINOR.Common.DB.PCL.CustomFields.CustomFieldsDefinitionChangingEventArgs e)
         {
-            if (CustomFieldsDefinitionChanging != null)
+            if (customFieldsDefinitionChanging != null)
             {	// raise
-                CustomFieldsDefinitionChanging(this, e);
+                customFieldsDefinitionChanging(this, e);
             }
         }
         #endregion
