@@ -109,6 +109,8 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 				{
 					// Other up/down rows step by 0.1, and anything that would drop below zero
 					// becomes "-1"; for example "0.05" stepped down gives -0.05, stored as "-1".
+					if (double.Parse(e.Value) == -1)
+						e.Value = "0";
 					e.Value = (double.Parse(e.Value) + (e.ButtonPressed == PropertyUpDownEventArgs.UpDownButtons.Up ? 0.1 : -0.1)).ToString();
 				    if (double.Parse(e.Value) < 0)
 				    {

@@ -107,6 +107,8 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
             {
                 // Each click steps the value by 0.1, parsed with the current culture. An empty or
                 // non-numeric value throws and is shown by DisplayException.
+                if (double.Parse(e.Value) == -1)
+                    e.Value = "0";
                 e.Value = (double.Parse(e.Value) + (e.ButtonPressed == PropertyUpDownEventArgs.UpDownButtons.Up ? 0.1 : -0.1)).ToString();
 
                 // Any result below zero becomes -1. For example, 0.0 down gives -0.1, which is

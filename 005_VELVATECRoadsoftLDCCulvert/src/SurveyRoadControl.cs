@@ -57,6 +57,8 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                 {
                     // Steps from the current text, so "2.3" with Up becomes 2.4 and with Down
                     // becomes 2.2.
+                    if (Double.Parse(e.Value) == -1)
+                        e.Value = "0";
                     e.Value = (Double.Parse(e.Value) + (e.ButtonPressed == PropertyUpDownEventArgs.UpDownButtons.Up ? 0.1 : -0.1)).ToString();
 
                     // Any negative result is replaced by -1, the lower bound of the validators on

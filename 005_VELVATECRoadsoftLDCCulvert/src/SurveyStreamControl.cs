@@ -107,6 +107,8 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
             {
                 // Steps the value by 0.1 in either direction and writes it back as text.
                 // Non-numeric text makes Double.Parse throw, and the catch below reports it.
+                if (Double.Parse(e.Value) == -1)
+                    e.Value = "0";
                 double val = Double.Parse(e.Value) + (e.ButtonPressed == PropertyUpDownEventArgs.UpDownButtons.Up ? .1 : -.1);
                 e.Value = val.ToString();
                 // Any result below zero becomes the -1 sentinel, which the MinMax validators
