@@ -68,6 +68,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL {
 
             using (DbCommand cm = transaction.Connection.CreateCommand())
             {
+                cm.Transaction = transaction;
                 cm.CommandType = CommandType.Text;
                 cm.CommandText = @"SELECT ID, SuppCond, Obstruct, SuppPriority, ObstrPriority
 		                              FROM SIGN_Inspection

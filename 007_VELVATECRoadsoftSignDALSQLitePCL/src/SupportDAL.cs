@@ -59,6 +59,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 
             using (var cmd = (transaction.Connection.CreateCommand()))
             {
+                cmd.Transaction = transaction;
                 cmd.CommandType = System.Data.CommandType.Text;
                 // The left join keeps the support row when it has no inspections, giving ID 0
                 // through COALESCE. When several inspections share the latest date, every one is
