@@ -49,6 +49,8 @@ namespace VELVATEC.Tatuk
 		protected LineParameters(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
+			// The base stored the positive width written by the wrapper; the setter restores the negative form.
+			Width = info.GetInt32("Width");
 		}
 		#endregion
 

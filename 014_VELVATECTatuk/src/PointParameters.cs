@@ -40,6 +40,8 @@ namespace VELVATEC.Tatuk {
         protected PointParameters( SerializationInfo info, StreamingContext context )
             : base( info, context )
         {
+            // The base stored the positive size written by the wrapper; the setter restores the negative form.
+            Size = info.GetInt32( "Size" );
         }
 
         #endregion
