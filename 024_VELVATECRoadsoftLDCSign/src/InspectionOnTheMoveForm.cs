@@ -118,9 +118,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         {
             UpdateSupportEventArgs args = new UpdateSupportEventArgs(supportDetails);
 
-            // args is never null here. If nothing is subscribed to SupportSelectionChanged, this
-            // call throws a NullReferenceException, and the caller's catch shows it.
-            if (args != null)
+            // The event is raised only when something is subscribed to SupportSelectionChanged.
+            if (SupportSelectionChanged != null)
             {
                 SupportSelectionChanged(args);
             }

@@ -25,13 +25,12 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         public event UpdateSupportEventHandler SignUpdatedEvent;
 
         /// <summary>
-        /// SignUpdatedEvent is called without a null check, so raising it with no subscriber
-        /// throws. The args check is always true because a constructor never returns null.
+        /// SignUpdatedEvent is raised only when something is subscribed to it.
         /// </summary>
         private void OnSignUpdated(SupportDetails supportDetails)
         {
             UpdateSupportEventArgs args = new UpdateSupportEventArgs(supportDetails);
-            if (args != null)
+            if (SignUpdatedEvent != null)
             {
                 SignUpdatedEvent.Invoke(args);
             }

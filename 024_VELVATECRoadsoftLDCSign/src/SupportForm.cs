@@ -53,7 +53,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         void OnSignUpdated(SupportDetails supportDetails)
         {
             UpdateSupportEventArgs e = new UpdateSupportEventArgs(supportDetails);
-            if (e != null)
+            if (SignUpdatedEvent != null)
             {
                 SignUpdatedEvent(e);
             }

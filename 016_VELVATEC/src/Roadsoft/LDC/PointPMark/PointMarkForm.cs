@@ -69,7 +69,7 @@ namespace VELVATEC.Roadsoft.LDC.PointPMark
         private void OnPointMarkUpdated(PointMark pointMark)
         {
             var e = new UpdatePointMarkEventArgs(pointMark);
-            if (e != null)
+            if (PointMarkUpdated != null)
                 PointMarkUpdated(e);
         }
 
