@@ -861,15 +861,13 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                                         "@SupportID", _SupportID
                                     );
                             }
+
+                            trans.Commit();
                         }
                         catch (Exception e)
                         {
                             trans.Rollback();
                             throw new SignOMException("Failed inserting Support Maintenance into the database.", e);
-                        }
-                        finally
-                        {
-                            trans.Commit();
                         }
                     }
                     conn.Close();
@@ -918,15 +916,13 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                                             "@SignID", peItem.Property.Id,
                                             "@WorkDate", workDate);
                                     }
+
+                                    trans.Commit();
                                 }
                                 catch (Exception e)
                                 {
                                     trans.Rollback();
                                     throw new SignOMException("Failed inserting Support Maintenance into the database.", e);
-                                }
-                                finally
-                                {
-                                    trans.Commit();
                                 }
                             }
                             conn.Close();
@@ -1087,16 +1083,14 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                                         "@SignID", peItem.Property.Id,
                                         "@SupportID", _SupportID
                                         );
+
+                                    trans.Commit();
                                 }
                                 catch (Exception e)
                                 {
                                     newID = 0;
                                     trans.Rollback();
                                     throw new SignOMException("Error saving Sign inspections. Sign Inspections not saved.", e);
-                                }
-                                finally
-                                {
-                                    trans.Commit();
                                 }
                             }
                             conn.Close();
@@ -1152,16 +1146,14 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                                 // Marks the support's feature row as inspected, keyed by the
                                 // support ID.
                                 DALUtils.Inline.ExecuteNonQuery(trans, @"UPDATE TTK_Sign_FEA SET inspStatus=@InspStatus WHERE ID=@ID ", "@InspStatus", SignStatus.Existing_Complete, "@ID", _SupportID);
+
+                                trans.Commit();
                             }
                             catch (Exception e)
                             {
                                 newID = 0;
                                 trans.Rollback();
                                 throw new SignOMException("Error updating Support Priorities.", e);
-                            }
-                            finally
-                            {
-                                trans.Commit();
                             }
                         }
                         conn.Close();
@@ -1306,16 +1298,14 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                             @"UPDATE SIGN_Support SET IsUpdated=1 WHERE SIGN_Support.ID = @SupportID",
                             "@SupportID", _SupportID
                             );
+
+                        trans.Commit();
                     }
                     catch (Exception e)
                     {
                         newID = 0;
                         trans.Rollback();
                         throw new SignOMException("Error saving work order.", e);
-                    }
-                    finally
-                    {
-                        trans.Commit();
                     }
                 }
                 conn.Close();
