@@ -63,7 +63,7 @@ namespace VELVATEC.Roadsoft.Shared
 			DataTable ccDataTable=((VELVATEC.Common.DB.DALUtils.DAL)Inline).GetDataTable((DbTransaction)trans,query);
 			List<CustomColumn> newColumns=ccDataTable.Rows.Cast<DataRow>().Select((DataRow col) => ParseCustomFieldDef(col)).ToList();
 			foreach(CustomColumn incCol in from col in ccDataTable.Rows.Cast<DataRow>() select ParseCustomFieldDef(col)) {
-				if(!oldColumns.Where((CustomColumn oldCol) => incCol.Table==oldCol.Table&&incCol.Schema==oldCol.Schema).Any()) {
+				if(!oldColumns.Where((CustomColumn oldCol) => incCol.Table==oldCol.Table&&incCol.Schema==oldCol.Schema&&incCol.Name==oldCol.Name).Any()) {
 					sitSet.CustomFieldHelper.AddCustomField(incCol);
 				}
 			}
@@ -96,7 +96,7 @@ namespace VELVATEC.Roadsoft.Shared
 			ccDataTable=((VELVATEC.Common.DB.DALUtils.DAL)Inline).GetDataTable((DbTransaction)trans,query);
 			newColumns=ccDataTable.Rows.Cast<DataRow>().Select((DataRow col) => ParseCustomFieldDef(col)).ToList();
 			foreach(CustomColumn incCol in from col in ccDataTable.Rows.Cast<DataRow>() select ParseCustomFieldDef(col)) {
-				if(!oldColumns.Where((CustomColumn oldCol) => incCol.Table==oldCol.Table&&incCol.Schema==oldCol.Schema).Any()) {
+				if(!oldColumns.Where((CustomColumn oldCol) => incCol.Table==oldCol.Table&&incCol.Schema==oldCol.Schema&&incCol.Name==oldCol.Name).Any()) {
 					sitSet.CustomFieldHelper.AddCustomField(incCol);
 				}
 			}
@@ -173,7 +173,7 @@ namespace VELVATEC.Roadsoft.Shared
 			DataTable dt = ((VELVATEC.Common.DB.DALUtils.DAL)Inline).GetDataTable((DbTransaction)trans,query);
 			List<CustomColumn> newColumns = dt.Rows.Cast<DataRow>().Select((DataRow col) => ParseCustomFieldDef(col)).ToList<CustomColumn>();
 			foreach(CustomColumn incCol in from col in dt.Rows.Cast<DataRow>() select ParseCustomFieldDef(col)) {
-				if(!oldColumns.Where((CustomColumn oldCol) => incCol.Table==oldCol.Table&&incCol.Schema==oldCol.Schema).Any()) {
+				if(!oldColumns.Where((CustomColumn oldCol) => incCol.Table==oldCol.Table&&incCol.Schema==oldCol.Schema&&incCol.Name==oldCol.Name).Any()) {
 					((IDBSet)swSet).CustomFieldHelper.AddCustomField(incCol);
 				}
 			}
