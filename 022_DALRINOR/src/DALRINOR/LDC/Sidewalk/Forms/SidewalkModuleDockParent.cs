@@ -734,6 +734,7 @@ namespace DALRINOR.LDC.Sidewalk.Forms
                 }
             }
             LDCManager.ControlKeyPressed -= LDCManager_ControlKeyPressed;
+            LDCManager.RaiseDefaultsForm -= RaiseDefaultsFormEvent;
             _Forms.Clear();
         }
 
