@@ -282,11 +282,15 @@ namespace LDC.Tests
                     Edit(scheduled, "Year", 2027);
                     Edit(scheduled, "Activity", CulvertActivity(1));
                 }));
-                ClickRow(form, "_SmartPropertyGrid_PropertyButtonClicked", "Milepoint");
+                ClickRow(form, "_SmartPropertyGrid_PropertyButtonClicked", "Year");
 
                 Assert.Empty(culverts.Errors);
                 Assert.Equal(drain, Convert.ToInt16(Scalar(reopened, "SELECT Waterway FROM Culvert WHERE ID = 1")));
                 Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM Culvert WHERE ID = 1 AND SMYear = 2027 AND SMActivity = 1 AND IsUpdated = 1"));
+
+                ClickRow(form, "_SmartPropertyGrid_PropertyButtonClicked", "Milepoint");
+                Assert.Empty(culverts.Errors);
+                Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM Culvert WHERE ID = 1 AND SMYear = 2027"));
 
                 culverts.Answer(scheduled =>
                 {
@@ -296,7 +300,7 @@ namespace LDC.Tests
                 culverts.Answer(DialogResult.Yes);
                 culverts.Answer(DialogResult.No);
                 culverts.Answer(Filled("Add Maintenance", MaintenanceKind));
-                ClickRow(form, "_SmartPropertyGrid_PropertyButtonClicked", "Milepoint");
+                ClickRow(form, "_SmartPropertyGrid_PropertyButtonClicked", "Year");
 
                 Assert.Empty(culverts.Errors);
                 Assert.Equal(1, Count(reopened, "SELECT COUNT(*) FROM CULV_Maint WHERE CulvertID = 1 AND Activity = 1"));
@@ -425,6 +429,25 @@ namespace LDC.Tests
                 ClickRow(inspections, "_SmartPropertyGrid_HyperLinkPropertyClicked", "Delete Inspection...");
                 Assert.Empty(culverts.Errors);
                 Assert.Equal(0, Count(reopened, "SELECT COUNT(*) FROM CULV_Inspection WHERE CulvertID = 1"));
+            }
+        }
+
+        [Fact]
+        public void CulvertInspectionOnADayThatHasOneAtAnotherTimeIsRefused()
+        {
+            using (var culverts = Culverts())
+            {
+                DALUtils.Inline.ExecuteNonQuery(culverts.Db, "INSERT INTO CULV_Inspection (ID, CulvertID, InspectionDate) VALUES (1, 1, @Date)", "@Date", DateTime.Today.AddHours(9.5));
+                culverts.Select(RoadsoftLayerType.Culvert, 1);
+                var inspections = culverts.Get<DockContent[]>("_Forms").First(f => f.GetType().Name == "InspectionListForm");
+                culverts.Answer(Filled("Add Inspection", grid => Edit(grid, "Inspector", "A. Diaz"), "OkButton_Click"));
+                culverts.Answer(f => f.GetType().Name != "InspectionAddEditForm" && (f.DialogResult = DialogResult.OK) == DialogResult.OK);
+                culverts.Answer(DialogResult.Cancel);
+                Click(inspections, "_AddInspectionButton_Click");
+
+                Assert.Empty(culverts.Errors);
+                Assert.Equal(new[] { "Add Inspection", "Add Inspection", "Add Inspection" }, culverts.Shown);
+                Assert.Equal(1, Count(new SQLiteConnectionInfo(culverts.Db.Database), "SELECT COUNT(*) FROM CULV_Inspection WHERE CulvertID = 1"));
             }
         }
 

@@ -269,6 +269,19 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void GuardrailInspectionWithoutACrashDateIsListed()
+        {
+            using (var w = Guardrails())
+            {
+                VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(w.Db, "INSERT INTO GRAIL_Inspection (ID, GrailID, InspectDate, Inspectors, Condition, EstimRadius, Posts, Terminals, Reflectors, " +
+                    "ReplaceAttenuator, IsNew) VALUES (1, 1, @Date, 'J. Rivera', 2, 0, 0, 0, 0, 0, 0)", "@Date", new DateTime(2025, 5, 28));
+                w.Select(RoadsoftLayerType.Guardrail, 1);
+                w.NoErrors();
+                Assert.Single(Field<IEnumerable<VELVATEC.Roadsoft.Guardrail.OM.Inspection>>(w.Get<Form>("_InspectionForm"), "_Inspections"));
+            }
+        }
+
+        [Fact]
         public void PointMarkWindowLoadsThePointMarkSelectedOnTheMap()
         {
             using (var w = PointMarks())

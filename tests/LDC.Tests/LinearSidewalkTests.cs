@@ -307,6 +307,29 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void LinearProjectCompletionRefusedAsksNothingAboutAnotherProject()
+        {
+            var db = TestDatabase.Sample();
+            DALUtils.Inline.ExecuteNonQuery(db, "CREATE TEMP TABLE p AS SELECT * FROM LMARK_Project WHERE ID = 1; UPDATE p SET ID = 23; INSERT INTO LMARK_Project SELECT * FROM p; "
+                + "UPDATE p SET ID = 25; INSERT INTO LMARK_Project SELECT * FROM p; INSERT INTO LMARK_ProjectFWSegMst (ProjectID, FWSegID) VALUES (23, 1), (25, 1)");
+            using (var w = new ModuleWindow(TestProgram.Open(db), new LinearPavementMarkPluginManager()))
+            {
+                w.Layer(RoadsoftLayerType.LinearPavementMarking).SelectShape(1, true);
+                Application.DoEvents();
+                var projects = new ProjectForm(w.Get<LinearMarkDataManager>("_LinearMarkDataManager"));
+                projects.GetType().GetMethod("PopulateSmartPropertyGrid", Any, null, Type.EmptyTypes, null).Invoke(projects, null);
+                int complete = Field<Dictionary<int, Project>>(projects, "_ProjectsByCompleteLink").Single(p => p.Value.ID == 23).Key;
+                w.Answer(DialogResult.No);
+                projects.GetType().GetMethod("_SmartPropertyGrid_HyperLinkPropertyClicked", Any).Invoke(projects, new object[] { null,
+                    new PropertyHyperLinkClickedEventArgs(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(projects, "_SmartPropertyGrid").FindProperty(complete)) });
+                Application.DoEvents();
+
+                Assert.Equal(3, Count(new SQLiteConnectionInfo(db.Database), "SELECT COUNT(*) FROM LMARK_Project WHERE Status = 0"));
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
         public void LinearSettingsFromTheMainWindowsDefaultsCommandAreSavedToTheSettingsFile()
         {
             using (var w = new ModuleWindow(new LinearPavementMarkPluginManager()))

@@ -416,6 +416,24 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void LayerMovedUpInTheLayersListIsDrawnAboveItsNeighbour()
+        {
+            using (var w = new ModuleWindow())
+            {
+                var layers = w.Manager.MapLayers;
+                int at = Enumerable.Range(1, layers.Count - 1).First(i => layers[i].VectorTypes == layers[i - 1].VectorTypes);
+                VELVATEC.Tatuk.MapLayer moved = layers[at], above = layers[at - 1];
+                Assert.True(moved.TGISLayer.ZOrder < above.TGISLayer.ZOrder);
+                var list = Field<VELVATEC.Tatuk.Controls.MapLayersListView>(w.Main, "_LayersListView");
+                Field<ListView>(list, "_LayersListView").Items.Cast<ListViewItem>().Single(i => i.Tag == moved).Selected = true;
+                Click(list, "_MoveUpToolStripMenuItem_Click");
+                Assert.Equal(at - 1, layers.IndexOf(moved));
+                Assert.True(moved.TGISLayer.ZOrder > above.TGISLayer.ZOrder);
+                w.NoErrors();
+            }
+        }
+
+        [Fact]
         public void FoundRoadIsZoomedTo()
         {
             using (var w = new ModuleWindow())

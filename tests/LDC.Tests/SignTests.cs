@@ -447,6 +447,26 @@ namespace LDC.Tests
             }
         }
 
+        [Fact]
+        public void ALowReadingOnTypeXiSheetingFailsAsOnTheOtherTypes()
+        {
+            using (var sign = SignWindow())
+            {
+                DALUtils.Inline.ExecuteNonQuery(sign.Db, "INSERT INTO SIGN_RetroType (ID, Description, Abbreviation) VALUES (11, 'ASTM Type XI', 'Type XI')");
+                DALUtils.Inline.ExecuteNonQuery(sign.Db, "UPDATE SIGN SET BackgrdRetroType = 11 WHERE SupportID = 3");
+                var retro = RetroPane(sign);
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                Data(sign).CurrentSign = new SignDetails(Data(sign).CurrentSupport.Signs.First(s => s.MUTCDCode == "R2-1"));
+                Application.DoEvents();
+                AnswerGrid(sign, "RetroAssessmentForm", (-2, (short)20), (-3, (short)30));
+                Call(retro, "_AddRetroMeasurementButton_Click", null, EventArgs.Empty);
+                Application.DoEvents();
+                sign.NoErrors();
+
+                Assert.Equal(1L, Count(new SQLiteConnectionInfo(sign.Db.Database), "SELECT COUNT(*) FROM SIGN_RetroMeasurement WHERE BackgroundReading = 20 AND IsFailed = 1"));
+            }
+        }
+
         /// <summary>A row of a list dialog's grid is clicked, as the dialog reads a click, and OK pressed.</summary>
         static void PickRow(Form dialog, string gridName, Func<object, bool> item)
         {
