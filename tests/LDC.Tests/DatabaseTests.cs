@@ -55,7 +55,7 @@ namespace LDC.Tests
         static readonly Type[] MirrorProviders = { typeof(EntityMirrorDrainageStructureProvider), typeof(CustomPointModuleProvider), typeof(CustomLineModuleProvider) };
 
         /// <summary>
-        /// Issue 6 job 1, "Browse for LDC database" from the main window: the program closes the module windows, opens the
+        /// "Browse for LDC database" from the main window: the program closes the module windows, opens the
         /// database picked and restarts (splash, login) in the same process. The licence check refuses the sample, so the
         /// restart begins again behind it on B, keeping everything the first database left; the module then shows B.
         /// </summary>

@@ -215,7 +215,7 @@ namespace LDC.Tests
         }
 
         /// <summary>
-        /// Issue 4: an entity saved, read back and deleted through its DBSet on a second database opened in the same
+        /// An entity saved, read back and deleted through its DBSet on a second database opened in the same
         /// session; the change flags the program added to the first database's tables must not be assumed in the second
         /// (it threw "no such column: IsDeleted" while the database statistics were read).
         /// </summary>
@@ -316,7 +316,7 @@ namespace LDC.Tests
         }
 
         /// <summary>
-        /// Job 6: a database last prepared by an earlier release (2019.9), so lacking the columns the 2020.3 step adds and
+        /// A database last prepared by an earlier release (2019.9), so lacking the columns the 2020.3 step adds and
         /// the road filter fields of the 2019.10 step, is brought up to the program's release by the providers the program
         /// makes when it opens the database.
         /// </summary>
@@ -417,7 +417,7 @@ namespace LDC.Tests
             return true;
         };
 
-        /// <summary>Job 4: a default saved from the drainage structure window's Defaults button is applied there to a structure after the program is reopened.</summary>
+        /// <summary>A default saved from the drainage structure window's Defaults button is applied there to a structure after the program is reopened.</summary>
         [Fact]
         public void ADefaultSavedInTheDrainageStructureWindowIsAppliedToAStructureAfterReopening()
         {
