@@ -107,7 +107,7 @@ namespace VELVATEC.Roadsoft.LDC.SampleData
         /// </summary>
         private const string NoLicense = null;
 
-        /// <summary>The map annotations the LDC keeps (017 MapAnnotationDAL); no export script creates this table.</summary>
+        /// <summary>The map annotations the LDC keeps (DALRINOR.Roadsoft.Shared.Sqlite.PCL's MapAnnotationDAL); no export script creates this table.</summary>
         private const string MapAnnotationTable = @"CREATE TABLE MapAnnotation (ID INTEGER NOT NULL PRIMARY KEY, PRNo INTEGER, MP NUMERIC(6,3),
             RoadName TEXT DEFAULT '', FWSegID INTEGER, CreatedBy varchar(50) DEFAULT '', CreatedDate datetime, Notes TEXT DEFAULT '', Title varchar(100) DEFAULT '',
             Latitude FLOAT, Longitude FLOAT, IsDeleted BIT DEFAULT 0, IsUpdated BIT DEFAULT 0, IsNew BIT DEFAULT 0)";
