@@ -208,7 +208,7 @@ namespace DALRINOR.Entity.Storage
             if (!string.IsNullOrEmpty(guid))
                 instance.Guid = guid;
             var columns = instance.CustomColumns.Where(c => c.IsActive).ToList();
-            var parameters = new List<object> { "@ID", id, "@Guid", (object)instance.Guid ?? string.Empty };
+            var parameters = new List<object> { "@ID", id, "@Guid", instance.Guid ?? string.Empty };
             for (int i = 0; i < columns.Count; i++)
             {
                 parameters.Add("@P" + i);

@@ -92,8 +92,7 @@ namespace DALRINOR.Entity.Storage
                 stored.ID = 0;
             _DBSet.Save(stored);
             Refresh();
-            var id = stored.ID;
-            value = GetByID(id);
+            value = GetByID(stored.ID);
             return value;
         }
 

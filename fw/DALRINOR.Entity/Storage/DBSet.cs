@@ -212,8 +212,7 @@ namespace DALRINOR.Entity.Storage
 
         public void Save(T entity)
         {
-            var key = Initializer.KeyPair;
-            var id = Convert.ToInt32(key.Key.GetValue(entity), CultureInfo.InvariantCulture);
+            var id = KeyOf(entity);
             if (!IsView)
             {
                 if (id <= 0 && Initializer.KeyIsIdentity || !Exists(id))
