@@ -181,8 +181,7 @@ namespace WeifenLuo.WinFormsUI.Docking
 		public override GraphicsPath GetOutline(int index)
 		{
 			var path = new GraphicsPath();
-			Rectangle bounds = DockPane.RectangleToScreen(DockPane.ClientRectangle);
-			path.AddRectangle(bounds);
+			path.AddRectangle(DockPane.RectangleToScreen(DockPane.ClientRectangle));
 			return path;
 		}
 

@@ -15,7 +15,6 @@ namespace ExifLibrary
 {
     public class ImageFile
     {
-        private const int GpsDateStampTag = 0x001D;
         private static readonly byte[] ExifPreamble = Encoding.ASCII.GetBytes("Exif\0\0");
 
         private readonly byte[] _Data;
@@ -60,7 +59,7 @@ namespace ExifLibrary
             if (gps != null)
             {
                 DateTime gpsDate;
-                if (DateTime.TryParseExact(gps.GetString(GpsDateStampTag), "yyyy:MM:dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out gpsDate))
+                if (DateTime.TryParseExact(gps.GetString(GpsDirectory.TagDateStamp), "yyyy:MM:dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out gpsDate))
                 {
                     properties.Add(new ExifProperty(ExifTag.GPSDateStamp, gpsDate));
                 }

@@ -13,8 +13,7 @@ namespace VisualHint.SmartPropertyGrid
     {
         internal virtual void Draw(Graphics g, Rectangle bounds, Property row, Font font, Color foreColor)
         {
-            var value = row.Value;
-            TextRenderer.DrawText(g, value.DisplayString, font, bounds, foreColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            TextRenderer.DrawText(g, row.Value.DisplayString, font, bounds, foreColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
         }
     }
 
@@ -37,8 +36,7 @@ namespace VisualHint.SmartPropertyGrid
     {
         internal override void Draw(Graphics g, Rectangle bounds, Property row, Font font, Color foreColor)
         {
-            var value = row.Value;
-            TextRenderer.DrawText(g, value.DisplayString, font, bounds, foreColor, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+            TextRenderer.DrawText(g, row.Value.DisplayString, font, bounds, foreColor, TextFormatFlags.WordBreak | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
         }
     }
 

@@ -28,8 +28,7 @@ namespace VisualHint.SmartPropertyGrid
 
         private int Indent(Property row)
         {
-            int depth = row.Depth;
-            return GutterWidth + Math.Max(0, depth - 1) * IndentWidth + (ShowAdditionalIndentation ? IndentWidth : 0);
+            return GutterWidth + Math.Max(0, row.Depth - 1) * IndentWidth + (ShowAdditionalIndentation ? IndentWidth : 0);
         }
 
         private Font RowFont(Property row)

@@ -120,7 +120,7 @@ namespace TatukGIS.NDK.WinForms
                         }
                         if (marker.OutlineStyle != TGIS_PenStyle.Clear)
                         {
-                            using (var line = TGIS_GDI.MakePen(marker.OutlineColor, Pixels(marker.OutlineWidth), marker.OutlineStyle)) _Graphics.DrawPath(line, outline);
+                            using (var outlinePen = TGIS_GDI.MakePen(marker.OutlineColor, Pixels(marker.OutlineWidth), marker.OutlineStyle)) _Graphics.DrawPath(outlinePen, outline);
                         }
                         outline.Dispose();
                         break;
