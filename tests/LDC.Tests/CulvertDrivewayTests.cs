@@ -61,7 +61,7 @@ namespace LDC.Tests
             var row = Row(grid, label);
             object args = handler.EndsWith("HyperLinkPropertyClicked")
                 ? new VisualHint.SmartPropertyGrid.PropertyHyperLinkClickedEventArgs(row)
-                : (object)new VisualHint.SmartPropertyGrid.PropertyButtonClickedEventArgs(row);
+                : new VisualHint.SmartPropertyGrid.PropertyButtonClickedEventArgs(row);
             Call(form, handler, grid, args);
             Application.DoEvents();
         }

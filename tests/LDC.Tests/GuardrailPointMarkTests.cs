@@ -485,7 +485,7 @@ namespace LDC.Tests
 
                 w.NoErrors();
                 Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_WorkOrder o JOIN PMARK_WOPMark l ON l.WOItemID = o.ID WHERE l.PointMarkID = 1 AND o.UserWorkOrderID = 'WO-P1' AND l.Activity = 1"));
-                Assert.Equal(2, Count(w.Db, "SELECT Status FROM PMARK_WorkOrder WHERE ID = @ID", "@ID", order));
+                Assert.Equal((long)VELVATEC.Roadsoft.PointPMark.OM.StatusWorkOrder.Completed, Count(w.Db, "SELECT Status FROM PMARK_WorkOrder WHERE ID = @ID", "@ID", order));
                 Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Maintenance WHERE PMarkID = 1 AND WorkType = 2"));
             }
         }

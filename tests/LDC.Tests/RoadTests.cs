@@ -89,7 +89,7 @@ namespace LDC.Tests
                 {
                     var text = box.Controls[0].Controls.OfType<TextBox>().Single();
                     text.Text = typed ?? text.Text;
-                    ((Button)box.AcceptButton).PerformClick();
+                    box.AcceptButton.PerformClick();
                     box.DialogResult = DialogResult.OK;
                     return true;
                 });
@@ -356,7 +356,7 @@ namespace LDC.Tests
                     Field<ComboBox>(form, "_DistressTypeComboBox").SelectedItem = URCI_DistressType.Potholes;
                     Field<ComboBox>(form, "_SeverityComboBox").SelectedItem = URCI_Severity.High;
                     Field<NumericUpDown>(form, "_QuantityUpDown").Value = 30;
-                    ((Button)form.AcceptButton).PerformClick();
+                    form.AcceptButton.PerformClick();
                     form.DialogResult = DialogResult.OK;
                     return true;
                 });
@@ -377,7 +377,7 @@ namespace LDC.Tests
             var sample = DALUtils.Inline.GetDataTable(db, "SELECT * FROM URCI_Sample WHERE ID > 1").Rows.Cast<System.Data.DataRow>().Single();
             Assert.Equal((1L, 0.1m, 0.2m), (Convert.ToInt64(sample["IsNew"]), Convert.ToDecimal(sample["BMP"]), Convert.ToDecimal(sample["EMP"])));
             var distress = DALUtils.Inline.GetDataTable(db, "SELECT * FROM URCI_SampleData WHERE SampleID = @ID", "@ID", sample["ID"]).Rows.Cast<System.Data.DataRow>().Single();
-            Assert.Equal((85L, "H"), (Convert.ToInt64(distress["DistressType"]), distress["Severity"].ToString()));
+            Assert.Equal(((long)URCI_DistressType.Potholes, "H"), (Convert.ToInt64(distress["DistressType"]), distress["Severity"].ToString()));
             URCIUtils.GetURCIValues(Convert.ToInt16(sample["TotalDeductValue"]), Convert.ToInt16(sample["qValue"]), out short expected, out string rating);
             Assert.True(Convert.ToInt16(distress["DeductValue"]) > 0);
             Assert.Equal((expected, rating), (Convert.ToInt16(sample["URCI"]), sample["Rating"].ToString()));

@@ -82,8 +82,7 @@ namespace LDC.Tests
 
         static void Select(LDCManager manager, string layer, int id)
         {
-            var mapLayer = manager.MapLayers[layer];
-            mapLayer.SelectShape(Convert.ToInt32(Scalar(manager.ConnectionInfo, "SELECT UID FROM " + layer + "_FEA WHERE ID = @ID", "@ID", id)), true);
+            manager.MapLayers[layer].SelectShape(Convert.ToInt32(Scalar(manager.ConnectionInfo, "SELECT UID FROM " + layer + "_FEA WHERE ID = @ID", "@ID", id)), true);
             Application.DoEvents();
         }
 
