@@ -533,8 +533,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 }
             }
 
-            var _Aux1Color = _RetroMeasurement != null ? _RetroMeasurement.AuxColor1 : _Retro.AuxColor1;
-            if (_Aux1Color != LegendColor.NONE && _Aux1Color != LegendColor.CLEAR)
+            var aux1Color = _RetroMeasurement != null ? _RetroMeasurement.AuxColor1 : _Retro.AuxColor1;
+            if (aux1Color != LegendColor.NONE && aux1Color != LegendColor.CLEAR)
             {
                 _Aux1Reading = (short)_SmartPropertyGrid.FindProperty((int)MeasurementFields.Aux1Reading).Property.Value.GetValue();
                 if (_Aux1Reading < 1)
@@ -545,8 +545,8 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 }
             }
 
-            var _Aux2Color = _RetroMeasurement != null ? _RetroMeasurement.AuxColor2 : _Retro.AuxColor2;
-            if (_Aux2Color != LegendColor.NONE && _Aux2Color != LegendColor.CLEAR)
+            var aux2Color = _RetroMeasurement != null ? _RetroMeasurement.AuxColor2 : _Retro.AuxColor2;
+            if (aux2Color != LegendColor.NONE && aux2Color != LegendColor.CLEAR)
             {
                 _Aux2Reading = (short)_SmartPropertyGrid.FindProperty((int)MeasurementFields.Aux2Reading).Property.Value.GetValue();
                 if (_Aux2Reading < 1)

@@ -36,8 +36,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             // The field is cleared, so the next read of the property builds the lookup through its
             // getter, with its table name, ordering clause and anything the getter sets after
             // construction, such as IsEditable.
-            object objInit = null;
-            info.SetValue(null, objInit);
+            info.SetValue(null, null);
         }
 
         #region .ctor()

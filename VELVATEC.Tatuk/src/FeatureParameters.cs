@@ -903,7 +903,7 @@ namespace VELVATEC.Tatuk
                     if ( property != null && property.CanWrite )
                     {
                         // The wrapper reports the outline width as positive, while the wrapped object stores it as zero or negative.
-                        object value = entry.Name == "OutlineWidth" ? (object)(Math.Abs((int)entry.Value) * -1) : entry.Value;
+                        object value = entry.Name == "OutlineWidth" ? Math.Abs((int)entry.Value) * -1 : entry.Value;
                         property.SetValue(instance, value, null);
                     } // if
                 } // while
