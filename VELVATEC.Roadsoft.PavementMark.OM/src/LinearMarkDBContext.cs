@@ -88,7 +88,6 @@ namespace VELVATEC.Roadsoft.PavementMark.OM
 		{
 			HasCustomFields = true;
 			AllowCustomization = true;
-			((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += new DefinitionChangingForwarder(this).Handle;
 		}
 
 		private void CustomFieldHelper_CustomFieldsDefinitionChanging(object sender, CustomFieldsDefinitionChangingEventArgs e)
@@ -96,34 +95,33 @@ namespace VELVATEC.Roadsoft.PavementMark.OM
 			OnCustomFieldsDefinitionChanging(e);
 		}
 
+		private EventHandler<CustomFieldsDefinitionChangingEventArgs> customFieldsDefinitionChanging;
+
 		/// <summary>
-		/// Forwards the shared helper's event through a weak reference, so the helper does not keep
-		/// the entity alive; once the entity is collected, the forwarder detaches itself.
+		/// The shared helper is subscribed only while this instance has listeners of its own, so the
+		/// helper does not keep every created instance alive.
 		/// </summary>
-		private sealed class DefinitionChangingForwarder
+		public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging
 		{
-			private readonly WeakReference<LinearMarkCustomFieldsAddOn> target;
-
-			public DefinitionChangingForwarder(LinearMarkCustomFieldsAddOn target)
+			add
 			{
-				this.target = new WeakReference<LinearMarkCustomFieldsAddOn>(target);
+				bool wasEmpty = customFieldsDefinitionChanging == null;
+				customFieldsDefinitionChanging += value;
+				if (wasEmpty && customFieldsDefinitionChanging != null)
+					((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging += CustomFieldHelper_CustomFieldsDefinitionChanging;
 			}
-
-			public void Handle(object sender, CustomFieldsDefinitionChangingEventArgs e)
+			remove
 			{
-				LinearMarkCustomFieldsAddOn addOn;
-				if (target.TryGetTarget(out addOn))
-					addOn.CustomFieldHelper_CustomFieldsDefinitionChanging(sender, e);
-				else
-					((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging -= Handle;
+				bool wasEmpty = customFieldsDefinitionChanging == null;
+				customFieldsDefinitionChanging -= value;
+				if (!wasEmpty && customFieldsDefinitionChanging == null)
+					((DBSetInternal<LinearMarkCustomFieldsAddOn>)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields).CustomFieldHelper.CustomFieldsDefinitionChanging -= CustomFieldHelper_CustomFieldsDefinitionChanging;
 			}
 		}
 
-		public event EventHandler<CustomFieldsDefinitionChangingEventArgs> CustomFieldsDefinitionChanging;
-
 		protected virtual void OnCustomFieldsDefinitionChanging(CustomFieldsDefinitionChangingEventArgs e)
 		{
-			var handler = CustomFieldsDefinitionChanging;
+			var handler = customFieldsDefinitionChanging;
 			if (handler != null) handler(this, e);
 		}
 

@@ -668,20 +668,17 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                             {
                                 //get segments base curve & default curve --use treatment reset
                                 blankHist.Rows.Clear();
-                                if (blankHist.Rows.Count == 0)
-                                {
-                                    var newRow = blankHist.NewRow();
-                                    newRow["SegmentID"]= seg.SegmentID;
-                                    // Rating is a short column, so Reset must fit in a short.
-                                    newRow["Rating"]= item.Value.Reset; //reset value (9 for RSL Rehab)
-                                    // The treatment reset is dated 31 July of the plan year.
-                                    newRow["Date"]= new DateTime(year, 7, 31);
-                                    newRow["CurveID"]= seg.baseCurve.ID;
-                                    newRow["IsTreatment"]= true;  //show reset point
-                                    newRow["SubType"]= seg.SubTypeID;  //sub type for curve
-                                    blankHist.Rows.Add(newRow);
-                                    histSegs = DAL.OMDAL.Strategy.Planner.UpdateBaseCurves(blankHist);
-                                }
+                                var newRow = blankHist.NewRow();
+                                newRow["SegmentID"]= seg.SegmentID;
+                                // Rating is a short column, so Reset must fit in a short.
+                                newRow["Rating"]= item.Value.Reset; //reset value (9 for RSL Rehab)
+                                // The treatment reset is dated 31 July of the plan year.
+                                newRow["Date"]= new DateTime(year, 7, 31);
+                                newRow["CurveID"]= seg.baseCurve.ID;
+                                newRow["IsTreatment"]= true;  //show reset point
+                                newRow["SubType"]= seg.SubTypeID;  //sub type for curve
+                                blankHist.Rows.Add(newRow);
+                                histSegs = DAL.OMDAL.Strategy.Planner.UpdateBaseCurves(blankHist);
                                 // Row 0 of the result for the current segment. A
                                 // project with no matching segment never reaches this line, so the
                                 // empty histSegs is never indexed.

@@ -116,10 +116,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 			Image img = null;
 			// The stream stays open for the lifetime of the image, as Image.FromStream requires.
 			var ms = new MemoryStream(this.File);
-			{
-				ms.Seek(0, SeekOrigin.Begin);
-				img = Image.FromStream(ms);
-			}
+			ms.Seek(0, SeekOrigin.Begin);
+			img = Image.FromStream(ms);
 			return img;
 		}
 		[DebuggerStepThrough]
@@ -133,10 +131,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 			Image img = null;
 			// The stream stays open for the lifetime of the image, as Image.FromStream requires.
 			var ms = new MemoryStream(this.Thumbnail);
-			{
-				ms.Seek(0, SeekOrigin.Begin);
-				img = Image.FromStream(ms);
-			}
+			ms.Seek(0, SeekOrigin.Begin);
+			img = Image.FromStream(ms);
 			return img;
 		}
 		[DebuggerStepThrough]

@@ -232,15 +232,12 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                             ModulePermissions permissions)
         {
             selectedContainer.ToArray();
-            return await Task.FromResult(((Func<DialogResult>) (() =>
+            var dialogResult = DialogResult.Abort;
+            using (var form = new EnhancedLookupTableEditForm(module, selectedContainer, permissions))
             {
-                var dialogResult = DialogResult.Abort;
-                using (var form = new EnhancedLookupTableEditForm(module, selectedContainer, permissions))
-                {
-                    dialogResult = form.ShowDialog();
-                }
-                return dialogResult;
-            }))());
+                dialogResult = form.ShowDialog();
+            }
+            return dialogResult;
         }
 
         public static void EditLookup(string module, IEnhancedLookup<EnhancedLookupValue> selectedContainer,
