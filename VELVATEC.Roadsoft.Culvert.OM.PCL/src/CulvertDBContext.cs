@@ -39,11 +39,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public event EventHandler IsDirtyChanged;
         public void BeginEdit() { }
         /// <summary>
-        /// Only clears the dirty flag; edited values are not rolled back.
+        /// Puts back the stored field values and clears the dirty flag.
         /// </summary>
         public void CancelEdit()
         {
-            this.IsDirty = false;
+            this.Revert();
         }
         public void Create()
         {

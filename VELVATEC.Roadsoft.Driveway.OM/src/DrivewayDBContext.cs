@@ -47,8 +47,8 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         }
         public void CancelEdit()
         {
-            // Only the dirty flags are cleared; field values are not restored.
-            IsDirty = false;
+            // The stored field values are put back and the dirty flags cleared.
+            Revert();
         }
         public object DefaultModel(int assetID)
         {

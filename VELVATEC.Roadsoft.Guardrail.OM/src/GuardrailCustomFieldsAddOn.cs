@@ -21,11 +21,11 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         }
 
         /// <summary>
-        /// Only clears the dirty flag; no field values are restored.
+        /// Puts back the stored field values and clears the dirty flag.
         /// </summary>
         public void CancelEdit()
         {
-            IsDirty = false;
+            Revert();
         }
 
         public object DefaultModel(int assetID)

@@ -108,10 +108,11 @@ namespace VELVATEC.Roadsoft.LDC.Road
 		{
 			if ( _RoadDataManager.CurrentSegment == null )
 				return;
-			// Stores a reference to the segment's CurbGutters, not a copy of its values. Later
-			// edits to this segment also show up in the defaults, and the defaults rows in the
-			// grid edit the same object as the segment rows.
-			_RoadDataManager.PreviousCurbGutters = _RoadDataManager.CurrentSegment.CurbGutters;
+			// Stores a copy of the segment's values, so later edits to this segment do not change
+			// the defaults, and the defaults rows in the grid do not edit the segment.
+			_RoadDataManager.PreviousCurbGutters = new CurbGutters( 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 );
+			CurbGutter.CopyValues( _RoadDataManager.CurrentSegment.CurbGutters.Left, _RoadDataManager.PreviousCurbGutters.Left );
+			CurbGutter.CopyValues( _RoadDataManager.CurrentSegment.CurbGutters.Right, _RoadDataManager.PreviousCurbGutters.Right );
 			PopulateData();
 		}
 

@@ -195,9 +195,13 @@ namespace VELVATEC.Roadsoft.LDC.Road
         {
             if (_RoadDataManager.CurrentSegment == null)
                 return;
-            // This assigns the Shoulders reference held by the segment. Whether later edits to
-            // this segment also change the defaults depends on how the Shoulders type behaves.
-            _RoadDataManager.PreviousShoulders = _RoadDataManager.CurrentSegment.Shoulders;
+            // The defaults are a copy of the segment's values, so later edits to this segment do
+            // not change them, and the default rows do not edit the segment.
+            _RoadDataManager.PreviousShoulders = new Shoulders(0, 0, 0, 0, 0, 0, 0, 0);
+            Shoulder.CopyValues(_RoadDataManager.CurrentSegment.Shoulders.Left1, _RoadDataManager.PreviousShoulders.Left1);
+            Shoulder.CopyValues(_RoadDataManager.CurrentSegment.Shoulders.Left2, _RoadDataManager.PreviousShoulders.Left2);
+            Shoulder.CopyValues(_RoadDataManager.CurrentSegment.Shoulders.Right1, _RoadDataManager.PreviousShoulders.Right1);
+            Shoulder.CopyValues(_RoadDataManager.CurrentSegment.Shoulders.Right2, _RoadDataManager.PreviousShoulders.Right2);
             PopulateData();
         }
 

@@ -392,10 +392,8 @@ namespace VELVATEC.Roadsoft.LDC
         {
             try
             {
-                // DialogResult is set before validation. Each early return below leaves the form
-                // open, and only Close at the end ends the dialog with OK.
-                DialogResult = DialogResult.OK;
-
+                // DialogResult is set only after every check passes, as setting it closes a modal
+                // form. Each early return below leaves the form open and the result unchanged.
                 if (this._LDCM.ConnectionInfo == null)
                 {
                     MessageBox.Show(this, "You must specify a valid database.", "Invalid Database Specified", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -491,6 +489,7 @@ namespace VELVATEC.Roadsoft.LDC
                 // The folder migration runs only after every check passes, so a rejected login
                 // never moves files.
                 this.CheckForOldDatabase();
+                DialogResult = DialogResult.OK;
                 this.Close();
             }
             catch (Exception ex)

@@ -34,11 +34,11 @@ namespace VELVATEC.Roadsoft.PavementMark.OM
 		public void BeginEdit() { }
 
 		/// <summary>
-		/// Only clears the dirty flag; values already changed are not restored.
+		/// Puts back the stored field values and clears the dirty flag.
 		/// </summary>
 		public void CancelEdit()
 		{
-			IsDirty = false;
+			Revert();
 		}
 
 		public object DefaultModel(int assetID) { return new LinearMarkCustomFieldsAddOn(); }

@@ -98,9 +98,7 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
             {
                 return new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>
                 {
-                    new System.Collections.Generic.KeyValuePair<string, string>("CULVERT", "SMActivity"),                              
-                    new System.Collections.Generic.KeyValuePair<string, string>("CULV_WOCulv", "Activity"),
-                    new System.Collections.Generic.KeyValuePair<string, string>("CULV_Maint", "Activity"),
+                    new System.Collections.Generic.KeyValuePair<string, string>("PMARK_WOPMark", "Activity"),
                 };
             }
         }

@@ -116,11 +116,11 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
 
 
         /// <summary>
-        /// Sets IsDirty to false
+        /// Puts back the stored field values and sets IsDirty to false
         /// </summary>
         public void CancelEdit()
         {
-            IsDirty = false;
+            Revert();
         }
 
 

@@ -44,11 +44,11 @@ namespace VELVATEC.Roadsoft.Road.OM
         {
         }
         /// <summary>
-        /// Only the dirty flags are cleared; field values are not restored.
+        /// The stored field values are put back and the dirty flags cleared.
         /// </summary>
         public void CancelEdit()
         {
-            IsDirty = false;
+            Revert();
         }
         public object DefaultModel(int assetID)
         {

@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.Road.OM {
 		/// </summary>
 		public override List<KeyValuePair<string, string>> Dependencies {
 			get {
-				return new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>("zlkROAD_SurfaceSubType", "SurfTypeID"), new KeyValuePair<string, string>("Driveway", "SurfType") };
+				return new List<KeyValuePair<string, string>>() { new KeyValuePair<string, string>("ROAD_zlk_SurfaceSubType", "SurfTypeID"), new KeyValuePair<string, string>("Driveway", "SurfType") };
 			}
 		}
 

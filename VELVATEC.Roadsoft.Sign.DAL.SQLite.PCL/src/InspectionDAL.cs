@@ -267,14 +267,15 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL {
             try {
                 // Each other support on the work order gets one copy, with the work order's
                 // AssignedTo as inspector and an empty memo; the source support is excluded. The
-                // new IDs are then found again by matching InspecDate, so any existing inspection
-                // on those supports with the same date, including the source, is also collected.
+                // new IDs are then found again as those above the highest ID before the insert, so
+                // no existing inspection, the source included, is collected.
                 // Each sign on those supports gets condition '1' weighted by its MUTCD category.
                 // Signs with no MUTCD or category match are left out by the inner joins.
                 DALUtils.Inline.ExecuteNonQuery(this.ConnectionProvider,
                     @"BEGIN TRANSACTION;
 
               CREATE TEMP TABLE _InspectionIDs(ID INTEGER PRIMARY KEY);
+              CREATE TEMP TABLE _LastInspectionID AS SELECT COALESCE(MAX(ID), 0) AS ID FROM SIGN_Inspection;
                INSERT INTO SIGN_Inspection (InspecDate, ObstrPriority, Obstruct, SuppCond, SuppPriority, SupportID, bNightInsp, sInspectors, Memo)
              SELECT @InspecDate, @ObstrPriority, @Obstruct, @SuppCond, @SuppPriority, swss.SupportID, @NightInsp, swo.AssignedTo, ''
              FROM SIGN_WorkOrder AS swo
@@ -282,7 +283,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL {
              WHERE @ClosedWorkOrderID=swo.ID AND swss.SupportID<>@SupportID GROUP BY swss.SupportID;
 
             INSERT INTO _InspectionIDs SELECT SIGN_Inspection.ID FROM SIGN_Inspection 
-               WHERE InspecDate=@InspecDate AND SIGN_Inspection.SupportID IN (SELECT swss.SupportID FROM SIGN_WorkOrder AS swo
+               WHERE SIGN_Inspection.ID > (SELECT ID FROM _LastInspectionID) AND InspecDate=@InspecDate AND SIGN_Inspection.SupportID IN (SELECT swss.SupportID FROM SIGN_WorkOrder AS swo
                  INNER JOIN SIGN_WOSuppSign AS swss ON swss.WOItemID = swo.ID
              WHERE @ClosedWorkOrderID=swo.ID GROUP BY swss.SupportID);
 

@@ -8,7 +8,8 @@ using VELVATEC.Roadsoft.Sign.PCL.OM;
 namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 {
 	/// <summary>
-	/// Searches the sign library (SIGN_MUTCD) by sign type and by code or description text.
+	/// Searches the sign library (SIGN_MUTCD) by sign type, functional category and by code or
+	/// description text.
 	/// </summary>
 	public partial class SignLibraryDAL : DALBase, ISignLibraryDAL
 	{
@@ -18,7 +19,7 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 		/// Matches are ordered with the most-used codes first, by the count of SIGN rows with that
 		/// MUTCD, and then by code. A limitRecords of zero or less returns every match.
 		/// </summary>
-		public DataTable GetLibraryItems(string signType, string searchString, int limitRecords)
+		public DataTable GetLibraryItems(string signType, string searchString, int limitRecords, string functionalCategory = "ALL")
 		{
 			var result = new DataTable();
 			result.Columns.Add("Code", typeof(string));
@@ -63,10 +64,11 @@ namespace VELVATEC.Roadsoft.Sign.DAL.SQLite.PCL
 					// The LIMIT sits inside the subquery, so it caps the number of distinct codes
 					// after grouping and ranking. The outer join only adds their columns, and it
 					// gives the outer rows no order of its own. Passing "ALL" as signType skips
-					// the type filter.
-					cmd.CommandText = "SELECT SIGN_MUTCD.Code, SIGN_MUTCD.Description, SignType, [FuncCat],\r\n	[BackgroundColor], [LegendColor], [AuxColor1], [AuxColor2], [BoldSymbol], [SheetShape], \r\n   CASE WHEN SignImage IS NULL THEN CAST(SignImage AS IMAGE) ELSE SignImage END AS SignImage\r\nFROM SIGN_MUTCD\r\n   INNER JOIN (SELECT SIGN_MUTCD.Code as i FROM SIGN_MUTCD \r\n	               LEFT JOIN SIGN ON SIGN_MUTCD.Code=SIGN.MUTCD\r\n                  INNER JOIN zlkSIGN_SignType on zlkSIGN_SignType.Code = [SignType]\r\n\t\t\t      WHERE (zlkSIGN_SignType.Description = @SignType OR @SignType = 'ALL')\r\n\t\t\t         AND ((SIGN_MUTCD.Code like @CodeSearch OR @CodeSearch = '') OR (SIGN_MUTCD.Description like @DescSearch OR @DescSearch = ''))\r\n               GROUP BY SIGN_MUTCD.Code\r\n               ORDER BY COUNT(SIGN.MUTCD) DESC, SIGN_MUTCD.Code " + sLimit + ") AS Code ON SIGN_MUTCD.Code=Code.i";
+					// the type filter, and as functionalCategory the category filter.
+					cmd.CommandText = "SELECT SIGN_MUTCD.Code, SIGN_MUTCD.Description, SignType, [FuncCat],\r\n	[BackgroundColor], [LegendColor], [AuxColor1], [AuxColor2], [BoldSymbol], [SheetShape], \r\n   CASE WHEN SignImage IS NULL THEN CAST(SignImage AS IMAGE) ELSE SignImage END AS SignImage\r\nFROM SIGN_MUTCD\r\n   INNER JOIN (SELECT SIGN_MUTCD.Code as i FROM SIGN_MUTCD \r\n	               LEFT JOIN SIGN ON SIGN_MUTCD.Code=SIGN.MUTCD\r\n                  INNER JOIN zlkSIGN_SignType on zlkSIGN_SignType.Code = [SignType]\r\n\t\t\t      WHERE (zlkSIGN_SignType.Description = @SignType OR @SignType = 'ALL')\r\n\t\t\t         AND ([FuncCat] IN (SELECT Code FROM zlkSIGN_FuncCat WHERE Description = @FuncCat) OR @FuncCat = 'ALL')\r\n\t\t\t         AND ((SIGN_MUTCD.Code like @CodeSearch OR @CodeSearch = '') OR (SIGN_MUTCD.Description like @DescSearch OR @DescSearch = ''))\r\n               GROUP BY SIGN_MUTCD.Code\r\n               ORDER BY COUNT(SIGN.MUTCD) DESC, SIGN_MUTCD.Code " + sLimit + ") AS Code ON SIGN_MUTCD.Code=Code.i";
 
 					cmd.AddParameterWithValue("@SignType", signType);
+					cmd.AddParameterWithValue("@FuncCat", functionalCategory);
 					cmd.AddParameterWithValue("@CodeSearch", leftSearchStr);
 					cmd.AddParameterWithValue("@DescSearch", globalSearchStr);
 

@@ -39,12 +39,11 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         }
 
         /// <summary>
-        /// Only clears the dirty flags. Field values are not reverted.
+        /// Puts back the stored field values and clears the dirty flags.
         /// </summary>
         public void CancelEdit()
         {
-            //NOTE: This value never gets written to storage. Only OnSignCustomCommitted does.
-            IsDirty = false;
+            Revert();
         }
 
         /// <summary>

@@ -15,11 +15,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         #region Constructors
 
         /// <summary>
-        /// Filled once here by type, search text and record limit. It never reloads.
+        /// Filled once here by type, functional category, search text and record limit. It never
+        /// reloads.
         /// </summary>
         public SignLibrary(string signType, string functionalCategory, string searchString, int limitRecords)
         {
-            using (var dt = DAL.OMDAL.SignLibrary.GetLibraryItems(signType, searchString, limitRecords))
+            using (var dt = DAL.OMDAL.SignLibrary.GetLibraryItems(signType, searchString, limitRecords, functionalCategory))
             {
                 foreach (DataRow dr in dt.Rows)
                 {

@@ -146,12 +146,11 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         }
 
         /// <summary>
-        /// Cancels the active data edit session, clearing the dirty flag.
+        /// Cancels the active data edit session, putting back the stored values and clearing the dirty flag.
         /// </summary>
         public void CancelEdit()
         {
-            // Only the flag is cleared; edited values are not rolled back here.
-            IsDirty = false;
+            Revert();
         }
         
         /// <summary>

@@ -47,9 +47,9 @@ namespace VELVATEC.Tatuk
 
 			_Service.DropDownControl(_UpDownControl);
 
-			// Returns a decimal. Example: a stored -12 shows as 12 and, left unchanged, returns
+			// Returns a boxed int. Example: a stored -12 shows as 12 and, left unchanged, returns
 			// -12.
-			return _UpDownControl.Value * -1;
+			return (int)_UpDownControl.Value * -1;
 		}
 
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)

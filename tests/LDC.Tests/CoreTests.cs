@@ -105,6 +105,7 @@ namespace LDC.Tests
                     Assert.Contains("Please update the LDC", dialogs.Seen[3]);
                 }
                 Assert.True(login.Visible);
+                Assert.Equal(DialogResult.Cancel, login.DialogResult);
             }
             Assert.False(Directory.Exists(Path.Combine(Path.GetDirectoryName(db.Database), "LDCFiles")));
         }
@@ -403,6 +404,68 @@ namespace LDC.Tests
             var missing = new LDCPhotoStoreManager(manager).GetFile(Convert.ToInt32(stored["ID"]), DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1);
             byte[] shown = ((LDCFileStoreFile)missing).File;
             Assert.Equal(File.ReadAllBytes(Path.Combine(manager.FileStoreDirectory, "FILE_NOT_FOUND.jpg")), shown);
+        }
+
+        [Fact]
+        public void StoredDocumentsAndPhotosWrittenOutKeepAFileAlreadyThereUnlessToldToOverwriteIt()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            string folder = Path.GetDirectoryName(db.Database), target = Path.Combine(folder, "out");
+            Directory.CreateDirectory(target);
+            string report = Path.Combine(folder, "report.txt"), photo = Path.Combine(folder, "post.jpg");
+            File.WriteAllText(report, "cracked base");
+            using (var image = new System.Drawing.Bitmap(40, 30))
+                image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+            var store = new LDCPhotoStoreManager(manager);
+            var culvert = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Culvert;
+            foreach (var (file, source) in new[] { (store.AddFile(culvert, 1, report, ""), report), (store.AddPhoto(culvert, 1, photo), photo) })
+            {
+                string copy = Path.Combine(target, Path.GetFileName(source));
+                File.WriteAllText(copy, "kept");
+                Assert.Equal(copy, file.WriteFile(target));
+                Assert.Equal("kept", File.ReadAllText(copy));
+                file.WriteFile(target, true);
+                Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(copy));
+            }
+        }
+
+        [Fact]
+        public void DetailsShowEachSelectedPhotoWithoutTouchingThePictureFromTheLoadingThread()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            var store = new LDCPhotoStoreManager(manager);
+            var photos = new List<LDCDocStoreFile>();
+            foreach (var (name, width, height) in new[] { ("wide.jpg", 40, 30), ("tall.jpg", 30, 40) })
+            {
+                string photo = Path.Combine(Path.GetDirectoryName(db.Database), name);
+                using (var image = new System.Drawing.Bitmap(width, height))
+                    image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+                photos.Add((LDCDocStoreFile)store.AddPhoto(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1, photo));
+            }
+            var details = new VELVATEC.LDC.Core.DocAssetInfoForm(photos, store, DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign);
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (var dialogs = new Dialogs("OK"))
+                {
+                    details.Show();
+                    var picture = Field<PictureBox>(details, "_pictureBox");
+                    var worker = Field<System.ComponentModel.BackgroundWorker>(details, "backgroundWorker");
+                    PumpUntil(() => picture.Image?.Width > picture.Image?.Height && !worker.IsBusy, "the first photo was not shown");
+                    Field<DataGridView>(details, "_ValuesGrid").Rows[1].Selected = true;
+                    PumpUntil(() => picture.Image?.Width < picture.Image?.Height && !worker.IsBusy || dialogs.Seen.Count > 0, "the second photo was not shown");
+                    Assert.Empty(dialogs.Seen);
+                }
+            }
+            finally
+            {
+                details.Close();
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
         }
 
         [Fact]

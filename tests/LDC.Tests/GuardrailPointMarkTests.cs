@@ -199,6 +199,24 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void GuardrailCustomFieldEditCancelledIsNotSavedWithTheGuardrail()
+        {
+            using (var w = Guardrails())
+            {
+                DefineCustomField(VELVATEC.Roadsoft.Guardrail.OM.GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields, "Contractor");
+                w.Select(RoadsoftLayerType.Guardrail, 1);
+                Edit(GridOf(w.Get<Form>("_CustomFieldsForm")), "Contractor", "Acme Rail");
+                ((System.ComponentModel.IEditableObject)GuardrailData(w).CurrentGuardrail.CustomFields).CancelEdit();
+                GuardrailData(w).CurrentGuardrail.Description = "Rail by the lake";
+                w.Click("_SaveButton_Click");
+
+                w.NoErrors();
+                Assert.Equal("Rail by the lake", Scalar(w.Db, "SELECT sDesc FROM Grail WHERE ID = 1"));
+                Assert.Equal(0, Count(w.Db, "SELECT COUNT(*) FROM [dbo.GrailCustomFields] WHERE Contractor IS NOT NULL"));
+            }
+        }
+
+        [Fact]
         public void GuardrailBeamsDefaultPostsAndUserDefinedFieldsAreSaved()
         {
             using (var w = Guardrails())
@@ -485,6 +503,7 @@ namespace LDC.Tests
 
                 w.NoErrors();
                 Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_WorkOrder o JOIN PMARK_WOPMark l ON l.WOItemID = o.ID WHERE l.PointMarkID = 1 AND o.UserWorkOrderID = 'WO-P1' AND l.Activity = 1"));
+                Assert.True(VELVATEC.Roadsoft.PointPMark.OM.Lookups.ActivityLookup.LookupValueInUse(VELVATEC.Roadsoft.PointPMark.OM.Lookups.ActivityLookup.GetByID(1)));
                 Assert.Equal((long)VELVATEC.Roadsoft.PointPMark.OM.StatusWorkOrder.Completed, Count(w.Db, "SELECT Status FROM PMARK_WorkOrder WHERE ID = @ID", "@ID", order));
                 Assert.Equal(1, Count(w.Db, "SELECT COUNT(*) FROM PMARK_Maintenance WHERE PMarkID = 1 AND WorkType = 2"));
             }

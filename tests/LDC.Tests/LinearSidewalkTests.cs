@@ -411,6 +411,32 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void SidewalkAdjustedAndSplitWithoutAGpsAtTheMiddle()
+        {
+            using (var w = new ModuleWindow(new SidewalkPluginManager()))
+            {
+                Call(w.Manager, "DisposeGPSHelper");
+                w.Layer(RoadsoftLayerType.Sidewalk).SelectShape(1, true);
+                Application.DoEvents();
+                w.Answer(DialogResult.Yes);
+                w.AnswerOk("Split Sidewalk");
+                w.Click("_AdjustButton_Click");
+                w.Answer(DialogResult.Yes);
+                w.AnswerOk("Split Sidewalk");
+                w.Click("_SplitButton_Click");
+
+                var saved = new SQLiteConnectionInfo(w.Db.Database);
+                w.NoErrors();
+                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE FWSegID = 3 AND Side = 1"));
+                int added = Convert.ToInt32(Scalar(saved, "SELECT MAX(ID) FROM [dbo.Sidewalk]"));
+                double split = Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = 3"));
+                Assert.Equal(split, Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added)), 3);
+                Assert.Equal((Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = 3"))
+                    + Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added))) / 2, split, 2);
+            }
+        }
+
+        [Fact]
         public void SidewalkLocatedFromTheGpsIsStoredWithItsShape()
         {
             using (var w = new ModuleWindow(new SidewalkPluginManager()))

@@ -254,6 +254,28 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void CurbAndShoulderDefaultsKeepTheCopiedValuesWhenTheSegmentIsEditedAfter()
+        {
+            using (var road = Road())
+            {
+                Select(road, 101);
+                var curb = Form<CurbGutterForm>(road);
+                var shoulders = Form<ShoulderForm>(road);
+                Edit(curb, -3, Lookups.CurbGutterTypeLookup.GetByID(1));
+                Edit(shoulders, -1, Lookups.ShoulderTypeLookup.GetByID(1));
+                curb.Activate();
+                Field<Button>(curb, "_CopyDataAsDefault").PerformClick();
+                shoulders.Activate();
+                Field<Button>(shoulders, "_CopyDataAsDefault").PerformClick();
+                Edit(curb, -3, Lookups.CurbGutterTypeLookup.GetByID(2));
+                Edit(shoulders, -1, Lookups.ShoulderTypeLookup.GetByID(2));
+
+                Assert.Equal((1, 1), (Data(road).PreviousCurbGutters.Left.Type.ID, Data(road).PreviousShoulders.Left1.Type.ID));
+                road.NoErrors();
+            }
+        }
+
+        [Fact]
         public void RatingHistoryIsFilledOnRequestOrAutomaticallyWhenShown()
         {
             using (var road = Road())
@@ -491,6 +513,13 @@ namespace LDC.Tests
             var segment = Reopen(road.Db, 104);
             Assert.Equal((LDCRatingStatus.InNetworkToBeRated, (byte)2), (segment.LDCRating.Status, segment.Lanes));
             Assert.Equal(0, Scalar(road.Db.Database, "SELECT IsUpdated FROM ROAD_Segment WHERE SegmentID = 104"));
+        }
+
+        [Fact]
+        public void ASurfaceTypeItsSubtypesStillUseIsInUse()
+        {
+            using (var road = Road())
+                Assert.True(Lookups.SurfaceTypeLookup.LookupValueInUse(Lookups.SurfaceTypeLookup.GetByID(32)));
         }
 
         [Fact]

@@ -262,6 +262,27 @@ namespace LDC.Tests
                 Assert.Equal(1L, Count(reopened, "SELECT COUNT(*) FROM SIGN_WOSuppSign WHERE WOItemID = @ID AND SupportID = 4", "@ID", id));
             }
         }
+
+        [Fact]
+        public void InspectionsClonedForTwoWorkOrdersTheSameDayRateOnlyTheSignsOfTheirOtherSupports()
+        {
+            using (var sign = SignWindow())
+            {
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                AnswerActivity(sign, (-4, "Crew A"));
+                Call(Field<object>(sign.Window, "_InspectionForm"), "_AddInspectionButton_Click", null, EventArgs.Empty);
+                long id = Count(sign.Db, "SELECT LastInspID FROM SIGN_Support WHERE ID = 3");
+                long rated = Count(sign.Db, "SELECT COUNT(*) FROM SIGN_SignCond WHERE InspectID = @ID", "@ID", id);
+                DALUtils.Inline.ExecuteNonQuery(sign.Db, "INSERT INTO SIGN_WorkOrder (ID, AssignedTo) VALUES (70, 'Crew C'), (71, 'Crew D'); " +
+                    "INSERT INTO SIGN_WOSuppSign (WOItemID, SupportID, SignID, WorkType) VALUES (70, 3, 3, 2), (70, 4, 5, 2), (71, 3, 4, 2), (71, 4, 5, 2)");
+                DAL.OMDAL.Inspection.CloneInspectionForWorkOrderAssets((int)id, 70, 3);
+                DAL.OMDAL.Inspection.CloneInspectionForWorkOrderAssets((int)id, 71, 3);
+
+                var reopened = new SQLiteConnectionInfo(sign.Db.Database);
+                Assert.Equal(rated, Count(reopened, "SELECT COUNT(*) FROM SIGN_SignCond WHERE InspectID = @ID", "@ID", id));
+                Assert.Equal("Crew C,Crew D", Scalar(reopened, "SELECT group_concat(sInspectors) FROM (SELECT i.sInspectors FROM SIGN_SignCond c JOIN SIGN_Inspection i ON i.ID = c.InspectID WHERE i.SupportID = 4 AND c.SignID = 5 AND c.SignCond = 1 ORDER BY i.ID)"));
+            }
+        }
     
         [Fact]
         public void SupportDefaultsFromTheDefaultsCommandAreKeptAndSetOnTheSupport()
@@ -622,6 +643,14 @@ namespace LDC.Tests
                 var reopened = new SQLiteConnectionInfo(sign.Db.Database);
                 Assert.Equal("Private Drive", Scalar(reopened, "SELECT Description FROM SIGN_MUTCD WHERE Code = 'X-1' AND bCommon = 0"));
             }
+        }
+
+        [Fact]
+        public void TheSignLibraryOfAFunctionalCategoryHoldsOnlyThatCategorysSigns()
+        {
+            using (var sign = SignWindow())
+            using (var library = new SignLibrary("ALL", "Warning", "", 0))
+                Assert.Equal(new[] { "W1-4", "W3-1" }, library.Select(s => s.MUTCDCode).OrderBy(c => c));
         }
     
         [Fact]

@@ -362,8 +362,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 		}
 
 		/// <param name="overwriteExisting">If overwrite existing and destination
-		/// file exists, the existing file is deleted.</param>
-		/// <returns>The fully qualified path the file was written to</returns>
+		/// file exists, the existing file is deleted; otherwise it is kept.</param>
+		/// <returns>The fully qualified path the file was written to, or of the existing file kept</returns>
 		public virtual String WriteFile(String path, Boolean overwriteExisting)
 		{
 			if (path == null)
@@ -376,6 +376,11 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 			if (path.IsDirectory())
 			{
 				path = Path.Combine(path, this.OriginalFilename);
+			}
+
+			if (System.IO.File.Exists(path) && !overwriteExisting)
+			{
+				return path;
 			}
 
 			if (System.IO.File.Exists(path) && overwriteExisting)

@@ -311,7 +311,7 @@ namespace DALRINOR.LDC.Sidewalk
             //only select corridoring sidewalk
             var intersectingSDW = LayerSDW.GetIntersectingShapes(
                 splitSDW,
-                _Ldcm.GPSHelper.MaxAddAssetDistance,
+                _Ldcm.GPSHelper?.MaxAddAssetDistance ?? 0,
                 "FWSegID"
                 );
 
@@ -453,7 +453,7 @@ namespace DALRINOR.LDC.Sidewalk
             //only select corridoring sidewalk
             var intersectingSDW = LayerSDW.GetIntersectingShapes(
                 splitSDW,
-                _Ldcm.GPSHelper.MaxAddAssetDistance,
+                _Ldcm.GPSHelper?.MaxAddAssetDistance ?? 0,
                 "FWSegID"
                 );
 

@@ -256,8 +256,8 @@ namespace DALRINOR.LDC.Core
                 foreach (DataRow module in moduleTable.Rows)
                 {
                     // Rows.Find needs the layer-defaults table to carry a primary key, and it is
-                    // searched by the module ID, so each module row must have a defaults row with
-                    // the same ID.
+                    // searched by the module's LayerID, so each module row must have a defaults row
+                    // with that ID.
                     var layerType = new RoadsoftLayerType
                     {
                         Description = mapLayerDefaults.Rows.Find(module["LayerID"])["DescriptiveName"].ToString(),

@@ -510,7 +510,7 @@ namespace VELVATEC.LDC.Core
         {
             try
             {
-                _pictureBox.Image = null; // clears the image
+                this.DoOnUIThread(delegate { _pictureBox.Image = null; }, true); // clears the image, on the UI thread as the worker calls this
 
                 MemoryStream ms = new MemoryStream(_current.File);
                 // This only tests whether the bytes decode. The local ms hides the field, so the
@@ -529,7 +529,7 @@ namespace VELVATEC.LDC.Core
         private void PrepPopulateNonPhoto() {
             Icon _ico = SystemIcons.WinLogo;
             _ico = _current.FileIcon;
-            _pictureBox.Image = _ico.ToBitmap();
+            this.DoOnUIThread(delegate { _pictureBox.Image = _ico.ToBitmap(); }, true);
         }
     }
 }

@@ -114,8 +114,10 @@ namespace VELVATEC.Roadsoft.LDC.Core
             if (path.IsDirectory())
                 path = Path.Combine(path, OriginalFilename);
 
-            // Without overwriteExisting an existing file is still replaced by WriteAllBytes, which
-            // overwrites.
+            // Without overwriteExisting an existing file is kept, and its path is returned.
+            if (System.IO.File.Exists(path) && !overwriteExisting)
+                return path;
+
             if (System.IO.File.Exists(path) && overwriteExisting)
                 System.IO.File.Delete(path);
 
