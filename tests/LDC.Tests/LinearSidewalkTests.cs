@@ -380,6 +380,18 @@ namespace LDC.Tests
             }
         }
 
+        /// <summary>Checks that sidewalk 3 was split in two and that the added piece begins where it now ends.</summary>
+        static (SQLiteConnectionInfo saved, int added, double split) SplitOfSidewalk3(ModuleWindow w)
+        {
+            var saved = new SQLiteConnectionInfo(w.Db.Database);
+            w.NoErrors();
+            Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE FWSegID = 3 AND Side = 1"));
+            int added = Convert.ToInt32(Scalar(saved, "SELECT MAX(ID) FROM [dbo.Sidewalk]"));
+            double split = Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = 3"));
+            Assert.Equal(split, Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added)), 3);
+            return (saved, added, split);
+        }
+
         [Fact]
         public void SidewalkSplitAtTheGpsAndSavedWithCtrlEnter()
         {
@@ -392,13 +404,8 @@ namespace LDC.Tests
                 w.AnswerOk("Split Sidewalk");
                 w.Click("_SplitButton_Click");
 
-                var saved = new SQLiteConnectionInfo(w.Db.Database);
-                w.NoErrors();
-                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE FWSegID = 3 AND Side = 1"));
-                int added = Convert.ToInt32(Scalar(saved, "SELECT MAX(ID) FROM [dbo.Sidewalk]"));
-                double split = Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = 3"));
+                var (saved, added, split) = SplitOfSidewalk3(w);
                 Assert.Equal(0.5, split, 1);
-                Assert.Equal(split, Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added)), 3);
                 Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM TTK_Sidewalk_FEA WHERE ID = @ID", "@ID", added));
                 Assert.Equal(added, data.CurrentSidewalk.ID);
 
@@ -425,12 +432,7 @@ namespace LDC.Tests
                 w.AnswerOk("Split Sidewalk");
                 w.Click("_SplitButton_Click");
 
-                var saved = new SQLiteConnectionInfo(w.Db.Database);
-                w.NoErrors();
-                Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM [dbo.Sidewalk] WHERE FWSegID = 3 AND Side = 1"));
-                int added = Convert.ToInt32(Scalar(saved, "SELECT MAX(ID) FROM [dbo.Sidewalk]"));
-                double split = Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = 3"));
-                Assert.Equal(split, Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added)), 3);
+                var (saved, added, split) = SplitOfSidewalk3(w);
                 Assert.Equal((Convert.ToDouble(Scalar(saved, "SELECT BMP FROM [dbo.Sidewalk] WHERE ID = 3"))
                     + Convert.ToDouble(Scalar(saved, "SELECT EMP FROM [dbo.Sidewalk] WHERE ID = @ID", "@ID", added))) / 2, split, 2);
             }
