@@ -153,10 +153,12 @@ namespace VELVATEC.PavementMark.Shared.Linear
 
 		public void CalculateTotals(LinearMarkDataManagerBase lmDataManager)
 		{
-			// Totals are only supported in Multiple select mode; any other mode throws.
+			// Outside Multiple select mode no segments are checked; the totals are those of the
+			// current segment, as each selection change sets them.
 			if(lmDataManager.SelectMode != LinearMarkDataManagerBase.SelectModeEnum.Multiple)
 			{
-				throw new NotImplementedException("Totals are not implemented for this build.");
+				LinearMarkDataManager_SegmentSelectionChanged(lmDataManager, EventArgs.Empty);
+				return;
 			}
 
 			// Rebuilds the unusable lists from scratch so that no segment from an earlier pass
@@ -273,38 +275,39 @@ namespace VELVATEC.PavementMark.Shared.Linear
 		}
 
 		/// <summary>
-		/// Totals cover only the current segment here, replacing any sum built from the checked
-		/// list.
+		/// Outside Multiple select mode the totals cover only the current segment (none gives zero);
+		/// in Multiple select mode they stay the sum of the checked segments.
 		/// </summary>
 		private void LinearMarkDataManager_SegmentSelectionChanged(object sender, EventArgs e)
 		{
 			try
 			{
 				LinearMarkDataManagerBase lmDataManager = (LinearMarkDataManagerBase)sender;
-				if(lmDataManager.SelectMode != LinearMarkDataManagerBase.SelectModeEnum.Multiple) return;
+				if(lmDataManager.SelectMode == LinearMarkDataManagerBase.SelectModeEnum.Multiple) return;
+
+				_CalcUnusableSegments.Clear();
+				_UserUnusableSegments.Clear();
 
 				var userVal = Length.FromDecimal(0, (GlobalLengthUnit)LinearMarkSettings.TotalUserLengthUnit);
 				var calcVal = Length.FromDecimal(0, (GlobalLengthUnit)LinearMarkSettings.TotalCalculatedLengthUnit);
 
 				Segment seg = lmDataManager.CurrentSegment;
-				if(seg.CalculatedLengthUnit != (SegmentLengthUnit)GlobalLengthUnit.None)
+				if(seg != null && seg.CalculatedLengthUnit != (SegmentLengthUnit)GlobalLengthUnit.None)
 				{
 					Length tmp = Length.FromDecimal(seg.EMP - seg.BMP, GlobalLengthUnit.Miles).ToNewUnits(seg.CalculatedLengthUnit);
 					calcVal += tmp;
 				}
-				else
+				else if(seg != null)
 				{
-					// Neither unusable list is cleared first, so a segment can be added again on
-					// each selection change.
 					_CalcUnusableSegments.Add(seg);
 				}
 
-				if(seg.UserLengthUnit != (SegmentLengthUnit)GlobalLengthUnit.None)
+				if(seg != null && seg.UserLengthUnit != (SegmentLengthUnit)GlobalLengthUnit.None)
 				{
 					Length tmp = Length.FromDecimal(seg.UserLength, seg.UserLengthUnit);
 					userVal += tmp;
 				}
-				else
+				else if(seg != null)
 				{
 					_UserUnusableSegments.Add(seg);
 				}

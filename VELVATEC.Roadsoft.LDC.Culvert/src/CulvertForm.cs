@@ -49,6 +49,9 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 		///=====================================================================
 
 		private CulvertDataManager _CulvertDataManager = null;
+		// The date built as it was before the current grid edit; the grid has already written the
+		// edited value to the culvert when PropertyChanged fires, so Cancel puts this one back.
+		private DateTime _DateBuilt;
 		#endregion
 
 		#region Events
@@ -263,10 +266,10 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
                 // and 2079-07-01 are caught, and so is any date in 2080 or later.
                 if (dt.Year > 2079)
 				{
-					// Cancel puts back the value still held by the culvert. OK clamps the date to
-					// the latest allowed date.
+					// Cancel puts back the value from before this edit. OK clamps the date to the
+					// latest allowed date.
 					if (MessageBox.Show("Date Exceedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
-						e.PropertyEnum.Property.Value.SetValue(_CulvertDataManager.CurrentCulvert.DateBuilt);
+						e.PropertyEnum.Property.Value.SetValue(_DateBuilt);
 					else
 						e.PropertyEnum.Property.Value.SetValue(new DateTime(2079, 6, 6));
 				}
@@ -276,7 +279,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 					if (dt.Month > 6)
 					{
 					   if (MessageBox.Show("Date Exceedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
-						e.PropertyEnum.Property.Value.SetValue(_CulvertDataManager.CurrentCulvert.DateBuilt);
+						e.PropertyEnum.Property.Value.SetValue(_DateBuilt);
 					else
 						e.PropertyEnum.Property.Value.SetValue(new DateTime(2079, 6, 6));
 					}
@@ -284,11 +287,12 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 					{
 						// In June 2079, only days after the 6th are past the limit.
 						if (MessageBox.Show("Date Exceedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation) == DialogResult.Cancel)
-							e.PropertyEnum.Property.Value.SetValue(_CulvertDataManager.CurrentCulvert.DateBuilt);
+							e.PropertyEnum.Property.Value.SetValue(_DateBuilt);
 						else
 							e.PropertyEnum.Property.Value.SetValue(new DateTime(2079, 6, 6));
 					}
 				}
+				_DateBuilt = (DateTime) e.PropertyEnum.Property.Value.GetValue();
 			}
 			}
 			catch (Exception x)
@@ -536,6 +540,7 @@ namespace VELVATEC.Roadsoft.LDC.Culvert
 			if (_CulvertDataManager.LDCManager.Settings.CulvertFields.DateBuilt)
 			{
 				property = "DateBuilt";
+				_DateBuilt = culvert.DateBuilt;
 				propEnum = _SmartPropertyGrid.AppendProperty(culvertInfo, id, 
 					DALRINOR.WinForms.Controls.Utilities.GetDisplayAttribute(culvert, property), culvert, property,
 					DALRINOR.WinForms.Controls.Utilities.GetDescriptionAttribute(culvert, property));

@@ -72,6 +72,9 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
 
     #region Initialization
     private GuardrailDataManager _GuardrailDataManager;
+    // The date installed as it was before the current grid edit; the grid has already written the
+    // edited value to the guardrail when PropertyChanged fires, so Cancel puts this one back.
+    private DateTime _DateBuilt;
 
     public GuardrailForm(GuardrailDataManager guardrailDataManager)
     {
@@ -185,9 +188,9 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
           {
             if (MessageBox.Show("Date Excedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
             {
-              // Cancel puts back the value still held by the current guardrail and returns early,
-              // so the reflector sync below does not run for this edit.
-              e.PropertyEnum.Property.Value.SetValue(_GuardrailDataManager.CurrentGuardrail.DateBuilt);
+              // Cancel puts back the value from before this edit and returns early, so the
+              // reflector sync below does not run for this edit.
+              e.PropertyEnum.Property.Value.SetValue(_DateBuilt);
               return;
             }
             else
@@ -207,7 +210,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
               {
                 if (MessageBox.Show("Date Excedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                 {
-                  e.PropertyEnum.Property.Value.SetValue(_GuardrailDataManager.CurrentGuardrail.DateBuilt);
+                  e.PropertyEnum.Property.Value.SetValue(_DateBuilt);
                   return;
                 }
                 else
@@ -223,7 +226,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
                 {
                   if (MessageBox.Show("Date Excedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                   {
-                    e.PropertyEnum.Property.Value.SetValue(_GuardrailDataManager.CurrentGuardrail.DateBuilt);
+                    e.PropertyEnum.Property.Value.SetValue(_DateBuilt);
                     return;
 
                   }
@@ -236,6 +239,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
             }
 
           }
+          _DateBuilt = (DateTime)e.PropertyEnum.Property.Value.GetValue();
         }
 
         // The switch matches on the display name, so the labels passed to AppendProperty must stay
@@ -317,6 +321,7 @@ namespace VELVATEC.Roadsoft.LDC.Guardrail
 
       VELVATEC.Roadsoft.Guardrail.OM.Guardrail selectedAsset = _GuardrailDataManager.CurrentGuardrail;
       selectedAssetID = selectedAsset.ID;
+      _DateBuilt = selectedAsset.DateBuilt;
 
       PropertyEnumerator pEnum;
 

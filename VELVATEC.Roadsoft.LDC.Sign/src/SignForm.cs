@@ -69,6 +69,9 @@ namespace VELVATEC.Roadsoft.LDC.Sign
         private List<string> _MutcdList;
         private List<MUTCD> _Mutcds;
         private bool _STFU;
+        // The install date as it was before the current grid edit; the grid has already written
+        // the edited value to the sign when PropertyChanged fires, so Cancel puts this one back.
+        private DateTime _DateInstalled;
 
         private enum PropertyIDs
         {
@@ -306,7 +309,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                     {
                         if (MessageBox.Show("Date Excedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                         {
-                            e.PropertyEnum.Property.Value.SetValue(SignDataManager.CurrentSign.DateInstalled);
+                            e.PropertyEnum.Property.Value.SetValue(_DateInstalled);
                             return;
                         }
                         e.PropertyEnum.Property.Value.SetValue(new DateTime(2079, 06, 06));
@@ -317,7 +320,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                         {
                             if (MessageBox.Show("Date Excedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                             {
-                                e.PropertyEnum.Property.Value.SetValue(SignDataManager.CurrentSign.DateInstalled);
+                                e.PropertyEnum.Property.Value.SetValue(_DateInstalled);
                                 return;
                             }
                             e.PropertyEnum.Property.Value.SetValue(new DateTime(2079, 06, 06));
@@ -326,12 +329,13 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                         {
                             if (MessageBox.Show("Date Excedes Max date.  Set to max date?", "Invalid Date Entered", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
                             {
-                                e.PropertyEnum.Property.Value.SetValue(SignDataManager.CurrentSign.DateInstalled);
+                                e.PropertyEnum.Property.Value.SetValue(_DateInstalled);
                                 return;
                             }
                             e.PropertyEnum.Property.Value.SetValue(new DateTime(2079, 06, 06));
                         }
                     }
+                    _DateInstalled = (DateTime)e.PropertyEnum.Property.Value.GetValue();
                 }
                 // Only codes in _MutcdList are accepted. A code typed that is not in the library
                 // is rejected and the stored code is put back.
@@ -509,6 +513,7 @@ namespace VELVATEC.Roadsoft.LDC.Sign
                 }
                 if (this.SignDataManager.LDCManager.Settings.SignFields.DateInstalled)
                 {
+                    _DateInstalled = SignDataManager.CurrentSign.DateInstalled;
                     _SignSmartPropertyGrid.AppendProperty(rootCat, SignDataManager.CurrentSign.ID, "Sheeting Install Date", this.SignDataManager.CurrentSign, "DateInstalled", "");
                 }
                 if (this.SignDataManager.LDCManager.Settings.SignFields.OriginalDateInstalled)

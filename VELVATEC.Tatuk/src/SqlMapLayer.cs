@@ -716,8 +716,8 @@ namespace VELVATEC.Tatuk {
         }
 
         public override int GetHashCode() {
-            // The hash mixes the base hash with the case-sensitive layer name hash.
-            return (base.GetHashCode() ^ _LayerName.GetHashCode());
+            // The hash mixes the base hash with the layer name hash ignoring case, as Equals does.
+            return (base.GetHashCode() ^ StringComparer.OrdinalIgnoreCase.GetHashCode(_LayerName));
         }
 
         public override string ToString() {

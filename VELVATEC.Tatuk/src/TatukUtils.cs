@@ -27,7 +27,7 @@ namespace VELVATEC.Tatuk
         private static TGIS_CSUnits _UnitsUSFeet;
         private static TGIS_CSUnits _UnitsMeters;
         private static TGIS_CSUnits _UnitsKilometers;
-        private static TGIS_CSProjectedCoordinateSystem _WGS84CoordinateSystem;
+        private static TGIS_CSGeographicCoordinateSystem _WGS84CoordinateSystem;
 
         public readonly static double DEGREES_TO_RADIANS = Math.PI / 180.0;
         public readonly static double RADIANS_TO_DEGREES = 180.0 / Math.PI;
@@ -121,7 +121,7 @@ namespace VELVATEC.Tatuk
         /// GPS systems. 
         /// <remarks>This is not the NAD83 format normally used by Arc!</remarks>
         /// </summary>
-        public static TGIS_CSProjectedCoordinateSystem WGS84CoordinateSystem
+        public static TGIS_CSGeographicCoordinateSystem WGS84CoordinateSystem
         {
             get
             {
@@ -129,7 +129,7 @@ namespace VELVATEC.Tatuk
                 // below follows the same pattern.
                 if (_WGS84CoordinateSystem == null)
                 {
-                    _WGS84CoordinateSystem = TGIS_Utils.CSProjectedCoordinateSystemList.ByEPSG(4326);
+                    _WGS84CoordinateSystem = TGIS_Utils.CSGeographicCoordinateSystemList.ByEPSG(4326);
                 }
 
                 return _WGS84CoordinateSystem;

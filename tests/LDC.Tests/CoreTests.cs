@@ -355,7 +355,7 @@ namespace LDC.Tests
                 void Details(Action<VisualHint.SmartPropertyGrid.PropertyGrid> act)
                 {
                     bool done = false;
-                    // The list is reloaded when Details closes; a reload asked for while thumbnails load leaves it empty.
+                    // The list is reloaded when Details closes.
                     PumpUntil(() => !Field<System.ComponentModel.BackgroundWorker>(docs, "backgroundWorker").IsBusy && grid.Rows.Count == 1);
                     grid.Rows[0].Selected = true;
                     using (var shown = new Dialogs(form =>
@@ -407,6 +407,62 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void DocumentsListReloadedWhileThumbnailsLoadKeepsItsRowsAndDeletesEverySelectedDocument()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            string folder = Path.GetDirectoryName(db.Database);
+            var store = new LDCPhotoStoreManager(manager);
+            var sign = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign;
+            foreach (var name in new[] { "a.txt", "b.txt", "c.txt" })
+            {
+                File.WriteAllText(Path.Combine(folder, name), name);
+                store.AddFile(sign, 1, Path.Combine(folder, name), "");
+            }
+            for (int i = 0; i < 20; i++)
+            {
+                string photo = Path.Combine(folder, "post " + i + ".jpg");
+                using (var image = new System.Drawing.Bitmap(40 + i, 30))
+                    image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
+                store.AddPhoto(sign, 1, photo);
+            }
+            using (var dialogs = new Dialogs("Yes"))
+            using (var main = TestProgram.MainWindow(manager, new VELVATEC.Roadsoft.LDC.Sign.SignPluginManager()))
+            {
+                main.Show();
+                var window = main.InstancePluginForm(sign);
+                var layer = (LDCSqlMapLayer)manager.MapLayers[SharedUtils.GetTatukLayerNameForLayer(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Sign)];
+                layer.SelectShape(Convert.ToInt32(Scalar(db, "SELECT UID FROM TTK_Sign_FEA WHERE ID = 1")), true);
+                Application.DoEvents();
+                var docs = Property<DocsForm>(window, "DocsForm");
+                var grid = Field<DataGridView>(docs, "dataGrid");
+                var worker = Field<System.ComponentModel.BackgroundWorker>(docs, "backgroundWorker");
+                PumpUntil(() => !worker.IsBusy);
+
+                // A quick selection change: the list is reloaded while the thumbnails are being read.
+                Call(docs, "_DataManager_CurrentDataChanged", null, EventArgs.Empty);
+                var first = Field<Dictionary<DataGridViewRow, LDCPhotoStoreFile>>(docs, "_LoadLater").Values.First();
+                SpinWait.SpinUntil(() => first.HasThumbnail, 10000);
+                Call(docs, "_DataManager_CurrentDataChanged", null, EventArgs.Empty);
+                Assert.Equal(23, grid.Rows.Count);
+                PumpUntil(() => !worker.IsBusy);
+                Assert.Empty(dialogs.Seen);
+
+                grid.ClearSelection();
+                foreach (DataGridViewRow row in grid.Rows)
+                    row.Selected = row.Cells[1].Value.ToString().EndsWith(".txt");
+                Call(docs, "ToolStripMenuItemDelete_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "Delete Document" }, dialogs.Titles);
+                Assert.Equal(20, grid.Rows.Cast<DataGridViewRow>().Count(r => r.Cells[1].Value.ToString().EndsWith(".jpg")));
+                Assert.Equal(20, grid.Rows.Count);
+                Assert.Equal(0L, Count(db, "SELECT COUNT(*) FROM FS_FileStore s JOIN FS_Features f ON f.FSID = s.ID " +
+                    "WHERE f.ModuleID = @Module AND f.FeatureID = 1 AND f.Status <> 2 AND s.OriginalFileName LIKE '%.txt'", "@Module", sign.ID));
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void StoredDocumentsAndPhotosWrittenOutKeepAFileAlreadyThereUnlessToldToOverwriteIt()
         {
             var db = TestDatabase.Sample();
@@ -438,14 +494,18 @@ namespace LDC.Tests
             var manager = TestProgram.Open(db);
             Directory.CreateDirectory(manager.FileStoreDirectory);
             var store = new LDCPhotoStoreManager(manager);
-            var photos = new List<LDCDocStoreFile>();
             foreach (var (name, width, height) in new[] { ("wide.jpg", 40, 30), ("tall.jpg", 30, 40) })
             {
                 string photo = Path.Combine(Path.GetDirectoryName(db.Database), name);
                 using (var image = new System.Drawing.Bitmap(width, height))
                     image.Save(photo, System.Drawing.Imaging.ImageFormat.Jpeg);
-                photos.Add((LDCDocStoreFile)store.AddPhoto(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1, photo));
+                store.AddPhoto(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1, photo);
             }
+            string broken = Path.Combine(Path.GetDirectoryName(db.Database), "broken.jpg");
+            File.WriteAllText(broken, "not a picture");
+            store.AddFile(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1, broken, "");
+            // Listed as the documents window lists them; broken.jpg is a stored photo whose bytes are no picture.
+            var photos = store.GetFiles(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1).ToList();
             var details = new VELVATEC.LDC.Core.DocAssetInfoForm(photos, store, DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign);
             Control.CheckForIllegalCrossThreadCalls = true;
             try
@@ -456,15 +516,60 @@ namespace LDC.Tests
                     var picture = Field<PictureBox>(details, "_pictureBox");
                     var worker = Field<System.ComponentModel.BackgroundWorker>(details, "backgroundWorker");
                     PumpUntil(() => picture.Image?.Width > picture.Image?.Height && !worker.IsBusy, "the first photo was not shown");
-                    Field<DataGridView>(details, "_ValuesGrid").Rows[1].Selected = true;
+                    var grid = Field<DataGridView>(details, "_ValuesGrid");
+                    grid.CurrentCell = grid.Rows[1].Cells[1];
                     PumpUntil(() => picture.Image?.Width < picture.Image?.Height && !worker.IsBusy || dialogs.Seen.Count > 0, "the second photo was not shown");
                     Assert.Empty(dialogs.Seen);
+                    // The second photo selected again while the first still loads.
+                    grid.CurrentCell = grid.Rows[0].Cells[1];
+                    grid.CurrentCell = grid.Rows[1].Cells[1];
+                    PumpUntil(() => !worker.IsBusy);
+                    Assert.True(picture.Image.Width < picture.Image.Height, "the photo loading first was shown for the one selected");
+                    Assert.Equal("tall.jpg", Row(Field<VisualHint.SmartPropertyGrid.PropertyGrid>(details, "_InfoGrid"), "Filename").Property.Value.DisplayString);
+                    grid.CurrentCell = grid.Rows[2].Cells[1];
+                    PumpUntil(() => dialogs.Seen.Count > 0 && !worker.IsBusy, "a broken photo gave no error");
+                    Assert.Contains("(broken.jpg) does not appear to be a valid image format", dialogs.Seen.Single());
+                    Assert.Null(picture.Image);
                 }
             }
             finally
             {
                 details.Close();
                 Control.CheckForIllegalCrossThreadCalls = false;
+            }
+        }
+
+        [Fact]
+        public void DetailsSaveEachEditedCommentWhenAnotherFileIsSelectedRightAway()
+        {
+            var db = TestDatabase.Sample();
+            var manager = TestProgram.Open(db);
+            Directory.CreateDirectory(manager.FileStoreDirectory);
+            var store = new LDCPhotoStoreManager(manager);
+            var files = new List<LDCDocStoreFile>();
+            foreach (var name in new[] { "first.txt", "second.txt" })
+            {
+                string file = Path.Combine(Path.GetDirectoryName(db.Database), name);
+                File.WriteAllText(file, name);
+                files.Add((LDCDocStoreFile)store.AddFile(DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign, 1, file, ""));
+            }
+            var details = new VELVATEC.LDC.Core.DocAssetInfoForm(files, store, DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Sign);
+            using (var dialogs = new Dialogs("OK"))
+            {
+                details.Show();
+                var info = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(details, "_InfoGrid");
+                var worker = Field<System.ComponentModel.BackgroundWorker>(details, "backgroundWorker");
+                var grid = Field<DataGridView>(details, "_ValuesGrid");
+                foreach (var (row, comment) in new[] { (0, "leaning"), (1, "faded") })
+                {
+                    grid.CurrentCell = grid.Rows[row].Cells[1];
+                    PumpUntil(() => info.LastProperty.Property?.DisplayName == "Comment" && !worker.IsBusy);
+                    Edit(info, "Comment", comment);
+                }
+                grid.CurrentCell = grid.Rows[0].Cells[1];
+                PumpUntil(() => Count(db, "SELECT COUNT(*) FROM FS_FileStore WHERE Comment IN ('leaning', 'faded')") == 2, "an edit was lost");
+                Assert.Empty(dialogs.Seen);
+                details.Close();
             }
         }
 

@@ -105,6 +105,23 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void CulvertDateBuiltPastTheMaxDateIsPutBackOnCancel()
+        {
+            using (var culverts = Culverts())
+            {
+                culverts.Select(RoadsoftLayerType.Culvert, 2);
+                var grid = Field<PropertyGrid>(culverts.Get<object>("_CulvertForm"), "_SmartPropertyGrid");
+                Edit(grid, "DateBuilt", new DateTime(2001, 5, 1));
+                culverts.Answer(DialogResult.Cancel);
+                Edit(grid, "DateBuilt", new DateTime(2080, 1, 15));
+
+                Assert.Empty(culverts.Errors);
+                Assert.Equal(new DateTime(2001, 5, 1), culverts.Get<CulvertDataManager>("_CulvertDataManager").CurrentCulvert.DateBuilt);
+                Assert.Equal(new[] { "Invalid Date Entered" }, culverts.Shown);
+            }
+        }
+
+        [Fact]
         public void SelectingADrivewayOnTheMapLoadsIt()
         {
             using (var driveways = Driveways())

@@ -217,6 +217,26 @@ namespace LDC.Tests
         }
 
         [Fact]
+        public void GuardrailDateInstalledPastTheMaxDateIsPutBackOnCancelAndClampedOnOk()
+        {
+            using (var w = Guardrails())
+            {
+                w.Select(RoadsoftLayerType.Guardrail, 1);
+                var grid = GridOf(w.Get<Form>("_GuardrailForm"));
+                Edit(grid, "Date Installed", new DateTime(2001, 5, 1));
+                w.Answer(DialogResult.Cancel);
+                Edit(grid, "Date Installed", new DateTime(2080, 1, 15));
+                Assert.Equal(new DateTime(2001, 5, 1), GuardrailData(w).CurrentGuardrail.DateBuilt);
+                w.Answer(DialogResult.OK);
+                Edit(grid, "Date Installed", new DateTime(2079, 6, 20));
+
+                w.NoErrors();
+                Assert.Equal(new DateTime(2079, 6, 6), GuardrailData(w).CurrentGuardrail.DateBuilt);
+                Assert.Equal(2, w.Shown.Count(t => t == "Invalid Date Entered"));
+            }
+        }
+
+        [Fact]
         public void GuardrailBeamsDefaultPostsAndUserDefinedFieldsAreSaved()
         {
             using (var w = Guardrails())

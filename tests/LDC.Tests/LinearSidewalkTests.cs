@@ -135,7 +135,10 @@ namespace LDC.Tests
                 Assert.Equal(1, Count(saved, "SELECT COUNT(*) FROM LMARK_LinearSegment WHERE FWSegID = 1"));
                 Assert.Equal(2, Count(saved, "SELECT COUNT(*) FROM TTK_PMarkL_FEA"));
                 Assert.Equal(3, Count(saved, "SELECT COUNT(*) FROM LMARK_Linear WHERE Segment = 1"));
-                Assert.True(w.Manager.IsSelectionLocked);
+                Assert.False(w.Manager.IsSelectionLocked);
+                w.GpsAt(2, 0.5);
+                w.GpsAt(2, 0.6);
+                Assert.Equal(2, w.Get<LinearMarkDataManager>("_LinearMarkDataManager").CurrentSegment.ID);
                 w.NoErrors();
             }
         }

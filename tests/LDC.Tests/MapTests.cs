@@ -328,7 +328,14 @@ namespace LDC.Tests
                     reopened.SettingsAfterClosing();
                 }
                 using (var again = TestProgram.Open(new SQLiteConnectionInfo(db.Database)))
+                using (var roads = VELVATEC.Tatuk.SqlMapLayer.Load(again.ConnectionInfo, "TTK_FWSeg"))
+                using (var sameRoads = VELVATEC.Tatuk.SqlMapLayer.Load(again.ConnectionInfo, "ttk_fwseg"))
+                {
                     Assert.DoesNotContain(again.MapLayers, l => l.DisplayName == "trails");
+                    Assert.Equal(roads, sameRoads);
+                    Assert.True(new HashSet<VELVATEC.Tatuk.SqlMapLayer> { roads }.Contains(sameRoads));
+                    Assert.True(new HashSet<LDCSqlMapLayer> { new LDCSqlMapLayer(again.ConnectionInfo, "TTK_FWSeg") }.Contains(new LDCSqlMapLayer(again.ConnectionInfo, "ttk_fwseg")));
+                }
             });
         }
 

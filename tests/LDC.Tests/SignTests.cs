@@ -84,6 +84,23 @@ namespace LDC.Tests
         }
     
         [Fact]
+        public void SignInstallDatePastTheMaxDateIsPutBackOnCancel()
+        {
+            using (var sign = SignWindow())
+            {
+                sign.Select(RoadsoftLayerType.Sign, 3);
+                var grid = Field<VisualHint.SmartPropertyGrid.PropertyGrid>(Field<object>(sign.Window, "_SignForm"), "_SignSmartPropertyGrid");
+                Edit(grid, "DateInstalled", new DateTime(2001, 5, 1));
+                sign.Answer(DialogResult.Cancel);
+                Edit(grid, "DateInstalled", new DateTime(2079, 7, 4));
+
+                sign.NoErrors();
+                Assert.Equal(new DateTime(2001, 5, 1), Data(sign).CurrentSign.DateInstalled);
+                Assert.Equal(new[] { "Invalid Date Entered" }, sign.Shown);
+            }
+        }
+
+        [Fact]
         public void ASupportAddedAtTheGpsPointIsStoredOnTheMapAndMovesWhenAdjusted()
         {
             using (var sign = SignWindow())

@@ -513,6 +513,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
       /// </summary>
       internal void AdjustCurrentSegment(System.Windows.Forms.Form parent)
       {
+         bool isLocked = _LDCManager.IsSelectionLocked;
          try
          {
             if (CurrentSegment == null)
@@ -526,7 +527,6 @@ namespace VELVATEC.LDC.PavementMark.Linear
 
             // The selection is locked while the form is open so that GPS updates cannot change
             // CurrentSegment mid-edit. Every exit path restores the state it had before.
-            bool isLocked = _LDCManager.IsSelectionLocked;
             if (!isLocked)
             {
                _LDCManager.IsSelectionLocked = true;
@@ -740,6 +740,7 @@ namespace VELVATEC.LDC.PavementMark.Linear
          }
          catch (Exception ex)
          {
+            _LDCManager.IsSelectionLocked = isLocked;
             // Rethrowing with throw ex replaces the stack trace with this frame.
             throw ex;
 
@@ -768,13 +769,17 @@ namespace VELVATEC.LDC.PavementMark.Linear
          SortableBindingList<LinearMark> markList;
          SortableBindingList<Segment> splitList;
          SortableBindingList<Segment> segList = Segment.RetrieveByFrameworkSegment(fwSeg, true, false);
+         // One answer covers the marks of all the current segments, so no marks are deleted before
+         // a later segment could still be refused.
+         bool deleteMarks = false;
          foreach (Segment cur in segList)
          {
             markList = LinearMark.Retrieve(cur);
             if (markList.Count != 0)
             {
-               if (System.Windows.Forms.MessageBox.Show("Current segments contain linear marks, delete them so the peviously archived segment can be unarchived.", "Delete Marks?", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
+               if (deleteMarks || System.Windows.Forms.MessageBox.Show("Current segments contain linear marks, delete them so the peviously archived segment can be unarchived.", "Delete Marks?", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes)
                {
+                  deleteMarks = true;
                   foreach (LinearMark mark in markList)
                   {
                      LinearMark.Delete(mark);
@@ -1287,41 +1292,47 @@ namespace VELVATEC.LDC.PavementMark.Linear
          int prevSegmentCount = CurrentSegmentList.Count;
          decimal currentEMP = CurrentSegment.EMP;
          decimal currentBMP = CurrentSegment.BMP;
-         if (SplitCurrentSegment(gpsSegment, currentMP, _LDCManager.GPSHelper.MaxAddAssetDistance, out newUID, out oldUID, owner, out newLine1, out newLine2, out s, out temp))
+         // The selection lock is put back as it was also after a cancelled or failed split.
+         try
          {
-            oldUID = newLine1.Uid;
-            newUID = newLine2.Uid;
-
-            //This might look odd but it's important.  If this isn't here then when you split at
-            //the start of the segment the segments lose their directions of travel
-            if (_LDCManager.GPSHelper != null && _LDCManager.GPSHelper.CurrentDirectionOfTravel == DirectionOfTravel.NORTH)
+            if (SplitCurrentSegment(gpsSegment, currentMP, _LDCManager.GPSHelper.MaxAddAssetDistance, out newUID, out oldUID, owner, out newLine1, out newLine2, out s, out temp))
             {
-               newUID = newLine1.Uid;
-               oldUID = newLine2.Uid;
-            }
+               oldUID = newLine1.Uid;
+               newUID = newLine2.Uid;
 
-            LinearMarkLayer.ClearSelections(false);
-            LinearMarkLayer.SelectShape(newUID);
-            LinearMarkLayer.Update();
+               //This might look odd but it's important.  If this isn't here then when you split at
+               //the start of the segment the segments lose their directions of travel
+               if (_LDCManager.GPSHelper != null && _LDCManager.GPSHelper.CurrentDirectionOfTravel == DirectionOfTravel.NORTH)
+               {
+                  newUID = newLine1.Uid;
+                  oldUID = newLine2.Uid;
+               }
 
-            if (CurrentSegmentList.Count != prevSegmentCount + 1)
-            {
-               throw new Exception("Split Error: Segment count was not incremented by one from split.");
-            }
+               LinearMarkLayer.ClearSelections(false);
+               LinearMarkLayer.SelectShape(newUID);
+               LinearMarkLayer.Update();
 
-            List<Segment> segs = new List<Segment>(CurrentSegmentList.Where(seg => seg.BMP == currentBMP || seg.EMP == currentEMP));
-            if (segs.Count != 2)
-            {
-               throw new Exception("Split Error: Segment count was not incremented correctly from split.");
-            }
+               if (CurrentSegmentList.Count != prevSegmentCount + 1)
+               {
+                  throw new Exception("Split Error: Segment count was not incremented by one from split.");
+               }
 
-            // CurrentSegment here is whatever the reselection loaded, which is expected to be one
-            // of the two halves that share the FWSegID.
-            if (DAL.Inline.GetDataTable(LDCManager.ConnectionInfo, "SELECT * FROM LMARK_LinearSegment WHERE FWSegID=@FWSegID AND (BMP=@BMP OR EMP=@EMP) ", "@FWSegID", CurrentSegment.FWSegID, "@BMP", currentBMP, "@EMP", currentEMP).Rows.Count != 2)
-            {
-               throw new Exception("Split Error: Segment database count was not incremented correctly from split.");
+               List<Segment> segs = new List<Segment>(CurrentSegmentList.Where(seg => seg.BMP == currentBMP || seg.EMP == currentEMP));
+               if (segs.Count != 2)
+               {
+                  throw new Exception("Split Error: Segment count was not incremented correctly from split.");
+               }
+
+               // CurrentSegment here is whatever the reselection loaded, which is expected to be one
+               // of the two halves that share the FWSegID.
+               if (DAL.Inline.GetDataTable(LDCManager.ConnectionInfo, "SELECT * FROM LMARK_LinearSegment WHERE FWSegID=@FWSegID AND (BMP=@BMP OR EMP=@EMP) ", "@FWSegID", CurrentSegment.FWSegID, "@BMP", currentBMP, "@EMP", currentEMP).Rows.Count != 2)
+               {
+                  throw new Exception("Split Error: Segment database count was not incremented correctly from split.");
+               }
             }
-            // After a failed check or a cancelled split, the selection stays locked.
+         }
+         finally
+         {
             LDCManager.IsSelectionLocked = isLocked;
          }
       }

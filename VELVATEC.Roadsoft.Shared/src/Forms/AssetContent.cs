@@ -1167,7 +1167,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
 
                     case SmartPropertyGridExtensions.PropertyTypeIDs.New:
 
-                        OnDeleteLocationRequested();
+                        OnEditLocationRequested();
                         break;
                     default:
 

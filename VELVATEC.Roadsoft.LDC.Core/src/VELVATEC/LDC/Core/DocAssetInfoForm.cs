@@ -135,14 +135,15 @@ namespace VELVATEC.LDC.Core
         {
             //Timing/other delaying objects for the save process
             string method = "DocAssetInfoForm_SavePropertyChange";
-            if (DelayedEventHandler.DelayedEvent(this, method, true))
+            // The save is held per edited file, so selecting another file before it runs neither
+            // saves that file instead nor folds its own edit into this one.
+            LDCDocStoreFile file = _current;
+            if (DelayedEventHandler.DelayedEvent(file, method, true))
                 return;
 
-            DelayedEventHandler.DelayedEvent(this, method, SynchronizationContext.Current, 500, delegate
+            DelayedEventHandler.DelayedEvent(file, method, SynchronizationContext.Current, 500, delegate
             {
-                // _current is read when the delegate runs, not when the edit is made, so the save
-                // goes to the file selected at that moment.
-                _current.Save();
+                file.Save();
             });
         }
 
@@ -157,8 +158,9 @@ namespace VELVATEC.LDC.Core
         protected void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             //Makes reference to the file that the database returns
-            FileInfo fi = new FileInfo(this._current.OriginalFilename);
-            byte[] data = this._current.File;
+            LDCDocStoreFile file = this._current;
+            FileInfo fi = new FileInfo(file.OriginalFilename);
+            byte[] data = file.File;
 
             //Decides which of the file types applies
             FileType decision = decider(fi);
@@ -176,6 +178,7 @@ namespace VELVATEC.LDC.Core
             }
             //This sets the memory stream
             ms = new MemoryStream(data, false);
+            e.Result = file;
 
         } // end backgroundWorker_DoWork
 
@@ -183,6 +186,12 @@ namespace VELVATEC.LDC.Core
         {
             try
             {
+                // Another file was selected while this one loaded: that one is loaded now instead.
+                if (e.Error == null && e.Result != _current)
+                {
+                    backgroundWorker.RunWorkerAsync();
+                    return;
+                }
                 PropertyEnumerator propenum = null;
 
                 //Leverage the propenum
@@ -226,7 +235,9 @@ namespace VELVATEC.LDC.Core
                     // showed.
                     case FileType.PDF: PrepPopulateNonPhoto();
                         break;
-                    case FileType.Photo: PopulatePhoto();
+                    // A photo that failed to load shows its error, not the previous file's stream.
+                    case FileType.Photo: if (e.Error != null) throw e.Error;
+                        PopulatePhoto();
                         break;
                     case FileType.other: break;
                 }
@@ -418,9 +429,8 @@ namespace VELVATEC.LDC.Core
                 }
                 _current = _ValuesGrid.SelectedRows[0].DataBoundItem as LDCDocStoreFile;
                 
-                // A cancel request does not restart the worker; the run in progress still
-                // completes, and the completed handler reads _current, so it shows whichever file
-                // is selected by then. While a cancel is already pending, nothing happens.
+                // The run in progress still completes; its completed handler starts the worker
+                // again when the file it loaded is no longer the selected one.
                 if (backgroundWorker.IsBusy)
                 {
                     if (!backgroundWorker.CancellationPending)

@@ -292,8 +292,10 @@ namespace VELVATEC.Roadsoft.LDC.Core
                     return;
                 }
 
-                foreach (DataGridViewRow row in dataGrid.SelectedRows)
-                    DeleteDoc(row);
+                // Deleting a document reloads the list with new rows, so each file is found again
+                // by its FSID.
+                foreach (var fsid in dataGrid.SelectedRows.Cast<DataGridViewRow>().Select(row => _Dictonary[row].FSID).ToList())
+                    DeleteDoc(_Dictonary.Keys.First(row => _Dictonary[row].FSID == fsid));
             }
             catch (Exception ex)
             {
@@ -378,11 +380,6 @@ namespace VELVATEC.Roadsoft.LDC.Core
             if (!_DataManager.HasSelection())
                 return;
 
-            // RunWorkerAsync throws while the worker is busy, so a reload requested during
-            // thumbnail loading stops here and leaves the grid as Clear left it, empty.
-            if (backgroundWorker.IsBusy)
-                return;
-
             _AddNew.Visible = true;
             var list = _DataManager.FileManager.GetFiles(_DataManager.ModuleType, _DataManager.CurrentData);
             AddItems(list.ToArray());
@@ -392,7 +389,10 @@ namespace VELVATEC.Roadsoft.LDC.Core
                 contextMenuStrip.Enabled = true;
                 contextMenuStrip.Update();
             }
-            backgroundWorker.RunWorkerAsync();
+            // RunWorkerAsync throws while the worker is busy; a reload during thumbnail loading
+            // lists its rows anyway and the running load's completion fills their thumbnails.
+            if (!backgroundWorker.IsBusy)
+                backgroundWorker.RunWorkerAsync(_LoadLater.Values.ToList());
         }
 
         private void AddItems(LDCDocStoreFile[] fileStoreFiles)
@@ -564,10 +564,11 @@ namespace VELVATEC.Roadsoft.LDC.Core
         {
             try
             {
-                // Runs on the worker thread and discards the results. RunWorkerCompleted calls
-                // ToThumbnailImage again on the UI thread to fill the cells.
-                foreach (DataGridViewRow row in _LoadLater.Keys)
-                    _LoadLater[row].ToThumbnailImage();
+                // Runs on the worker thread over the photos listed when it started, since the UI
+                // thread may clear and refill _LoadLater meanwhile, and discards the results.
+                // RunWorkerCompleted calls ToThumbnailImage again on the UI thread to fill the cells.
+                foreach (LDCPhotoStoreFile photo in (List<LDCPhotoStoreFile>)e.Argument)
+                    photo.ToThumbnailImage();
             }
             catch (Exception ex)
             {

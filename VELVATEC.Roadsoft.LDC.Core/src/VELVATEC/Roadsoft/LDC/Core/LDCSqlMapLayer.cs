@@ -138,7 +138,8 @@ namespace VELVATEC.Roadsoft.LDC.Core
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode() ^ LayerName.GetHashCode();
+			// The base hash already covers the layer name ignoring case, as Equals compares it.
+			return base.GetHashCode();
 		}
 
 		///So the log viewer can read it with some semblance of clarity
